@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BroadJumpCamera : BaseCam {
+
+	// Use this for initialization
+	void Start () {
+        Init();
+        SwitchMusic(Com.Zalsafen.Game.Const.Location.BroadJump);
+        AudioFactory.i.loopSrc.volume = 0.5f;
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Adds nothing to PetEventHandler, so every event gets the base behaviour.
+/// </summary>
+public class CharmPetEventHandler : PetEventHandler
+{
+    public CharmPetEventHandler() : base()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Com.Zalsafen.Common.Const
+{
+	/// <summary>
+	/// 平台常量
+	/// </summary>
+	public class PlatConst : BaseConst
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to its base type.
+/// </summary>
+public class PetParticleItem : BasePetParticleItem {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base handler behaviour unchanged.
+/// </summary>
+public class SpecialPetEventHandler : PetEventHandler
+{
+}

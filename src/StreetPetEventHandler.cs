@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class StreetPetEventHandler : PetEventHandler
+{
+	/// <summary>
+	/// Any finger down on a street pet calls its click response, skipping the base handler.
+	/// </summary>
+	public override void OnFingerDown (NNPetAI ai, PetLocEnum loc)
+	{
+		StreetPet pet = ((Component)ai.transform).GetComponent<StreetPet>();
+		pet.OnClickPet();
+	}
+}

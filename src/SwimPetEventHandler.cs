@@ -1,0 +1,9 @@
+using UnityEngine;
+using LSCameraTouch;
+
+/// <summary>
+/// Uses the base handler behaviour unchanged.
+/// </summary>
+public class SwimPetEventHandler : PetEventHandler
+{
+}
