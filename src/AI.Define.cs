@@ -16,6 +16,11 @@ public enum AIActionType
     /// <para>mode.complex</para>
     /// </summary>
     ComplexAction,
+
+    /// <summary>
+    /// Neither: a transition between states (AIActionCfgMgr.GetTransActionList).
+    /// </summary>
+    aNone,
 }
 
 /// <summary>

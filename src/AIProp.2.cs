@@ -1,6 +1,5 @@
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Pet.Hall;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Tool;
-using UIExtensions;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common;

@@ -1,6 +1,5 @@
 using Com.Zalsafen.Common.Logic;
 using UnityEngine;
-using Com.Zalsafen.Common.Constant;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 /// <summary>

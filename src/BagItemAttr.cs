@@ -1,13 +1,10 @@
 using System;
 using UnityEngine;
 
-using Zalsafen.FGUI;
 
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Tool;
 
-using Com.Zalsafen.AppUI;
-using Com.Zalsafen.Game.Control;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 

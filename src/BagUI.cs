@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Com.Zalsafen.Common.UI;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Net;
 using Com.Zalsafen.Game.Manager;

@@ -1,7 +1,6 @@
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Pet.Hall;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Com.Zalsafen.Pet.Hall;
 using UnityEngine;
 
 /// <summary>

@@ -630,7 +630,7 @@ public class BasePetScript : MonoBehaviour
         mPetMaterials[0].SetFloat("_MaskAlpha", mask);
         if (mPetFurMaterials != null)
         {
-            StdPetTypeData td = PetTypeCfgMgr.i.GetDataById(mPetData.m_PetType);
+            PetTypeData td = PetTypeCfgMgr.i.GetDataById(mPetData.m_PetType);
             string furName = td.furName;
 
             Texture tfur = UnityTools.GetResources<Texture>("Texture/dogfur/" + furName);

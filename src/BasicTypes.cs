@@ -1,4 +1,3 @@
-using Game.Common.Data;
 using UnityEngine;
 
 /// <summary>

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;  
-using Com.Zalsafen.Common.Ctrl;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 using System;
-using Com.Zalsafen.Common.Shotware;
 public class BatheUI : YxBaseUI
 {
 

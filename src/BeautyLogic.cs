@@ -1,6 +1,5 @@
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Game.Dto;
-using JsonFx.Json;
 
 /// <summary>
 /// Beauty-contest requests; each one sets msg "bty" and a cmd and sends the caller's dto over HTTP.

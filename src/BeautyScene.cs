@@ -1,7 +1,6 @@
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Game.Bundle;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;

@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Common.UI.Tween;
 using Com.Zalsafen.Game;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
-using YxFramwork.Common;
-using YxFramwork.Common.Adapter;
-using YxFramwork.Common.DTOd;
-using YxFramwork.Controller;
-using YxFramwork.Enums;
-using YxFramwork.Helper;
 
 public class BeautyUI : YxBaseUI
 {

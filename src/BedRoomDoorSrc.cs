@@ -1,4 +1,5 @@
 using Com.Zalsafen.Common.Tool;
+using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 
 public class BedRoomDoorSrc : ItemBaseFG {

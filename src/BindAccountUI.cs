@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Common.Language;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Data;

@@ -5,7 +5,7 @@ public class BroadJumpCamera : BaseCam {
 	// Use this for initialization
 	void Start () {
         Init();
-        SwitchMusic(Com.Zalsafen.Game.Const.Location.BroadJump);
+        SwitchMusic(Location.BroadJump);
         AudioFactory.i.loopSrc.volume = 0.5f;
 	}
 }

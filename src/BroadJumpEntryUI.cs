@@ -3,7 +3,6 @@ using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common.UI;
 using System.Collections.Generic;
-using Com.Zalsafen.Common.Language;
 using System;
 
 

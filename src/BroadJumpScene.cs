@@ -2,7 +2,6 @@ using UnityEngine;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Blazer.Msg;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
 

@@ -2,7 +2,6 @@ using System;
 using Com.Zalsafen.Common.UI;
 using UnityEngine;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.Tool.Sound;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Dto;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Common.IO;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Tool;
 

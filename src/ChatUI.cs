@@ -1,12 +1,10 @@
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using Renvoro.Plugins.Bindings;
 using UnityEngine;
 using System.Collections.Generic;
 using HTMLEngine.NGUI;
 using HTMLEngine;
-using Com.Zalsafen.Game.Net;
 using Com.Zalsafen.Game.Manager;
 using System.Text;
 

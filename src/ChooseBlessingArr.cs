@@ -5,15 +5,10 @@ using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.XMLDefine;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.TypeTransfer;
-using SmartFoxClientAPI.Data;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Common.Language;
-using YxFramwork.Common;
 
 public class ChooseBlessingArr : YxBaseUI {
     public UITexture texIcon;

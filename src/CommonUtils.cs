@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Com.Zalsafen.Common.Factory;
-using Com.Zalsafen.Common.IO;
 using System.Security.Cryptography;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;

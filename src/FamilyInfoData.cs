@@ -1,4 +1,3 @@
-using com.dorralia.util;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;

@@ -2,11 +2,9 @@ using System;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Game.Constants;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.Tool.DataVisitor;
 
 using UnityEngine;
 

@@ -1,10 +1,8 @@
-using com.dorralia.util;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;
 using System;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// 族员信息

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Common.Util;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Game.Scene;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 

@@ -2,14 +2,12 @@ using UnityEngine;
 using System.Collections;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Plat;
-using Com.Zalsafen.Game.Network;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Factory;
 using System.Xml;
 using Com.Zalsafen.Common.Tool;
 using System.Collections.Generic;
 using System;
-using Com.Zalsafen.Game.Plat;
 
 public enum FamilyPowerEnum
 {

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.View.Activity;
 using Com.Zalsafen.Common.Data;
-using Com.Zalsafen.Common.DBData;
 
 /// <summary>
 /// Clan message board screen; the list is refilled from the cached board data whenever a fetch or a

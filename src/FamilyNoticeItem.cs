@@ -3,7 +3,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.DBData;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Data;
 

@@ -4,7 +4,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
 using System.Collections.Generic;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.DBData;
 
 /// <summary>
 /// Notice page: the clan declaration plus a list of notices, with edit and post buttons gated by

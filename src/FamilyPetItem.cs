@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Zalsafen.Common.DBData;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.UI;
 

@@ -3,9 +3,7 @@ using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Common.DBData;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Game.View.Msgbox;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Data;
 

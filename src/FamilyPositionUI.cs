@@ -4,7 +4,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
 using System.Collections.Generic;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.DBData;
 
 /// <summary>
 /// Member ranking list; dismissing and transfer run here so the whole list and clan header reload

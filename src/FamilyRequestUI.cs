@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
 using UnityEngine;
+using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Dto.Impl;
 using Com.Zalsafen.Game.Manager;

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using Zalsafen.TempProtocol.V2;
-using Zalsafen.TempProtocol.V2.Dto.Param;
 using System;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Constant;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Tool;

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Logic;
-using Zalsafen.TempProtocol.V2;
-using Zalsafen.TempProtocol.V2.Dto.Param;
-using Zalsafen.TempProtocol.V2.Dto.Param.Father;
 using Com.Zalsafen.Game.Tool;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Com.Zalsafen.Common.Constant;
 using Com.Zalsafen.Game.Logic;
-using Zalsafen.TempProtocol.V2.Dto.Param;
-using Zalsafen.TempProtocol.V2;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;

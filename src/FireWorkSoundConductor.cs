@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Zalsafen.Common.Engine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Data;

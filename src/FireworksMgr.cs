@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Zalsafen.Common.Engine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Data;

@@ -1,4 +1,4 @@
-using Com.Zalsafen.Common.Data; using Com.Zalsafen.Common.Dto.Impl; using Com.Zalsafen.Common.Plat; using Com.Zalsafen.Common.Tool; using Com.Zalsafen.Common.UI; using Com.Zalsafen.Common.Web; using Com.Zalsafen.Game.Data; using Com.Zalsafen.Game.Dto; using Com.Zalsafen.Game.Manager; using Com.Zalsafen.Game.Tool; using Com.Zalsafen.Game.Logic; using Com.Zalsafen.Protocol; using UnityEngine;
+using Com.Zalsafen.Common.Data; using Com.Zalsafen.Common.Dto.Impl; using Com.Zalsafen.Common.Plat; using Com.Zalsafen.Common.Tool; using Com.Zalsafen.Common.UI; using Com.Zalsafen.Game.Data; using Com.Zalsafen.Game.Dto; using Com.Zalsafen.Game.Manager; using Com.Zalsafen.Game.Tool; using Com.Zalsafen.Game.Logic; using UnityEngine;
 
 /// <summary>
 /// One row of the friend list: binds a FrdItemData, shows either the invite cell or a player entry,

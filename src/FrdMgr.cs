@@ -9,7 +9,6 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.JSON;
-using Com.Zalsafen.Game.Logic.WebSocketMsgHandler;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Manager;
 

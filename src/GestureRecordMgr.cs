@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Engine;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Plat;

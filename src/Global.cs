@@ -13,7 +13,6 @@ using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 
-using PBG;
 
 public class Global : YxBaseUI
 {

@@ -2,13 +2,8 @@ using UnityEngine;
 using System;
 using LitJson;
 using Com.Zalsafen.Common.Tool;
-using Com.VelmeVik.PetProtocal;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using smartFox;
-using Com.Zalsafen.Res.Manager;
-using Com.Zalsafen.Game.Task;
-using Com.VelmeVik.APIHander.AIRLogic;
 
     /// <summary>
     /// Process-wide state holder kept across scene loads; most state is static, so it lives even

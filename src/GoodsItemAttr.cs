@@ -4,12 +4,8 @@ using System;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Ref;
-using Com.Zalsafen.Game.Static;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Common.Network;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.Data.Pet;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common.Plat;
 

@@ -4,10 +4,8 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Game.Event;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.Interface;
 
 /// <summary>
 /// A named value with an inline editor. The background sprite is shown only while editing, and

@@ -4,13 +4,10 @@ using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Common.Module;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Game.Design.Animate;
 using Com.Zalsafen.Common.Plat;
-using Com.Zalsafen.Game.Design;
 
 public class InputDialogUI : YxBaseUI {
     /// <summary>

@@ -6,7 +6,6 @@ using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Res;
 using Com.Zalsafen.Game.Tool;
 using System.Collections;
 using System.Collections.Generic;

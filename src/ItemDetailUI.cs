@@ -3,8 +3,6 @@ using System;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Ref;
-using Com.Zalsafen.Game.Static;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Plat;
 

@@ -1,4 +1,3 @@
-using Com.Zalsafen.Common.Bridge;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
@@ -6,7 +5,6 @@ using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using DG.Tweening;
 using System;
 using UnityEngine;
 

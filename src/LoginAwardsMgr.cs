@@ -4,7 +4,6 @@ using System.Xml;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Framework.Asset;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.UI;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Com.Zalsafen.Game.Manager;
-using AssetBundles;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Dto;

@@ -1,24 +1,17 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using JsonFx.Json;
-using com.zalsafen.pet.protobuf;
-using com.zalsafen.pet.petslogic;
 
-using com.zalsafen.pet.model;
 
-using com.zalsafen.pet.util;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.PetList.Protobuf;
 using Com.Zalsafen.Common.Net;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Game.Config;
 using Com.Zalsafen.Common.Data;
 
 /// <summary>
@@ -97,7 +90,7 @@ public class MainUI : YxBaseUI
 
     public UISprite findPetsLeft;//寻找宠物按钮
     public UISprite findPetsRight;//寻找宠物按钮
-    private LocationData.Location mCurrSpace = LocationData.Location.Lobby;
+    private Location mCurrSpace = Location.Lobby;
 
     public GameObject hideWhenMenuOpen;//菜单打开时隐藏的东西
     public GameObject getOptionBtn { get { return gotoBtn.gameObject; } }
@@ -116,7 +109,7 @@ public class MainUI : YxBaseUI
     public Vector3 vHunliPos;
     public Vector3 vDoubleExpPos;
 
-    private Dictionary<LocationData.Location, List<GotoElementData>> gotoDestDic = new Dictionary<LocationData.Location, List<GotoElementData>>();
+    private Dictionary<Location, List<GotoElementData>> gotoDestDic = new Dictionary<Location, List<GotoElementData>>();
     private float buffBgWidth = 320f;
 
     private void Awake()
@@ -127,38 +120,38 @@ public class MainUI : YxBaseUI
         vHunliPos = mBtnHunli.transform.localPosition;
         vDoubleExpPos = mBtnDoubleExp.transform.localPosition;
 
-        gotoDestDic[LocationData.Location.Lobby] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Lobby].Add(new GotoElementData("gotoYard", LocationData.Location.Yard));
-        gotoDestDic[LocationData.Location.Lobby].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
-        gotoDestDic[LocationData.Location.Lobby].Add(new GotoElementData("upstair", LocationData.Location.Lobby2));
+        gotoDestDic[Location.Lobby] = new List<GotoElementData>();
+        gotoDestDic[Location.Lobby].Add(new GotoElementData("gotoYard", Location.Yard));
+        gotoDestDic[Location.Lobby].Add(new GotoElementData("gotoStreet", Location.Street));
+        gotoDestDic[Location.Lobby].Add(new GotoElementData("upstair", Location.Lobby2));
 
-        gotoDestDic[LocationData.Location.Lobby2] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Lobby2].Add(new GotoElementData("downstair", LocationData.Location.Lobby));
-        gotoDestDic[LocationData.Location.Lobby2].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
-        gotoDestDic[LocationData.Location.Lobby2].Add(new GotoElementData("gotoYard", LocationData.Location.Yard));
+        gotoDestDic[Location.Lobby2] = new List<GotoElementData>();
+        gotoDestDic[Location.Lobby2].Add(new GotoElementData("downstair", Location.Lobby));
+        gotoDestDic[Location.Lobby2].Add(new GotoElementData("gotoStreet", Location.Street));
+        gotoDestDic[Location.Lobby2].Add(new GotoElementData("gotoYard", Location.Yard));
 
-        gotoDestDic[LocationData.Location.BedRoom] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.BedRoom].Add(new GotoElementData("upstair", LocationData.Location.Lobby2));
-        gotoDestDic[LocationData.Location.BedRoom].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
+        gotoDestDic[Location.BedRoom] = new List<GotoElementData>();
+        gotoDestDic[Location.BedRoom].Add(new GotoElementData("upstair", Location.Lobby2));
+        gotoDestDic[Location.BedRoom].Add(new GotoElementData("gotoStreet", Location.Street));
 
-        gotoDestDic[LocationData.Location.BathRoom] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.BathRoom].Add(new GotoElementData("gotoYard", LocationData.Location.Yard));
-        gotoDestDic[LocationData.Location.BathRoom].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
+        gotoDestDic[Location.BathRoom] = new List<GotoElementData>();
+        gotoDestDic[Location.BathRoom].Add(new GotoElementData("gotoYard", Location.Yard));
+        gotoDestDic[Location.BathRoom].Add(new GotoElementData("gotoStreet", Location.Street));
 
-        gotoDestDic[LocationData.Location.Yard] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Yard].Add(new GotoElementData("gotoLobby", LocationData.Location.Lobby));
-        gotoDestDic[LocationData.Location.Yard].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
+        gotoDestDic[Location.Yard] = new List<GotoElementData>();
+        gotoDestDic[Location.Yard].Add(new GotoElementData("gotoLobby", Location.Lobby));
+        gotoDestDic[Location.Yard].Add(new GotoElementData("gotoStreet", Location.Street));
 
-        gotoDestDic[LocationData.Location.Street] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Street].Add(new GotoElementData("gotoLobby", LocationData.Location.Lobby));
-        gotoDestDic[LocationData.Location.Street].Add(new GotoElementData("gotoPark", LocationData.Location.Park));
+        gotoDestDic[Location.Street] = new List<GotoElementData>();
+        gotoDestDic[Location.Street].Add(new GotoElementData("gotoLobby", Location.Lobby));
+        gotoDestDic[Location.Street].Add(new GotoElementData("gotoPark", Location.Park));
 
-        gotoDestDic[LocationData.Location.Park] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Park].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
+        gotoDestDic[Location.Park] = new List<GotoElementData>();
+        gotoDestDic[Location.Park].Add(new GotoElementData("gotoStreet", Location.Street));
 
         //学生街相关
-        gotoDestDic[LocationData.Location.Travel] = new List<GotoElementData>();
-        gotoDestDic[LocationData.Location.Travel].Add(new GotoElementData("gotoStreet", LocationData.Location.Street));
+        gotoDestDic[Location.Travel] = new List<GotoElementData>();
+        gotoDestDic[Location.Travel].Add(new GotoElementData("gotoStreet", Location.Street));
 
         GlobalParameters.ChangeLocationEvent += OnSceneChanged;
 
@@ -169,8 +162,8 @@ public class MainUI : YxBaseUI
         }
         else 
         {
-            SetGotoElementsAttrs(gotoDestDic[LocationData.Location.Lobby]);
-            SetGoToSprite(LocationData.Location.Lobby);
+            SetGotoElementsAttrs(gotoDestDic[Location.Lobby]);
+            SetGoToSprite(Location.Lobby);
         }
         
         // The menu items start hidden even though they were just filled with data; OnClickGoTo
@@ -256,28 +249,28 @@ public class MainUI : YxBaseUI
     /// Beauty, CharmShowTime and Travel share the lobby icon. A location not listed here leaves the
     /// current sprite unchanged.
     /// </summary>
-    private void SetGoToSprite(LocationData.Location loc)
+    private void SetGoToSprite(Location loc)
     {
         switch (loc)
         {
-            case LocationData.Location.Lobby2:
-            case LocationData.Location.Lobby:
-            case LocationData.Location.Travel:
+            case Location.Lobby2:
+            case Location.Lobby:
+            case Location.Travel:
                 SetGotiSprite("gotoLobby");
                 break;
-            case LocationData.Location.Beauty:
+            case Location.Beauty:
                 SetGotiSprite("gotoLobby");
                 break;
-            case LocationData.Location.Yard:
+            case Location.Yard:
                 SetGotiSprite("gotoYard");
                 break;
-            case LocationData.Location.Street:
+            case Location.Street:
                 SetGotiSprite("gotoStreet");
                 break;
-            case LocationData.Location.Park:
+            case Location.Park:
                 SetGotiSprite("gotoPark");
                 break;
-            case LocationData.Location.CharmShowTime:
+            case Location.CharmShowTime:
                 SetGotiSprite("gotoLobby");
                 break;
         }
@@ -430,7 +423,7 @@ public class MainUI : YxBaseUI
     /// Every location change first hides both find-pet arrows and the pets panel, whether or not
     /// the location has a go-to list.
     /// </summary>
-    private void OnSceneChanged(LocationData.Location space)
+    private void OnSceneChanged(Location space)
     {
         SetLeftFindPetsSprite(false);
         SetRightFindPetsSprite(false);
@@ -446,14 +439,14 @@ public class MainUI : YxBaseUI
             GotoBtnReset();
             SetGoToSprite(space);
 
-            if (space == LocationData.Location.Street)
+            if (space == Location.Street)
             {
                 EnterStreet();
 
                 // mCurrSpace still holds the previous location at this point, so this branch runs
                 // only when arriving at the street from travel. The travel-only UI is then torn
                 // down.
-                if (mCurrSpace == LocationData.Location.Travel)
+                if (mCurrSpace == Location.Travel)
                 {
                     if (null != MainUI.i)
                     {
@@ -467,15 +460,15 @@ public class MainUI : YxBaseUI
                     TravelBlackBackgroundUI.CloseUI();
                 }
             }
-            else if (space == LocationData.Location.Park)
+            else if (space == Location.Park)
             {
                 OnEnterPark();
             }
-            else if (space == LocationData.Location.Travel)
+            else if (space == Location.Travel)
             {
                 OnEnterTravel();
             }
-            else if (mCurrSpace == LocationData.Location.Street || mCurrSpace == LocationData.Location.Travel)
+            else if (mCurrSpace == Location.Street || mCurrSpace == Location.Travel)
             {
                 ExitStreet();
             }

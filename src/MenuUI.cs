@@ -65,7 +65,7 @@ public class MenuUI : YxBaseUI {
     /// </summary>
     public void MenuOpen() {
 
-        if (Com.Zalsafen.Game.Const.GlobalParameters.CurLocation == Com.Zalsafen.Game.Const.Location.Yard) {
+        if (GlobalParameters.CurLocation == Location.Yard) {
             yardPaintSprite.gameObject.SetActive(true);
             paintSprite.gameObject.SetActive(false);
             btnsTweenPos[3] = yardPaintSprite;
@@ -201,7 +201,7 @@ public class MenuUI : YxBaseUI {
     public void OnClickPaint() {
         //判断该场景是否为自己的房间
         //出室内扬区域不能查看室内绘图
-        if (!Com.Zalsafen.Game.Manager.UserMgr.i.IsMyRoom || Com.Zalsafen.Game.Const.GlobalParameters.CurLocation == Com.Zalsafen.Game.Const.Location.Park) {
+        if (!Com.Zalsafen.Game.Manager.UserMgr.i.IsMyRoom || GlobalParameters.CurLocation == Location.Park) {
             TipMgr.i.Alert(LocalLang.CANT_OPT);
             return;
         }
@@ -210,7 +210,7 @@ public class MenuUI : YxBaseUI {
     }
 
     public void OnClickYardPaint() {
-        if (!Com.Zalsafen.Game.Manager.UserMgr.i.IsMyRoom || Com.Zalsafen.Game.Const.GlobalParameters.CurLocation == Com.Zalsafen.Game.Const.Location.Park) {
+        if (!Com.Zalsafen.Game.Manager.UserMgr.i.IsMyRoom || GlobalParameters.CurLocation == Location.Park) {
             TipMgr.i.Alert(LocalLang.CANT_OPT);
             return;
         }

@@ -7,7 +7,6 @@ using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Manager;
 using System;
-using Cross;
 
 /// <summary>
 /// Drives one branching story: each process shows its options, the chosen option may cost or award

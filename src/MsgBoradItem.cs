@@ -6,7 +6,6 @@ using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Common.Define;
 using Com.Zalsafen.Common.Tool;
 
 

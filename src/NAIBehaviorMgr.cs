@@ -11,7 +11,7 @@ using Com.Zalsafen.Common.Data;
 /// Singleton that loads behavior rows from XML and plays a behavior for a pet by queuing its
 /// actions, inserting transition actions and firing start and end callbacks.
 /// </summary>
-public class NAIBehaviorMgr
+public partial class NAIBehaviorMgr
 {
     private static NAIBehaviorMgr _i;
     public static NAIBehaviorMgr i

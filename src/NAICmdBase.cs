@@ -1,7 +1,6 @@
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// One pet behaviour command; the Start, Loop and End hooks are called by the AI flow and do

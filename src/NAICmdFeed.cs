@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Game.Network;
 using UnityEngine;
 
 /// <summary>

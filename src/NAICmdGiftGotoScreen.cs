@@ -4,9 +4,7 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Network;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Pet.Hall;
 using UnityEngine;
 
 /// <summary>

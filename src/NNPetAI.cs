@@ -5,7 +5,6 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Zalsafen.PetModel.CScripts.Manager;
 
 public class NNPetAI : MonoBehaviour {
 
@@ -2488,7 +2487,7 @@ public class NNPetAI : MonoBehaviour {
         int rand = CommonUtils.GetRandomInt(0, doorActs.Count);
         string sBehav = doorActs[rand];
 
-        NAICmdBase cmdBase = Com.Zalsafen.Game.Manager.NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
+        NAICmdBase cmdBase = NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
         cmdBase.target = sBehav;
 
         NAIUtils.PlayBehavior(this, "ia_with_no_paint");
@@ -2511,7 +2510,7 @@ public class NNPetAI : MonoBehaviour {
         int rand = CommonUtils.GetRandomInt(0, windowActs.Count);
         string sBehav = windowActs[rand];
         
-        NAICmdBase cmdBase = Com.Zalsafen.Game.Manager.NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
+        NAICmdBase cmdBase = NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
         cmdBase.target = sBehav;
 
         NAIUtils.PlayBehavior(this, "ia_with_no_paint");
@@ -2526,7 +2525,7 @@ public class NNPetAI : MonoBehaviour {
         int rand = CommonUtils.GetRandomInt(0, bathActs.Count);
         string sBehav = bathActs[rand];
 
-        NAICmdBase cmdBase = Com.Zalsafen.Game.Manager.NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
+        NAICmdBase cmdBase = NAICmdMgr.i.GetAICmd(this, "ia_with_no_paint");
         cmdBase.target = sBehav;
 
         NAIUtils.PlayBehavior(this, "ia_with_no_paint");

@@ -516,7 +516,7 @@ public class PaintItemSrc : ItemBaseFG
         }
     }
 
-    private void SelectPhotoCallBack(Com.Zalsafen.Common.Dto.Impl.BaseDto dto)
+    private void SelectPhotoCallBack(BaseDto dto)
     {
         //相机(或者图库中)返回的图片
         imgPath = dto.resposeJSON.GetRecd<string>("param");

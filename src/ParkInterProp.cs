@@ -1,5 +1,4 @@
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Tools;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Tool;
 

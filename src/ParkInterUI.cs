@@ -1,7 +1,5 @@
 using Com.Zalsafen.Common.Tool;
 
-using Com.Zalsafen.Game.Res;
-using Com.Zalsafen.Game.DataTable;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Tool;
@@ -9,7 +7,6 @@ using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 using System;
 using System.Collections.Generic;
-using Com.Zalsafen.Game.Tools;
 
 using UnityEngine;
 

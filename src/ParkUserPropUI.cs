@@ -2,10 +2,8 @@ using UnityEngine;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Data;
-using Com.Zalsafen.Common.DataProvider;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Common.Gallop;
 
 /// <summary>
 /// 公园里点击玩家头像使用的Prop

@@ -2,15 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Game.GameEnum;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Game.Items;
 
 /// <summary>
 /// Persistent single controller for all pets in the current scene. It owns the key-to-pet bindings

@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Com.Zalsafen.Game.Cfg.Dat;
-using JsonFx.Json;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Dto;
 using UnityEngine;
 using Com.Zalsafen.Common.Event;
-using Com.Zalsafen.Game.Util;
 using Com.Zalsafen.Common.JSON;
 using System;
 using Com.Zalsafen.Game.Tool;

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Vo;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Tool;
 

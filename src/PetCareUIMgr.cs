@@ -4,8 +4,6 @@ using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.Util;
-using NeoNeko;
 using UnityEngine;
 
 public class PetCareUIMgr

@@ -4,7 +4,6 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Game.Interface;
 using Com.Zalsafen.Game.Logic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Game.Cfg.Dat;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
@@ -9,7 +8,6 @@ using System;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Common.Event;
-using Com.Zalsafen.Game.Helper;
 using Com.Zalsafen.Game.Tool;
 using System.Collections;
 

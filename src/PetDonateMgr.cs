@@ -4,7 +4,6 @@ using System.Xml;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.JSON;
 using System;
-using Com.Zalsafen.Common.MinDoll;
 using Com.Zalsafen.Common.Tool;
 
 public class PetDonateMgr

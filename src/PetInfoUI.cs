@@ -8,9 +8,7 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Game.Interface;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Mgr;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.UI;
 

@@ -1,6 +1,5 @@
 using System;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Errors;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Event;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Zalsafen.PetsTotem.Data.Configs;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;

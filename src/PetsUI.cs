@@ -1,4 +1,3 @@
-using Com.Zalsafen.Common.DB;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Tool;

@@ -3,15 +3,11 @@ using System.Collections;
 using Com.Zalsafen.Game.UI;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Plat;
-using JsonFx.Json;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
 using System.Collections.Generic;
-using Com.Zalsafen.Game.Model;
 using Com.Zalsafen.Common.Tool;
-using Holoville.HOTween;
-using Com.Zalsafen.Common.Plat.Module;
 
 /// <summary>
 /// Screen host for trick practice: owns the pick list (selectUI) and the training panel (trainUI),

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Com.Zalsafen.Game.Manager;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Tool;
 
 

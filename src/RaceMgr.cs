@@ -5,8 +5,6 @@ using System.Xml;
 
 using UnityEngine;
 
-using Com.Game.Data;
-using Com.Game.Module;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.Tool;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Zalsafen.Pet.Tool;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Data;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Game.Common.Tool;
 
 public class RaceShield : RaceBaseItem
 {

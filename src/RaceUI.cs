@@ -1,7 +1,6 @@
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Game.Data.Config;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
@@ -9,7 +8,6 @@ using Com.Zalsafen.Game.Tool;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Zalsafen.MuLingXingChen;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Com.Zalsafen.Common.Data;
-using Com.Zalsafen.Game.Util;
 
 /// <summary>
 /// 奔跑比赛乱入者的数据(AI或者玩家),用于设置进入比赛设置乱入者的信息

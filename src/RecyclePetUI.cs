@@ -1,4 +1,3 @@
-using Com.Zalsafen.Common.Audios;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Const;

@@ -1,4 +1,3 @@
-using Com.Zalsafen.Common.Audios;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Data;

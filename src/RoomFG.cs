@@ -320,7 +320,7 @@ public class RoomFG : YxBaseFG
             ItemBaseFG fItem = gameObj.GetComponent<ItemBaseFG>();
             if (fItem != null)
             {
-                bool bResult = fItem.CallOnDoubleTap(gesture.CovertToVector3(gesture.Selection.transform, m_MainCamera));
+                bool bResult = fItem.CallOnDoubleTap(GameTool.CovertToVector3(gesture, gesture.Selection.transform, m_MainCamera));
                 if (bResult)
                 {
                     return;

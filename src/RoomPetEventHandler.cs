@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using LSCameraTouch;
 using Com.Zalsafen.Common;
 using Com.Zalsafen.Common.Tool;
 

@@ -1,6 +1,7 @@
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 
 /// <summary>

@@ -9,12 +9,7 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Net.YNet.response;
 
-using YNet;
-using Com.Zalsafen.Game.Net.YNet;
-using Com.Zalsafen.Game.Client;
-using Net.Data;
 using Com.Zalsafen.Game.Tool;
 
 public class ShopUI : YxBaseUI

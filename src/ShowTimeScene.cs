@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.Zalsafen.Common;
 using Com.Zalsafen.Common.Const;
-using Com.Zalsafen.Common.Sound;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Mojito.PetDress;
 
 
 public class ShowTimeScene : YxBaseUI 

@@ -1,13 +1,9 @@
 using UnityEngine;
 using Com.Zalsafen.Common;
-using Com.Zalsafen.Game.Client;
 using Com.Zalsafen.Game.Manager;
-using Net.Data;
-using YNet;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Common.Factory;
-using Com.Zalsafen.Spring.Data;
 
 public class SportChooseUI : YxBaseUI
 {

@@ -4,7 +4,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Net.Data;
 using UnityEngine;
 
 public class StorageItem : YxWrapItemAttr

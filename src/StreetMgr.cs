@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using JsonFx.Json;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Dto;
@@ -14,7 +13,6 @@ using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Common.LC;
 
 
 public class StreetMgr

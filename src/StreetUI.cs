@@ -1,12 +1,9 @@
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Common.Define;
-using Com.Zalsafen.Game.Define;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Net;
 using Com.Zalsafen.Common.UI;
 
 /// <summary>

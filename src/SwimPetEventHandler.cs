@@ -1,5 +1,4 @@
 using UnityEngine;
-using LSCameraTouch;
 
 /// <summary>
 /// Uses the base handler behaviour unchanged.

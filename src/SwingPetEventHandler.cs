@@ -1,5 +1,4 @@
 using UnityEngine;
-using LSCameraTouch;
 
 public class SwingPetEventHandler : PetEventHandler
 {

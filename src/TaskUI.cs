@@ -1,15 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using Com.Zalsafen.Common;
-using Com.Zalsafen.Common.Define;
-using Com.Zalsafen.Common.Interface;
 using Com.Zalsafen.Common.Manager;
 using UnityEngine;
 using Com.Zalsafen.Game.UI;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Game.Define;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Tool;
 

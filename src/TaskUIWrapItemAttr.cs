@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Zalsafen.Game.TableData;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Sfs2X.Entities.Data;

@@ -1,12 +1,10 @@
 using Com.Zalsafen.Common.Tool;
 using UnityEngine;
-using Com.Zalsafen.Game.TableData;
 using Com.Zalsafen.Game.Tool;
 using Sfs2X.Entities.Data;
 using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Game.Event;
 
 /// <summary>
 /// Shared dialog window driven by TipMgr; it shows one TipParam at a time and hands it back to the

@@ -5,12 +5,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
-using YxFramwork.Common;
-using YxFramwork.ConstDefine;
-using YxFramwork.EventAction;
-using YxFramwork.Manager;
-using YxFramwork.Tool;
-using YxFramwork.UIFrame;
 using Debug = System.Diagnostics.Debug;
 
 /// <summary>

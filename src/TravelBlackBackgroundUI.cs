@@ -1,7 +1,3 @@
-using YxFramwork.Const;
-using YxFramwork.UIFrame;
-using YxFramwork.ConstDefine;
-using YxFramwork.Manager;
 using Com.Zalsafen.Common.UI;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using YxFramwork.UIFrame;
 
 /// <summary>
 /// Camera for the travel scene; it switches to the travel music when it starts.

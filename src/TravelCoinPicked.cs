@@ -1,6 +1,5 @@
 using UnityEngine;
 using Com.Zalsafen.Common.Const;
-using Com.Zalsafen.Common.Camera;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Tool;
 

@@ -5,7 +5,6 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Common.Resource;
 using Com.Zalsafen.Common.UI;
 
 /// <summary>

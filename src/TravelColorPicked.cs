@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Com.Zalsafen.Common.Const;
-using Com.Zalsafen.Common.Camera;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;

@@ -3,7 +3,6 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Common.Resource;
 
 /// <summary>
 /// List item for parts taken from the bag; combines on confirmation and then deducts the parts on

@@ -3,7 +3,6 @@ using UnityEngine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Tool;
-using SG;
 
 /// <summary>
 /// Every component listed here is checked in CheckEnable; ScreenRaycaster is checked too but not

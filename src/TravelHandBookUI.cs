@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Const;
-using Com.Zalsafen.Common.Network.Protocol;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Module.Buff.Monster;
-using Com.Zalsafen.Game.Module.Skill.Monster;
 using Com.Zalsafen.Game.Tool;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
-using Com.Zalsafen.Common.Network.Protocol;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Com.Zalsafen.Game.WIdget;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Const;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cfg;
 using System;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;

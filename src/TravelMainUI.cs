@@ -4,7 +4,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.WIdget;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 

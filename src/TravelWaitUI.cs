@@ -1,10 +1,5 @@
 using UnityEngine;
 using System;
-using Mogo.RPC;
-using Mogo.GameData;
-using Mogo.Util;
-using Mogo.Game;
-using Mogo.FSM;
 
 public class TravelWaitUI : YxBaseUI
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Network;
 using Com.Zalsafen.Game.Dto;
-using Com.Zalsafen.Common.Ref;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
-using Com.Zalsafen.Game.Data.Pet;
 using Com.Zalsafen.Game.Tool;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Com.Zalsafen.Game.DataStruct;
 /// <summary>
 /// One queued popup entry holding its type, item, count and optional text.
 /// </summary>

@@ -901,7 +901,7 @@ public class UserData : BaseData
                 GameBridge.yxClient.DispatchToMainThread(UserLevelChanged, level);
 				if (changed)
 				{
-					GameBridge.yxClient.DispatchToMainThread(GameBridge.logicMgr.GetLogic<TaskLogic>().FreshTaskListMainThread);
+					GameBridge.yxClient.DispatchToMainThread(new CallFunc(GameBridge.logicMgr.GetLogic<TaskLogic>().FreshTaskListMainThread));
 					if (!UserGuideMgr.i.IsGuideGoing)
 					{
                         GameBridge.yxClient.DispatchToMainThread(delegate(BaseDto a)
@@ -973,7 +973,7 @@ public class UserData : BaseData
 					GameBridge.yxClient.DispatchToMainThread(UserPowerChanged, _power);
 					if (subV < 0)
 					{
-						GameBridge.yxClient.DispatchToMainThread((param) =>
+						GameBridge.yxClient.DispatchToMainThread((object param) =>
 						{
 							DecreaseFloatTextUI.INote(1, subV);
 						});

@@ -3,8 +3,6 @@ using System.Collections;
                
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.DataStruct;
-using Com.Zalsafen.Game.Message;
 using Com.Zalsafen.Game.Tool;
 using System.Collections.Generic;
 

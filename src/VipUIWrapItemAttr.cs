@@ -1,11 +1,9 @@
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
-using Game.Common.Data;
 
 public class VipUIWrapItemAttr : YxWrapItemAttr
 {

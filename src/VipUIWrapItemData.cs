@@ -1,5 +1,4 @@
 using Com.Zalsafen.Common.UI;
-using Com.Zalsafen.Game.DataStruct;
 using Com.Zalsafen.Game.Manager;
 
 public class VipUIWrapItemData : YxWrapItemData

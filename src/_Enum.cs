@@ -50,6 +50,7 @@ public enum ClothesStyle
     MINZUDIYU = 8,//民族地域
     GAOGUAI = 9,//搞怪
     YUNDONG = 10,//运动
+    NONE = -1,//不限风格
 }
 
 /// <summary>
@@ -61,6 +62,7 @@ public enum ClothesSeason
     SpringAndAutumn = 1,//春秋
     Summer = 2,//夏
     Winter = 3,//冬
+    PINKU = -1,//不限季节
 }
 
 /// <summary>
@@ -86,6 +88,10 @@ public enum CurrencyType
     Bone = 1,//骨头
     Cash = 2, //元宝
     BoneNotBind = 3,//未绑定的骨头
+    Coin = Gold,
+    GOLD = Gold,
+    Money = Gold,
+    Null = -1,//不收费
 }
 
 public enum BuyShopItemRetType
@@ -139,7 +145,8 @@ public enum CareRobotType : byte
     None = 0, //没有自动护理
     Auto_Feed = 1,
     Auto_Pick_Exp = 2,
-    Auto_Feed_Pick = 3
+    Auto_Feed_Pick = 3,
+    Leaf = 4 //未加载
 }
 public enum FamilyLevelEnum
 {

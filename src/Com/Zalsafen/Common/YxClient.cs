@@ -318,6 +318,14 @@ namespace Com.Zalsafen.Common
             eventManager.DispatchEvent(eventType, param);
         }
 
+        /// <summary>
+        /// Several values reach the listener as one object[].
+        /// </summary>
+        public void DispatchEvent(YxEventType eventType, params object[] param)
+        {
+            eventManager.DispatchEvent(eventType, param);
+        }
+
         public void DispatchToMainThread(CallFunc call, object param = null)
         {
             // Runs at once on the main thread. Otherwise the call is queued for ExecuteMainEvents

@@ -4,12 +4,10 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Dto;
 using Com.Zalsafen.Common.Dto.Impl;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Common.Pojo;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Plat;
 using UnityEngine;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Pojo;
 
 namespace Com.Zalsafen.Common.Logic {
 	/// <summary>

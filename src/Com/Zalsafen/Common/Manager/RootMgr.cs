@@ -6,7 +6,6 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Plat;
-using Com.Zalsafen.Common.Plat.Debug;
 using Com.Zalsafen.Common.Enum;
 
 namespace Com.Zalsafen.Common.Manager

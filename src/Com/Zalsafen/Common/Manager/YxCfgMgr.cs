@@ -3,9 +3,7 @@ using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Factory;
 using System.Xml;
-using Com.Zalsafen.Common.Game;
 using Com.Zalsafen.Common.Plat;
-using Com.Zalsafen.Common.Plat.Debug;
 using Com.Zalsafen.Common.Enum;
 
 namespace Com.Zalsafen.Common.Manager

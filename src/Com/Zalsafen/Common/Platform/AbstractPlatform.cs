@@ -3,7 +3,6 @@ using Com.Zalsafen.Common.Dto.Impl;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Dto;
-using Com.Zalsafen.Common.Base.Event;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Manager;

@@ -5,7 +5,6 @@ using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Common.MiniGames;
 using Com.Zalsafen.Game.Tool;
 
 

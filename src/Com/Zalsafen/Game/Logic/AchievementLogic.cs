@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Com.Zalsafen.Common.Constant;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.UI;

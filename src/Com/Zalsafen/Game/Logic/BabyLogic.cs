@@ -1,4 +1,3 @@
-using Com.Zalsafen.Common.Constant;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Manager;

@@ -1,5 +1,4 @@
 using System.Runtime;
-using System.Runtime.Remoting.Messaging;
 using System;
 using System.Net.Sockets;
 using UnityEngine;

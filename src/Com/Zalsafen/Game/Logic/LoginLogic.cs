@@ -1,28 +1,16 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Com.Zalsafen.Common.Data.Configs;
 using Com.Zalsafen.Common.Dto;
 using Com.Zalsafen.Common.Logic;
-using Com.Zalsafen.Common.Logic.Data;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
-using com.zalsafen.helper;
-using Client = com.zalsafen.helper.Client;
-using com.zalsafen.pulgin.MachineHelper;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Logic.Data.Dto;
-using com.zalsafen.blue.comm;
 using Com.Zalsafen.Common.Dto;
-using Com.Zalsafen.Common.Logic.Data.Dto;
 using Com.Zalsafen.Common.Net;
-using Com.Zalsafen.Common.Service;
 using Com.Zalsafen.Common.Tool;
-using com.zalsafen.blue.comm;
-using com.zalsafen.helper;
-using MarsEngine;
 using Ionic.Zlib;
 
 namespace Com.Zalsafen.Game.Logic

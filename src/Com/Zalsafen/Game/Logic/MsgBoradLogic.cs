@@ -1,7 +1,6 @@
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Game.Manager;
-using com.zalsafen.blue.comm;
 using Com.Zalsafen.Common.Tool;
 using UnityEngine;
 namespace Com.Zalsafen.Game.Logic

@@ -5,9 +5,7 @@ using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Logic;
-using Com.Zalsafen.Game.Data.Dto;
 
 namespace Com.Zalsafen.Game.Logic{
     /// <summary>

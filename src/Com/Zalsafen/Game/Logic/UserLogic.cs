@@ -1,4 +1,3 @@
-using JsonFx.Json;
 using System;
 
 using Com.Zalsafen.Game.Dto;
@@ -6,12 +5,10 @@ using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Game.Enum;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.UI;
 using UnityEngine;
-using UnityEngine.Rendering;
 namespace Com.Zalsafen.Game.Logic
 {
     public class UserLogic : ABaseLogic

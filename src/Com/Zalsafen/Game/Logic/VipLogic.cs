@@ -5,7 +5,6 @@ using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Logic;
 
 namespace Com.Zalsafen.Game.Logic

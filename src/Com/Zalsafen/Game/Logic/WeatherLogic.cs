@@ -6,7 +6,6 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
-using JsonFx.Json;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Game.Dto;
 using System.Collections;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Xml;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Common.Xml;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Game.Logic;
 using UnityEngine;

@@ -8,8 +8,6 @@ using UnityEngine;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Game.Model.UI;
-using Com.Zalsafen.Game.Scene.Paint;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.UI;
 

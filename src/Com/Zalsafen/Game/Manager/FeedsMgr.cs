@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Common.Engine;
 using Com.Zalsafen.Common.Factory;
 
 namespace Com.Zalsafen.Game.Manager

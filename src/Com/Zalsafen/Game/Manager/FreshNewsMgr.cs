@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Manager;
+using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.JSON;
-using Com.Zalsafen.Common.Engine;
-using Com.Zalsafen.Common.Debug;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Game.net;
 
 
 namespace Com.Zalsafen.Game.Manager

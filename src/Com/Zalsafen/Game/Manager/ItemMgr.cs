@@ -5,7 +5,6 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Framework.Asset;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.UI;
 using UnityEngine;

@@ -4,8 +4,6 @@ using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Net;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Tool;
-using Com.Zalsafen.Framework.Asset;
-using Com.Zalsafen.Framework.Common;
 using Com.Zalsafen.Game.Data;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using com.zalsafen.pz.achievement;
 using Com.Zalsafen.Common.Data;
 
 namespace Com.Zalsafen.Game.Manager
@@ -39,8 +38,8 @@ namespace Com.Zalsafen.Game.Manager
                 var userData = UserMgr.i.MyUserData;
                 if (userData != null)
                 {
-                    if (userData.guardRobotType == Data.GuardRobotType.Auto_Pick_Coin
-                        || userData.guardRobotType == Data.GuardRobotType.Prevent_Stranger_Pick_Coin)
+                    if (userData.guardRobotType == GuardRobotType.Auto_Pick_Coin
+                        || userData.guardRobotType == GuardRobotType.Prevent_Stranger_Pick_Coin)
                     {
                         if (IsGuardRobotOverrude == false)
                         {
@@ -62,8 +61,8 @@ namespace Com.Zalsafen.Game.Manager
                 var userData = UserMgr.i.MyUserData;
                 if (userData != null)
                 {
-                    if (userData.careRobotType == Data.CareRobotType.Auto_Feed_Pick
-                        || userData.careRobotType == Data.CareRobotType.Auto_Pick_Exp)
+                    if (userData.careRobotType == CareRobotType.Auto_Feed_Pick
+                        || userData.careRobotType == CareRobotType.Auto_Pick_Exp)
                     {
                         if (IsFeedRobotOverrude == false)
                         {
@@ -84,8 +83,8 @@ namespace Com.Zalsafen.Game.Manager
                 var userData = UserMgr.i.MyUserData;
                 if (userData != null)
                 {
-                    if (userData.guardRobotType == Data.GuardRobotType.Prevent_Stranger
-                        || userData.guardRobotType == Data.GuardRobotType.Prevent_Stranger_Pick_Coin)
+                    if (userData.guardRobotType == GuardRobotType.Prevent_Stranger
+                        || userData.guardRobotType == GuardRobotType.Prevent_Stranger_Pick_Coin)
                     {
                         if (IsGuardRobotOverrude == false)
                         {
@@ -141,7 +140,7 @@ namespace Com.Zalsafen.Game.Manager
         {
             if (chargeSuccessCallBack != null)
             {
-                Tool.GameBridge.yxClient.DispatchToMainThread(delegate (Com.Zalsafen.Common.Data.BaseDto a)
+                Tool.GameBridge.yxClient.DispatchToMainThread(delegate (BaseDto a)
 				{
 					chargeSuccessCallBack(null);
 				}, null);

@@ -7,10 +7,7 @@ using Com.Zalsafen.Common.Factory;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.JSON;
-using Com.Zalsafen.Common.Engine;
-using Com.Zalsafen.Common.Debug;
 using Com.Zalsafen.Game.Data;
-using Com.Zalsafen.Game.net;
 
 
 namespace Com.Zalsafen.Game.Manager

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
-using Com.Zalsafen.Common.Interface;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Factory;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Common.Factory;
-using Com.Zalsafen.Game.JSON;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Tool;
@@ -11,8 +10,6 @@ using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.Data;
 using System;
 using System.Xml;
-using Com.Zalsafen.Game.Temp;
-using Com.Zalsafen.SFS;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Common.Enum;
 

@@ -8,18 +8,12 @@ using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.Data;
-using Com.Zalsafen.Common.Interface;
 using Com.Zalsafen.Common.Logic;
 using Com.Zalsafen.Common.Manager;
-using Com.Zalsafen.Common.Network;
-using JsonFx.Json;
 
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
-using Com.Zalsafen.Game.Network;
-using Com.Zalsafen.Game.NetProto;
-using Com.Zalsafen.Game.ServerData;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game;
 using Com.Zalsafen.Game.UI;

@@ -1,11 +1,7 @@
 using Com.Zalsafen.Common.Logic;
-using Com.Zalsafen.Common.LogRep;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Plat;
-using Com.Zalsafen.Common.PubNotice;
 using Com.Zalsafen.Common.Tool;
-using com.zalsafen.game.smartfoxserver.listener;
-using Com.Zalsafen.Common.File;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
@@ -13,10 +9,8 @@ using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Com.Zalsafen.Common.Data;
-using Com.Zalsafen.Common.Action.Struct;
 using Com.Zalsafen.Common.Action.Impl;
 using Com.Zalsafen.Common.Enum;
-using Com.Zalsafen.Common.I18N.Data;
 
 namespace Com.Zalsafen.Game.Tool
 {

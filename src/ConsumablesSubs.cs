@@ -1,0 +1,32 @@
+/// <summary>
+/// Subs of the consumable and gift items; MONEY and COIN are the gold ("60a00101") and bone
+/// ("60b00101") items of type 6.
+/// </summary>
+public enum ConsumablesSubs
+{
+    Food = 1,
+    OTHER = 3,
+    MONEY = 10,
+    COIN = 11,
+    BATH = 20,
+    BATHUP = 21,
+    BATHPET = 22,
+    BALLOON = 23,
+    LOVE_BALLOON = 24,
+    GIFT = 25,
+    BUBBLE = 26,
+    CONFETTI = 27,
+    BLESS_CARD = 28,
+    CONFETTIPET = 29,
+    LOVE_BALLOONPET = 30,
+    BUBBLEPET = 31,
+    FODDERPET = 32,
+    ANALGESIC = 33,
+    MEWREFRIGERANT = 34,
+    Goldstone = 35,
+    amulet = 36,
+    RemoveBomeEffect = 37,
+    Growth_Special_Large = 38,
+    Growth_Special_Quit = 39,
+    Growth_Special_Reset = 40,
+}

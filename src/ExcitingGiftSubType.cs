@@ -1,0 +1,7 @@
+/// <summary>
+/// Subs of the shared gift cards (GlobalConstName.BagItemTypes.GiftShare).
+/// </summary>
+public enum ExcitingGiftSubType
+{
+    Daiiy = 1,
+}

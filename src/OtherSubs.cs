@@ -1,0 +1,15 @@
+/// <summary>
+/// Subs of the other items (type 6) whose use BagLogic answers.
+/// </summary>
+public enum OtherSubs
+{
+    // a pet, e.g. "60100101"
+    Common_Use_AdoptPet = 1,
+    Common_Use_AddMaxAdoptedNumber = 30,
+    Common_Use_AddMaxMessageNumber = 31,
+    Common_Extend_BagGrid = 32,
+    Extend_WareHouse = 33,
+    Common_Prop_Use_Double_Jingyandan = 34,
+    Born_Card = 35,
+    SuperVip = 36,
+}

@@ -1,0 +1,93 @@
+/// <summary>
+/// Subs of the paint (furniture and house) items, held in bits 20-27 of an item id
+/// (ItemConstants.GetItemSubById): the 2nd and 3rd hex digits, e.g. 0x17 in the house "41700101".
+/// The street's names (HouseSep, Lamp, Doorplate, OutsidePlant, Floor) and the street house's
+/// (Fence, StreetLampColor, Plate, Plant, GroundPaint) are the same subs.
+/// </summary>
+public enum PaintSubs
+{
+    // "41600101"
+    Window = 22,
+    // "41700101"
+    House = 23,
+    // the street fence, "41800101"
+    HouseSep = 24,
+    // "41900101"
+    Lamp = 25,
+    // "41a00101"
+    Doorplate = 26,
+    // "42500101"
+    OutsidePlant = 37,
+    // "42600101"
+    Floor = 38,
+    // "42c01001"
+    TRAPEZE = 44,
+    Fence = HouseSep,
+    StreetLampColor = Lamp,
+    Plate = Doorplate,
+    Plant = OutsidePlant,
+    GroundPaint = Floor,
+    Door = 1,
+    Curtain = 2,
+    Decorate = 3,
+    Bed = 4,
+    Wallpaper = 5,
+    FloorPaper = 6,
+    WallLamp = 7,
+    Greengrocery = 8,
+    Hufu = 9,
+    HouseDoor = 10,
+    HouseWindow = 11,
+    HouseDecorate = 12,
+    Sofa = 13,
+    HousePlate = 14,
+    RoomFrame = 15,
+    PhotoAlbum = 16,
+    YardWallpaper = 17,
+    YardFloor = 18,
+    YardFence = 19,
+    YardFlower = 20,
+    Arts = 21,
+    Ball = 27,
+    Bath = 28,
+    Cabinet = 29,
+    Carpet = 30,
+    Ceiling = 31,
+    Chair = 32,
+    Drum = 33,
+    Floor2Balcony = 34,
+    HomeGround = 35,
+    HomeWall = 36,
+    HomeYardLight = 39,
+    HomeYardWood = 40,
+    HouseFloor = 41,
+    HouseFrame = 42,
+    HousePlant = 43,
+    IceFlower = 45,
+    LobbyDoor = 46,
+    Mattress = 47,
+    MsgBoard = 48,
+    PostCard = 49,
+    Poster = 50,
+    PosterWood = 51,
+    RoomHanger = 52,
+    Speaker = 53,
+    StaircaseWallpaper = 54,
+    Table = 55,
+    WindowBg = 56,
+    WindowFront = 57,
+    ADD_ACTIVE_CHANGEYARD = 58,
+    paint_bin = 59,
+    paint_box = 60,
+    paint_caoxi = 61,
+    paint_change_skin = 62,
+    paint_gift = 63,
+    paint_huajingtai = 64,
+    paint_jiadao = 65,
+    paint_patch = 66,
+    paint_rocking_chair = 67,
+    paint_rocking_horse = 68,
+    paint_shift = 69,
+    paint_stand = 70,
+    PHOTO_ALBUM = PhotoAlbum,
+}

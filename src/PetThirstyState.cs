@@ -1,0 +1,11 @@
+/// <summary>
+/// Thirst stage (DrinkState.GetStage); stages 0 and 1 are a need.
+/// </summary>
+public enum PetThirstyState
+{
+    Invalid = -1,
+    Bad = 0,
+    NotWell = 1,
+    Good = 2,
+    Full = 3,
+}

@@ -1,0 +1,410 @@
+// Stand-in for the NGUI interface kit: scroll views, spring panels, grids, tables and anchors.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Content under a clipped panel. Moving it shifts the panel's transform one way and its clip
+/// offset the other, so the clip region stays in place over the content.
+/// </summary>
+public class UIScrollView : MonoBehaviour
+{
+    public enum Movement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public delegate void OnDragNotification();
+
+    // Pixels moved by one unit of Scroll.
+    public const float scrollStep = 100f;
+
+    public Movement movement = Movement.Horizontal;
+    public bool disableDragIfFits = false;
+    public bool restrictWithinPanel = true;
+    public UIProgressBar horizontalScrollBar;
+    public OnDragNotification onDragFinished;
+
+    private UIPanel mPanel;
+
+    public UIPanel panel
+    {
+        get
+        {
+            if (mPanel == null)
+            {
+                mPanel = GetComponent<UIPanel>();
+            }
+            return mPanel;
+        }
+    }
+
+    public void MoveRelative(Vector3 relative)
+    {
+        transform.localPosition += relative;
+        UIPanel p = panel;
+        if (p != null)
+        {
+            Vector2 co = p.clipOffset;
+            co.x -= relative.x;
+            co.y -= relative.y;
+            p.clipOffset = co;
+        }
+    }
+
+    /// <summary>
+    /// Back to where the content started: no clip offset.
+    /// </summary>
+    public void ResetPosition()
+    {
+        DisableSpring();
+        UIPanel p = panel;
+        if (p != null)
+        {
+            Vector2 co = p.clipOffset;
+            MoveRelative(new Vector3(co.x, co.y, 0f));
+        }
+    }
+
+    /// <summary>
+    /// Scrolls along the movement, as the mouse wheel would: a positive delta shows the earlier
+    /// content.
+    /// </summary>
+    public void Scroll(float delta)
+    {
+        if (!enabled || !gameObject.activeInHierarchy || delta == 0f)
+        {
+            return;
+        }
+        DisableSpring();
+        if (movement == Movement.Horizontal)
+        {
+            MoveRelative(new Vector3(delta * scrollStep, 0f, 0f));
+        }
+        else
+        {
+            MoveRelative(new Vector3(0f, -delta * scrollStep, 0f));
+        }
+    }
+
+    /// <summary>
+    /// A drag on the content moves it along the movement.
+    /// </summary>
+    public void Drag(Vector2 delta)
+    {
+        if (!enabled || !gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        DisableSpring();
+        MoveRelative(movement == Movement.Horizontal ? new Vector3(delta.x, 0f, 0f) : new Vector3(0f, delta.y, 0f));
+    }
+
+    /// <summary>
+    /// Letting go of the content ends the drag.
+    /// </summary>
+    public void Press(bool pressed)
+    {
+        if (!pressed && enabled && onDragFinished != null)
+        {
+            onDragFinished();
+        }
+    }
+
+    public void DisableSpring()
+    {
+        SpringPanel[] sp = GetComponents<SpringPanel>();
+        if (sp.Length > 0)
+        {
+            sp[0].enabled = false;
+        }
+    }
+}
+
+/// <summary>
+/// Lets a drag on an item move its scroll view.
+/// </summary>
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+
+    void OnPress(bool pressed)
+    {
+        if (scrollView != null && enabled)
+        {
+            scrollView.Press(pressed);
+        }
+    }
+
+    void OnDrag(Vector2 delta)
+    {
+        if (scrollView != null && enabled)
+        {
+            scrollView.Drag(delta);
+        }
+    }
+
+    void OnScroll(float delta)
+    {
+        if (scrollView != null && enabled)
+        {
+            scrollView.Scroll(delta);
+        }
+    }
+}
+
+/// <summary>
+/// Eases a panel's position toward target, keeping the clip region in place.
+/// </summary>
+public class SpringPanel : MonoBehaviour
+{
+    public Vector3 target = Vector3.zero;
+    public float strength = 10f;
+
+    void Update()
+    {
+        Vector3 before = transform.localPosition;
+        Vector3 after = Vector3.Lerp(before, target, Mathf.Clamp01(strength * Time.deltaTime));
+        if ((after - target).sqrMagnitude < 0.01f)
+        {
+            after = target;
+            enabled = false;
+        }
+        transform.localPosition = after;
+        UIPanel[] panels = GetComponents<UIPanel>();
+        if (panels.Length > 0)
+        {
+            Vector2 co = panels[0].clipOffset;
+            co.x -= after.x - before.x;
+            co.y -= after.y - before.y;
+            panels[0].clipOffset = co;
+        }
+    }
+}
+
+/// <summary>
+/// Lays its children out in cells, line by line.
+/// </summary>
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public enum Sorting
+    {
+        None,
+        Alphabetic,
+        Horizontal,
+        Vertical,
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public Sorting sorting = Sorting.None;
+    public int maxPerLine = 0;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool hideInactive = true;
+    public bool repositionNow = false;
+
+    void Start()
+    {
+        Reposition();
+    }
+
+    void Update()
+    {
+        if (repositionNow)
+        {
+            repositionNow = false;
+            Reposition();
+        }
+    }
+
+    /// <summary>
+    /// The children in layout order.
+    /// </summary>
+    public List<Transform> GetChildList()
+    {
+        List<Transform> list = new List<Transform>();
+        Transform tf = transform;
+        for (int i = 0; i < tf.childCount; i++)
+        {
+            Transform t = tf.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf)
+            {
+                list.Add(t);
+            }
+        }
+        if (sorting == Sorting.Alphabetic)
+        {
+            NGUITools.StableSort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
+        }
+        else if (sorting == Sorting.Horizontal)
+        {
+            NGUITools.StableSort(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
+        }
+        else if (sorting == Sorting.Vertical)
+        {
+            NGUITools.StableSort(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
+        }
+        return list;
+    }
+
+    public Transform GetChild(int index)
+    {
+        List<Transform> list = GetChildList();
+        return index >= 0 && index < list.Count ? list[index] : null;
+    }
+
+    public void Reposition()
+    {
+        List<Transform> list = GetChildList();
+        int x = 0;
+        int y = 0;
+        for (int i = 0; i < list.Count; i++)
+        {
+            Transform t = list[i];
+            float z = t.localPosition.z;
+            t.localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cellWidth * x, -cellHeight * y, z)
+                : new Vector3(cellWidth * y, -cellHeight * x, z);
+            if (++x >= maxPerLine && maxPerLine > 0)
+            {
+                x = 0;
+                ++y;
+            }
+        }
+    }
+}
+
+/// <summary>
+/// Lays its children out in rows of a number of columns, each as big as its widget.
+/// </summary>
+public class UITable : MonoBehaviour
+{
+    public enum Sorting
+    {
+        None,
+        Alphabetic,
+    }
+
+    public int columns = 0;
+    public Sorting sorting = Sorting.None;
+    public Vector2 padding = Vector2.zero;
+    public bool hideInactive = true;
+    public bool repositionNow = false;
+
+    void Start()
+    {
+        Reposition();
+    }
+
+    void Update()
+    {
+        if (repositionNow)
+        {
+            repositionNow = false;
+            Reposition();
+        }
+    }
+
+    public List<Transform> GetChildList()
+    {
+        List<Transform> list = new List<Transform>();
+        Transform tf = transform;
+        for (int i = 0; i < tf.childCount; i++)
+        {
+            Transform t = tf.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf)
+            {
+                list.Add(t);
+            }
+        }
+        if (sorting == Sorting.Alphabetic)
+        {
+            NGUITools.StableSort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
+        }
+        return list;
+    }
+
+    public void Reposition()
+    {
+        List<Transform> list = GetChildList();
+        float x = 0f;
+        float y = 0f;
+        float rowHeight = 0f;
+        int col = 0;
+        for (int i = 0; i < list.Count; i++)
+        {
+            Transform t = list[i];
+            UIWidget[] w = t.GetComponents<UIWidget>();
+            float width = w.Length > 0 ? w[0].width : 0f;
+            float height = w.Length > 0 ? w[0].height : 0f;
+            t.localPosition = new Vector3(x + padding.x, y - padding.y, t.localPosition.z);
+            x += width + padding.x * 2f;
+            rowHeight = Mathf.Max(rowHeight, height + padding.y * 2f);
+            if (columns > 0 && ++col >= columns)
+            {
+                col = 0;
+                x = 0f;
+                y -= rowHeight;
+                rowHeight = 0f;
+            }
+        }
+    }
+}
+
+/// <summary>
+/// Keeps its object at a side of the camera's view.
+/// </summary>
+public class UIAnchor : MonoBehaviour
+{
+    public enum Side
+    {
+        BottomLeft,
+        Left,
+        TopLeft,
+        Top,
+        TopRight,
+        Right,
+        BottomRight,
+        Bottom,
+        Center,
+    }
+
+    // Not a placeholder child: when unset, the camera that draws the object's layer.
+    [System.NonSerialized] public Camera uiCamera = null;
+    public Side side = Side.Center;
+    public bool runOnlyOnce = true;
+
+    void Start()
+    {
+        if (uiCamera == null)
+        {
+            uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+        }
+        Update();
+    }
+
+    void Update()
+    {
+        if (uiCamera == null)
+        {
+            return;
+        }
+        float x = side == Side.BottomLeft || side == Side.Left || side == Side.TopLeft ? 0f
+            : side == Side.TopRight || side == Side.Right || side == Side.BottomRight ? 1f : 0.5f;
+        float y = side == Side.BottomLeft || side == Side.Bottom || side == Side.BottomRight ? 0f
+            : side == Side.TopLeft || side == Side.Top || side == Side.TopRight ? 1f : 0.5f;
+        Vector3 pos = uiCamera.ViewportToWorldPoint(new Vector3(x, y, 0f));
+        pos.z = transform.position.z;
+        transform.position = pos;
+        if (runOnlyOnce)
+        {
+            enabled = false;
+        }
+    }
+}

@@ -1,0 +1,399 @@
+// Stand-in for the Unity engine: placeholders for missing prefabs and scenes, and Instantiate's copy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        private const int MaxDepth = 6;
+        private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        private static bool referencesLoaded;
+
+        // A type with this simple name deriving from baseType, from any loaded assembly.
+        internal static Type FindType(string name, Type baseType)
+        {
+            string key = baseType.Name + ":" + name;
+            Type found;
+            if (types.TryGetValue(key, out found))
+            {
+                return found;
+            }
+            LoadReferences();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try
+                {
+                    all = a.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    all = e.Types;
+                }
+                foreach (Type t in all)
+                {
+                    if (t != null && t.Name == name && !t.IsGenericTypeDefinition && baseType.IsAssignableFrom(t))
+                    {
+                        found = t;
+                        break;
+                    }
+                }
+                if (found != null)
+                {
+                    break;
+                }
+            }
+            types[key] = found;
+            return found;
+        }
+
+        private static void LoadReferences()
+        {
+            if (referencesLoaded)
+            {
+                return;
+            }
+            referencesLoaded = true;
+            Assembly entry = Assembly.GetEntryAssembly();
+            if (entry != null)
+            {
+                foreach (AssemblyName n in entry.GetReferencedAssemblies())
+                {
+                    try
+                    {
+                        Assembly.Load(n);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+            try
+            {
+                Assembly.Load("Game");
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        // The game's MonoBehaviour of this name, if it has one.
+        internal static Type GameBehaviour(string name)
+        {
+            Type t = FindType(name, typeof(MonoBehaviour));
+            return t != null && !t.IsAbstract ? t : null;
+        }
+
+        // A placeholder object named name, carrying the MonoBehaviour of that name when the game has one.
+        internal static GameObject Make(string name, bool asset)
+        {
+            GameObject go = new GameObject(name, asset);
+            go.placeholder = true;
+            Type t = GameBehaviour(name);
+            if (t != null)
+            {
+                go.AddComponent(t);
+            }
+            return go;
+        }
+
+        internal static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name, parent.isAsset);
+            go.placeholder = true;
+            go.layer = parent.layer;
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        // The component type that a placeholder adds when asked for type.
+        internal static Type Concrete(Type type)
+        {
+            if (type == typeof(Renderer))
+            {
+                return typeof(MeshRenderer);
+            }
+            if (type == typeof(Collider))
+            {
+                return typeof(BoxCollider);
+            }
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
+                || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+            {
+                return null;
+            }
+            return type;
+        }
+
+        private static Component InTree(GameObject go, Type type)
+        {
+            for (Transform t = go.transform; (object)t != null && t.gameObject.placeholder; t = t.parent)
+            {
+                foreach (Component c in t.gameObject.components)
+                {
+                    if (type.IsInstanceOfType(c))
+                    {
+                        return c;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static Mesh BlankMesh(string name)
+        {
+            Mesh m = new Mesh();
+            m.name = name;
+            return m;
+        }
+
+        private static int Depth(GameObject go)
+        {
+            int n = 0;
+            for (Transform t = go.transform.parent; (object)t != null && t.gameObject.placeholder; t = t.parent)
+            {
+                n++;
+            }
+            return n;
+        }
+
+        // Fills the component's empty serialized Component and GameObject fields with placeholder
+        // children named after the field, as the missing prefab would have them.
+        internal static void Fill(Component c)
+        {
+            GameObject go = c.gameObject;
+            // The engine's own parts get the blank mesh the missing asset would have had.
+            if (c is MeshFilter && ((MeshFilter)c).sharedMesh == null)
+            {
+                ((MeshFilter)c).sharedMesh = BlankMesh(go.name);
+            }
+            if (c is SkinnedMeshRenderer && ((SkinnedMeshRenderer)c).sharedMesh == null)
+            {
+                ((SkinnedMeshRenderer)c).sharedMesh = BlankMesh(go.name);
+            }
+            if (Depth(go) >= MaxDepth)
+            {
+                return;
+            }
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    // A field hidden from the inspector could not have been wired in the prefab.
+                    if (!Cloner.Serialized(f) || f.IsDefined(typeof(HideInInspector), false))
+                    {
+                        continue;
+                    }
+                    Type ft = f.FieldType;
+                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                    {
+                        continue;
+                    }
+                    if (!Object.IsNull(f.GetValue(c) as Object))
+                    {
+                        continue;
+                    }
+                    Type concrete = ft == typeof(GameObject) ? null : Concrete(ft);
+                    if (ft != typeof(GameObject) && concrete == null)
+                    {
+                        continue;
+                    }
+                    // A reference to a kind of part that this tree already has points to that part,
+                    // as a scene wires it, instead of growing the tree without end.
+                    Component existing = typeof(MonoBehaviour).IsAssignableFrom(ft) ? InTree(go, concrete) : null;
+                    if ((object)existing != null)
+                    {
+                        f.SetValue(c, existing);
+                        continue;
+                    }
+                    GameObject child = null;
+                    foreach (Transform ct in go.transform.children)
+                    {
+                        if (ct.name == f.Name)
+                        {
+                            child = ct.gameObject;
+                            break;
+                        }
+                    }
+                    if ((object)child == null)
+                    {
+                        child = Child(go, f.Name);
+                    }
+                    f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
+                }
+            }
+        }
+    }
+
+    internal static class Cloner
+    {
+        private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        // A field the engine would keep in a prefab: public or [SerializeField], not [NonSerialized].
+        internal static bool Serialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || IsNonSerialized(f))
+            {
+                return false;
+            }
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+            {
+                return false;
+            }
+            Type ft = f.FieldType;
+            if (typeof(Delegate).IsAssignableFrom(ft) || ft.IsInterface || ft == typeof(object) || ft.IsPointer)
+            {
+                return false;
+            }
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() != typeof(List<>))
+            {
+                return false;
+            }
+            return true;
+        }
+
+#pragma warning disable SYSLIB0050
+        private static bool IsNonSerialized(FieldInfo f)
+        {
+            return f.IsNotSerialized;
+        }
+#pragma warning restore SYSLIB0050
+
+        private static bool IsStandIn(Type t)
+        {
+            string n = t.Assembly.GetName().Name;
+            return n == "UnityEngine" || n == "NGUI" || n == "FingerGestures" || n == "Plugins";
+        }
+
+        internal static Object Clone(Object original)
+        {
+            if (Object.IsNull(original))
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            Component comp = original as Component;
+            GameObject go = (object)comp != null ? comp.gameObject : original as GameObject;
+            if ((object)go == null)
+            {
+                Object o = original.CloneObject();
+                o.name = original.name + "(Clone)";
+                return o;
+            }
+            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            List<Component> sources = new List<Component>();
+            GameObject copy;
+            EngineLoop.suspend++;
+            try
+            {
+                copy = CopyTree(go, null, map, sources);
+                copy.name = go.name + "(Clone)";
+                foreach (Component src in sources)
+                {
+                    CopyFields(src, (Component)map[src], map);
+                }
+            }
+            finally
+            {
+                EngineLoop.suspend--;
+            }
+            EngineLoop.Activate(copy);
+            return (object)comp != null ? (Object)map[comp] : copy;
+        }
+
+        private static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> sources)
+        {
+            GameObject dst = new GameObject(src.name, false);
+            dst.placeholder = src.placeholder;
+            dst.layer = src.layer;
+            dst.tag = src.tag;
+            if (!src.activeSelf)
+            {
+                dst.SetActive(false);
+            }
+            map[src] = dst;
+            map[src.transform] = dst.transform;
+            dst.transform.SetParent(parent, false);
+            dst.transform.localPosition = src.transform.localPosition;
+            dst.transform.localRotation = src.transform.localRotation;
+            dst.transform.localScale = src.transform.localScale;
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed)
+                {
+                    continue;
+                }
+                Component d = EngineLoop.Add(dst, c.GetType(), false);
+                if (c is Behaviour)
+                {
+                    ((Behaviour)d).enabled = ((Behaviour)c).enabled;
+                }
+                map[c] = d;
+                sources.Add(c);
+            }
+            foreach (Transform child in src.transform.children)
+            {
+                CopyTree(child.gameObject, dst.transform, map, sources);
+            }
+            return dst;
+        }
+
+        private static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
+        {
+            for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                bool all = IsStandIn(t);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || (!all && !Serialized(f)))
+                    {
+                        continue;
+                    }
+                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                }
+            }
+        }
+
+        // Arrays and lists get their own copy; references into the copied tree point to the copies.
+        private static object Remap(object value, Dictionary<object, object> map)
+        {
+            object mapped;
+            if (value == null)
+            {
+                return null;
+            }
+            if (value is Object && map.TryGetValue(value, out mapped))
+            {
+                return mapped;
+            }
+            Array arr = value as Array;
+            if (arr != null && arr.Rank == 1)
+            {
+                Array copy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
+                for (int n = 0; n < arr.Length; n++)
+                {
+                    copy.SetValue(Remap(arr.GetValue(n), map), n);
+                }
+                return copy;
+            }
+            Type vt = value.GetType();
+            if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList copy = (IList)Activator.CreateInstance(vt);
+                foreach (object o in (IList)value)
+                {
+                    copy.Add(Remap(o, map));
+                }
+                return copy;
+            }
+            return value;
+        }
+
+        internal static object Memberwise(object o)
+        {
+            return memberwiseClone.Invoke(o, null);
+        }
+    }
+}
