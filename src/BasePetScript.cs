@@ -29,6 +29,13 @@ public class BasePetScript : MonoBehaviour
     /// Seconds between decay ticks in UpdateProp.
     /// </summary>
     private const int interval = 120;
+    /// <summary>
+    /// Bath steps for StartBathing/EndBathing: soap, water, brush; NONE when no step is running.
+    /// </summary>
+    public const int BATHE_NONE = 0;
+    public const int BATHE_WASH = 1;
+    public const int BATHE_WATER = 2;
+    public const int BATHE_BRUSH = 3;
     private int reducedClean;
     private PetData petData;
 

@@ -460,7 +460,7 @@ public class BatheUI : YxBaseUI
     }
     public void OnClickOneKeyClean()
     {
-        TipMgr.i.Confirm(LocalLang.IF_USE_ONE_KEY_SUCCESS, LocalLang.CONFIRM, SendOneKeyCleanMsg);
+        TipMgr.i.Confirm(LocalLang.IF_USE_ONE_KEY_SUCCESS, LocalLang.CONFIRM, SendOneKeyCleanMsg, null);
     }
     private void SendOneKeyCleanMsg(object obj)
     {

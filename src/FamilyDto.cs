@@ -5,6 +5,9 @@ using UnityEngine;
 
 public class FamilyDto : BaseDto
 {
+    //服务器返回数据的key
+    public const string family_data = "family_data";
+    public const string Tab_DataJson = "family_data_json";
     public int familyId = 0;
     //私聊和搜索用到的户名/昵称
     public string word = null;

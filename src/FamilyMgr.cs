@@ -35,6 +35,20 @@ public enum FamilyPowerEnum
     /// 使用家族仓库直接刷新精英通缉
     /// </summary>
     StorageRefreshGold,
+    Public_Declaration,//修改宣言
+    Upgrade,//升级家族、仓库
+    OPEN_STORAGE,//打开家族仓库
+    SET_STORAGE_LIMIT,//设置仓库容量限制
+    MODIFY_HEAD,//修改家族头像
+    Modify_Family_Name = Modify,
+    Remove_Member = BanishMem,
+    Manager_Request = ApproveJoin,
+    Dismisss_Family = Disband,
+    Manager_Position = AdjustPositionByLv,
+    Public_Notice = SetNotice,
+    Public_Msg = SendMsgBoard,
+    Transfer_Family = AdjustLeader,
+    Change_Position_Name = ModifyPosition,
 }
 
 public class FamilyMgr

@@ -1,5 +1,6 @@
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Game.Tool;
+using Ionic.Zlib;
 using NAudio.Codecs;
 using System;
 using System.IO;

@@ -678,7 +678,7 @@ public class Global : YxBaseUI
         Debuger.Exit();
     }
 
-    public void Exit(object param)
+    public void Exit(object param = null)
     {
         GameTool.Exit();
         Resources.UnloadUnusedAssets();

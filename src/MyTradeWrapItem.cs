@@ -21,11 +21,11 @@ public class MyTradeWrapItem : YxWrapItemAttr {
         // reused.
         if (mMyTradeData.myDataList != null && mMyTradeData.myDataList.Count >= 1)
         {
-            myItemUp.SetData(mMyTradeData.myDataList[0]);
+            myItemUp.SetData((TradeData)mMyTradeData.myDataList[0]);
         }
         if (mMyTradeData.myDataList != null && mMyTradeData.myDataList.Count >= 2)
         {
-            myItemDown.SetData(mMyTradeData.myDataList[1]);
+            myItemDown.SetData((TradeData)mMyTradeData.myDataList[1]);
         }
     }
 }

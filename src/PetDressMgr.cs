@@ -8,6 +8,23 @@ using Com.Zalsafen.Game.Tool;
 
 public class PetDressMgr : MonoBehaviour
 {
+    /// <summary>
+    /// Dress slots: the item subs that key the worn pieces in petDressConfig, head first.
+    /// </summary>
+    public enum DressPosId
+    {
+        HEAD_NORMAL = 1,
+        FACE = 2,
+        NECK_SURFACE = 3,
+        NECK_INCEPT = 4,
+        NECK_PENDANT = 5,
+        BACK = 6,
+        WEAR_SPECIAL = 7,
+        WEAR_WINTER = 8,
+        WEAR_SPRING = 9,
+        WEAR_SUMMER = 10,
+    }
+
     private static PetDressMgr _i;
     public GameObject asset;
     private Transform[] hips;
@@ -132,7 +149,7 @@ public class PetDressMgr : MonoBehaviour
     /// <param name="items"></param>
     /// <param name="callBack">穿戴完成回调，用于刷新宠物面板礼物值</param>
     /// <param name="isCreate">是否是新建宠物</param>
-    public void HandleDressEvent(GameObject pet, List<BagItem> items, DressCallBackDelegate callBack, object param, bool isCreate = false)
+    public void HandleDressEvent(GameObject pet, List<BagItem> items, DressCallBackDelegate callBack, object param = null, bool isCreate = false)
     {
         // Before the base model has loaded, the request is stored and replayed later by
         // FreshPetDressEvtList.

@@ -213,7 +213,7 @@ public class PetFactory
     /// <summary>
     /// 根据类型生成Pet（不带外观数据）
     /// </summary>
-    public static GameObject GeneratePetByType(int typeId, Transform tfParent = null, bool isCombine = false)
+    public static GameObject GeneratePetByType(int typeId, Transform tfParent, bool isCombine = false)
     {
         // Keeps default scale 1 and a shadow; only combining is configurable.
         return GeneratePetByType(typeId, tfParent, 1, true, isCombine);

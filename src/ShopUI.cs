@@ -90,6 +90,14 @@ public class ShopUI : YxBaseUI
     }
 
     /// <summary>
+    /// The page, type and sub keys given one by one.
+    /// </summary>
+    public static void OpenTo(params object[] param)
+    {
+        OpenTo((object)param);
+    }
+
+    /// <summary>
     /// x号装备，y号选项卡(可选)
     /// </summary>
     /// <param name="param"></param>

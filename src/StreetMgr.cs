@@ -125,8 +125,8 @@ public class StreetMgr
 
         for (int i = 0; i < streetPetsList.Count; i++)
         {
-            StreetPet ctrl = streetPetsList[i];
-            if (ctrl.m_user.userId == user.userId)
+            StreetPet streetPet = streetPetsList[i];
+            if (streetPet.m_user.userId == user.userId)
             {
                 continue;
             }
@@ -557,7 +557,7 @@ public class StreetMgr
         DebugTool.Log("[StreetMgr.EnterHome]去用户" + strUserId + "家" + nPlate);
         m_nCurrPlate = nPlate;
         mCurrHomeInfo = null;
-        StaticFunctions.VisitHome(strUserId);
+        UserMgr.i.VisitByUserId(CommonUtils.ParseInt(strUserId));
     }
     public void Exit()
     {

@@ -41,7 +41,7 @@ public class TipMgr
         }
     }
 
-    public void Alert(string title, string text, string ok, CallFunc callBack, object param, TipLevel lv = TipLevel.TIP)
+    public void Alert(string title, string text, string ok, CallFunc callBack = null, object param = null, TipLevel lv = TipLevel.TIP)
     {
         TipParam tp = new TipParam(title, text, ok, callBack, param, lv);
         AddTip(tp);
@@ -53,7 +53,7 @@ public class TipMgr
         AddTip(tp);
     }
 
-    public void Alert(string text, CallFunc callBack, object param)
+    public void Alert(string text, CallFunc callBack, object param = null)
     {
         TipParam tp = new TipParam(text);
         tp.m_OkCallFunc  = callBack;
@@ -99,7 +99,7 @@ public class TipMgr
         AddTip(tp);
     }
 
-    public void Confirm(string title, string text, string ok, CallFunc okCallBack, object okParam, string cancel, CallFunc cancelCallBack, object cancelParam, TipLevel lv = TipLevel.TIP)
+    public void Confirm(string title, string text, string ok, CallFunc okCallBack, object okParam, string cancel, CallFunc cancelCallBack = null, object cancelParam = null, TipLevel lv = TipLevel.TIP)
     {
         TipParam tp = new TipParam(title, text, ok, okCallBack, okParam, cancel, cancelCallBack, cancelParam, lv);
         AddTip(tp);

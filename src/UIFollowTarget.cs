@@ -110,7 +110,7 @@ public class UIFollowTarget : MonoBehaviour
     /// <param name="offX">相对于移动物体的偏移位置</param>
     /// <param name="offY"></param>
     /// <returns></returns>
-    public static UIFollowTarget AddToPetHead(NNPetAI petAI, GameObject goAdd, float offX, float offY)
+    public static UIFollowTarget AddToPetHead(NNPetAI petAI, GameObject goAdd, float offX = 0, float offY = 0)
     {
         // Default head offset of 5 pet units upward, with no x offset.
         return AddToPetHead(petAI, goAdd, offX, offY, 0, 5);

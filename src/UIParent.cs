@@ -212,7 +212,7 @@ public class UIParent : MonoBehaviour
 	/// <summary>
 	/// 目前此方法使用到的地方 开场动画界面  和 杀手锏动画播放 UI
 	/// </summary>
-	public static void AddUIToLayer<T>(UILayerDef layer, OpenCallBack openCall, object openParam, CloseCallBack closeCall, object closeParam) where T : YxBaseUI
+	public static void AddUIToLayer<T>(UILayerDef layer, OpenCallBack openCall, object openParam, CloseCallBack closeCall = null, object closeParam = null) where T : YxBaseUI
 	{
 		//如果单例实例是空的，则不添加任何内容
 		if (_instance == null)
@@ -297,6 +297,14 @@ public class UIParent : MonoBehaviour
 			//demo代码 根据layer参数设置UIAnchor下所有的uicamera为默认camera
 			SetUIAnchorCamera(_instance.uiCameraDic[layer], _instance.uiRecordDic[uiKey].transform);
 		}
+	}
+
+	/// <summary>
+	/// The parts of the param given one by one; the UI reads them as one object array.
+	/// </summary>
+	public static void AddUIToLayer<T>(UILayerDef layer, params object[] param) where T : YxBaseUI
+	{
+		AddUIToLayer<T>(layer, (object)param);
 	}
 
 	/// <summary>

@@ -131,7 +131,7 @@ public class YardToyBaseAI
         hash.Add("oncompleteparams", 1);
 
         iTween.MoveTo(tarPetAI.gameObject, hash);
-        NAIUtils.PlayAnim(tarPetAI, "yd_jump", 1.5f, null, onComplete: null, isWitTime: true);
+        NAIUtils.PlayAnim(tarPetAI, "yd_jump", 1.5f, null, null, true);
     }
 
     //摆荡完成了，可以开始下坠了
@@ -159,7 +159,7 @@ public class YardToyBaseAI
         hash.Add("oncompleteparams", 1);
         iTween.MoveTo(tarPetAI.gameObject, hash);
 
-        NAIUtils.PlayAnim(tarPetAI, "yd_jump", 1.5f, null, onComplete: null, isWitTime: true);
+        NAIUtils.PlayAnim(tarPetAI, "yd_jump", 1.5f, null, null, true);
     }
 
     public void EndAI()

@@ -177,6 +177,7 @@ public enum FamilyMemRequestType
 {
     Mem = 0, //族员
     Position = 1, //职位
+    LevelDown = Mem, //族员按职位降序，自己在前
 }
 
 public enum FamilyDynamicType
@@ -361,7 +362,9 @@ public enum E_TRAVEL_ITEM_SHOW_PROPERTY
     E_SOUVENIR = 1,
     E_SPECIAL_SOUVENIR_ITEM = 2,
     E_RARE_SHOP_ITEM = 3,
-    E_THEME_GOODS_ITEM = 4
+    E_THEME_GOODS_ITEM = 4,
+    E_HANDBOOK = 5,
+    E_FOODS = 6
 }
 
 public enum E_TRAVEL_EVENT_NOTICE_TYPE

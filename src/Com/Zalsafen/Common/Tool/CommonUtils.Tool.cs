@@ -530,7 +530,7 @@ namespace Com.Zalsafen.Common.Tool
             return DateTime.MinValue;
         }
 
-        public static string GetFormatDate(DateTime time, string format)
+        public static string GetFormatDate(this DateTime time, string format = "yyyy-MM-dd HH:mm:ss")
         {
             return time.ToString(format, inv);
         }

@@ -416,6 +416,14 @@ namespace Com.Zalsafen.Common.Tool
             }
         }
 
+        public static void SetActive(bool active, Transform tf)
+        {
+            if (tf != null)
+            {
+                tf.gameObject.SetActive(active);
+            }
+        }
+
         /// <summary>
         /// Every T on the object and below it, active or not, in tree order.
         /// </summary>

@@ -69,7 +69,7 @@ namespace Com.Zalsafen.Game.Logic
         /// </summary>
         /// <param name="item"></param>
         /// <param name="pet"></param>
-        public void UseDisposableBagItem(BagItem item, PetData pet)
+        public void UseDisposableBagItem(BagItem item, PetData pet = null)
         {
             BagDto dto = GameTool.GetDto<BagDto>();
             dto.msg = "bag";
@@ -419,7 +419,7 @@ namespace Com.Zalsafen.Game.Logic
             SendHTTPRequest(dto);
         }
         //道具到期消费
-        public void ItemExpire(BagItem item, object param)
+        public void ItemExpire(BagItem item, object param = null)
         {
             ShopItem shopItem = ShopMgr.i.GetData(item.sId);
             // ExtremeVIP is used as an index into ShopItem.off, so it has to fall inside that

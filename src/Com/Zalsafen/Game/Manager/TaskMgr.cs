@@ -424,7 +424,7 @@ namespace Com.Zalsafen.Game.Manager
 			UpdateTaskProgress (eActionType, nActionCount, bIsNeedAdd, strTarget);
 		}
 
-		public void UpdateTaskProgress (ETaskActionType eActionType, int nActionCount, bool bIsNeedAdd = true,
+		public void UpdateTaskProgress (ETaskActionType eActionType, int nActionCount = 1, bool bIsNeedAdd = true,
 			string strTarget = "", bool bIsTrain = false)
 		{
 			int nActionType = (int)eActionType;

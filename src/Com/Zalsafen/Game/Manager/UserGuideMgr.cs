@@ -23,6 +23,17 @@ namespace Com.Zalsafen.Game.Manager
         public CallFunc confirmCbk;
         public int nPreGuideId;
 
+        /// <summary>
+        /// Guide ids (guideRecord.nCurrentGuideID) of the item guides that go through the menu into
+        /// the feed bag and end when the item is used.
+        /// </summary>
+        public static class eUserGuidType
+        {
+            public const int BUY_COMFETTI = 3;
+            public const int GIFT = 4;
+            public const int BALLOON = 5;
+        }
+
         public UserGuideMgr()
         {
             guideStepDict = new Dictionary<int, Dictionary<int, GuideStepData>>();

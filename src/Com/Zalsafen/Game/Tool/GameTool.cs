@@ -20,7 +20,7 @@ using Com.Zalsafen.Game.UI;
 
 
 namespace Com.Zalsafen.Game.Tool{
-	public class GameTool {
+	public static class GameTool {
         private const int ZH_MIN = 0x4E00;
         private const int ZH_MAX = 0x9FA5;
 
@@ -364,7 +364,7 @@ namespace Com.Zalsafen.Game.Tool{
 			return null;
 		}
 		
-		public static void SetBtnLabelTxt(GameObject obj, string strText) {
+		public static void SetBtnLabelTxt(this GameObject obj, string strText) {
 			UILabel lab = GetBtnLabel(obj);
 			if(null != lab){
 				lab.text = strText;
@@ -673,7 +673,7 @@ namespace Com.Zalsafen.Game.Tool{
 		/// </summary>
 		/// <returns>The fbx path by item identifier.</returns>
 		/// <param name="itemId">Item identifier.</param>
-		public static string GetFbxPathByItemId(string itemId){
+		public static string GetFbxPathByItemId(this string itemId){
 			// The model path is the resource folder for the item type plus a model id. Paint items
 			// always use the configured fbxId. Other items use it only when it is set and not "0",
 			// and otherwise fall back to the item id itself.
@@ -960,7 +960,7 @@ namespace Com.Zalsafen.Game.Tool{
 		/// Depth-first search that checks root itself first and returns the first transform with a
 		/// matching name.
 		/// </summary>
-		public static Transform FindTransformInChildren(Transform root, string target){
+		public static Transform FindTransformInChildren(this Transform root, string target){
 			if(null == root)
 				return null;
 			

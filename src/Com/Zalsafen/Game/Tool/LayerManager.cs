@@ -85,7 +85,7 @@ namespace Com.Zalsafen.Game.Tool
 
     public class NNPetAIUtils
     {
-        public static void RunToTargetPosition(NNPetAI petAI, Vector3 tarPos, CallFunc callBack, object param)
+        public static void RunToTargetPosition(NNPetAI petAI, Vector3 tarPos, CallFunc callBack, object param = null)
         {
             if (null == petAI)
             {
