@@ -106,9 +106,17 @@ public class BaseDto
         get { return RetVal == "2"; }
     }
 
+    /// <summary>
+    /// An answer other than ret_val "0". A dto not answered (made by the client itself, as
+    /// LoginUI.OnClickRegisterOK hands one to LoadUI) is neither a success nor a failure.
+    /// </summary>
     public bool IsFail
     {
-        get { return !IsSuccess; }
+        get
+        {
+            string ret = RetVal;
+            return !string.IsNullOrEmpty(ret) && ret != "0";
+        }
     }
 
     /// <summary>

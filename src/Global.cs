@@ -53,6 +53,8 @@ public class Global : YxBaseUI
         // Kept across scene loads so the timers, the network pump and the native callback target
         // keep running.
         DontDestroyOnLoad(this);
+        // The scene switcher that StateManager.GetInstance() hands out lives on this object.
+        gameObject.AddComponent<StateManager>();
 
         DebugTool.Init();
 

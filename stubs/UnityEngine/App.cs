@@ -256,8 +256,18 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace ?? "");
-            Console.WriteLine(exception.StackTrace);
+            // The engine's own reflective calling frames are left out of the trace.
+            StringBuilder trace = new StringBuilder();
+            foreach (string line in (exception.StackTrace ?? "").Split('\n'))
+            {
+                if (line.Contains("System.Reflection.") || line.Contains("InvokeStub_"))
+                {
+                    continue;
+                }
+                trace.Append(line.TrimEnd('\r')).Append('\n');
+            }
+            Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, trace.ToString());
+            Console.Write(trace.ToString());
         }
     }
 

@@ -40,7 +40,7 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
-        // Text from the Resources folder; a missing prefab is a placeholder; other assets are blank.
+        // Text from the Resources folder (null when missing); a missing prefab is a placeholder; other assets are blank.
         public static Object Load(string path, Type systemTypeInstance)
         {
             string key = systemTypeInstance.Name + ":" + path;
@@ -59,7 +59,7 @@ namespace UnityEngine
                 {
                     o = Placeholders.Make(LastPart(path), true);
                 }
-                else if (typeof(Object).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract && !typeof(Component).IsAssignableFrom(systemTypeInstance))
+                else if (typeof(Object).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract && !typeof(Component).IsAssignableFrom(systemTypeInstance) && systemTypeInstance != typeof(TextAsset))
                 {
                     o = (Object)Activator.CreateInstance(systemTypeInstance, true);
                     o.name = LastPart(path);

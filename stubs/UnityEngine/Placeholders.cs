@@ -9,6 +9,9 @@ namespace UnityEngine
     internal static class Placeholders
     {
         private const int MaxDepth = 6;
+        // Entries of a missing prefab's array of parts: enough for the highest fixed index that
+        // the game reads from such an array (10).
+        private const int ArrayLength = 11;
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         private static bool referencesLoaded;
 
@@ -174,6 +177,13 @@ namespace UnityEngine
             {
                 ((SkinnedMeshRenderer)c).sharedMesh = BlankMesh(go.name);
             }
+            // And the blank material of the missing asset.
+            if (c is Renderer && ((Renderer)c).sharedMaterial == null)
+            {
+                Material m = new Material(Shader.Find("Diffuse"));
+                m.name = go.name;
+                ((Renderer)c).sharedMaterial = m;
+            }
             if (Depth(go) >= MaxDepth)
             {
                 return;
@@ -188,8 +198,28 @@ namespace UnityEngine
                         continue;
                     }
                     Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1 && FillArray(c, f))
+                    {
+                        continue;
+                    }
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
                     {
+                        // As the engine loads a prefab: its lists and texts are empty, never null.
+                        if (f.GetValue(c) == null)
+                        {
+                            if (ft.IsArray && ft.GetArrayRank() == 1)
+                            {
+                                f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                            }
+                            else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                            {
+                                f.SetValue(c, Activator.CreateInstance(ft));
+                            }
+                            else if (ft == typeof(string))
+                            {
+                                f.SetValue(c, "");
+                            }
+                        }
                         continue;
                     }
                     if (!Object.IsNull(f.GetValue(c) as Object))
@@ -225,6 +255,45 @@ namespace UnityEngine
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
+        }
+
+        // An empty array of parts gets placeholder children named "field[n]", as the missing
+        // prefab's list would have them; false for an array of anything else.
+        private static bool FillArray(Component c, FieldInfo f)
+        {
+            Type et = f.FieldType.GetElementType();
+            Type concrete = et == typeof(GameObject) ? null : Concrete(et);
+            if (et != typeof(GameObject) && concrete == null)
+            {
+                return false;
+            }
+            Array arr = f.GetValue(c) as Array;
+            if (arr != null && arr.Length > 0)
+            {
+                return true;
+            }
+            GameObject go = c.gameObject;
+            arr = Array.CreateInstance(et, ArrayLength);
+            for (int n = 0; n < ArrayLength; n++)
+            {
+                string name = f.Name + "[" + n + "]";
+                GameObject child = null;
+                foreach (Transform ct in go.transform.children)
+                {
+                    if (ct.name == name)
+                    {
+                        child = ct.gameObject;
+                        break;
+                    }
+                }
+                if ((object)child == null)
+                {
+                    child = Child(go, name);
+                }
+                arr.SetValue(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete), n);
+            }
+            f.SetValue(c, arr);
+            return true;
         }
     }
 

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+// Runs the game as the start does: the server stand-in on the ports that the settings name, the
+// scene "Global", and the frame loop; the game's log is kept for the tests to read.
+public static class GameRun
+{
+    private static StringWriter log;
+    private static GameServer.Server server;
+
+    // LoadUI as the first frames left it, before the loading step moves on.
+    public static LoadUI loadUI;
+    public static Transform loadUIParent;
+    public static string loadUILabel;
+
+    public static string Log { get { lock (log) { return log.ToString(); } } }
+
+    public static void Boot()
+    {
+        if (server != null)
+        {
+            return;
+        }
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        log = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(log));
+        server = new GameServer.Server();
+        server.Start(18080, 18081);
+        Application.LoadLevel("Global");
+        Frames(45);
+        loadUI = UnityEngine.Object.FindObjectsOfType<LoadUI>().FirstOrDefault();
+        loadUIParent = loadUI == null ? null : loadUI.transform.parent;
+        loadUILabel = loadUI == null ? null : loadUI.lab.text;
+    }
+
+    public static void Frames(int count)
+    {
+        for (int n = 0; n < count; n++)
+        {
+            EngineLoop.Step(1f / 30f);
+        }
+    }
+
+    // Steps frames, giving the network its real time, until the condition holds (at most 20 s).
+    public static bool Until(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (!done())
+        {
+            if (DateTime.Now > end)
+            {
+                return false;
+            }
+            EngineLoop.Step(1f / 30f);
+            Thread.Sleep(5);
+        }
+        return true;
+    }
+}
