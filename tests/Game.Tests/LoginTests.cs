@@ -1,0 +1,95 @@
+using System.Reflection;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The login job against the server stand-in: an account registered from LoginUI reaches MainUI with
+// the user data the server gave; once it has a name and password, a wrong password shows
+// LoginAction's failure text and the right one signs in again.
+public class LoginTests
+{
+    private static string Label(object ui, string field)
+    {
+        FieldInfo info = ui.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        return ((UILabel)info.GetValue(ui)).text;
+    }
+
+    private static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
+    private static void ClickTipOK()
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
+        GameRun.Frames(2);
+    }
+
+    [Fact]
+    public void RegisterThenSignInReachesMainUI()
+    {
+        GameRun.Boot();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null));
+        GameRun.Frames(5);
+        LoginUI login = UIParent.GetUI<LoginUI>();
+
+        // "New account" is clicked as NGUI delivers it, through the game's YxUIButton.
+        GameObject btnNew = new GameObject("btnNew");
+        YxUIButton button = btnNew.AddComponent<YxUIButton>();
+        button.onClickCallBack = new EventDelegate(login, "OnClickBtnNew");
+        UICamera.Notify(btnNew, "OnClick", null);
+        GameRun.Frames(2);
+        Assert.True(login.tfNewAcount.gameObject.activeSelf);
+
+        login.inputNewNickName.value = "Tester";
+        login.toggleNewMale.value = true;
+        login.OnToggleNewMale();
+        login.OnClickNewConfirm();
+        Assert.True(GameRun.Until(() => login.tfRegisterEnd.gameObject.activeSelf));
+        string plate = login.lblPlateVal.text;
+        login.OnClickRegisterOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null));
+        GameRun.Frames(30);
+        Assert.Equal(plate, UserMgr.i.MyUserId.ToString());
+        Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
+        Assert.Equal("1000", Label(MainUI.i.userUI, "gold"));
+        Assert.NotEmpty(PetDataMgr.i.GetPetDataByUserId(UserMgr.i.MyUserId));
+
+        // A guest binds a name and password on switching account, and is signed out.
+        MainUI.i.OnClickSetting();
+        Assert.True(GameRun.Until(() => SettingUI.i != null));
+        SettingUI.i.OnClickSwitchAccount();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+        GameRun.Frames(2);
+        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+        bind.inputBindAccount.value = "tester01";
+        bind.inputBindPsw.value = "secret1";
+        bind.inputBindPswRepeat.value = "secret1";
+        bind.inputBindEmail.value = "tester01@example.com";
+        bind.OnClickBtnBindOk();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
+        GameRun.Frames(5);
+
+        login = UIParent.GetUI<LoginUI>();
+        login.OnClickBtnExist();
+        login.inputAccount.value = "tester01";
+        login.inputPWD.value = "wrong99";
+        login.OnClickBtnLogin();
+        Assert.True(GameRun.Until(() => Tip() != null));
+        Assert.Equal(LocalLang.LOGIN_FAIL, Tip().m_lblText.text);
+        ClickTipOK();
+
+        login.inputPWD.value = "secret1";
+        login.OnClickBtnLogin();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null));
+        GameRun.Frames(30);
+        Assert.Equal(plate, UserMgr.i.MyUserId.ToString());
+        Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
+    }
+}
