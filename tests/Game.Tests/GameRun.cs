@@ -14,6 +14,7 @@ public static class GameRun
     // LoadUI as the first frames left it, before the loading step moves on.
     public static LoadUI loadUI;
     public static Transform loadUIParent;
+    public static Transform uiParent;
     public static string loadUILabel;
 
     public static string Log { get { lock (log) { return log.ToString(); } } }
@@ -34,6 +35,7 @@ public static class GameRun
         Frames(45);
         loadUI = UnityEngine.Object.FindObjectsOfType<LoadUI>().FirstOrDefault();
         loadUIParent = loadUI == null ? null : loadUI.transform.parent;
+        uiParent = Global.i.uiParent.transform;
         loadUILabel = loadUI == null ? null : loadUI.lab.text;
     }
 

@@ -17,7 +17,7 @@ public class StartTests
 
         Assert.NotNull(GameRun.loadUI);
         Assert.Equal("LayerTop", GameRun.loadUIParent.name);
-        Assert.Same(Global.i.uiParent.transform, GameRun.loadUIParent.parent);
+        Assert.Same(GameRun.uiParent, GameRun.loadUIParent.parent);
         Assert.EndsWith("%", GameRun.loadUILabel);
     }
 }
