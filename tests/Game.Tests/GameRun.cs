@@ -16,6 +16,7 @@ public static class GameRun
     public static Transform loadUIParent;
     public static Transform uiParent;
     public static string loadUILabel;
+    public static float loadUIFill;
 
     public static string Log { get { lock (log) { return log.ToString(); } } }
 
@@ -34,9 +35,11 @@ public static class GameRun
         Application.LoadLevel("Global");
         Frames(45);
         loadUI = UnityEngine.Object.FindObjectsOfType<LoadUI>().FirstOrDefault();
+        Until(() => loadUI == null || loadUI.lab.text != "0%");
         loadUIParent = loadUI == null ? null : loadUI.transform.parent;
         uiParent = Global.i.uiParent.transform;
         loadUILabel = loadUI == null ? null : loadUI.lab.text;
+        loadUIFill = loadUI == null ? -1f : loadUI.loadProgressBg.fillAmount;
     }
 
     public static void Frames(int count)

@@ -1,7 +1,7 @@
 using Xunit;
 
 // The start's job: the scene "Global" runs the game's own setup, its timers and coroutines, and
-// opens LoadUI on UIParent's top layer with its label set.
+// opens LoadUI on UIParent's top layer, its label showing the progress bar's fill.
 public class StartTests
 {
     [Fact]
@@ -18,6 +18,6 @@ public class StartTests
         Assert.NotNull(GameRun.loadUI);
         Assert.Equal("LayerTop", GameRun.loadUIParent.name);
         Assert.Same(GameRun.uiParent, GameRun.loadUIParent.parent);
-        Assert.EndsWith("%", GameRun.loadUILabel);
+        Assert.Equal((int)(GameRun.loadUIFill * 100) + "%", GameRun.loadUILabel);
     }
 }
