@@ -55,6 +55,10 @@ public class Global : YxBaseUI
         DontDestroyOnLoad(this);
         // The scene switcher that StateManager.GetInstance() hands out lives on this object.
         gameObject.AddComponent<StateManager>();
+        // The scene's keeper of the current camera and the item tiers; it re-parents itself under this.
+        Instantiate(Resources.Load("GlobalParameters"));
+        // The wait overlay that the screens find under the UI root, hidden until a wait.
+        WaitUI.i.SetShow(false);
 
         DebugTool.Init();
 

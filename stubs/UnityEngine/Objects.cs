@@ -345,6 +345,16 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             Collect(this, list, includeInactive);
+            // A placeholder asked for an engine part it lacks has the one GetComponent gives, as
+            // the missing asset had it.
+            if (list.Count == 0 && placeholder && !destroyed && typeof(T).Assembly == typeof(Object).Assembly)
+            {
+                T part = GetComponent<T>();
+                if (part != null)
+                {
+                    list.Add(part);
+                }
+            }
             return list.ToArray();
         }
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -197,8 +198,11 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    // A field that the game's own code sets is its runtime state, which the prefab
+                    // leaves empty.
+                    bool set = SetByCode(f);
                     Type ft = f.FieldType;
-                    if (ft.IsArray && ft.GetArrayRank() == 1 && FillArray(c, f))
+                    if (ft.IsArray && ft.GetArrayRank() == 1 && !set && FillArray(c, f))
                     {
                         continue;
                     }
@@ -222,7 +226,7 @@ namespace UnityEngine
                         }
                         continue;
                     }
-                    if (!Object.IsNull(f.GetValue(c) as Object))
+                    if (set || !Object.IsNull(f.GetValue(c) as Object))
                     {
                         continue;
                     }
@@ -255,6 +259,110 @@ namespace UnityEngine
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
+        }
+
+        // The fields that some method (not a constructor) of their assembly stores a value other
+        // than null to, read once from the methods' IL.
+        private static readonly Dictionary<Assembly, HashSet<FieldInfo>> storedFields = new Dictionary<Assembly, HashSet<FieldInfo>>();
+        private static Dictionary<short, OpCode> opCodes;
+
+        private static bool SetByCode(FieldInfo f)
+        {
+            Assembly a = f.DeclaringType.Assembly;
+            HashSet<FieldInfo> set;
+            if (!storedFields.TryGetValue(a, out set))
+            {
+                set = StoredFields(a);
+                storedFields[a] = set;
+            }
+            return set.Contains(f);
+        }
+
+        private static HashSet<FieldInfo> StoredFields(Assembly a)
+        {
+            if (opCodes == null)
+            {
+                opCodes = new Dictionary<short, OpCode>();
+                foreach (FieldInfo o in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+                {
+                    OpCode op = (OpCode)o.GetValue(null);
+                    opCodes[op.Value] = op;
+                }
+            }
+            HashSet<FieldInfo> set = new HashSet<FieldInfo>();
+            Type[] types;
+            try
+            {
+                types = a.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (Type t in types)
+            {
+                if (t == null)
+                {
+                    continue;
+                }
+                foreach (MethodInfo m in t.GetMethods(all))
+                {
+                    MethodBody body = m.GetMethodBody();
+                    byte[] il = body == null ? null : body.GetILAsByteArray();
+                    if (il == null)
+                    {
+                        continue;
+                    }
+                    OpCode prev = OpCodes.Nop;
+                    for (int n = 0; n < il.Length;)
+                    {
+                        short code = il[n] == 0xFE ? (short)(0xFE00 | il[n + 1]) : il[n];
+                        n += il[n] == 0xFE ? 2 : 1;
+                        OpCode op;
+                        if (!opCodes.TryGetValue(code, out op))
+                        {
+                            break;
+                        }
+                        if (op == OpCodes.Stfld && prev != OpCodes.Ldnull)
+                        {
+                            try
+                            {
+                                set.Add(m.Module.ResolveField(BitConverter.ToInt32(il, n),
+                                    t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null));
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                        switch (op.OperandType)
+                        {
+                            case OperandType.InlineNone:
+                                break;
+                            case OperandType.ShortInlineBrTarget:
+                            case OperandType.ShortInlineI:
+                            case OperandType.ShortInlineVar:
+                                n += 1;
+                                break;
+                            case OperandType.InlineVar:
+                                n += 2;
+                                break;
+                            case OperandType.InlineI8:
+                            case OperandType.InlineR:
+                                n += 8;
+                                break;
+                            case OperandType.InlineSwitch:
+                                n += 4 + 4 * BitConverter.ToInt32(il, n);
+                                break;
+                            default:
+                                n += 4;
+                                break;
+                        }
+                        prev = op;
+                    }
+                }
+            }
+            return set;
         }
 
         // An empty array of parts gets placeholder children named "field[n]", as the missing

@@ -1,4 +1,3 @@
-using System;
 using Com.Zalsafen.Game.Manager;
 using HTMLEngine.NGUI;
 using UnityEngine;
@@ -89,31 +88,35 @@ public class PluginPathTests
         }
     }
 
-    // The trapeze's end: after the last swing the yard toy's AI drops the pet to the ground with
-    // iTween.MoveTo, whose oncomplete (OnFallComplete, sent to the toy) ends the ride. The run and
-    // jump before it can't be reached: no scene load places GlobalParameters, so the house makes
-    // no pet, and the AI tables lack the run's "move" behavior and the jump's "humer" state. So
-    // PetAICtrl makes the pet (a new account's pet has no type yet, which the house skips), the
-    // ride begins with the toy's tap (its run stops there), and the swing's completions are sent
-    // as the swing's iTween sends them.
+    // A yard toy's ride as the game plays it with the pet that the house places once the new
+    // player has chosen it: the trapeze's tap runs the pet to the toy, iTween.MoveTo jumps it up
+    // (oncomplete OnJumpComplete puts it on the swing), and after the swings iTween.MoveTo drops it
+    // to the jump point, whose oncomplete (OnFallComplete) ends the ride.
     [Fact]
     public void TrapezeFallMovesThePetByITween()
     {
         bool signedIn = SignIn();
-        NNPetAI pet = PetAICtrl.i.CurrPetAI;
-        if (pet == null)
+        if (PetAICtrl.i.CurrPetAI == null)
         {
-            PetAICtrl.i.InitAtSittingRoom();
-            pet = PetAICtrl.i.GenPet(UserMgr.i.MyUserData.m_MainPetData);
-            PetAICtrl.i.CurrPetAI = pet;
+            Assert.True(GameRun.Until(() => PetChooseUI.i != null && PetChooseUI.i.wrapContent.data.type != 0));
+            PetChooseUI choose = PetChooseUI.i;
+            choose.OnClickAdopt(choose.wrapContent.data);
+            choose.inputPetsName.value = "Rex";
+            choose.toggleBoy.value = true;
+            choose.OnToggleBoy();
+            choose.OnClickPetsBtnOK();
+            Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
         }
-        pet.transform.position = new Vector3(-60f, 0f, -200f);
+        NNPetAI pet = PetAICtrl.i.CurrPetAI;
+        House.i.EnterYard();
+        GameRun.Frames(5);
 
-        // The yard trapeze "42c01001" (paint type 4, sub TRAPEZE 44) and its swing.
+        // The yard trapeze "42c01001" (paint type 4, sub TRAPEZE 44), 60 high, beside the pet.
         GameObject toy = new GameObject("42c01001");
-        toy.transform.position = new Vector3(100f, 0f, 50f);
-        GameObject swing = new GameObject("trapeze_swing");
-        swing.transform.parent = toy.transform;
+        toy.transform.parent = House.i.yardPaintTier;
+        toy.transform.localPosition = new Vector3(pet.transform.localPosition.x + 100f, 0f, pet.transform.localPosition.z);
+        Transform swing = new GameObject("trapeze_swing").transform;
+        swing.parent = toy.transform;
         PaintItemSrc paint = toy.AddComponent<PaintItemSrc>();
         paint.data = new BagItem();
         paint.data.sId = "42c01001";
@@ -121,29 +124,16 @@ public class PluginPathTests
         paint.data.std = new StdItem();
         paint.data.std.sId = "42c01001";
         paint.data.std.nId = 0x42c01001;
+        paint.data.std.paintHeight = 60;
 
-        try
-        {
-            paint.CallOnTap();
-        }
-        catch (NullReferenceException)
-        {
-            // The run to the toy: see above.
-        }
+        paint.CallOnTap();
         Assert.True(paint.IsUsed);
         Assert.True(pet.IsPlayInYard);
+        Assert.True(GameRun.Until(() => pet.transform.parent == swing));
+        Assert.True(pet.transform.position.y > 30f);
 
-        for (int n = 0; n < 8; n++)
-        {
-            toy.SendMessage("SwingComplelte", swing);
-        }
-        GameRun.Frames(3);
-        Assert.True(Vector3.Distance(new Vector3(100f, 0f, 50f), pet.transform.position) > 100f);
-        Assert.True(paint.IsUsed);
-
-        GameRun.Frames(15);
-        Assert.True(Vector3.Distance(new Vector3(100f, 0f, 50f), pet.transform.position) < 0.01f);
-        Assert.False(paint.IsUsed);
+        Assert.True(GameRun.Until(() => !paint.IsUsed));
+        Assert.True(Vector3.Distance(toy.transform.position, pet.transform.position) < 0.01f);
         Assert.False(pet.IsPlayInYard);
         UnityEngine.Object.Destroy(toy);
         if (signedIn)
