@@ -15,8 +15,6 @@ using Com.Zalsafen.Game.Manager;
 /// </summary>
 public class PetData : YxWrapItemData
 {
-    public const string KEY_PREFIX = "pet_";
-
     #region 基本信息
     public int m_PetId;
     public string m_UserId;
@@ -136,11 +134,12 @@ public class PetData : YxWrapItemData
     }
 
     /// <summary>
-    /// Name of the pet's object and key of its AI, "pet_" and the id (PetDataMgr.PetKeyToPetId).
+    /// Name of the pet's object and key of its AI: the owner's user id, "_" and the pet's id
+    /// (PetAICtrl.IsMyPet reads the first, PetDataMgr.PetKeyToPetId the second).
     /// </summary>
     public string PetKey
     {
-        get { return KEY_PREFIX + m_PetId; }
+        get { return m_UserId + "_" + m_PetId; }
     }
 
     public bool IsMy

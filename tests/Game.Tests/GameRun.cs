@@ -42,6 +42,45 @@ public static class GameRun
         loadUIFill = loadUI == null ? -1f : loadUI.loadProgressBg.fillAmount;
     }
 
+    // The player that the tests share: a guest registered from LoginUI ("New account") who chose the
+    // first pet in PetChooseUI, at MainUI. Registered once; each test starts and ends at MainUI.
+    public static string plate;
+
+    public static void Player()
+    {
+        Boot();
+        if (plate != null)
+        {
+            return;
+        }
+        Until(() => UIParent.GetUI<LoginUI>() != null);
+        Frames(5);
+        LoginUI login = UIParent.GetUI<LoginUI>();
+        // "New account" is clicked as NGUI delivers it, through the game's YxUIButton.
+        GameObject btnNew = new GameObject("btnNew");
+        YxUIButton button = btnNew.AddComponent<YxUIButton>();
+        button.onClickCallBack = new EventDelegate(login, "OnClickBtnNew");
+        UICamera.Notify(btnNew, "OnClick", null);
+        Frames(2);
+        login.inputNewNickName.value = "Tester";
+        login.toggleNewMale.value = true;
+        login.OnToggleNewMale();
+        login.OnClickNewConfirm();
+        Until(() => login.tfRegisterEnd.gameObject.activeSelf);
+        plate = login.lblPlateVal.text;
+        login.OnClickRegisterOK();
+        Until(() => PetChooseUI.i != null);
+        Frames(5);
+        PetChooseUI choose = PetChooseUI.i;
+        choose.OnClickAdopt(choose.wrapContent.data);
+        choose.inputPetsName.value = "Rex";
+        choose.toggleBoy.value = true;
+        choose.OnToggleBoy();
+        choose.OnClickPetsBtnOK();
+        Until(() => UIParent.GetUI<PetChooseUI>() == null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame);
+        Frames(30);
+    }
+
     public static void Frames(int count)
     {
         for (int n = 0; n < count; n++)

@@ -3,8 +3,8 @@ using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
-// The login job against the server stand-in: an account registered from LoginUI reaches MainUI with
-// the user data the server gave; once it has a name and password, a wrong password shows
+// The login job against the server stand-in: the shared player, registered from LoginUI, is at MainUI
+// with the user data the server gave; once it has a name and password, a wrong password shows
 // LoginAction's failure text and the right one signs in again.
 public class LoginTests
 {
@@ -32,28 +32,10 @@ public class LoginTests
     [Fact]
     public void RegisterThenSignInReachesMainUI()
     {
-        GameRun.Boot();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null));
-        GameRun.Frames(5);
-        LoginUI login = UIParent.GetUI<LoginUI>();
-
-        // "New account" is clicked as NGUI delivers it, through the game's YxUIButton.
-        GameObject btnNew = new GameObject("btnNew");
-        YxUIButton button = btnNew.AddComponent<YxUIButton>();
-        button.onClickCallBack = new EventDelegate(login, "OnClickBtnNew");
-        UICamera.Notify(btnNew, "OnClick", null);
-        GameRun.Frames(2);
-        Assert.True(login.tfNewAcount.gameObject.activeSelf);
-
-        login.inputNewNickName.value = "Tester";
-        login.toggleNewMale.value = true;
-        login.OnToggleNewMale();
-        login.OnClickNewConfirm();
-        Assert.True(GameRun.Until(() => login.tfRegisterEnd.gameObject.activeSelf));
-        string plate = login.lblPlateVal.text;
-        login.OnClickRegisterOK();
+        // The shared player: a guest registered from LoginUI ("New account") who chose a pet.
+        GameRun.Player();
         Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null));
-        GameRun.Frames(30);
+        string plate = GameRun.plate;
         Assert.Equal(plate, UserMgr.i.MyUserId.ToString());
         Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
         Assert.Equal("1000", Label(MainUI.i.userUI, "gold"));
@@ -76,7 +58,7 @@ public class LoginTests
         Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
         GameRun.Frames(5);
 
-        login = UIParent.GetUI<LoginUI>();
+        LoginUI login = UIParent.GetUI<LoginUI>();
         login.OnClickBtnExist();
         login.inputAccount.value = "tester01";
         login.inputPWD.value = "wrong99";
