@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using UnityEngine;
 
@@ -9,7 +11,7 @@ using UnityEngine;
 public static class GameRun
 {
     private static StringWriter log;
-    private static GameServer.Server server;
+    public static GameServer.Server server;
 
     // LoadUI as the first frames left it, before the loading step moves on.
     public static LoadUI loadUI;
@@ -79,6 +81,33 @@ public static class GameRun
         choose.OnClickPetsBtnOK();
         Until(() => UIParent.GetUI<PetChooseUI>() == null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame);
         Frames(30);
+    }
+
+    // Another player, who talks to the server stand-in as the game does, without a client of its own.
+    public sealed class Other
+    {
+        public int userId;
+        public string loginRand;
+
+        // A guest registered with the nick, who chose a pet of the type.
+        public Other(string nick, int petType)
+        {
+            JsonObject login = GameRun.Send("{\"msg\":\"login\",\"cmd\":\"2\",\"nick_name\":\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes(nick)) + "\",\"user_gender\":1}");
+            userId = int.Parse(login["login_data"]["user_id"].GetValue<string>());
+            loginRand = login["login_data"]["login_rand"].GetValue<string>();
+            Send("pets", "2", "\"type\":" + petType + ",\"pets_sex\":1,\"pets_name\":\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes(nick)) + "\"");
+        }
+
+        // A request with this player's cookies; fields is the rest of the JSON object's members.
+        public JsonObject Send(string msg, string cmd, string fields = null)
+        {
+            return GameRun.Send("{\"msg\":\"" + msg + "\",\"cmd\":\"" + cmd + "\",\"cookie_data\":{\"cookie_user_id\":\"" + userId + "\",\"cookie_login_rand\":\"" + loginRand + "\"}" + (string.IsNullOrEmpty(fields) ? "" : "," + fields) + "}");
+        }
+    }
+
+    public static JsonObject Send(string json)
+    {
+        return server.data.Answer((JsonObject)JsonNode.Parse(json), "");
     }
 
     public static void Frames(int count)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
@@ -40,6 +41,9 @@ public class LoginTests
         Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
         Assert.Equal("1000", Label(MainUI.i.userUI, "gold"));
         Assert.NotEmpty(PetDataMgr.i.GetPetDataByUserId(UserMgr.i.MyUserId));
+        // Another player, registered as the game does, is seen by the server with the pet chosen.
+        GameRun.Other other = new GameRun.Other("Other", 1);
+        Assert.Equal("1", other.Send("pets", "1", "\"t_user_id\":" + other.userId)["pets_data"].AsObject().First().Value["type"].ToString());
 
         // A guest binds a name and password on switching account, and is signed out.
         MainUI.i.OnClickSetting();
