@@ -14,7 +14,48 @@ namespace UnityEngine
         // the game reads from such an array (10).
         private const int ArrayLength = 11;
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        private static readonly Dictionary<string, List<string[]>> data = new Dictionary<string, List<string[]>>();
         private static bool referencesLoaded;
+
+        // The lines of the engine's data file engine/name.txt kept with the resources, split into
+        // words; '#' starts a comment.
+        internal static List<string[]> Data(string name)
+        {
+            List<string[]> lines;
+            if (data.TryGetValue(name, out lines))
+            {
+                return lines;
+            }
+            lines = new List<string[]>();
+            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "engine", name + ".txt");
+            if (System.IO.File.Exists(file))
+            {
+                foreach (string line in System.IO.File.ReadAllLines(file))
+                {
+                    string[] words = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    if (words.Length > 0)
+                    {
+                        lines.Add(words);
+                    }
+                }
+            }
+            data[name] = lines;
+            return lines;
+        }
+
+        // What engine/views says of the field ("View.field kind value"), or null.
+        private static string ViewData(FieldInfo f, string kind)
+        {
+            string key = f.DeclaringType.Name + "." + f.Name;
+            foreach (string[] w in Data("views"))
+            {
+                if (w.Length == 3 && w[0] == key && w[1] == kind)
+                {
+                    return w[2];
+                }
+            }
+            return null;
+        }
 
         // A type with this simple name deriving from baseType, from any loaded assembly.
         internal static Type FindType(string name, Type baseType)
@@ -111,6 +152,33 @@ namespace UnityEngine
             go.layer = parent.layer;
             go.transform.SetParent(parent.transform, false);
             return go;
+        }
+
+        // The child of that name, made when missing.
+        private static GameObject Under(GameObject parent, string name)
+        {
+            foreach (Transform ct in parent.transform.children)
+            {
+                if (ct.name == name)
+                {
+                    return ct.gameObject;
+                }
+            }
+            return Child(parent, name);
+        }
+
+        // The placeholder part for the field, under the containers that engine/views places it in.
+        private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
+        {
+            string place = ViewData(f, "place");
+            if (place != null)
+            {
+                foreach (string part in place.Split('/'))
+                {
+                    go = Under(go, part);
+                }
+            }
+            return Under(go, name);
         }
 
         // The component type that a placeholder adds when asked for type.
@@ -243,19 +311,7 @@ namespace UnityEngine
                         f.SetValue(c, existing);
                         continue;
                     }
-                    GameObject child = null;
-                    foreach (Transform ct in go.transform.children)
-                    {
-                        if (ct.name == f.Name)
-                        {
-                            child = ct.gameObject;
-                            break;
-                        }
-                    }
-                    if ((object)child == null)
-                    {
-                        child = Child(go, f.Name);
-                    }
+                    GameObject child = FieldChild(go, f, f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
