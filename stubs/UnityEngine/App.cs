@@ -189,7 +189,7 @@ namespace UnityEngine
             return op;
         }
 
-        // Destroys what DontDestroyOnLoad does not keep, then places the scene's root by the placeholder rule.
+        // Destroys what DontDestroyOnLoad does not keep, then places the scene's own objects by the placeholder rule.
         private static void DoLoadLevel(string name, AsyncOperation op)
         {
             foreach (GameObject go in EngineLoop.objects.ToArray())
@@ -200,7 +200,7 @@ namespace UnityEngine
                 }
             }
             loadedLevelName = name;
-            Placeholders.Make(name, false);
+            Placeholders.LoadScene(name);
             loadingLevel = null;
             if (op != null)
             {

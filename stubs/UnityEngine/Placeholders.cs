@@ -43,15 +43,15 @@ namespace UnityEngine
             return lines;
         }
 
-        // What engine/views says of the field ("View.field kind value"), or null.
+        // What engine/views says of the field ("View.field kind [value]"), or null.
         private static string ViewData(FieldInfo f, string kind)
         {
             string key = f.DeclaringType.Name + "." + f.Name;
             foreach (string[] w in Data("views"))
             {
-                if (w.Length == 3 && w[0] == key && w[1] == kind)
+                if (w.Length >= 2 && w[0] == key && w[1] == kind)
                 {
-                    return w[2];
+                    return w.Length > 2 ? w[2] : "";
                 }
             }
             return null;
@@ -145,6 +145,58 @@ namespace UnityEngine
             return go;
         }
 
+        // The objects of the scene being loaded, whose parts its other objects' fields point to.
+        private static readonly List<GameObject> sceneObjects = new List<GameObject>();
+
+        // Places the scene's own objects that engine/scenes lists ("Scene Component [path]", the
+        // path in the scene defaulting to the component's name) as placeholders, their fields filled
+        // before any Awake; a scene not listed has one root named after it, as Make gives.
+        internal static void LoadScene(string name)
+        {
+            List<string[]> lines = Data("scenes").FindAll(w => w[0] == name && w.Length >= 2);
+            if (lines.Count == 0)
+            {
+                Make(name, false);
+                return;
+            }
+            List<GameObject> roots = new List<GameObject>();
+            EngineLoop.suspend++;
+            try
+            {
+                foreach (string[] w in lines)
+                {
+                    GameObject go = null;
+                    foreach (string part in (w.Length > 2 ? w[2] : w[1]).Split('/'))
+                    {
+                        go = (object)go != null ? Under(go, part) : roots.Find(r => r.name == part);
+                        if ((object)go == null)
+                        {
+                            go = new GameObject(part, false);
+                            go.placeholder = true;
+                            roots.Add(go);
+                        }
+                    }
+                    sceneObjects.Add(go);
+                    Type t = GameBehaviour(w[1]);
+                    if (t == null)
+                    {
+                        Debug.LogError("Scene " + name + ": no component named " + w[1]);
+                        continue;
+                    }
+                    EngineLoop.Add(go, t, true);
+                }
+            }
+            finally
+            {
+                EngineLoop.suspend--;
+                sceneObjects.Clear();
+            }
+            foreach (GameObject root in roots)
+            {
+                EngineLoop.Activate(root);
+            }
+        }
+
         internal static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name, parent.isAsset);
@@ -202,9 +254,14 @@ namespace UnityEngine
 
         private static Component InTree(GameObject go, Type type)
         {
+            List<GameObject> tree = new List<GameObject>(sceneObjects);
             for (Transform t = go.transform; (object)t != null && t.gameObject.placeholder; t = t.parent)
             {
-                foreach (Component c in t.gameObject.components)
+                tree.Add(t.gameObject);
+            }
+            foreach (GameObject o in tree)
+            {
+                foreach (Component c in o.components)
                 {
                     if (type.IsInstanceOfType(c))
                     {
@@ -267,8 +324,8 @@ namespace UnityEngine
                         continue;
                     }
                     // A field that the game's own code sets is its runtime state, which the prefab
-                    // leaves empty.
-                    bool set = SetByCode(f);
+                    // leaves empty, unless engine/views says the prefab wired it.
+                    bool set = SetByCode(f) && ViewData(f, "wired") == null;
                     Type ft = f.FieldType;
                     if (ft.IsArray && ft.GetArrayRank() == 1 && !set && FillArray(c, f))
                     {
@@ -421,8 +478,9 @@ namespace UnityEngine
             return set;
         }
 
-        // An empty array of parts gets placeholder children named "field[n]", as the missing
-        // prefab's list would have them; false for an array of anything else.
+        // An array of parts gets placeholder children named "field[n]" in its empty entries, as the
+        // missing prefab's list would have them: as long as the code made it, else ArrayLength
+        // entries; false for an array of anything else.
         private static bool FillArray(Component c, FieldInfo f)
         {
             Type et = f.FieldType.GetElementType();
@@ -432,28 +490,17 @@ namespace UnityEngine
                 return false;
             }
             Array arr = f.GetValue(c) as Array;
-            if (arr != null && arr.Length > 0)
+            if (arr == null || arr.Length == 0)
             {
-                return true;
+                arr = Array.CreateInstance(et, ArrayLength);
             }
-            GameObject go = c.gameObject;
-            arr = Array.CreateInstance(et, ArrayLength);
-            for (int n = 0; n < ArrayLength; n++)
+            for (int n = 0; n < arr.Length; n++)
             {
-                string name = f.Name + "[" + n + "]";
-                GameObject child = null;
-                foreach (Transform ct in go.transform.children)
+                if (!Object.IsNull(arr.GetValue(n) as Object))
                 {
-                    if (ct.name == name)
-                    {
-                        child = ct.gameObject;
-                        break;
-                    }
+                    continue;
                 }
-                if ((object)child == null)
-                {
-                    child = Child(go, name);
-                }
+                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
                 arr.SetValue(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete), n);
             }
             f.SetValue(c, arr);

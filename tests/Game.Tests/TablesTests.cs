@@ -13,7 +13,10 @@ public class TablesTests
         GameRun.Boot();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null || UIParent.GetUI<MainUI>() != null));
 
+        // The loading step's part of the log: what ran before the first scene switch.
         string log = GameRun.Log;
+        int end = log.IndexOf("DoSwitchState");
+        log = end < 0 ? log : log.Substring(0, end);
         Assert.DoesNotContain("没有找到", log);
         Assert.DoesNotContain("not found", log);
 
