@@ -219,7 +219,8 @@ namespace UnityEngine
             return Child(parent, name);
         }
 
-        // The placeholder part for the field, under the containers that engine/views places it in.
+        // The placeholder part for the field, under the containers that engine/views places it in,
+        // with the values that it sets on the part ("View.part set Component.field value").
         private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
         {
             string place = ViewData(f, "place");
@@ -230,7 +231,18 @@ namespace UnityEngine
                     go = Under(go, part);
                 }
             }
-            return Under(go, name);
+            GameObject child = Under(go, name);
+            foreach (string[] w in Data("views"))
+            {
+                int dot = w.Length == 4 && w[1] == "set" && w[0] == f.DeclaringType.Name + "." + name ? w[2].LastIndexOf('.') : -1;
+                Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
+                FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (member != null)
+                {
+                    member.SetValue(child.GetComponent(t), Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+            return child;
         }
 
         // The component type that a placeholder adds when asked for type.
@@ -479,8 +491,8 @@ namespace UnityEngine
         }
 
         // An array of parts gets placeholder children named "field[n]" in its empty entries, as the
-        // missing prefab's list would have them: as long as the code made it, else ArrayLength
-        // entries; false for an array of anything else.
+        // missing prefab's list would have them: as long as the code made it, else the size that
+        // engine/views gives, else ArrayLength entries; false for an array of anything else.
         private static bool FillArray(Component c, FieldInfo f)
         {
             Type et = f.FieldType.GetElementType();
@@ -492,7 +504,8 @@ namespace UnityEngine
             Array arr = f.GetValue(c) as Array;
             if (arr == null || arr.Length == 0)
             {
-                arr = Array.CreateInstance(et, ArrayLength);
+                string size = ViewData(f, "size");
+                arr = Array.CreateInstance(et, size != null ? int.Parse(size) : ArrayLength);
             }
             for (int n = 0; n < arr.Length; n++)
             {

@@ -82,4 +82,48 @@ public class EngineTests
         House.OpenScene();
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
     }
+
+    // TaskUI's four tabs, one for each task type that it names; a tab hands its value to the list.
+    [Fact]
+    public void TaskUIOpensOnItsFourTabs()
+    {
+        GameRun.Player();
+        int at = GameRun.Log.Length;
+        MainUI.i.SendMessage("OnClickTask");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
+        GameRun.Frames(2);
+        TaskUI ui = UIParent.GetUI<TaskUI>();
+        Assert.Equal(LocalLang.TASK_SPECIAL, ui.tabs[3].GetComponentInChildren<UILabel>().text);
+        Assert.True(ui.normalTaskPanel.activeSelf);
+
+        ui.FreshItemList(new Com.Zalsafen.Game.UI.TabParam(ui.tabs[2], null));
+        Assert.True(ui.dailyTaskPanel.activeSelf);
+        Assert.False(ui.normalTaskPanel.activeSelf);
+        Assert.DoesNotContain("Exception", GameRun.Log.Substring(at));
+        ui.SendMessage("OnClickClose");
+        GameRun.Frames(2);
+        Assert.Null(UIParent.GetUI<TaskUI>());
+    }
+
+    // LoginAwardsUI's four cumulative slots follow the four steps of the month's login days; a new
+    // player has reached none of them.
+    [Fact]
+    public void LoginAwardsUIShowsItsFourCumulativeSlots()
+    {
+        GameRun.Player();
+        int at = GameRun.Log.Length;
+        MainUI.i.userUI.OnClickGift();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginAwardsUI>() != null));
+        GameRun.Frames(2);
+        LoginAwardsUI ui = UIParent.GetUI<LoginAwardsUI>();
+        foreach (GameObject slot in ui.monthContinuousDaysAwards)
+        {
+            Assert.False(slot.transform.FindChild("Sprite").gameObject.activeSelf);
+            Assert.False(slot.transform.FindChild("icon").GetComponent<UIButtonColor>().isEnabled);
+        }
+        Assert.DoesNotContain("IndexOutOfRangeException", GameRun.Log.Substring(at));
+        ui.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(UIParent.GetUI<LoginAwardsUI>());
+    }
 }
