@@ -13,6 +13,9 @@ public class EngineTests
         Assert.True(MainUI.i.gameObject.activeInHierarchy);
         Assert.True(MainUI.i.userUI.gameObject.activeInHierarchy);
         Assert.True(UIParent.GetUI<MenuUI>().gameObject.activeInHierarchy);
+        // The pet chooser's first Fresh, a coroutine resumed at the end of a frame, showed the
+        // first type, which the player adopted.
+        Assert.Equal(1, System.Linq.Enumerable.First(PetDataMgr.i.GetPetDataByUserId(Com.Zalsafen.Game.Manager.UserMgr.i.MyUserId)).m_PetType);
 
         // The double-exp badge hides with its own container in the buff panel, not the view.
         MainUI.i.DoubleExp(false);
