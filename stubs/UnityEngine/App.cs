@@ -446,18 +446,37 @@ namespace UnityEngine
         public double timestamp;
     }
 
-    // No location device here: never enabled, starting it fails at once, no fix.
+    // The location device reports the place that the setting GAME_LOCATION ("latitude,longitude")
+    // names, read at each Start, else DefaultLocation; a setting that is no place fails the start.
     public sealed class LocationService
     {
+        internal const string DefaultLocation = "39.9042,116.4074";
         private LocationServiceStatus mStatus = LocationServiceStatus.Stopped;
+        private LocationInfo mData;
 
-        public bool isEnabledByUser { get { return false; } }
+        public bool isEnabledByUser { get { return true; } }
         public LocationServiceStatus status { get { return mStatus; } }
-        public LocationInfo lastData { get { return new LocationInfo(); } }
+        public LocationInfo lastData { get { return mData; } }
 
         public void Start()
         {
-            mStatus = LocationServiceStatus.Failed;
+            string setting = Environment.GetEnvironmentVariable("GAME_LOCATION");
+            string[] parts = (string.IsNullOrEmpty(setting) ? DefaultLocation : setting).Split(',');
+            float latitude = 0f;
+            float longitude = 0f;
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (parts.Length != 2 || !float.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, inv, out latitude)
+                || !float.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, inv, out longitude)
+                || Math.Abs(latitude) > 90f || Math.Abs(longitude) > 180f)
+            {
+                Debug.LogWarning("LocationService: GAME_LOCATION is no latitude,longitude: " + setting);
+                mStatus = LocationServiceStatus.Failed;
+                return;
+            }
+            mData.latitude = latitude;
+            mData.longitude = longitude;
+            mData.timestamp = (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+            mStatus = LocationServiceStatus.Running;
         }
 
         public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters)

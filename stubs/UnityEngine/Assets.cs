@@ -407,6 +407,8 @@ namespace UnityEngine
         private int mFrequency = 44100;
 
         public float length { get { return mFrequency == 0 ? 0f : (float)(data.Length / Math.Max(1, mChannels)) / mFrequency; } }
+        internal int samples { get { return data.Length / Math.Max(1, mChannels); } }
+        internal int frequency { get { return mFrequency; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
         {

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using Com.Zalsafen.Common.Plat;
 using UnityEngine;
 using Xunit;
 
@@ -75,7 +79,7 @@ public class EngineTests
             StateManager.GetInstance().SetState(state);
             Assert.True(GameRun.Until(() => Application.loadedLevelName == level));
             GameRun.Frames(5);
-            Assert.Single(Object.FindObjectsOfType(type));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType(type));
             string log = GameRun.Log.Substring(at);
             Assert.DoesNotContain("at " + type.Name + ".Awake()", log);
             Assert.DoesNotContain("at " + type.Name + ".Start()", log);
@@ -128,5 +132,109 @@ public class EngineTests
         ui.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(UIParent.GetUI<LoginAwardsUI>());
+    }
+
+    // The location service reports the place that GAME_LOCATION names at each start, and Global's
+    // callback asks for the weather there; a setting that is no place fails the start.
+    [Fact]
+    public void TheLocationSettingReachesTheWeatherRequest()
+    {
+        GameRun.Boot();
+        Assert.True(GameRun.Until(() => GameRun.Log.Contains("RequestWoeid:")));
+        Assert.NotEqual(0f, Global.i.locationInfo.latitude);
+
+        var call = (PrisaLin.LastLocationCallbackDelegate)Delegate.CreateDelegate(typeof(PrisaLin.LastLocationCallbackDelegate), Global.i, "LastLocationCall");
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_LOCATION", "31.2304,121.4737");
+            int at = GameRun.Log.Length;
+            PrisaLin.GetLastLocation(call, null);
+            Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("RequestWoeid:", at) >= 0));
+            Assert.Equal(31.2304f, Global.i.locationInfo.latitude);
+            Assert.Equal(121.4737f, Global.i.locationInfo.longitude);
+
+            Environment.SetEnvironmentVariable("GAME_LOCATION", "nowhere");
+            at = GameRun.Log.Length;
+            PrisaLin.GetLastLocation(call, null);
+            Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("Unable to determine device location", at) >= 0));
+            Assert.DoesNotContain("RequestWoeid:", GameRun.Log.Substring(at));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_LOCATION", null);
+        }
+    }
+
+    // A 440 Hz tone at half volume, 8000 samples a second, as 16-bit mono PCM.
+    private static string ToneWav()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "tone-" + Guid.NewGuid().ToString("N") + ".wav");
+        MemoryStream data = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(data);
+        for (int n = 0; n < 8000; n++)
+        {
+            w.Write((short)(16384 * Math.Sin(2 * Math.PI * 440 * n / 8000)));
+        }
+        MemoryStream file = new MemoryStream();
+        BinaryWriter f = new BinaryWriter(file);
+        f.Write("RIFF".ToCharArray());
+        f.Write((int)(36 + data.Length));
+        f.Write("WAVEfmt ".ToCharArray());
+        f.Write(16);
+        f.Write((short)1);
+        f.Write((short)1);
+        f.Write(8000);
+        f.Write(16000);
+        f.Write((short)2);
+        f.Write((short)16);
+        f.Write("data".ToCharArray());
+        f.Write((int)data.Length);
+        f.Write(data.ToArray());
+        File.WriteAllBytes(path, file.ToArray());
+        return path;
+    }
+
+    // A voice message recorded in the chat window holds a 40 ms piece for each 40 ms recorded:
+    // the tone of the WAV file that GAME_MIC_WAV names, else silence.
+    [Fact]
+    public void ARecordingHoldsTheMicrophonesPieces()
+    {
+        GameRun.Player();
+        string wav = ToneWav();
+        try
+        {
+            foreach (string setting in new[] { wav, null })
+            {
+                Environment.SetEnvironmentVariable("GAME_MIC_WAV", setting);
+                ChatUI chat = null;
+                UIParent.AddUIToLayer<ChatUI>(UILayerDef.FullScreenLayer, true, (path, name, obj, param) => chat = ((GameObject)obj).GetComponent<ChatUI>());
+                Assert.True(GameRun.Until(() => chat != null));
+                List<float[]> pieces = null;
+                chat.SayRecord += (user, list, clipLen) => pieces = new List<float[]>(list);
+                chat.SendMessage("OnClickVoice");
+                chat.recorder.OnEnterRecord();
+                GameRun.Frames(24);
+                chat.recorder.OnExitRecord();
+                UIParent.RemoveUI<ChatUI>();
+                GameRun.Frames(1);
+
+                Assert.InRange(pieces.Count, 19, 20);
+                float loudest = 0f;
+                foreach (float[] piece in pieces)
+                {
+                    Assert.Equal(640, piece.Length);
+                    foreach (float v in piece)
+                    {
+                        loudest = Math.Max(loudest, Math.Abs(v));
+                    }
+                }
+                Assert.Equal(setting == null ? 0f : 0.5f, loudest, 0.01f);
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_MIC_WAV", null);
+            File.Delete(wav);
+        }
     }
 }
