@@ -350,6 +350,12 @@ private void SaveSuccess()
     birthday.SaveSucc();
     userData.m_Birthday = birthday.GetNewValue();
 
+    // The main screen's user panel shows the saved name while it shows this user's own house.
+    if (null != MainUI.i && (House.i == null || UserMgr.i.IsMyRoom))
+    {
+        MainUI.i.userUI.FreshUserUI(userData);
+    }
+
     GameTool.SetActive(objNormal, true);
     GameTool.SetActive(objEdit, false);
 }

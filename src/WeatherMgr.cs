@@ -277,7 +277,8 @@ public class WeatherMgr
         // query is URL-escaped as UTF-8 on the next line.
         string location = "SELECT * FROM geo.placefinder WHERE text=\"" + geoLat + "," + geoLng + "\" AND gflags = \"R\"";
         string yql = "?q=" + WWW.EscapeURL(location, Encoding.UTF8) + "&format=json&diagnostics=false";
-        string url = "https://query.yahooapis.com/v1/public/yql" + yql;
+        // The weather service's host is the settings' http server.
+        string url = Com.Zalsafen.Common.Manager.YxCfgMgr.i.yxCfgData.httpServer + "v1/public/yql" + yql;
 
         DebugTool.LogError(new object[] {"===================================================RequestWoeid:" + url});
 

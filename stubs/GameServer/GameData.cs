@@ -218,6 +218,7 @@ namespace GameServer
                     case "park": Park(cmd, ret); break;
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
+                    case "weather": Weather(req, cmd, ret); break;
                 }
             }
             return ret;

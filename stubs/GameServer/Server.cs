@@ -143,8 +143,10 @@ namespace GameServer
 
         private static void Reply(HttpListenerContext ctx, JsonObject reply)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
-            ctx.Response.ContentType = "application/json; charset=utf-8";
+            // An answer that is text (the weather feed's RSS) goes out as that text.
+            bool text = reply.ContainsKey("text_reply");
+            byte[] bytes = Encoding.UTF8.GetBytes(text ? GameData.Str(reply, "text_reply") : reply.ToJsonString());
+            ctx.Response.ContentType = text ? "text/xml; charset=utf-8" : "application/json; charset=utf-8";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
             ctx.Response.Close();

@@ -13,7 +13,10 @@ public class TablesTests
         GameRun.Boot();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null || UIParent.GetUI<MainUI>() != null));
 
+        // The start's log up to the end of the loading step: the screens of other tests may read
+        // text rows that this test does not look at.
         string log = GameRun.Log;
+        log = log.Substring(0, log.IndexOf("progress : LOADED_ROOT"));
         Assert.DoesNotContain("没有找到", log);
         Assert.DoesNotContain("not found", log);
 

@@ -190,6 +190,12 @@ namespace Com.Zalsafen.Common.Net
         {
             DebugTool.Log("[HTTPClientManager.OnResponse] ", req.url, " : ", text);
             JSONObject reply = JSONObject.Parse(text);
+            // A request with http_method "2" (the weather feed) may be answered by text that is
+            // no JSON; it goes on as the dto's recdStr.
+            if (reply == null && req.json.GetSend<string>("http_method") == "2")
+            {
+                reply = new JSONObject();
+            }
             if (reply == null)
             {
                 OnError(req, "reply is no JSON object");
@@ -221,6 +227,7 @@ namespace Com.Zalsafen.Common.Net
             }
             client.eventManager.RemoveEventListener(dto);
             CopyRecv(reply, dto.resposeJSON);
+            dto.resposeJSON.recdStr = text;
 
             if (reply.RecdHasKey("stop_server_msg"))
             {

@@ -50,7 +50,7 @@ namespace Com.Zalsafen.Game.Logic
             string woeid = Com.Zalsafen.Common.Tool.CommonUtils.GetVal<string>(Result, "woeid");
         
             //y获取天气
-            string url = "http://weather.yahooapis.com/forecastrss?w=" + woeid + "&u=c";
+            string url = Com.Zalsafen.Common.Manager.YxCfgMgr.i.yxCfgData.httpServer + "forecastrss?w=" + woeid + "&u=c";
             // A fresh dto is used for the second request so the first response is left alone.
             WeatherDto _WeatherDto = GameTool.GetDto<WeatherDto>();
             _WeatherDto.url = url;

@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The account jobs through the game's own screens: switching a bound account and signing in again
+// (a wrong password, find-password, the right password), and the profile's nick on the main screen.
+public class AccountTests
+{
+    public static string Label(object ui, string field)
+    {
+        FieldInfo info = ui.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        return ((UILabel)info.GetValue(ui)).text;
+    }
+
+    public static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // A click comes from NGUI's camera during a frame, as Unity delivers input; a scene load that
+    // it starts happens at that frame's end.
+    public static void InFrame(Action click)
+    {
+        Global.i.StartCoroutine(Deliver(click));
+        GameRun.Frames(2);
+    }
+
+    private static IEnumerator Deliver(Action click)
+    {
+        yield return null;
+        click();
+    }
+
+    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
+    public static string ClickTipOK()
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        string text = tip.m_lblText.text;
+        InFrame(() => tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK));
+        return text;
+    }
+
+    [Fact]
+    public void SwitchBoundAccountThenSignInAgain()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        LoadMgr.i.TryGetAccount(out name, out pwd);
+        bool guest = string.IsNullOrEmpty(name);
+        if (guest)
+        {
+            // A guest binds a name first, from the main screen's bind button.
+            name = "acct" + GameRun.plate;
+            pwd = "pass16";
+            MainUI.i.OnClickBind();
+            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+            GameRun.Frames(2);
+            BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+            bind.inputBindAccount.value = name;
+            bind.inputBindPsw.value = pwd;
+            bind.inputBindPswRepeat.value = pwd;
+            bind.inputBindEmail.value = name + "@example.com";
+            bind.OnClickBtnBindOk();
+            ClickTipOK();
+            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() == null));
+        }
+
+        // The bound account switches: its saved name goes and the game starts again at LoginUI.
+        MainUI.i.OnClickSetting();
+        Assert.True(GameRun.Until(() => SettingUI.i != null));
+        SettingUI.i.OnClickSwitchAccount();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
+        GameRun.Frames(5);
+        string saved;
+        string savedPwd;
+        LoadMgr.i.TryGetAccount(out saved, out savedPwd);
+        Assert.Equal(string.Empty, saved + savedPwd);
+
+        LoginUI login = UIParent.GetUI<LoginUI>();
+        login.OnClickBtnExist();
+        login.inputAccount.value = name;
+        login.inputPWD.value = "wrong16";
+        login.OnClickBtnLogin();
+        Assert.Equal(LocalLang.LOGIN_FAIL, ClickTipOK());
+
+        // Find-password knows the account (one request in 30 s: the clock moves on first).
+        EngineLoop.Step(31f);
+        login.OnClickFind();
+        login.inputFindAccount.value = name;
+        login.inputFindPsw.value = "newpw16";
+        login.inputFindPswRepeat.value = "newpw16";
+        login.OnClickBtnFindOK();
+        Assert.Equal(LocalLang.FIND_SUCCESS_HINT, ClickTipOK());
+
+        login.OnClickBtnExist();
+        login.inputAccount.value = name;
+        login.inputPWD.value = pwd;
+        login.OnClickBtnLogin();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame));
+        GameRun.Frames(30);
+        Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
+        Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
+        if (guest)
+        {
+            // The shared player goes on as the guest that it was (LoginTests binds it itself).
+            LoadMgr.i.ClearAccount();
+        }
+    }
+
+    [Fact]
+    public void SavedNickShowsOnTheMainScreen()
+    {
+        GameRun.Player();
+        MainUI.i.userUI.OnClickUserPhoto();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i != null));
+        GameRun.Frames(2);
+        SelfInfoUI info = SelfInfoUI.i;
+
+        // Thirteen letters are more than a nick may have: an alert, nothing sent.
+        info.Modify();
+        info.nickName.input.value = "ThirteenChars";
+        info.OnSave();
+        Assert.Equal(string.Format(LocalLang.INPUT_CANT_MORE_THAN, "12"), ClickTipOK());
+
+        foreach (string nick in new[] { "Tess", "Tester" })
+        {
+            info.Modify();
+            info.nickName.input.value = nick;
+            info.OnSave();
+            ClickTipOK();
+            Assert.True(GameRun.Until(() => Label(MainUI.i.userUI, "userName") == nick));
+            Assert.Equal(nick, UserMgr.i.MyUserData.m_NickName);
+            Assert.Equal(nick, info.nickName.lbValue.text);
+        }
+        info.Close();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
+    }
+}
