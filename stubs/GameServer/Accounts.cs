@@ -176,6 +176,7 @@ namespace GameServer
                     me.posX = Long(req, "pos_x");
                     me.posY = Long(req, "pos_y");
                     UserAll(me, ret);
+                    ret["task_data"] = GuideTaskData(me);
                     break;
                 case "3":
                 {

@@ -219,6 +219,7 @@ namespace GameServer
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
+                    case "task": GuideTask(cmd, me, ret); break;
                 }
             }
             return ret;

@@ -45,49 +45,74 @@ public class AccountTests
         return text;
     }
 
-    [Fact]
-    public void SwitchBoundAccountThenSignInAgain()
+    // The shared player's name and password; a guest binds them first from the main screen's
+    // bind button. True when it was a guest.
+    public static bool BindIfGuest(out string name, out string pwd)
     {
-        GameRun.Player();
-        string name;
-        string pwd;
         LoadMgr.i.TryGetAccount(out name, out pwd);
-        bool guest = string.IsNullOrEmpty(name);
-        if (guest)
+        if (!string.IsNullOrEmpty(name))
         {
-            // A guest binds a name first, from the main screen's bind button.
-            name = "acct" + GameRun.plate;
-            pwd = "pass16";
-            MainUI.i.OnClickBind();
-            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-            GameRun.Frames(2);
-            BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-            bind.inputBindAccount.value = name;
-            bind.inputBindPsw.value = pwd;
-            bind.inputBindPswRepeat.value = pwd;
-            bind.inputBindEmail.value = name + "@example.com";
-            bind.OnClickBtnBindOk();
-            ClickTipOK();
-            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() == null));
+            return false;
         }
+        name = "acct" + GameRun.plate;
+        pwd = "pass16";
+        MainUI.i.OnClickBind();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+        GameRun.Frames(2);
+        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+        bind.inputBindAccount.value = name;
+        bind.inputBindPsw.value = pwd;
+        bind.inputBindPswRepeat.value = pwd;
+        bind.inputBindEmail.value = name + "@example.com";
+        bind.OnClickBtnBindOk();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() == null));
+        return true;
+    }
 
-        // The bound account switches: its saved name goes and the game starts again at LoginUI.
+    // Switches the bound account from the settings: its saved name goes and the game starts again
+    // at LoginUI.
+    public static LoginUI SwitchAccount()
+    {
         MainUI.i.OnClickSetting();
         Assert.True(GameRun.Until(() => SettingUI.i != null));
         SettingUI.i.OnClickSwitchAccount();
         ClickTipOK();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
         GameRun.Frames(5);
-        string saved;
-        string savedPwd;
-        LoadMgr.i.TryGetAccount(out saved, out savedPwd);
-        Assert.Equal(string.Empty, saved + savedPwd);
+        string name;
+        string pwd;
+        LoadMgr.i.TryGetAccount(out name, out pwd);
+        Assert.Equal(string.Empty, name + pwd);
+        return UIParent.GetUI<LoginUI>();
+    }
 
-        LoginUI login = UIParent.GetUI<LoginUI>();
+    public static void SignIn(LoginUI login, string name, string pwd)
+    {
         login.OnClickBtnExist();
         login.inputAccount.value = name;
-        login.inputPWD.value = "wrong16";
+        login.inputPWD.value = pwd;
         login.OnClickBtnLogin();
+    }
+
+    public static void SignInToMainUI(LoginUI login, string name, string pwd)
+    {
+        SignIn(login, name, pwd);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame));
+        GameRun.Frames(30);
+        Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
+    }
+
+    [Fact]
+    public void SwitchBoundAccountThenSignInAgain()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        bool guest = BindIfGuest(out name, out pwd);
+        LoginUI login = SwitchAccount();
+
+        SignIn(login, name, "wrong16");
         Assert.Equal(LocalLang.LOGIN_FAIL, ClickTipOK());
 
         // Find-password knows the account (one request in 30 s: the clock moves on first).
@@ -99,13 +124,7 @@ public class AccountTests
         login.OnClickBtnFindOK();
         Assert.Equal(LocalLang.FIND_SUCCESS_HINT, ClickTipOK());
 
-        login.OnClickBtnExist();
-        login.inputAccount.value = name;
-        login.inputPWD.value = pwd;
-        login.OnClickBtnLogin();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame));
-        GameRun.Frames(30);
-        Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
+        SignInToMainUI(login, name, pwd);
         Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
         if (guest)
         {
