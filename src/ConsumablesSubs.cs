@@ -22,7 +22,8 @@ public enum ConsumablesSubs
     BUBBLEPET = 31,
     FODDERPET = 32,
     ANALGESIC = 33,
-    MEWREFRIGERANT = 34,
+    // the robot's battery, the sub that RobotUI and BagUI give it (ItemSubType.ANGING_BATTERY)
+    MEWREFRIGERANT = 17,
     Goldstone = 35,
     amulet = 36,
     RemoveBomeEffect = 37,

@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
@@ -42,6 +43,11 @@ public class StorageUI : YxBaseUI
     private List<StorageData> storageDatas = new List<StorageData>();
 
     /// <summary>
+    /// Rows that a list lays out and reuses while it scrolls: one view of pets.
+    /// </summary>
+    private const int ROW_COUNT = 5;
+
+    /// <summary>
     /// The floor that a pet taken out of the storage goes to.
     /// </summary>
     private int curSelStoreType = (int)MOVE_STORAGE_TYPE.DOWN_1_STAIR;
@@ -72,6 +78,8 @@ public class StorageUI : YxBaseUI
     {
         FreshLanguage();
         GameTool.SetBtnLabelTxt(btnSave, LocalLang.SAVE);
+        AddRows(storageWrapContent);
+        AddRows(carryWrapContent);
         LoadDatas();
         FreshUI();
     }
@@ -95,6 +103,26 @@ public class StorageUI : YxBaseUI
         if (lbCarry != null)
         {
             lbCarry.text = LocalLang.CARRY;
+        }
+    }
+
+    /// <summary>
+    /// A list without rows gets its StorageItem rows from the row prefab, as the wrap content
+    /// keeps them: its children, in order.
+    /// </summary>
+    void AddRows(YxUIWrapContent wrap)
+    {
+        if (wrap == null || wrap.mChildren == null || wrap.mChildren.Count > 0)
+        {
+            return;
+        }
+        GameObject prefab = UnityTools.GetResources<GameObject>(UIConst.GetUIPath("StorageItem"));
+        for (int j = 0; j < ROW_COUNT && prefab != null; j++)
+        {
+            GameObject row = Instantiate(prefab) as GameObject;
+            row.transform.parent = wrap.transform;
+            row.transform.localScale = Vector3.one;
+            wrap.mChildren.Add(row.GetComponent<StorageItem>());
         }
     }
 

@@ -207,6 +207,12 @@ namespace GameServer
                     }
                     break;
                 }
+                case "10":
+                case "11":
+                case "14":
+                case "16":
+                    Growth(req, cmd, me, ret);
+                    break;
                 case "7":
                     if (me == null)
                     {
@@ -250,8 +256,6 @@ namespace GameServer
             JsonObject u = new JsonObject();
             u["user_id"] = acc.userId;
             u["nick_name"] = acc.nickName;
-            u["user_level"] = 1;
-            u["user_exp"] = 0;
             u["user_gender"] = acc.gender;
             u["plate"] = acc.plate;
             u["main_pets_id"] = acc.mainPetId;
@@ -273,6 +277,7 @@ namespace GameServer
             j["max_adopt_num"] = MaxAdoptNum;
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
+            GrowthTable(acc, u, j);
             u["user_data_json"] = j;
             return u;
         }

@@ -91,6 +91,7 @@ namespace GameServer
                     ret["pets_data"] = pet.DeepClone();
                     break;
                 }
+                case "18": PetPlay(req, me, ret); break;
                 case "13":
                 {
                     // Pets moved to the storage (100), the first floor (1) or the second (2): comma

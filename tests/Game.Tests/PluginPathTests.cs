@@ -136,6 +136,7 @@ public class PluginPathTests
         Assert.True(Vector3.Distance(toy.transform.position, pet.transform.position) < 0.01f);
         Assert.False(pet.IsPlayInYard);
         UnityEngine.Object.Destroy(toy);
+        House.i.EnterFloor1Lobby();
         if (signedIn)
         {
             SignOut();

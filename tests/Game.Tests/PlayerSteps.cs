@@ -1,0 +1,62 @@
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using UnityEngine;
+using Xunit;
+
+// The steps that the robot, storage, yard toy and exp tests share, each as the game's views do it.
+public static class PlayerSteps
+{
+    // A button wired to the handler as a prefab wires it, clicked as NGUI delivers a click.
+    public static void Click(MonoBehaviour target, string method)
+    {
+        GameObject go = new GameObject("btn" + method);
+        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        UICamera.Notify(go, "OnClick", null);
+        Object.Destroy(go);
+        GameRun.Frames(2);
+    }
+
+    public static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
+    public static void ClickTipOK()
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
+        GameRun.Frames(2);
+    }
+
+    // A purchase as the shop's goods row sends it, answered with the bag's new count.
+    public static BagItem Buy(string itemId)
+    {
+        int before = Count(itemId);
+        ShopDto dto = new ShopDto();
+        dto.itemId = itemId;
+        dto.count = 1;
+        GameBridge.logicMgr.GetLogic<ShopLogic>().DoBuyShopItem(dto);
+        Assert.True(GameRun.Until(() => Count(itemId) > before));
+        return BagMgr.i.GetDataByItemId(itemId);
+    }
+
+    public static int Count(string itemId)
+    {
+        BagItem item = BagMgr.i.GetDataByItemId(itemId);
+        return item == null ? 0 : item.num;
+    }
+
+    // The player's level set on the server by the test's own call, and read again as the game
+    // reads a user's info.
+    public static void SetLevel(int level)
+    {
+        GameRun.server.data.SetLevel(UserMgr.i.MyUserId, level);
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.m_nLv == level));
+    }
+}
