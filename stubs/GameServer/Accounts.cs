@@ -273,6 +273,7 @@ namespace GameServer
             j["max_adopt_num"] = MaxAdoptNum;
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
+            AwardFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
@@ -280,6 +281,8 @@ namespace GameServer
         private static JsonObject MoneyTable(Account acc)
         {
             JsonObject m = new JsonObject();
+            // UserData.FreshMoney takes the money of the player's own user id only.
+            m["user_id"] = acc.userId;
             m["rmb_money"] = acc.rmbMoney;
             m["game_money"] = acc.gameMoney;
             m["bind_money"] = acc.bindMoney;

@@ -218,6 +218,15 @@ namespace GameServer
                     case "park": Park(cmd, ret); break;
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
+                    case "trade": Trades(req, cmd, me, ret); break;
+                    case "gift": Gifts(req, cmd, me, ret); break;
+                    case "login_reward": LoginReward(req, cmd, me, ret); break;
+                    case "activity": Activity(req, cmd, me, ret); break;
+                    case "magical_chest": MagicalChest(cmd, me, ret); break;
+                }
+                if (msg == "ping_pong")
+                {
+                    GiftsOnPing(req, me, ret);
                 }
             }
             return ret;

@@ -35,6 +35,9 @@ namespace GameServer
                     ret["bag_data"] = bd;
                     break;
                 }
+                case "3":
+                    SellItems(req, me, ret);
+                    break;
                 case "4":
                 {
                     // Clothes put on or taken off: "itemId_idx_petId" entries, pet id 0 for off.
@@ -112,6 +115,7 @@ namespace GameServer
                 int fromBind = Math.Min(me.bindMoney, cost);
                 me.bindMoney -= fromBind;
                 me.rmbMoney -= cost - fromBind;
+                ActivityPoints(me, cost);
             }
             int add;
             if (!buyAddNum.TryGetValue(itemId, out add))

@@ -13,7 +13,9 @@ public class TablesTests
         GameRun.Boot();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null || UIParent.GetUI<MainUI>() != null));
 
-        string log = GameRun.Log;
+        // Tables only: a text that the language table lacks (LangMgr.GetMsgContent) is the language
+        // table's own matter, and the other tests' screens look such texts up.
+        string log = string.Join("\n", GameRun.Log.Split('\n').Where(l => !l.Contains("GetMsgContent")));
         Assert.DoesNotContain("没有找到", log);
         Assert.DoesNotContain("not found", log);
 

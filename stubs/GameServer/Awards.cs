@@ -1,0 +1,371 @@
+// Stand-in for the game's server: login awards, sign-in and invites (msg "login_reward"), the activity (msg "activity") and the magical chest (msg "magical_chest").
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Xml;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        // The day the daily counts below belong to, and the month the sign-in belongs to.
+        public DateTime awardDay = DateTime.MinValue;
+        public DateTime signMonth = DateTime.MinValue;
+        public int wheelLeft;
+        public DateTime lastWheel = DateTime.MinValue;
+        public SortedSet<int> signDays = new SortedSet<int>();
+        public int resignTimes;
+        public SortedSet<int> monthRewards = new SortedSet<int>();
+        // Invited friends by the invite place, with the invite awards each has given.
+        public SortedDictionary<int, int[]> invited = new SortedDictionary<int, int[]>();
+        public int superInviteIdx;
+        public int actPoint;
+        public int actPointToday;
+        public SortedSet<int> actClaimed = new SortedSet<int>();
+        public int chestPlays;
+    }
+
+    public partial class GameData
+    {
+        // Wheel draws a day (login_reward_cnt), the free chest plays a day, and the month's
+        // sign-in steps of the continuous awards (LoginAwardsData.continuousDaysStep).
+        public const int DailyDraws = 1;
+        public const int FreeChestPlays = 2;
+        private static readonly int[] signSteps = { 3, 7, 18, 28 };
+        // The make-up cost by make-ups done (LoginAwardsMgr.resignCost).
+        private static readonly int[] resignCost = { 0, 5, 10, 20, 35, 55, 70 };
+
+        /// <summary>
+        /// Starts the account's day and month: the day's draws and chest plays, the month's signs.
+        /// </summary>
+        private static void AwardDay(Account acc)
+        {
+            DateTime today = DateTime.Now.Date;
+            if (acc.awardDay != today)
+            {
+                acc.awardDay = today;
+                acc.wheelLeft = DailyDraws;
+                acc.actPointToday = 0;
+                acc.chestPlays = 0;
+            }
+            DateTime month = new DateTime(today.Year, today.Month, 1);
+            if (acc.signMonth != month)
+            {
+                acc.signMonth = month;
+                acc.signDays.Clear();
+                acc.monthRewards.Clear();
+                acc.resignTimes = 0;
+            }
+        }
+
+        /// <summary>
+        /// The award fields of user_data_json that UserMgr.ParseUserData reads.
+        /// </summary>
+        private void AwardFields(Account acc, JsonObject j)
+        {
+            AwardDay(acc);
+            j["login_reward_cnt"] = acc.wheelLeft;
+            j["last_rewards_time"] = acc.lastWheel == DateTime.MinValue ? string.Empty : acc.lastWheel.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            j["daily_sign_days"] = string.Join("_", acc.signDays);
+            j["daily_sign_all_times"] = acc.signDays.Count;
+            j["daily_resign_times"] = acc.resignTimes;
+            j["month_login_days_reward"] = string.Join("_", acc.monthRewards);
+            j["first_pay_reward_get"] = 0;
+            j["first_charge_pack_ids"] = string.Empty;
+            j["mlyc_play_count"] = acc.chestPlays;
+            if (acc.lastFirstTrade != DateTime.MinValue)
+            {
+                j["last_first_trade_time"] = acc.lastFirstTrade.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+        }
+
+        private void LoginReward(JsonObject req, string cmd, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            AwardDay(me);
+            DateTime today = DateTime.Now.Date;
+            JsonObject bag = new JsonObject();
+            switch (cmd)
+            {
+                case "1":
+                {
+                    // The wheel: one of cfg_login_awards, the day's draws permitting.
+                    List<XmlNode> rows = Table("cfg_login_awards");
+                    if (me.wheelLeft <= 0 || rows.Count == 0)
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    XmlNode row = rows[random.Next(rows.Count)];
+                    me.wheelLeft--;
+                    me.lastWheel = DateTime.Now;
+                    Award(me, row, bag);
+                    ret["daily_reward_id"] = AttrInt(row, "id");
+                    break;
+                }
+                case "8":
+                    if (!me.signDays.Add(today.Day))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    break;
+                case "9":
+                {
+                    // A day of this month before today, not signed, for the make-up's bones.
+                    int day = Int(req, "daily_sign_days");
+                    int cost = me.resignTimes < 1 ? 0 : resignCost[Math.Min(me.resignTimes, 7) - 1];
+                    if (day < 1 || day >= today.Day || me.signDays.Contains(day))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    if (!Spend(me, 1, cost))
+                    {
+                        Fail(ret, "10003");
+                        return;
+                    }
+                    me.signDays.Add(day);
+                    me.resignTimes++;
+                    break;
+                }
+                case "10":
+                {
+                    // The month's award at a sign-in step, once.
+                    int idx = Int(req, "mon_reward_idx");
+                    XmlNode row = Table("cfg_login_continue_awards").FirstOrDefault(r => AttrInt(r, "id") == Int(req, "month_awards_id"));
+                    if (idx < 0 || idx >= signSteps.Length || row == null || me.signDays.Count < signSteps[idx] || me.monthRewards.Contains(idx))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    me.monthRewards.Add(idx);
+                    Award(me, row, bag);
+                    ret["item_id"] = row.Attributes["item_id"].Value.Split(',')[0];
+                    break;
+                }
+                case "3":
+                    // The first-charge gifts want a payment, and pay answers unpaid.
+                    Fail(ret, "1");
+                    return;
+                case "4":
+                    Invite(req, me, ret);
+                    return;
+                case "5":
+                {
+                    // The next invite award that the invited friend's level reaches.
+                    KeyValuePair<int, int[]> place = me.invited.FirstOrDefault(kv => kv.Value[0] == Int(req, "t_user_id"));
+                    List<XmlNode> rows = Table("cfg_invite_awards").OrderBy(r => AttrInt(r, "id")).ToList();
+                    if (place.Value == null || place.Value[1] >= rows.Count || Level(Get(place.Value[0])) < AttrInt(rows[place.Value[1]], "level"))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    Award(me, rows[place.Value[1]], bag);
+                    place.Value[1]++;
+                    break;
+                }
+                case "6":
+                {
+                    // The next super invite award, when enough friends reach its level.
+                    int index = Int(req, "index");
+                    XmlNode row = Table("cfg_super_invite_awards").FirstOrDefault(r => AttrInt(r, "id") == index);
+                    if (row == null || index != me.superInviteIdx + 1
+                        || me.invited.Values.Count(v => Level(Get(v[0])) >= AttrInt(row, "level")) < AttrInt(row, "minMatchNum"))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    Award(me, row, bag);
+                    me.superInviteIdx = index;
+                    break;
+                }
+                case "7":
+                    ret["login_reward_data"] = InviteTable(me, ret);
+                    return;
+            }
+            ret["user_data"] = UserTable(me);
+            ret["bag_data"] = bag;
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// cmd 4: a friend, named by its account, invited at a place; ret_type 1 already invited,
+        /// 2 an older account, 3 the same device, 4 no such account.
+        /// </summary>
+        private void Invite(JsonObject req, Account me, JsonObject ret)
+        {
+            Account friend = FindAccount(Str(req, "invite_user_accont"));
+            string refused = friend == null || friend == me ? "4"
+                : accounts.Values.Any(a => a.invited.Values.Any(v => v[0] == friend.userId)) ? "1"
+                : friend.userId < me.userId ? "2"
+                : friend.miei.Length > 0 && friend.miei == me.miei ? "3"
+                : null;
+            if (refused != null)
+            {
+                Fail(ret, refused);
+                return;
+            }
+            me.invited[Int(req, "index")] = new int[] { friend.userId, 0 };
+            ret["user_data"] = UserTable(friend);
+        }
+
+        private JsonObject InviteTable(Account me, JsonObject ret)
+        {
+            JsonObject friends = new JsonObject();
+            JsonObject users = new JsonObject();
+            foreach (KeyValuePair<int, int[]> kv in me.invited)
+            {
+                JsonObject f = new JsonObject();
+                f["index"] = kv.Key;
+                f["get_award_index"] = kv.Value[1];
+                f["user_id"] = kv.Value[0].ToString(CultureInfo.InvariantCulture);
+                friends[kv.Key.ToString(CultureInfo.InvariantCulture)] = f;
+                Account acc = Get(kv.Value[0]);
+                if (acc != null)
+                {
+                    users[f["user_id"].GetValue<string>()] = UserTable(acc);
+                }
+            }
+            JsonObject j = new JsonObject();
+            j["get_super_invite_gifts_idx"] = me.superInviteIdx;
+            j["invited_friends_data"] = friends;
+            JsonObject d = new JsonObject();
+            d["login_reward_data_json"] = j;
+            ret["user_data"] = users;
+            return d;
+        }
+
+        private int Level(Account acc)
+        {
+            return acc == null ? 0 : Int(UserTable(acc), "user_level");
+        }
+
+        /// <summary>
+        /// An award row's item_id and num: money items to the account's money, others into its
+        /// bag (and into bag, the entries that changed).
+        /// </summary>
+        private void Award(Account acc, XmlNode row, JsonObject bag)
+        {
+            string itemId = row.Attributes["item_id"].Value.Split(',')[0];
+            int num = Math.Max(1, AttrInt(row, "num"));
+            switch (itemId)
+            {
+                case "60a00101":
+                    acc.gameMoney += num;
+                    break;
+                case "60b00101":
+                    acc.rmbMoney += num;
+                    break;
+                case "60c00101":
+                    acc.bindMoney += num;
+                    break;
+                default:
+                    JsonObject entry = GiveItem(acc, itemId, num);
+                    bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Activity points: the bones an account spends in the shop.
+        /// </summary>
+        private static void ActivityPoints(Account acc, int bones)
+        {
+            AwardDay(acc);
+            acc.actPoint += bones;
+            acc.actPointToday += bones;
+        }
+
+        /// <summary>
+        /// msg "activity": 1 the points, 2 a recharge award (by bones recharged, none while pay is
+        /// unpaid), 3 an exchange of points for one of a row's items (xml/activity).
+        /// </summary>
+        private void Activity(JsonObject req, string cmd, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            AwardDay(me);
+            JsonObject bag = new JsonObject();
+            if (cmd == "2" || cmd == "3")
+            {
+                XmlNode row = null;
+                foreach (XmlNode type in Table("activity").Where(t => AttrInt(t, "id") == (cmd == "2" ? 1 : 2)))
+                {
+                    row = type.ChildNodes.Cast<XmlNode>().FirstOrDefault(r => r.Attributes != null && AttrInt(r, "id") == Int(req, "id"));
+                }
+                int need = row == null ? 0 : AttrInt(row, "requiredBone");
+                if (row == null || (cmd == "2" && (me.actClaimed.Contains(AttrInt(row, "id")) || need > 0))
+                    || (cmd == "3" && me.actPoint < need))
+                {
+                    Fail(ret, "1");
+                    return;
+                }
+                string[] items = row.Attributes["item"].Value.Split('_');
+                string itemId = items[random.Next(items.Length)];
+                if (cmd == "2")
+                {
+                    me.actClaimed.Add(AttrInt(row, "id"));
+                }
+                else
+                {
+                    me.actPoint -= need;
+                }
+                JsonObject entry = GiveItem(me, itemId, Math.Max(1, AttrInt(row, "num")));
+                bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
+                ret["bag_data"] = bag;
+            }
+            JsonObject exchanged = new JsonObject();
+            foreach (int id in me.actClaimed)
+            {
+                exchanged[id.ToString(CultureInfo.InvariantCulture)] = 1;
+            }
+            JsonObject j = new JsonObject();
+            j["act_point"] = me.actPoint;
+            j["act_point_today"] = me.actPointToday;
+            j["pay_point"] = 0;
+            j["exchanged"] = exchanged;
+            JsonObject d = new JsonObject();
+            d["activity_data_json"] = j;
+            ret["activity_data"] = d;
+        }
+
+        /// <summary>
+        /// msg "magical_chest": 1 the day's plays, 2 a play, free the first FreeChestPlays times a
+        /// day and a bone after.
+        /// </summary>
+        private void MagicalChest(string cmd, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            AwardDay(me);
+            if (cmd == "2")
+            {
+                if (me.chestPlays >= FreeChestPlays && !Spend(me, 1, 1))
+                {
+                    Fail(ret, "10003");
+                    return;
+                }
+                me.chestPlays++;
+                ret["money_data"] = MoneyTable(me);
+            }
+            JsonObject j = new JsonObject();
+            j["mlyc_play_count"] = me.chestPlays;
+            JsonObject d = new JsonObject();
+            d["mlyc_data_json"] = j;
+            ret["mlyc_data"] = d;
+        }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.JSON;
+using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The shop and the bag through their views: ShopUI lists the goods of each type and buys them with
+// gold and bones; BagUI lists what was bought, uses a food, refuses a training food and sells.
+public class ShopTests
+{
+    // The cells that a list's missing prefab holds: count parts of T on placeholder children of
+    // parent, taken into the wrap's pool as its Awake takes the prefab's children. A part two levels
+    // under the cell (a shop tile's icon) is past the depth to which the engine stand-in fills a
+    // placeholder under the Global scene, so such cells hang higher than the wrap.
+    public static T[] Cells<T>(YxUIWrapContent wrap, Transform parent, int count) where T : YxWrapItemAttr
+    {
+        T[] cells = new T[count];
+        for (int n = 0; n < count; n++)
+        {
+            cells[n] = parent.FindChild(typeof(T).Name + n).GetComponent<T>();
+            wrap.mChildren.Add(cells[n]);
+        }
+        return cells;
+    }
+
+    public static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // The tip's OK (or cancel) button as its prefab wires it: the button sends OnBtnClick with itself.
+    public static void ClickTip(bool ok)
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        tip.gameObject.SendMessage("OnBtnClick", ok ? tip.m_BtnOK : tip.m_BtnCancel);
+        GameRun.Frames(2);
+    }
+
+    // The requests of msg and cmd that the game sent since the log held from characters.
+    public static int Sent(string msg, string cmd, int from)
+    {
+        return GameRun.Log.Substring(from).Split('\n').Count(l => l.StartsWith("[HTTPClientManager.SendMsg]")
+            && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
+    }
+
+    // A field of a view that its prefab wires and the code keeps private.
+    public static T Part<T>(object view, string field)
+    {
+        return (T)view.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(view);
+    }
+
+    public static int Gold
+    {
+        get { return UserMgr.i.MyUserData.moneyData.Gold; }
+    }
+
+    public static int Bones
+    {
+        get { return UserMgr.i.MyUserData.moneyData.TotalBone; }
+    }
+
+    // The shared player's bag as the server keeps it, by item id.
+    public static int ServerNum(string itemId)
+    {
+        JsonObject bag = GameRun.Send("{\"msg\":\"bag\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["bag_data"]["bag_data_json"].AsObject();
+        return bag.Where(kv => kv.Value["item_id"].GetValue<string>() == itemId).Sum(kv => kv.Value["num"].GetValue<int>());
+    }
+
+    public static void OpenShop()
+    {
+        MainUI.i.gameObject.SendMessage("OnClickShop");
+        Assert.True(GameRun.Until(() => ShopUI.i != null));
+        GameRun.Frames(2);
+    }
+
+    // The shop's tile of a good, on the page of its type and sub.
+    public static GoodsItemAttr Tile(ShopUIWrapItemAttr[] rows, string itemId)
+    {
+        StdItem std = ItemMgr.i.GetStdItem(itemId);
+        ShopUI.SelectType(std.shopTypeSub.type);
+        ShopUI.SelectSub(std.shopTypeSub.sub);
+        foreach (ShopUIWrapItemAttr row in rows.Where(r => r.gameObject.activeSelf && r.mData != null))
+        {
+            int n = row.mData.mShopItems.FindIndex(i => i.sId == itemId);
+            if (n >= 0)
+            {
+                return row.goodsItems[n];
+            }
+        }
+        return null;
+    }
+
+    // A good bought as a player does: its tile clicked, the count set in ItemDetailUI, OK.
+    public static void Buy(ShopUIWrapItemAttr[] rows, string itemId, int count)
+    {
+        UICamera.Notify(Tile(rows, itemId).gameObject, "OnClick", null);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<ItemDetailUI>() != null));
+        GameRun.Frames(2);
+        ItemDetailUI detail = UIParent.GetUI<ItemDetailUI>();
+        for (int n = 1; n < count; n++)
+        {
+            detail.AddBuyCount();
+        }
+        detail.gameObject.SendMessage("OnClickOk");
+        GameRun.Frames(2);
+    }
+
+    public static ShopUIWrapItemAttr[] ShopRows()
+    {
+        return Cells<ShopUIWrapItemAttr>(Part<YxUIWrapContent>(ShopUI.i, "itemWrap"), ShopUI.i.transform, 3);
+    }
+
+    // Goods bought through the shop, for a test that needs them in the bag.
+    public static void BuyGoods(params object[] idCounts)
+    {
+        OpenShop();
+        ShopUIWrapItemAttr[] rows = ShopRows();
+        for (int n = 0; n < idCounts.Length; n += 2)
+        {
+            string id = (string)idCounts[n];
+            int before = BagMgr.i.GetItemNumByItemId(id);
+            Buy(rows, id, (int)idCounts[n + 1]);
+            Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(id) == before + (int)idCounts[n + 1]));
+        }
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+    }
+
+    [Fact]
+    public void ShopListsEachTypeAndBuysWithGoldAndBones()
+    {
+        GameRun.Player();
+        OpenShop();
+        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 5);
+        ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
+        ShopUIWrapItemAttr[] rows = ShopRows();
+        ShopUI.MoveToIndex(0);
+        // Each type tab, then its second sub tab: two goods or more, each hot on the first sub.
+        foreach (ShopUIWrapTypeAttr type in types)
+        {
+            type.OnClick();
+            Assert.True(rows[0].mData.mShopItems.Count >= 2, "hot goods of type " + type.mData.shopType);
+            subs.First(s => s.mData.subIndex == 1).OnClick();
+            Assert.Equal(1, ShopUI.CurSelectSubIndex);
+            Assert.True(rows[0].mData.mShopItems.Count >= 2, "goods of type " + type.mData.shopType);
+        }
+        Assert.Equal(new[] { 0, 1, 2, 3, 5 }, types.Select(t => t.mData.shopType).ToArray());
+
+        // A sofa for gold, a lamp for bones.
+        int gold = Gold;
+        int bones = Bones;
+        Buy(rows, "40100040", 1);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("40100040") >= 1));
+        Assert.Equal(gold - 80, Gold);
+        Buy(rows, "40100041", 1);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("40100041") >= 1));
+        Assert.Equal(bones - 3, Bones);
+        Assert.True(ServerNum("40100041") >= 1);
+
+        // Four lamps are more bones than the player has: refused before any request.
+        int from = GameRun.Log.Length;
+        Buy(rows, "40100041", 4);
+        GameRun.Frames(10);
+        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.Equal(bones - 3, Bones);
+
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(ShopUI.i);
+    }
+
+    [Fact]
+    public void BagListsUsesAFoodAndSellsAnItem()
+    {
+        GameRun.Player();
+        BuyGoods("20100040", 2, "20200040", 1, "20301001", 1);
+        UIParent.GetUI<MenuUI>().OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        BagUI bag = BagUI.i;
+        BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 10);
+        BagUI.FreshBagUI();
+        int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
+        Assert.True(held >= 3);
+        Assert.Equal(held + "/15", bag.bagCapacity.text);
+        BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20100040");
+        int meals = meal.mData.num;
+
+        // A meal is used outside training: one fewer, in the bag and on the server.
+        int from = GameRun.Log.Length;
+        meal.OnClickItem();
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20100040") == meals - 1));
+        Assert.Equal(1, Sent("bag", "5", from));
+        Assert.Equal(meals - 1, ServerNum("20100040"));
+
+        // A training cookie is not: an alert, and nothing sent.
+        from = GameRun.Log.Length;
+        cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+        ClickTip(true);
+        Assert.Equal(0, Sent("bag", "5", from));
+
+        // Selling the milk: one confirm, the item leaves the bag; closing the bag commits the sale,
+        // which pays the quoted price.
+        int gold = Gold;
+        bag.OnClickRecycle();
+        cells.First(c => c.mData != null && c.mData.sId == "20200040").OnClickItem();
+        ClickTip(true);
+        GameRun.Frames(5);
+        Assert.Null(Tip());
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20200040"));
+        from = GameRun.Log.Length;
+        bag.OnClickClose(null);
+        Assert.True(GameRun.Until(() => Gold == gold + 10));
+        Assert.Equal(1, Sent("bag", "3", from));
+        Assert.Equal(0, ServerNum("20200040"));
+        GameRun.Frames(30);
+        Assert.False(BagUI.IsOpen);
+    }
+
+    [Fact]
+    public void SaleTakesTheHeldEntriesOnlyAndPaysEach()
+    {
+        GameRun.Boot();
+        GameRun.Other seller = new GameRun.Other("Vendor", 1);
+        JsonObject bought = seller.Send("shop", "2", "\"item_id\":\"20200040\",\"count\":3");
+        string key = bought["bag_data"].AsObject().First().Key;
+        int gold = bought["money_data"]["game_money"].GetValue<int>();
+
+        // The whole entry goes for the one price; a key the bag does not hold pays nothing.
+        JsonObject sold = seller.Send("bag", "3", "\"item_id\":\"" + key + ",20200040_999999\"");
+        Assert.Equal(gold + GameServer.GameData.SalePrice, sold["money_data"]["game_money"].GetValue<int>());
+        Assert.Empty(seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["bag_data_json"].AsObject());
+        JsonObject again = seller.Send("bag", "3", "\"item_id\":\"" + key + "\"");
+        Assert.Equal(gold + GameServer.GameData.SalePrice, again["money_data"]["game_money"].GetValue<int>());
+    }
+}
