@@ -39,7 +39,8 @@ public class LoginTests
         string plate = GameRun.plate;
         Assert.Equal(plate, UserMgr.i.MyUserId.ToString());
         Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));
-        Assert.Equal("1000", Label(MainUI.i.userUI, "gold"));
+        // The gold the server gave (1000 at registration, less what the tests before this spent).
+        Assert.Equal(UserMgr.i.MyUserData.moneyData.Gold.ToString(), Label(MainUI.i.userUI, "gold"));
         Assert.NotEmpty(PetDataMgr.i.GetPetDataByUserId(UserMgr.i.MyUserId));
         // Another player, registered as the game does, is seen by the server with the pet chosen.
         GameRun.Other other = new GameRun.Other("Other", 1);

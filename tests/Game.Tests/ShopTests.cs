@@ -49,6 +49,13 @@ public class ShopTests
             && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
     }
 
+    // The answers to them that came back.
+    public static int Answered(string msg, string cmd, int from)
+    {
+        return GameRun.Log.Substring(from).Split('\n').Count(l => l.StartsWith("[HTTPClientManager.OnResponse]")
+            && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
+    }
+
     // A field of a view that its prefab wires and the code keeps private.
     public static T Part<T>(object view, string field)
     {
@@ -194,8 +201,9 @@ public class ShopTests
         // A meal is used outside training: one fewer, in the bag and on the server.
         int from = GameRun.Log.Length;
         meal.OnClickItem();
-        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20100040") == meals - 1));
+        Assert.True(GameRun.Until(() => Answered("bag", "5", from) == 1));
         Assert.Equal(1, Sent("bag", "5", from));
+        Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20100040"));
         Assert.Equal(meals - 1, ServerNum("20100040"));
 
         // A training cookie is not: an alert, and nothing sent.
