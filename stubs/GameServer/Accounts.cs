@@ -279,6 +279,7 @@ namespace GameServer
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
             GrowthTable(acc, u, j);
+            AwardFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
@@ -286,6 +287,8 @@ namespace GameServer
         private static JsonObject MoneyTable(Account acc)
         {
             JsonObject m = new JsonObject();
+            // UserData.FreshMoney takes the money of the player's own user id only.
+            m["user_id"] = acc.userId;
             m["rmb_money"] = acc.rmbMoney;
             m["game_money"] = acc.gameMoney;
             m["bind_money"] = acc.bindMoney;

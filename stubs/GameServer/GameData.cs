@@ -220,6 +220,15 @@ namespace GameServer
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
                     case "task": GuideTask(cmd, me, ret); break;
+                    case "trade": Trades(req, cmd, me, ret); break;
+                    case "gift": Gifts(req, cmd, me, ret); break;
+                    case "login_reward": LoginReward(req, cmd, me, ret); break;
+                    case "activity": Activity(req, cmd, me, ret); break;
+                    case "magical_chest": MagicalChest(cmd, me, ret); break;
+                }
+                if (msg == "ping_pong")
+                {
+                    GiftsOnPing(req, me, ret);
                 }
             }
             return ret;
