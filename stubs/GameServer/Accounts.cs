@@ -176,6 +176,7 @@ namespace GameServer
                     me.posX = Long(req, "pos_x");
                     me.posY = Long(req, "pos_y");
                     UserAll(me, ret);
+                    ret["task_data"] = TaskTable(me);
                     break;
                 case "3":
                 {
@@ -273,6 +274,7 @@ namespace GameServer
             j["max_adopt_num"] = MaxAdoptNum;
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
+            FamilyUserFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }

@@ -218,6 +218,13 @@ namespace GameServer
                     case "park": Park(cmd, ret); break;
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
+                    case "frd": Frd(req, cmd, me, ret); break;
+                    case "msg_board": MsgBoard(req, cmd, me, ret); break;
+                    case "msg": News(req, cmd, me, ret); break;
+                    case "gg": Notice(req, cmd, me, ret); break;
+                    case "task": Task(req, cmd, me, ret); break;
+                    case "achieve": Achieve(req, cmd, me, ret); break;
+                    case "family": FamilyAnswer(req, cmd, me, ret); break;
                 }
             }
             return ret;

@@ -45,6 +45,7 @@ namespace GameServer
         {
             switch (cmd)
             {
+                case "15": ParkPets(req, ret); break;
                 case "1":
                 case "16":
                 {

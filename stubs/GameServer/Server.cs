@@ -323,20 +323,16 @@ namespace GameServer
 
         private static string HeaderParam(string head, string key)
         {
-            string mark = " " + key + "=\"";
-            int i = head.IndexOf(mark, StringComparison.OrdinalIgnoreCase);
-            if (i < 0)
+            // Quoted (name="a") or a bare token (name=a), as .NET's multipart writer sends it.
+            foreach (string part in head.Split(new char[] { ';', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                mark = ";" + key + "=\"";
-                i = head.IndexOf(mark, StringComparison.OrdinalIgnoreCase);
+                string p = part.Trim();
+                if (p.StartsWith(key + "=", StringComparison.OrdinalIgnoreCase))
+                {
+                    return p.Substring(key.Length + 1).Trim('"');
+                }
             }
-            if (i < 0)
-            {
-                return null;
-            }
-            int s = i + mark.Length;
-            int e = head.IndexOf('"', s);
-            return e < 0 ? null : head.Substring(s, e - s);
+            return null;
         }
 
         private static int IndexOf(byte[] hay, byte[] needle, int from)

@@ -1,0 +1,513 @@
+// Stand-in for the game's server: families (msg "family"), by the game's own family tables (cfg_family_level, cfg_family_power).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Xml;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        /// <summary>
+        /// The family this player is in (0 none), the position in it (FamilyPositionEnum: 1 member
+        /// up to 6 leader), the money given to it and today's liveness.
+        /// </summary>
+        public int familyId;
+        public int familyPosition;
+        public int familyDonate;
+        public int familyLiveness;
+    }
+
+    /// <summary>
+    /// One family and its lists, as FamilyInfoData and the family list items read them.
+    /// </summary>
+    public class Family
+    {
+        public int id;
+        public string name = string.Empty;
+        public string declaration = string.Empty;
+        public int leaderId;
+        public int level = 1;
+        public int storageLevel = 1;
+        public int shopLevel = 1;
+        public int donateMoney;
+        public int liveness;
+        public int contributionLimit;
+        public string positionNames = string.Empty;
+        public string created = string.Empty;
+        public List<int> members = new List<int>();
+        public List<JsonObject> requests = new List<JsonObject>();
+        public List<JsonObject> notices = new List<JsonObject>();
+        public List<JsonObject> board = new List<JsonObject>();
+        public List<JsonObject> dynamics = new List<JsonObject>();
+        public string storagePets = string.Empty;
+    }
+
+    public partial class GameData
+    {
+        // CreateFamilyUI: the gold and bones (unbound) that a family costs; its level limit (35) is
+        // checked by the client.
+        public const int FamilyCreateGold = 5000;
+        public const int FamilyCreateBone = 100;
+        public const int FamilyLeader = 6;
+        public const int FamilyMember = 1;
+        // A page of the family list.
+        public const int FamilyPage = 20;
+
+        private readonly Dictionary<int, Family> families = new Dictionary<int, Family>();
+        private int nextFamilyId = 1;
+        private int nextFamilyRowId = 1;
+        private Dictionary<int, XmlNode> familyPowers;
+        private Dictionary<int, XmlNode> familyLevels;
+
+        private void FamilyAnswer(JsonObject req, string cmd, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            if (familyPowers == null)
+            {
+                familyPowers = ReadRows("cfg_family_power.xml");
+                familyLevels = ReadRows("cfg_family_level.xml");
+            }
+            Family mine = me.familyId != 0 && families.ContainsKey(me.familyId) ? families[me.familyId] : null;
+            Account t = Get(Int(req, "t_user_id"));
+            switch (cmd)
+            {
+                case "1":
+                {
+                    // A page after the count already shown, by level, money and liveness.
+                    JsonObject list = new JsonObject();
+                    foreach (Family f in families.Values.OrderByDescending(f => f.level).ThenByDescending(f => f.donateMoney).ThenByDescending(f => f.liveness).Skip(Int(req, "count")).Take(FamilyPage))
+                    {
+                        list[f.id.ToString(CultureInfo.InvariantCulture)] = FamilyTable(f, false);
+                    }
+                    ret["family_data"] = list;
+                    return;
+                }
+                case "2":
+                {
+                    Family f;
+                    if (!families.TryGetValue(Int(req, "id"), out f))
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    ret["family_data"] = FamilyTable(f, false);
+                    return;
+                }
+                case "3":
+                {
+                    if (mine != null)
+                    {
+                        Fail(ret, "102");
+                        return;
+                    }
+                    if (me.gameMoney < FamilyCreateGold || me.rmbMoney < FamilyCreateBone)
+                    {
+                        Fail(ret, "107");
+                        return;
+                    }
+                    me.gameMoney -= FamilyCreateGold;
+                    me.rmbMoney -= FamilyCreateBone;
+                    mine = new Family();
+                    mine.id = nextFamilyId++;
+                    mine.name = Str(req, "family_name");
+                    mine.declaration = Str(req, "declaration");
+                    mine.leaderId = me.userId;
+                    mine.created = Now();
+                    families[mine.id] = mine;
+                    JoinFamily(mine, me, FamilyLeader);
+                    ret["money_data"] = MoneyTable(me);
+                    break;
+                }
+                case "4":
+                {
+                    Family f;
+                    if (!families.TryGetValue(Int(req, "id"), out f))
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    if (mine != null)
+                    {
+                        Fail(ret, "102");
+                        return;
+                    }
+                    f.requests.RemoveAll(r => Int(r, "user_id") == me.userId);
+                    JsonObject r = PosterRow(me);
+                    r["id"] = nextFamilyRowId++;
+                    r["plate"] = me.plate;
+                    r["content"] = Str(req, "content");
+                    r["gmt_create"] = Now();
+                    f.requests.Add(r);
+                    return;
+                }
+                case "5":
+                {
+                    Family f;
+                    if (!families.TryGetValue(Int(req, "id") != 0 ? Int(req, "id") : me.familyId, out f))
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    ret["family_data"] = FamilyTable(f, true);
+                    return;
+                }
+                case "6":
+                {
+                    int money = Int(req, "donate_money");
+                    if (mine == null || money <= 0 || me.gameMoney < money)
+                    {
+                        Fail(ret, mine == null ? "101" : "107");
+                        return;
+                    }
+                    me.gameMoney -= money;
+                    me.familyDonate += money;
+                    mine.donateMoney += money;
+                    AddDynamic(mine, me, 1, money.ToString(CultureInfo.InvariantCulture), 0);
+                    ret["money_data"] = MoneyTable(me);
+                    break;
+                }
+                case "7":
+                case "9":
+                case "10":
+                case "23":
+                case "26":
+                case "28":
+                {
+                    // Declaration 21, notice 12, board 13, name 0, position names 16, storage limit 24.
+                    int power = cmd == "7" ? 21 : cmd == "9" ? 12 : cmd == "10" ? 13 : cmd == "23" ? 0 : cmd == "26" ? 16 : 24;
+                    if (!FamilyPower(ret, mine, me, power))
+                    {
+                        return;
+                    }
+                    switch (cmd)
+                    {
+                        case "7": mine.declaration = Str(req, "declaration"); break;
+                        case "23": mine.name = Str(req, "family_name"); break;
+                        case "26": mine.positionNames = Str(req, "position"); break;
+                        case "28": mine.contributionLimit = Int(req, "contribution_limit"); break;
+                        default:
+                        {
+                            JsonObject row = PosterRow(me);
+                            row["id"] = nextFamilyRowId++;
+                            row["content"] = Str(req, "content");
+                            row["gmt_create"] = Now();
+                            (cmd == "9" ? mine.notices : mine.board).Add(row);
+                            break;
+                        }
+                    }
+                    break;
+                }
+                case "8":
+                case "11":
+                case "12":
+                case "13":
+                case "17":
+                    if (mine == null)
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    break;
+                case "14":
+                case "15":
+                case "16":
+                case "24":
+                {
+                    // Fire 1, positions 11, hand over 14: on another member below one's own position.
+                    int power = cmd == "14" ? 1 : cmd == "24" ? 14 : 11;
+                    if (!FamilyPower(ret, mine, me, power))
+                    {
+                        return;
+                    }
+                    if (t == null || t == me || t.familyId != mine.id || (cmd != "24" && t.familyPosition >= me.familyPosition))
+                    {
+                        Fail(ret, "104");
+                        return;
+                    }
+                    if (cmd == "14")
+                    {
+                        LeaveFamily(mine, t);
+                        AddDynamic(mine, t, 7, string.Empty, 0);
+                    }
+                    else if (cmd == "24")
+                    {
+                        t.familyPosition = FamilyLeader;
+                        me.familyPosition = FamilyMember;
+                        mine.leaderId = t.userId;
+                        AddDynamic(mine, t, 11, string.Empty, FamilyLeader);
+                    }
+                    else
+                    {
+                        int position = Int(req, "position");
+                        if (position <= 0 || position >= me.familyPosition)
+                        {
+                            Fail(ret, "103");
+                            return;
+                        }
+                        t.familyPosition = position;
+                        AddDynamic(mine, t, cmd == "15" ? 5 : 6, string.Empty, position);
+                    }
+                    break;
+                }
+                case "18":
+                    if (!FamilyPower(ret, mine, me, 8))
+                    {
+                        return;
+                    }
+                    foreach (int id in mine.members.ToList())
+                    {
+                        LeaveFamily(mine, Get(id));
+                    }
+                    families.Remove(mine.id);
+                    ret["user_data"] = UserTable(me);
+                    return;
+                case "19":
+                    if (mine == null)
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    if (me.userId == mine.leaderId && mine.members.Count > 1)
+                    {
+                        // The leader hands the family over before leaving it.
+                        Fail(ret, "103");
+                        return;
+                    }
+                    LeaveFamily(mine, me);
+                    AddDynamic(mine, me, 4, string.Empty, 0);
+                    if (mine.members.Count == 0)
+                    {
+                        families.Remove(mine.id);
+                    }
+                    ret["user_data"] = UserTable(me);
+                    return;
+                case "20":
+                case "21":
+                {
+                    if (!FamilyPower(ret, mine, me, 6))
+                    {
+                        return;
+                    }
+                    JsonObject r = t == null ? null : mine.requests.FirstOrDefault(x => Int(x, "user_id") == t.userId);
+                    if (r == null)
+                    {
+                        Fail(ret, "104");
+                        return;
+                    }
+                    mine.requests.Remove(r);
+                    if (cmd == "20")
+                    {
+                        XmlNode lv;
+                        if (t.familyId != 0)
+                        {
+                            Fail(ret, "102");
+                            return;
+                        }
+                        if (familyLevels.TryGetValue(mine.level, out lv) && mine.members.Count >= AttrInt(lv, "total_num"))
+                        {
+                            Fail(ret, "106");
+                            return;
+                        }
+                        JoinFamily(mine, t, FamilyMember);
+                    }
+                    break;
+                }
+                case "22":
+                case "27":
+                {
+                    // A level up is paid from the family's money; the storage may not pass the
+                    // family's level.
+                    if (!FamilyPower(ret, mine, me, 22))
+                    {
+                        return;
+                    }
+                    int to = cmd == "22" ? Int(req, "level") : Int(req, "storage_level");
+                    XmlNode lv;
+                    if (cmd == "22" && (to != mine.level + 1 || !familyLevels.TryGetValue(to, out lv) || mine.donateMoney < AttrInt(lv, "money") || mine.liveness < AttrInt(lv, "liveness")))
+                    {
+                        Fail(ret, "106");
+                        return;
+                    }
+                    if (cmd == "27" && (to != mine.storageLevel + 1 || to > mine.level))
+                    {
+                        Fail(ret, "106");
+                        return;
+                    }
+                    if (cmd == "22")
+                    {
+                        mine.level = to;
+                        AddDynamic(mine, me, 2, to.ToString(CultureInfo.InvariantCulture), 0);
+                    }
+                    else
+                    {
+                        mine.storageLevel = to;
+                        AddDynamic(mine, me, 8, to.ToString(CultureInfo.InvariantCulture), 0);
+                    }
+                    break;
+                }
+                case "29":
+                    if (!FamilyPower(ret, mine, me, 23))
+                    {
+                        return;
+                    }
+                    break;
+                case "30":
+                    if (mine == null)
+                    {
+                        Fail(ret, "101");
+                        return;
+                    }
+                    mine.storagePets = Str(req, "pets_id");
+                    break;
+                default:
+                    return;
+            }
+            if (me.familyId != 0 && families.ContainsKey(me.familyId))
+            {
+                ret["family_data"] = FamilyTable(families[me.familyId], true);
+            }
+            ret["user_data"] = UserTable(me);
+        }
+
+        /// <summary>
+        /// Whether the player holds a power of cfg_family_power (its limit_position); else the
+        /// answer fails with "no family" (101) or "no power" (103).
+        /// </summary>
+        private bool FamilyPower(JsonObject ret, Family mine, Account me, int power)
+        {
+            if (mine == null)
+            {
+                Fail(ret, "101");
+                return false;
+            }
+            XmlNode row;
+            int limit = familyPowers.TryGetValue(power, out row) ? AttrInt(row, "limit_position") : FamilyLeader;
+            if (me.familyPosition < limit)
+            {
+                Fail(ret, "103");
+                return false;
+            }
+            return true;
+        }
+
+        private void JoinFamily(Family f, Account a, int position)
+        {
+            f.members.Add(a.userId);
+            a.familyId = f.id;
+            a.familyPosition = position;
+            a.familyDonate = 0;
+            a.familyLiveness = 0;
+            foreach (Family other in families.Values)
+            {
+                other.requests.RemoveAll(r => Int(r, "user_id") == a.userId);
+            }
+            AddDynamic(f, a, 3, string.Empty, position);
+        }
+
+        private static void LeaveFamily(Family f, Account a)
+        {
+            if (a == null)
+            {
+                return;
+            }
+            f.members.Remove(a.userId);
+            a.familyId = 0;
+            a.familyPosition = 0;
+        }
+
+        private void AddDynamic(Family f, Account a, int type, string param, int position)
+        {
+            JsonObject row = PosterRow(a);
+            row["id"] = nextFamilyRowId++;
+            row["type"] = type;
+            row["param"] = param;
+            row["position"] = position;
+            row["gmt_create"] = Now();
+            f.dynamics.Add(row);
+        }
+
+        /// <summary>
+        /// The family fields that a user table's user_data_json carries.
+        /// </summary>
+        private void FamilyUserFields(Account a, JsonObject j)
+        {
+            Family f;
+            families.TryGetValue(a.familyId, out f);
+            j["family_id"] = f == null ? 0 : f.id;
+            j["family_name"] = f == null ? string.Empty : f.name;
+            j["family_position"] = f == null ? 0 : a.familyPosition;
+            j["donate_money"] = a.familyDonate;
+            j["liveness"] = a.familyLiveness;
+        }
+
+        /// <summary>
+        /// A family as FamilyInfoData.Parse reads it; full, with its members, notices, board,
+        /// news and join requests in family_data_json.
+        /// </summary>
+        private JsonObject FamilyTable(Family f, bool full)
+        {
+            Account leader = Get(f.leaderId);
+            JsonObject o = new JsonObject();
+            o["id"] = f.id;
+            o["family_name"] = f.name;
+            o["donate_money"] = f.donateMoney;
+            o["liveness"] = f.liveness;
+            o["level"] = f.level;
+            o["gmt_create"] = f.created;
+            o["user_id"] = f.leaderId;
+            JsonObject j = new JsonObject();
+            j["head_img_ver"] = 0;
+            j["head_img"] = string.Empty;
+            j["mem_data_cnt"] = f.members.Count;
+            j["nick_name"] = leader == null ? string.Empty : leader.nickName;
+            j["declaration"] = f.declaration;
+            j["shop_level"] = f.shopLevel;
+            j["storage_level"] = f.storageLevel;
+            j["contribution_limit"] = f.contributionLimit;
+            j["position"] = f.positionNames;
+            if (full)
+            {
+                JsonObject mems = new JsonObject();
+                foreach (int id in f.members)
+                {
+                    Account a = Get(id);
+                    if (a == null)
+                    {
+                        continue;
+                    }
+                    JsonObject m = PosterRow(a);
+                    m["plate"] = a.plate;
+                    m["donate_money"] = a.familyDonate;
+                    m["liveness"] = a.familyLiveness;
+                    m["position"] = a.familyPosition;
+                    m["storage_due_time"] = string.Empty;
+                    mems[id.ToString(CultureInfo.InvariantCulture)] = m;
+                }
+                j["mem_data"] = mems;
+                j["notice_data"] = Rows(f.notices);
+                j["msg_board_data"] = Rows(f.board);
+                j["dynamic_data"] = Rows(f.dynamics);
+                j["request_data"] = Rows(f.requests);
+            }
+            o["family_data_json"] = j;
+            return o;
+        }
+
+        private static JsonObject Rows(List<JsonObject> rows)
+        {
+            JsonObject o = new JsonObject();
+            foreach (JsonObject r in rows)
+            {
+                o[Str(r, "id")] = r.DeepClone();
+            }
+            return o;
+        }
+    }
+}
