@@ -543,7 +543,7 @@ public class Park : YxBaseUI
         if (ins == null) return;
         if (!ins.userDogsDic.ContainsKey(userId)) return;
 
-        ins.parkUi.AddText(ins.GetUserData(userId), txt);
+        ins.parkUi.AddText(ins.GetUserData(userId), txt, true);
 
         string objName2 = objName + userId;
         Transform objTrns = ins.petsTrnsfrmRoot.FindChild(objName2);
@@ -623,7 +623,7 @@ public class Park : YxBaseUI
         if (!ins.userDogsDic.ContainsKey(userId)) return;
 
         // 显示聊天记录的时候具体的玩家的聊天记录
-        ins.parkUi.AddVoice(ins.GetUserData(userId), clip, chatDto.recordClipLen);
+        ins.parkUi.AddVoice(ins.GetUserData(userId), clip, chatDto.recordClipLen, true);
 
         int cIdx = 0;
         string objName = "ChatContentPrefab" + "_" + cIdx;

@@ -111,6 +111,10 @@ public class StreetUI : YxBaseUI
         // back to it.
         initHomeUIPos = mHomeInfoAttr.transform.localPosition;
     }
+    void OnDestroy()
+    {
+        UIParent.RemoveUI<FrdListUI>();
+    }
     void Start()
     {
         // The load step is registered with StreetMgr before the UI builds its children.
@@ -128,6 +132,9 @@ public class StreetUI : YxBaseUI
     void InitUI()
     {
         mStreetMainUI.InitUI();
+        // The friend list is the street screen's side panel (OpenFrdUI, HomeInfoAttr and
+        // FrdMgr.FrdCallBack use FrdListUI.i while on the street).
+        UIParent.AddUIToLayer<FrdListUI>(UILayerDef.FullScreenLayer);
 
         mHomeInfoAttr.InitUI();
     }

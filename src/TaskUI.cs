@@ -104,7 +104,7 @@ public class TaskUI : YxBaseUI
             GameTool.SetBtnText(tabs[i], str[i]);
         }
 
-        FreshUI(null);
+        RequestDatas();
     }
 
     public override void FreshLanguage()

@@ -60,6 +60,8 @@ namespace Com.Zalsafen.Game.Action
 		private void ParseAdd (JSONObject json, int tUserId)
 		{
 			FrdMgr.i.AddSend (tUserId);
+			// The answer holds the lists as the server now keeps them, the new friend among them.
+			FrdMgr.i.ParseFrdGet (json);
 
 			DebugTool.Log ("发送好友申请成功");
 			// Counts one add-friend task step for each request sent, not for each friend actually

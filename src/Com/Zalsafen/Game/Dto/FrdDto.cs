@@ -45,7 +45,7 @@ namespace Com.Zalsafen.Game.Dto
                         // Coordinates are scaled by 100000 and rounded up, so 31.123456 becomes
                         // 3112346.
                         jo.Add("pos_x", Math.Ceiling(Global.i.locationInfo.latitude * 100000));
-                        jo.Add("pos_y", Math.Ceiling(Global.i.locationInfo.latitude * 100000));
+                        jo.Add("pos_y", Math.Ceiling(Global.i.locationInfo.longitude * 100000));
                         break;
                     }
                 case "2":

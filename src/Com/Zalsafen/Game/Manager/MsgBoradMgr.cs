@@ -5,13 +5,14 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Tool;
+using Com.Zalsafen.Game.Const;
 using Com.Zalsafen.Game.Data;
 
 namespace Com.Zalsafen.Game.Manager
 {
     /// <summary>
     /// Keeps the message boards of the users visited, in memory and in a local file per user, and
-    /// merges the server's replies (msg_board cmds 1-4) into them. The lists are newest first.
+    /// merges the server's replies (msg_board cmds 1-4, under msg_board_data) into them. The lists are newest first.
     /// </summary>
     public class MsgBoradMgr
     {
@@ -179,7 +180,7 @@ namespace Com.Zalsafen.Game.Manager
             {
                 return;
             }
-            Hashtable table = dto.resposeJSON.GetRecd<Hashtable>("msg_data");
+            Hashtable table = dto.resposeJSON.GetRecd<Hashtable>(MsgBoardConst.DATA);
             int userId = table == null ? -1 : CommonUtils.GetVal<int>(table, "user_id", -1);
             if (userId == -1)
             {
@@ -197,7 +198,7 @@ namespace Com.Zalsafen.Game.Manager
                 {
                     record.maxId = maxId;
                 }
-                Hashtable valueTable = CommonUtils.GetVal<Hashtable>(table, "msg_data_json");
+                Hashtable valueTable = CommonUtils.GetVal<Hashtable>(table, MsgBoardConst.DATA_JSON);
                 if (valueTable != null)
                 {
                     ParseDatas(valueTable, record.datas);
