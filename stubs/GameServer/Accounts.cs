@@ -282,6 +282,8 @@ namespace GameServer
         private static JsonObject MoneyTable(Account acc)
         {
             JsonObject m = new JsonObject();
+            // UserData.FreshMoney takes the money of the user it names.
+            m["user_id"] = acc.userId;
             m["rmb_money"] = acc.rmbMoney;
             m["game_money"] = acc.gameMoney;
             m["bind_money"] = acc.bindMoney;

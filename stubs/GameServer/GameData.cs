@@ -225,6 +225,7 @@ namespace GameServer
                     case "task": Task(req, cmd, me, ret); break;
                     case "achieve": Achieve(req, cmd, me, ret); break;
                     case "family": FamilyAnswer(req, cmd, me, ret); break;
+                    case "inter": Inter(req, cmd, me, ret); break;
                 }
             }
             return ret;

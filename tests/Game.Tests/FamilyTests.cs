@@ -1,0 +1,96 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using Xunit;
+
+// Families through FamilyListUI (opened as StreetMainUI.GotoFamily does) and another player who
+// leads one; the server's rules of joining and of the leader's powers (cfg_family_power).
+public class FamilyTests
+{
+    private static GameRun.Other Leader(string nick, string family)
+    {
+        GameRun.Other leader = new GameRun.Other(nick, 1);
+        GameServer.Account acc = GameRun.server.data.AccountOf(leader.userId);
+        acc.gameMoney = 5000;
+        acc.rmbMoney = 100;
+        Assert.Equal("0", leader.Send("family", "3", "\"id\":0,\"family_name\":\"" + Social.B64(family) + "\",\"declaration\":\"" + Social.B64("all welcome") + "\"")["ret_val"].ToString());
+        return leader;
+    }
+
+    [Fact]
+    public void FamilyCreatedJoinedAndListedAndTooLowALevelCreatesNone()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        GameRun.Other cat = Leader("Cat", "Cats");
+        int mark = GameRun.Log.Length;
+
+        FamilyListUI.OpenUI();
+        GameRun.Frames(3);
+        FamilyListUI ui = FamilyListUI.i;
+        Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats")));
+        FamilyInfoData cats = (FamilyInfoData)ui.wrapContent.ItemList.First(f => ((FamilyInfoData)f).name == "Cats");
+        Assert.Equal("Cat", cats.leaderUserName);
+        Assert.Equal(1, cats.memNub);
+
+        // A level-1 player may not found a family (level 35).
+        ui.OnClickCreateFamily();
+        ui.createFamilyUI.inputName.value = "Dogs";
+        ui.createFamilyUI.OnClickCreateConfirm();
+        Assert.Equal(string.Format(LocalLang.HINT_MIN_LEVEL, 35), Social.TakeTip());
+        ui.createFamilyUI.OnClickClose();
+        Assert.Equal(0, Social.Sent(mark, "family", "3"));
+
+        // A row chosen (FamilyListItem), then the join request with its introduction.
+        ui.OnSelectItem(cats);
+        Assert.Equal("all welcome", ui.lbFamilyDeclaration.text);
+        ui.OnclickRequestJoin();
+        GameRun.Frames(2);
+        InputDialogUI input = UIParent.GetUI<InputDialogUI>();
+        input.input.value = "I bring treats";
+        input.OnPublish();
+        Assert.Equal(LocalLang.SEND_REQUEST_SUCC, Social.TakeTip());
+        ui.OnClose();
+        GameRun.Frames(2);
+
+        // The leader sees the request and takes the player in; the list shows two members.
+        JsonObject requests = cat.Send("family", "17", "\"id\":0")["family_data"]["family_data_json"]["request_data"].AsObject();
+        Assert.Contains(requests, r => r.Value["user_id"].GetValue<int>() == me && r.Value["content"].GetValue<string>() == Social.B64("I bring treats"));
+        Assert.Equal("0", cat.Send("family", "20", "\"id\":0,\"t_user_id\":" + me)["ret_val"].ToString());
+        Assert.True(cat.Send("family", "13", "\"id\":0")["family_data"]["family_data_json"]["mem_data"].AsObject().ContainsKey(me.ToString()));
+        FamilyListUI.OpenUI();
+        GameRun.Frames(3);
+        ui = FamilyListUI.i;
+        Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats" && ((FamilyInfoData)f).memNub == 2)));
+        ui.OnClose();
+        GameRun.Frames(2);
+    }
+
+    // Joining: one family at a time; a request to a missing family fails; only a position with
+    // the power answers requests; the leader hands over before leaving; the family's level-ups
+    // are paid from its money.
+    [Fact]
+    public void FamilyRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other ada = Leader("Ada", "Owls");
+        GameRun.Other ben = new GameRun.Other("Ben", 1);
+        GameRun.Other cid = new GameRun.Other("Cid", 1);
+        int owls = GameRun.server.data.AccountOf(ada.userId).familyId;
+        Assert.Equal("101", ben.Send("family", "4", "\"id\":" + (owls + 100) + ",\"content\":\"\"")["ret_type"].ToString());
+        ben.Send("family", "4", "\"id\":" + owls + ",\"content\":\"\"");
+        cid.Send("family", "4", "\"id\":" + owls + ",\"content\":\"\"");
+        Assert.Equal("0", ada.Send("family", "20", "\"id\":0,\"t_user_id\":" + ben.userId)["ret_val"].ToString());
+        Assert.Equal("103", ben.Send("family", "20", "\"id\":0,\"t_user_id\":" + cid.userId)["ret_type"].ToString());
+        Assert.Equal("102", ben.Send("family", "4", "\"id\":" + owls + ",\"content\":\"\"")["ret_type"].ToString());
+        Assert.Equal("106", ada.Send("family", "22", "\"id\":0,\"level\":2")["ret_type"].ToString());
+
+        Assert.Equal("103", ada.Send("family", "19", "\"id\":0")["ret_type"].ToString());
+        ada.Send("family", "24", "\"id\":0,\"t_user_id\":" + ben.userId);
+        Assert.Equal("0", ada.Send("family", "19", "\"id\":0")["ret_val"].ToString());
+        JsonObject family = ben.Send("family", "5", "\"id\":0")["family_data"].AsObject();
+        Assert.Equal(ben.userId, family["user_id"].GetValue<int>());
+        Assert.Equal(1, family["family_data_json"]["mem_data_cnt"].GetValue<int>());
+        Assert.Equal(0, GameRun.server.data.AccountOf(ada.userId).familyId);
+    }
+}

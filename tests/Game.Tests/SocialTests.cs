@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Data;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.UI;
+using UnityEngine;
+using Xunit;
+
+// What the social tests share: texts as the game sends them, the tip, a tab clicked as its prefab
+// wires it, and another player in a park room on the socket.
+internal static class Social
+{
+    public static string B64(string s)
+    {
+        return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
+    }
+
+    public static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // Waits for the tip, reads its text and closes it with its OK button.
+    public static string TakeTip()
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        string text = tip.m_lblText.text;
+        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
+        GameRun.Frames(2);
+        return text;
+    }
+
+    // The requests of a msg and cmd that the game sent since the log's mark.
+    public static int Sent(int mark, string msg, string cmd)
+    {
+        return GameRun.Log.Substring(mark).Split('\n').Count(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
+    }
+
+    // A tab as its prefab has it: a YxTabButton with its value, sending the view's method; clicked.
+    public static void Tab(GameObject tabObj, string value, MonoBehaviour view, string method)
+    {
+        YxTabButton tab = tabObj.GetComponent<YxTabButton>();
+        tab.tabValue = value;
+        tab.onChange = new EventDelegate(view, method);
+        UIToggle toggle = tabObj.GetComponent<UIToggle>();
+        if (toggle.value)
+        {
+            toggle.value = false;
+        }
+        UICamera.Notify(tabObj, "OnClick", null);
+        GameRun.Frames(2);
+    }
+
+    // Another player in a park room, signed in on the socket with its login as the game does.
+    public sealed class Peer
+    {
+        public readonly Sfs2X.SmartFox sfs = new Sfs2X.SmartFox();
+        private readonly List<string> got = new List<string>();
+
+        public Peer(GameRun.Other other, string room)
+        {
+            bool joined = false;
+            sfs.ThreadSafeMode = false;
+            sfs.AddEventListener(Sfs2X.Core.SFSEvent.CONNECTION, e => sfs.Send(new Sfs2X.Requests.LoginRequest(other.userId.ToString(), other.loginRand, "park", null)));
+            sfs.AddEventListener(Sfs2X.Core.SFSEvent.LOGIN, e => sfs.Send(new Sfs2X.Requests.JoinRoomRequest(room)));
+            sfs.AddEventListener(Sfs2X.Core.SFSEvent.ROOM_JOIN, e => joined = true);
+            sfs.AddEventListener(Sfs2X.Core.SFSEvent.EXTENSION_RESPONSE, e =>
+            {
+                lock (got)
+                {
+                    got.Add(((Sfs2X.Entities.Data.ISFSObject)e.Params["params"]).ToJson());
+                }
+            });
+            sfs.Connect("127.0.0.1", 18081);
+            Assert.True(GameRun.Until(() => joined));
+        }
+
+        public void Send(string msg, string fields)
+        {
+            sfs.Send(new Sfs2X.Requests.ExtensionRequest(msg, Sfs2X.Entities.Data.SFSObject.NewFromJsonData(fields), sfs.LastJoinedRoom));
+        }
+
+        // The first message received that holds the text.
+        public JsonObject Got(string text)
+        {
+            string line = null;
+            GameRun.Until(() =>
+            {
+                lock (got)
+                {
+                    line = got.FirstOrDefault(g => g.Contains(text));
+                }
+                return line != null;
+            });
+            return line == null ? null : (JsonObject)JsonNode.Parse(line);
+        }
+    }
+}
+
+// Friends, the message board, the news and the notices, through their screens and managers, with
+// other players as the server stand-in sees them.
+public class SocialTests
+{
+    [Fact]
+    public void TwoFriendsAddedOneRemovedAndABlockStopsAnAdd()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        GameRun.Other ann = new GameRun.Other("Ann", 1);
+        GameRun.Other bob = new GameRun.Other("Bob", 1);
+        GameRun.Other cal = new GameRun.Other("Cal", 1);
+        cal.Send("frd", "4", "\"t_user_id\":" + me);
+        int mark = GameRun.Log.Length;
+
+        // A row's add, as FrdItemAttr confirms it: the answer's lists make Ann a friend and show
+        // that Cal blocked the player.
+        FrdMgr.i.SendAdd(ann.userId);
+        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(ann.userId)));
+        Assert.True(FrdMgr.i.ContainsBlacked(cal.userId));
+        FrdMgr.i.SendAdd(cal.userId);
+        Assert.Equal(LocalLang.IN_BLACKED, Social.TakeTip());
+        FrdMgr.i.SendAdd(bob.userId);
+        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(bob.userId)));
+        Assert.Equal(2, Social.Sent(mark, "frd", "2"));
+
+        FrdMgr.i.SendDel(ann.userId);
+        Assert.True(GameRun.Until(() => !FrdMgr.i.ContainsFrd(ann.userId)));
+        // The others see it: Bob has the player as a friend, Ann no longer.
+        Assert.True(bob.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
+        Assert.False(ann.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
+    }
+
+    [Fact]
+    public void BoardPostReadWrittenAndDeletedAndAnEmptyPostRefused()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        GameRun.Other eve = new GameRun.Other("Eve", 1);
+        eve.Send("msg_board", "2", "\"t_user_id\":" + me + ",\"max_id\":0,\"content\":\"" + Social.B64("hello from Eve") + "\"");
+
+        NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.MsgBorad);
+        GameRun.Frames(3);
+        NewsAndBoradUI ui = NewsAndBoradUI.i;
+        Social.Tab(ui.tabMsgBorad.gameObject, "0", ui, "FreshUI");
+        Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 1));
+        Assert.Equal("【Eve】hello from Eve", ((MsgBoradData)ui.uiWrapContentBorad.ItemList[0]).Content);
+
+        ui.OnLeaveMsg();
+        GameRun.Frames(2);
+        InputDialogUI input = UIParent.GetUI<InputDialogUI>();
+        input.input.value = string.Empty;
+        input.OnPublish();
+        Assert.Equal(LocalLang.LACK_INPUT_HINT, Social.TakeTip());
+        input.input.value = "my own note";
+        input.OnPublish();
+        Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 2));
+
+        // The row's delete, as MsgBoradItem.OnDel passes it.
+        ui.DelMsg((MsgBoradData)ui.uiWrapContentBorad.ItemList.First(d => ((MsgBoradData)d).userData.userId == eve.userId));
+        Assert.True(GameRun.Until(() => Social.Sent(0, "msg_board", "3") > 0 && ui.uiWrapContentBorad.ItemList.Count == 1));
+        GameRun.Frames(5);
+        ui.OnClickClose();
+        GameRun.Frames(2);
+        JsonObject board = eve.Send("msg_board", "1", "\"t_user_id\":" + me + ",\"max_id\":0")["msg_board_data"]["msg_board_data_json"].AsObject();
+        Assert.Equal(new[] { Social.B64("my own note") }, board.Select(p => p.Value["content"].GetValue<string>()));
+    }
+
+    [Fact]
+    public void NewsShowsWhoAddedThePlayer()
+    {
+        GameRun.Player();
+        GameRun.Other fay = new GameRun.Other("Fay", 1);
+        fay.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
+
+        NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.FreshNews);
+        GameRun.Frames(3);
+        NewsAndBoradUI ui = NewsAndBoradUI.i;
+        Social.Tab(ui.tabNews.gameObject, "1", ui, "FreshUI");
+        Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Any(d => ((FreshNewsData)d).userData.userId == fay.userId)));
+        FreshNewsData news = (FreshNewsData)ui.uiWrapContentNews.ItemList.First(d => ((FreshNewsData)d).userData.userId == fay.userId);
+        Assert.Equal("10003", news.msgId);
+        Assert.Equal("Fay", news.userData.m_NickName);
+        ui.OnClickClose();
+        GameRun.Frames(2);
+    }
+
+    [Fact]
+    public void NoticePublishedForBonesIsReadByOthersAndTheSystemTabHasNoPublish()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        GameRun.Other gus = new GameRun.Other("Gus", 1);
+        // The test's own grant pays for the notice, so the player keeps its bones.
+        GameRun.server.data.AccountOf(me).bindMoney += 5;
+        int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+
+        PublicNoticeUI.OpenUI();
+        GameRun.Frames(3);
+        PublicNoticeUI ui = PublicNoticeUI.i;
+        Social.Tab(ui.tabs[0], "1", ui, "FreshUI");
+        Assert.False(ui.btnPublish.activeSelf);
+        Social.Tab(ui.tabs[1], "2", ui, "FreshUI");
+        Assert.True(ui.btnPublish.activeSelf);
+        int before = ui.uiWrapContent.ItemList.Count;
+
+        ui.OnClickPublish();
+        Assert.Equal(string.Format(LocalLang.PUBLISH_NOTICE_CONFIRM, 5), Social.TakeTip());
+        GameRun.Frames(2);
+        InputDialogUI input = UIParent.GetUI<InputDialogUI>();
+        input.input.value = "Lost ball, blue";
+        input.OnPublish();
+        Assert.True(GameRun.Until(() => ui.uiWrapContent.ItemList.Count == before + 1));
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
+        Assert.Equal(bones, GameRun.server.data.AccountOf(me).bindMoney + GameRun.server.data.AccountOf(me).rmbMoney);
+        ui.OnClickClose();
+        GameRun.Frames(2);
+
+        JsonObject seen = gus.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject();
+        Assert.Contains(seen, n => n.Value["content"].GetValue<string>() == Social.B64("Lost ball, blue") && n.Value["user_id"].GetValue<int>() == me);
+    }
+
+    // The server's friend rules: a block stops an add and ends the friendship; the lists name
+    // those who blocked the player; a delete is for both.
+    [Fact]
+    public void FriendRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other hal = new GameRun.Other("Hal", 1);
+        GameRun.Other ivy = new GameRun.Other("Ivy", 1);
+        string t = "\"t_user_id\":";
+        Assert.Equal("0", hal.Send("frd", "2", t + ivy.userId)["ret_val"].ToString());
+        Assert.True(ivy.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(hal.userId.ToString()));
+        Assert.Equal("1", hal.Send("frd", "2", t + hal.userId)["ret_val"].ToString());
+
+        JsonObject blocked = ivy.Send("frd", "4", t + hal.userId);
+        Assert.False(blocked["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(hal.userId.ToString()));
+        JsonObject halLists = hal.Send("frd", "1");
+        Assert.True(halLists["frd_data"]["frd_data_json"]["blacked_list"].AsObject().ContainsKey(ivy.userId.ToString()));
+        Assert.Equal("Ivy", Encoding.UTF8.GetString(Convert.FromBase64String(halLists["user_data"][ivy.userId.ToString()]["nick_name"].GetValue<string>())));
+        Assert.Equal("3", hal.Send("frd", "2", t + ivy.userId)["ret_type"].ToString());
+
+        // Deleting from the block list lets the other add again; a delete ends it for both.
+        ivy.Send("frd", "3", t + hal.userId);
+        Assert.Equal("0", hal.Send("frd", "2", t + ivy.userId)["ret_val"].ToString());
+        hal.Send("frd", "3", t + ivy.userId);
+        Assert.Empty(ivy.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject());
+    }
+
+    // The board's rules: an empty post is refused; only the board's owner or the poster deletes;
+    // max_id gives the posts after it; a clear empties one's own board.
+    [Fact]
+    public void BoardRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other jon = new GameRun.Other("Jon", 1);
+        GameRun.Other kim = new GameRun.Other("Kim", 1);
+        GameRun.Other lee = new GameRun.Other("Lee", 1);
+        string onJon = "\"t_user_id\":" + jon.userId + ",\"max_id\":0,\"content\":\"";
+        Assert.Equal("1", kim.Send("msg_board", "2", onJon + Social.B64("  ") + "\"")["ret_val"].ToString());
+        int first = kim.Send("msg_board", "2", onJon + Social.B64("one") + "\"")["msg_board_data"]["max_id"].GetValue<int>();
+        lee.Send("msg_board", "2", onJon + Social.B64("two") + "\"");
+
+        JsonObject after = kim.Send("msg_board", "1", "\"t_user_id\":" + jon.userId + ",\"max_id\":" + first)["msg_board_data"].AsObject();
+        Assert.Equal(new[] { Social.B64("two") }, after["msg_board_data_json"].AsObject().Select(p => p.Value["content"].GetValue<string>()));
+        Assert.Equal(jon.userId, after["user_id"].GetValue<int>());
+
+        Assert.Equal("1", lee.Send("msg_board", "3", "\"id\":" + first)["ret_val"].ToString());
+        Assert.Equal("0", kim.Send("msg_board", "3", "\"id\":" + first)["ret_val"].ToString());
+        jon.Send("msg_board", "4");
+        Assert.Empty(kim.Send("msg_board", "1", "\"t_user_id\":" + jon.userId + ",\"max_id\":0")["msg_board_data"]["msg_board_data_json"].AsObject());
+    }
+
+    // The notices' rules: the system type is the system user's alone; a notice costs 5 bones,
+    // bound ones first; only its writer deletes it.
+    [Fact]
+    public void NoticeRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other max = new GameRun.Other("Max", 1);
+        GameRun.Other ned = new GameRun.Other("Ned", 1);
+        GameServer.Account acc = GameRun.server.data.AccountOf(max.userId);
+        acc.bindMoney = 3;
+        acc.rmbMoney = 4;
+        string text = ",\"max_id\":0,\"content\":\"" + Social.B64("sale") + "\"";
+        Assert.Equal("1", max.Send("gg", "2", "\"type\":1" + text)["ret_val"].ToString());
+        JsonObject ok = max.Send("gg", "2", "\"type\":2" + text);
+        Assert.Equal(0, acc.bindMoney);
+        Assert.Equal(2, acc.rmbMoney);
+        Assert.Equal("3", max.Send("gg", "2", "\"type\":2" + text)["ret_type"].ToString());
+
+        int id = ok["gg_data"]["max_id"].GetValue<int>();
+        Assert.Equal("1", ned.Send("gg", "3", "\"type\":2,\"max_id\":0,\"id\":" + id)["ret_val"].ToString());
+        Assert.Equal("0", max.Send("gg", "3", "\"type\":2,\"max_id\":0,\"id\":" + id)["ret_val"].ToString());
+        Assert.DoesNotContain(ned.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject(), n => n.Key == id.ToString());
+    }
+}

@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Reflection;
+using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using Xunit;
+
+// Tasks and achievements against the game's own tables (cfg_task, cfg_achieve): the daily task
+// "Make three friends" (2) finished by adding friends, the level-5 task (3) that a level-1 player
+// does not advance, and the achievement "First friend" (11001) whose award is taken; both award a
+// friendship treat (20301060).
+public class TaskTests
+{
+    [Fact]
+    public void TaskFinishedGivesItsAwardAndAnAchievementAwardIsTaken()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        const string treat = "20301060";
+        int treats = BagMgr.i.GetItemNumByItemId(treat);
+        GameServer.Account acc = GameRun.server.data.AccountOf(me);
+
+        // Three new friends, as a friend row's add sends them; the third at the latest finishes it.
+        for (int n = 0; n < 3; n++)
+        {
+            int id = new GameRun.Other("Pal" + n, 1).userId;
+            FrdMgr.i.SendAdd(id);
+            Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(id)));
+        }
+        Assert.True(GameRun.Until(() => acc.dailyDone.Contains(2) && BagMgr.i.GetItemNumByItemId(treat) == treats + 1));
+        Assert.True(TaskMgr.i.IsComplete(2));
+        Assert.True(GameRun.Until(() => UIParent.GetUI<TaskNoticeUI>() != null));
+        UIParent.GetUI<TaskNoticeUI>().CloseUI();
+        GameRun.Frames(2);
+        // Task 3 needs level 5: the adds did not count for it.
+        Assert.False(TaskMgr.i.taskRecord.dataDict.ContainsKey(3) || TaskMgr.i.IsComplete(3) || acc.taskProgress.ContainsKey(3));
+
+        // The achievement list, and its reached row's award as AchievementUIWrapItemAttr takes it.
+        AchievementUI.OpenUI();
+        GameRun.Frames(3);
+        AchievementUI ui = AchievementUI.i;
+        Social.Tab(ui.tabs[0], "1", ui, "FreshItemList");
+        YxUIWrapContent list = (YxUIWrapContent)typeof(AchievementUI).GetField("itemWrap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+        AchieveUIItemWrapData row = (AchieveUIItemWrapData)list.ItemList.First(d => ((AchieveUIItemWrapData)d).nID == 11001);
+        Assert.True(row.data.nProgress >= row.item.nTargetNum && row.data.nStatus != 1);
+        AchievementDto dto = GameTool.GetDto<AchievementDto>();
+        dto.id = row.nID;
+        GameBridge.logicMgr.GetLogic<AchievementLogic>().RewardAchieve(dto);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(treat) == treats + 2 && AchievementMgr.i.IsComplete(11001)));
+        Assert.Equal(1, acc.achieve[11001][1]);
+        UIParent.RemoveUI<AchievementUI>();
+        GameRun.Frames(2);
+    }
+}
