@@ -176,7 +176,7 @@ namespace GameServer
                     me.posX = Long(req, "pos_x");
                     me.posY = Long(req, "pos_y");
                     UserAll(me, ret);
-                    ret["task_data"] = GuideTaskData(me);
+                    ret["task_data"] = TaskTable(me);
                     break;
                 case "3":
                 {
@@ -280,6 +280,7 @@ namespace GameServer
             j["continue_login_days"] = acc.continueLoginDays;
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
+            FamilyUserFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
