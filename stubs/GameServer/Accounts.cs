@@ -176,6 +176,7 @@ namespace GameServer
                     me.posX = Long(req, "pos_x");
                     me.posY = Long(req, "pos_y");
                     UserAll(me, ret);
+                    ret["task_data"] = TaskTable(me);
                     break;
                 case "3":
                 {
@@ -207,6 +208,12 @@ namespace GameServer
                     }
                     break;
                 }
+                case "10":
+                case "11":
+                case "14":
+                case "16":
+                    Growth(req, cmd, me, ret);
+                    break;
                 case "7":
                     if (me == null)
                     {
@@ -250,8 +257,6 @@ namespace GameServer
             JsonObject u = new JsonObject();
             u["user_id"] = acc.userId;
             u["nick_name"] = acc.nickName;
-            u["user_level"] = 1;
-            u["user_exp"] = 0;
             u["user_gender"] = acc.gender;
             u["plate"] = acc.plate;
             u["main_pets_id"] = acc.mainPetId;
@@ -273,6 +278,9 @@ namespace GameServer
             j["max_adopt_num"] = MaxAdoptNum;
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
+            GrowthTable(acc, u, j);
+            AwardFields(acc, j);
+            FamilyUserFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
@@ -280,6 +288,8 @@ namespace GameServer
         private static JsonObject MoneyTable(Account acc)
         {
             JsonObject m = new JsonObject();
+            // UserData.FreshMoney takes the money of the player's own user id only.
+            m["user_id"] = acc.userId;
             m["rmb_money"] = acc.rmbMoney;
             m["game_money"] = acc.gameMoney;
             m["bind_money"] = acc.bindMoney;

@@ -45,6 +45,7 @@ namespace GameServer
         {
             switch (cmd)
             {
+                case "15": ParkPets(req, ret); break;
                 case "1":
                 case "16":
                 {
@@ -91,6 +92,7 @@ namespace GameServer
                     ret["pets_data"] = pet.DeepClone();
                     break;
                 }
+                case "18": PetPlay(req, me, ret); break;
                 case "13":
                 {
                     // Pets moved to the storage (100), the first floor (1) or the second (2): comma
