@@ -213,6 +213,7 @@ namespace GameServer
                     case "pay": Fail(ret, "1"); break;
                     case "user": User(req, cmd, me, ret); break;
                     case "pets": Pets(req, cmd, me, ret); break;
+                    case "baby": Baby(req, cmd, me, ret); break;
                     case "bag": Bag(req, cmd, me, ret); break;
                     case "shop": Shop(req, cmd, me, ret); break;
                     case "park": Park(cmd, ret); break;

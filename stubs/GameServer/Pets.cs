@@ -25,7 +25,7 @@ namespace GameServer
             pet["exp"] = 0;
             pet["level"] = 1;
             pet["store"] = 1;
-            pet["pets_data_json"] = new JsonObject();
+            pet["pets_data_json"] = new JsonObject { ["send_code"] = NewSendCode() };
             acc.pets[petId] = pet;
             petOwner[petId] = acc.userId;
             return pet;
@@ -91,6 +91,11 @@ namespace GameServer
                     ret["pets_data"] = pet.DeepClone();
                     break;
                 }
+                case "10": ReqAdopt(req, me, ret); break;
+                case "11":
+                case "12": AnswerAdopt(req, cmd, me, ret); break;
+                case "21": Recycle(req, me, ret); break;
+                case "23": Donate(req, me, ret); break;
                 case "13":
                 {
                     // Pets moved to the storage (100), the first floor (1) or the second (2): comma

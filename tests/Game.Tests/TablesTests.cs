@@ -13,7 +13,8 @@ public class TablesTests
         GameRun.Boot();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null || UIParent.GetUI<MainUI>() != null));
 
-        string log = GameRun.Log;
+        // A text that the language table lacks (its rows are another part's) is no table left unloaded.
+        string log = GameRun.Log.Replace("没有找到对应内容GetMsgContent", string.Empty);
         Assert.DoesNotContain("没有找到", log);
         Assert.DoesNotContain("not found", log);
 

@@ -1,0 +1,378 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.Data;
+using Com.Zalsafen.Game.Const;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using UnityEngine;
+using Xunit;
+
+// The pets' jobs against the server stand-in: a baby born to the player's pet and another
+// player's, adopting a pet by its code, switching between two pets, recycling and donating one;
+// then the rules they rest on: the chooser's types in the tables, who takes a baby first, and the
+// giver's answer to an adopt request.
+public class PetsTests
+{
+    private static UserData My
+    {
+        get { return UserMgr.i.MyUserData; }
+    }
+
+    private static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
+    private static string ClickTipOK()
+    {
+        Assert.True(GameRun.Until(() => Tip() != null));
+        TipUI tip = Tip();
+        string text = tip.m_lblText.text;
+        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
+        GameRun.Frames(2);
+        return text;
+    }
+
+    // The notice shows the text (an empty text, a row the language table lacks yet, shows none).
+    private static bool Noted(string text)
+    {
+        return string.IsNullOrEmpty(text) || GameRun.Until(() => UIParent.GetUI<NoticeUI>() != null && UIParent.GetUI<NoticeUI>().labText.text == text);
+    }
+
+    // The answer that the game gets for the msg and cmd of the request that send makes, from its log.
+    private static JsonObject Answered(string msg, string cmd, System.Action send)
+    {
+        int from = GameRun.Log.Length;
+        send();
+        string line = null;
+        string key = "\"msg\":\"" + msg + "\",\"cmd\":\"" + cmd + "\"";
+        Assert.True(GameRun.Until(() => (line = GameRun.Log.Substring(from).Split('\n')
+            .FirstOrDefault(l => l.StartsWith("[HTTPClientManager.OnResponse]") && l.Contains(key))) != null));
+        return (JsonObject)JsonNode.Parse(line.Substring(line.IndexOf('{')));
+    }
+
+    private static int MainPet(GameRun.Other other)
+    {
+        return int.Parse(other.Send("user", "4", "\"t_user_id\":" + other.userId)["user_data"]["main_pets_id"].ToString());
+    }
+
+    // The babies of the player's main pet and the partner, as the game asks for them (BabyLogic,
+    // as on entering the game): SelectPetUI opens for the player, who takes first.
+    private static SelectPetUI OpenBabies(int partnerPetId)
+    {
+        Assert.NotNull(GameRun.server.data.Birth(My.m_nMainPetID, partnerPetId));
+        GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
+        Assert.True(GameRun.Until(() => SelectPetUI.i != null));
+        GameRun.Frames(3);
+        return SelectPetUI.i;
+    }
+
+    // The baby in the slot, ticked as the prefab wires the toggle, named in InputPetNameUI.
+    private static PetData TakeBaby(SelectPetUI select, int slot, string name)
+    {
+        UIToggle toggle = slot == 0 ? select.togg1 : select.togg2;
+        toggle.onChange.Add(new EventDelegate(select, slot == 0 ? "OnValueChange1" : "OnValueChange2"));
+        UICamera.Notify(toggle.gameObject, "OnClick", null);
+        select.OnSend();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<InputPetNameUI>() != null));
+        GameRun.Frames(3);
+        int count = My.GetAllVisablePetCnt();
+        InputPetNameUI input = UIParent.GetUI<InputPetNameUI>();
+        input.input.value = name;
+        input.OnClickConfirm();
+        Assert.True(GameRun.Until(() => My.GetAllVisablePetCnt() == count + 1));
+        GameRun.Frames(5);
+        return My.GetAllVisablePetDatas().First(p => p.m_NickName == name);
+    }
+
+    // A pet besides the main one, at home with its AI: the baby of the player's and another's pet.
+    private static PetData SecondPet()
+    {
+        GameRun.Player();
+        PetData pet = My.GetAllVisablePetDatas().FirstOrDefault(p => p.m_PetId != My.m_nMainPetID && PetAICtrl.i.GetBind(p.PetKey) != null
+            && p.m_lastTransferTime == System.DateTime.MinValue);
+        return pet ?? TakeBaby(OpenBabies(MainPet(new GameRun.Other("Partner", 2))), 0, "Second");
+    }
+
+    // The game asks for its own user data, as the loading step does, and enters the lobby.
+    private static void ReloadHome()
+    {
+        int asked = GameRun.Log.Length;
+        GameBridge.logicMgr.GetLogic<LoadLogic>().GetUserData(null);
+        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("EnterMyHouse", asked) >= 0));
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
+    }
+
+    [Fact]
+    public void BabyOfTwoPlayersPetsIsBornAndTaken()
+    {
+        GameRun.Player();
+        GameRun.Other other = new GameRun.Other("Mate", 3);
+        SelectPetUI select = OpenBabies(MainPet(other));
+        Assert.True(select.gameO1.activeSelf && select.gameO2.activeSelf);
+
+        // Sending before ticking a baby is the game's own mistake to catch.
+        select.OnSend();
+        Assert.Equal(LocalLang.LACK_SLT_DOG, ClickTipOK());
+        Assert.NotNull(SelectPetUI.i);
+
+        // The babies are of their parents' types: the player's (1) and the one the other chose (3).
+        string[] icons = { select.icon1.spriteName, select.icon2.spriteName };
+        Assert.Equal(new[] { GameTool.GetPetIconSpriteName(1), GameTool.GetPetIconSpriteName(3) }, icons.OrderBy(i => i));
+        PetData baby = TakeBaby(select, System.Array.IndexOf(icons, GameTool.GetPetIconSpriteName(3)), "Pup");
+        Assert.Equal(3, baby.m_PetType);
+        Assert.Equal(My.userId, baby.userId);
+        Assert.NotNull(PetAICtrl.i.GetBind(baby.PetKey));
+        Assert.Null(UIParent.GetUI<InputPetNameUI>());
+
+        // The other player takes the baby that is left, of the player's type.
+        JsonObject left = (JsonObject)other.Send("baby", "1")["baby_data"]["baby_data_json"].AsObject().Single().Value;
+        int leftId = left["pets_data"].AsObject().Select(kv => int.Parse(kv.Key)).Single(id => id != baby.m_PetId);
+        JsonObject taken = other.Send("baby", "2", "\"baby_id\":" + left["baby_id"] + ",\"pets_id\":" + leftId + ",\"pets_name\":\"UGlw\"");
+        Assert.Equal("1", taken["pets_data"]["type"].ToString());
+        Assert.Empty(other.Send("baby", "1")["baby_data"]["baby_data_json"].AsObject());
+    }
+
+    [Fact]
+    public void AdoptByTheOwnersCodeAddsThePet()
+    {
+        GameRun.Player();
+        // The giver has a pet besides its main one: a baby of its pet and a partner's.
+        GameRun.Other giver = new GameRun.Other("Giver", 10);
+        JsonObject birth = GameRun.server.data.Birth(MainPet(giver), MainPet(new GameRun.Other("Partner", 11)));
+        string babyId = birth["pets_data"].AsObject().First(kv => kv.Value["type"].ToString() == "10").Key;
+        JsonObject given = (JsonObject)giver.Send("baby", "2", "\"baby_id\":" + birth["baby_id"] + ",\"pets_id\":" + babyId + ",\"pets_name\":\"R2lmdA==\"")["pets_data"];
+        string code = given["pets_data_json"]["send_code"].ToString();
+        string mainCode = giver.Send("pets", "1", "\"t_user_id\":" + giver.userId)["pets_data"][MainPet(giver).ToString()]["pets_data_json"]["send_code"].ToString();
+
+        MainUI.i.SendMessage("OnClickAdoptPet");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<AdoptUI>() != null));
+        GameRun.Frames(2);
+        AdoptUI adopt = UIParent.GetUI<AdoptUI>();
+        // A code that leads to no pet, and the code of the giver's main pet, are refused.
+        adopt.iptCode.value = "000000";
+        Assert.Equal("2", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
+        Assert.True(Noted(LocalLang.ADOPT_FAIL));
+        adopt.iptCode.value = mainCode;
+        Assert.Equal("1", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
+        adopt.iptCode.value = code;
+        Assert.Equal("0", Answered("pets", "10", adopt.OnClickConfirm)["ret_val"].ToString());
+        adopt.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(UIParent.GetUI<AdoptUI>());
+
+        // The giver agrees; the pet is the player's when the game next loads its home.
+        JsonObject agreed = giver.Send("pets", "11", "\"pets_id\":" + babyId + ",\"t_user_id\":" + My.userId + ",\"send_code\":\"" + code + "\"");
+        Assert.Equal("0", agreed["ret_val"].ToString());
+        ReloadHome();
+        PetData pet = My.GetPetData(int.Parse(babyId));
+        Assert.Equal(10, pet.m_PetType);
+        Assert.Equal("Gift", pet.m_NickName);
+        Assert.NotNull(PetAICtrl.i.GetBind(pet.PetKey));
+        Assert.NotEqual(code, pet.sendCode);
+        Assert.Null(giver.Send("pets", "1", "\"t_user_id\":" + giver.userId)["pets_data"][babyId]);
+    }
+
+    [Fact]
+    public void TappingAPetMakesItTheCurrentOne()
+    {
+        PetData second = SecondPet();
+        PetData main = My.m_MainPetData;
+        // A touch on an ear or the back, where the home's handler plays no reaction.
+        RoomPetEventHandler handler = new RoomPetEventHandler();
+
+        handler.OnTap(PetAICtrl.i.GetBind(second.PetKey), PetLocEnum.EarL);
+        Assert.Same(second, My.CurSelPetData);
+        Assert.Same(second, MainUI.i.petsUI.dogData);
+        handler.OnTap(PetAICtrl.i.GetBind(main.PetKey), PetLocEnum.Back);
+        Assert.Same(main, My.CurSelPetData);
+        Assert.Same(main, MainUI.i.petsUI.dogData);
+    }
+
+    [Fact]
+    public void RecycleGivesUpTheTickedPet()
+    {
+        PetData second = SecondPet();
+        RecyclePetUI.OpenUI();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() != null));
+        GameRun.Frames(2);
+        RecyclePetUI recycle = UIParent.GetUI<RecyclePetUI>();
+        RecyclePetData[] rows = recycle.wrapContent.ItemList.Cast<RecyclePetData>().ToArray();
+        Assert.Equal(My.GetAllMyPetDatas(false, false).Count, rows.Length);
+
+        // Ticking every pet is the game's own mistake to catch: one must stay. A row is ticked as
+        // its PetChoiceItem.OnClickChoice does.
+        foreach (RecyclePetData row in rows)
+        {
+            row.isChecked = true;
+        }
+        recycle.OnClickRecycle();
+        Assert.Equal(LocalLang.RECYCLE_MUST_HAS_A_PET, ClickTipOK());
+
+        foreach (RecyclePetData row in rows)
+        {
+            row.isChecked = row.petData == second;
+        }
+        recycle.OnClickRecycle();
+        Assert.Equal("0", Answered("pets", "21", () => ClickTipOK())["ret_val"].ToString());
+        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null));
+        Assert.Null(My.GetPetData(second.m_PetId));
+        Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
+        Assert.Null(GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + My.userId + "}")["pets_data"][second.m_PetId.ToString()]);
+    }
+
+    [Fact]
+    public void DonateGivesThePetToAJobForABlessing()
+    {
+        PetData second = SecondPet();
+        // Below the donate level the game refuses by itself.
+        PetInfoUI.Open(second);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickDonate();
+        Assert.Equal(string.Format(LocalLang.DONATE.CANNOT_DONATE_PET, PetConst.PET_DONATE_LEVEL), ClickTipOK());
+        PetInfoUI.i.Close();
+
+        // The pet has grown to the donate level when the game next loads its home.
+        GameRun.server.data.SetPetLevel(second.m_PetId, PetConst.PET_DONATE_LEVEL);
+        ReloadHome();
+        PetInfoUI.Open(second);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickDonate();
+        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, second.m_NickName), ClickTipOK());
+        Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
+        GameRun.Frames(2);
+        PetDonateUI donate = PetDonateUI.i;
+        // The jobs that the pet's type may take (donate_job), each with its blessing.
+        Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData()).Where(d => d != null).Select(d => d.jobName));
+        donate.jobs[1].OnSelectJob();
+        donate.DoDonate();
+        Assert.Equal("0", Answered("pets", "23", () => ClickTipOK())["ret_val"].ToString());
+        GameRun.Frames(2);
+        Assert.True(donate.tipsPanel.activeSelf);
+        Assert.Null(My.GetPetData(second.m_PetId));
+        Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
+        Assert.NotNull(BagMgr.i.GetDataByItemId("21201001"));
+        donate.CloseUI();
+        GameRun.Frames(2);
+        Assert.Null(PetDonateUI.i);
+    }
+
+    [Fact]
+    public void EveryTypeOfTheChooserKeepsItsType()
+    {
+        GameRun.Player();
+        // The types PetChooseUI offers, from its picker (the component as the prefab holds it).
+        GameObject go = new GameObject("picker");
+        go.SetActive(false);
+        int[] types = (int[])typeof(PetsChooseWrapItemAttr).GetField("petsIdArr", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .GetValue(go.AddComponent<PetsChooseWrapItemAttr>());
+        Object.Destroy(go);
+        Assert.Equal(new[] { 1, 2, 3, 4, 10, 11, 17 }, types);
+        foreach (int type in types)
+        {
+            PetData pet = PetDataMgr.i.ParsePetData(new System.Collections.Hashtable { { "pets_id", 900 + type }, { "user_id", "1" }, { "type", type } });
+            Assert.Equal(type, pet.m_PetType);
+            Assert.Equal(type + "_" + pet.petCfgData.m_strName, pet.petCfgData.mPrefabName);
+            Assert.False(string.IsNullOrEmpty(ItemMgr.i.GetStdItem(pet.petCfgData.m_ItemId).name));
+            Assert.True(PetPartCfgMgr.i.HasId(type));
+            Assert.NotNull(PetDonateMgr.i.GetDonateJob(type).jobs);
+        }
+        // A type the table lacks is shown as the first; the player's own type 0 (no pet chosen yet)
+        // is kept, as it opens the chooser.
+        Assert.Equal(1, PetDataMgr.i.ParsePetData(new System.Collections.Hashtable { { "pets_id", 990 }, { "user_id", "1" }, { "type", 5 } }).m_PetType);
+        Assert.Equal(0, PetDataMgr.i.ParsePetData(new System.Collections.Hashtable { { "pets_id", 991 }, { "user_id", UserMgr.i.strMyUserId }, { "type", 0 } }).m_PetType);
+    }
+
+    [Fact]
+    public void PartnersOwnerTakesTheBabyThatIsLeft()
+    {
+        GameRun.Player();
+        GameRun.Other other = new GameRun.Other("Bearer", 4);
+        JsonObject birth = GameRun.server.data.Birth(MainPet(other), My.m_nMainPetID);
+        GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
+        Assert.True(GameRun.Until(() => SelectPetUI.i != null));
+        GameRun.Frames(3);
+        // The other player's pet bore the babies: that player chooses first.
+        SelectPetUI select = SelectPetUI.i;
+        Assert.False(select.togg1.gameObject.activeSelf);
+        select.OnSend();
+        Assert.Equal(LocalLang.OTHER_PRIORITY, ClickTipOK());
+        select.OnClose();
+        GameRun.Frames(2);
+        Assert.Null(SelectPetUI.i);
+
+        string taken = birth["pets_data"].AsObject().First(kv => kv.Value["type"].ToString() == "4").Key;
+        Assert.Equal("0", other.Send("baby", "2", "\"baby_id\":" + birth["baby_id"] + ",\"pets_id\":" + taken + ",\"pets_name\":\"QmVl\"")["ret_val"].ToString());
+        GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
+        Assert.True(GameRun.Until(() => SelectPetUI.i != null));
+        GameRun.Frames(3);
+        // Only the baby that is left shows, and now the player may take it.
+        select = SelectPetUI.i;
+        Assert.True(select.gameO1.activeSelf && select.togg1.gameObject.activeSelf);
+        Assert.False(select.gameO2.activeSelf);
+        select.togg1.onChange.Add(new EventDelegate(select, "OnValueChange1"));
+        UICamera.Notify(select.togg1.gameObject, "OnClick", null);
+        select.OnSend();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<InputPetNameUI>() != null));
+        GameRun.Frames(3);
+        // The name field's own prompt is no name: nothing is sent.
+        InputPetNameUI input = UIParent.GetUI<InputPetNameUI>();
+        int asked = GameRun.Log.Length;
+        input.OnClickConfirm();
+        GameRun.Frames(5);
+        Assert.DoesNotContain("\"msg\":\"baby\"", GameRun.Log.Substring(asked));
+        input.input.value = "Left";
+        input.OnClickConfirm();
+        Assert.True(GameRun.Until(() => My.GetAllVisablePetDatas().Any(p => p.m_NickName == "Left")));
+        Assert.Equal(1, My.GetAllVisablePetDatas().First(p => p.m_NickName == "Left").m_PetType);
+
+        // Without the first choice, the partner's owner may choose once three days have passed.
+        System.Collections.Hashtable record = new System.Collections.Hashtable { { "user_id", other.userId }, { "t_user_id", My.userId }, { "baby", 8 },
+            { "pets_data", new System.Collections.Hashtable { { "1", new System.Collections.Hashtable { { "pets_id", 1 }, { "type", 1 } } } } } };
+        record["birth_time"] = BaseData.nowServerDateTime.AddDays(-2).ToString("yyyy-MM-dd HH:mm:ss");
+        Assert.False(BabyMgr.i.ParseBabyData(record).CanChoose);
+        record["birth_time"] = BaseData.nowServerDateTime.AddDays(-4).ToString("yyyy-MM-dd HH:mm:ss");
+        Assert.True(BabyMgr.i.ParseBabyData(record).CanChoose);
+    }
+
+    [Fact]
+    public void GiverRefusesOrAgreesToAnAdoptRequest()
+    {
+        PetData pet = SecondPet();
+        // The owner reads the pet's code in PetInfoUI, after confirming the pet is to be given.
+        PetInfoUI.Open(pet);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickSend();
+        Assert.Equal(string.Format(LocalLang.ADOPT_HINT, pet.m_NickName), ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.ADOPT_NUM_HINT, pet.sendCode), ClickTipOK());
+        PetInfoUI.i.Close();
+
+        GameRun.Other asker = new GameRun.Other("Asker", 17);
+        string ask = "\"send_code\":\"" + pet.sendCode + "\"";
+        Assert.Equal("0", asker.Send("pets", "10", ask)["ret_val"].ToString());
+        PetDto dto = GameTool.GetDto<PetDto>();
+        dto.petId = pet.m_PetId;
+        dto.tUserId = asker.userId;
+        dto.sendCode = pet.sendCode;
+        Assert.Equal("0", Answered("pets", "12", () => GameBridge.logicMgr.GetLogic<PetLogic>().ReuseAdopt(dto))["ret_val"].ToString());
+        // Once refused, the request is gone: agreeing fails and the pet stays.
+        Assert.Equal("1", Answered("pets", "11", () => GameBridge.logicMgr.GetLogic<PetLogic>().AgreeAdopt(dto))["ret_val"].ToString());
+        Assert.Same(pet, My.GetPetData(pet.m_PetId));
+        Assert.NotNull(PetAICtrl.i.GetBind(pet.PetKey));
+
+        Assert.Equal("0", asker.Send("pets", "10", ask)["ret_val"].ToString());
+        Assert.Equal("0", Answered("pets", "11", () => GameBridge.logicMgr.GetLogic<PetLogic>().AgreeAdopt(dto))["ret_val"].ToString());
+        GameRun.Frames(2);
+        Assert.Null(My.GetPetData(pet.m_PetId));
+        Assert.Null(PetAICtrl.i.GetBind(pet.PetKey));
+        Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
+    }
+}
