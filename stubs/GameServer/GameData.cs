@@ -219,6 +219,8 @@ namespace GameServer
                     case "park": Park(cmd, ret); break;
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
+                    case "weather": Weather(req, cmd, ret); break;
+                    case "task": GuideTask(cmd, me, ret); break;
                 }
             }
             return ret;

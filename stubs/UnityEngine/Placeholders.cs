@@ -14,7 +14,48 @@ namespace UnityEngine
         // the game reads from such an array (10).
         private const int ArrayLength = 11;
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        private static readonly Dictionary<string, List<string[]>> data = new Dictionary<string, List<string[]>>();
         private static bool referencesLoaded;
+
+        // The lines of the engine's data file engine/name.txt kept with the resources, split into
+        // words; '#' starts a comment.
+        internal static List<string[]> Data(string name)
+        {
+            List<string[]> lines;
+            if (data.TryGetValue(name, out lines))
+            {
+                return lines;
+            }
+            lines = new List<string[]>();
+            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "engine", name + ".txt");
+            if (System.IO.File.Exists(file))
+            {
+                foreach (string line in System.IO.File.ReadAllLines(file))
+                {
+                    string[] words = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    if (words.Length > 0)
+                    {
+                        lines.Add(words);
+                    }
+                }
+            }
+            data[name] = lines;
+            return lines;
+        }
+
+        // What engine/views says of the field ("View.field kind [value]"), or null.
+        private static string ViewData(FieldInfo f, string kind)
+        {
+            string key = f.DeclaringType.Name + "." + f.Name;
+            foreach (string[] w in Data("views"))
+            {
+                if (w.Length >= 2 && w[0] == key && w[1] == kind)
+                {
+                    return w.Length > 2 ? w[2] : "";
+                }
+            }
+            return null;
+        }
 
         // A type with this simple name deriving from baseType, from any loaded assembly.
         internal static Type FindType(string name, Type baseType)
@@ -104,6 +145,58 @@ namespace UnityEngine
             return go;
         }
 
+        // The objects of the scene being loaded, whose parts its other objects' fields point to.
+        private static readonly List<GameObject> sceneObjects = new List<GameObject>();
+
+        // Places the scene's own objects that engine/scenes lists ("Scene Component [path]", the
+        // path in the scene defaulting to the component's name) as placeholders, their fields filled
+        // before any Awake; a scene not listed has one root named after it, as Make gives.
+        internal static void LoadScene(string name)
+        {
+            List<string[]> lines = Data("scenes").FindAll(w => w[0] == name && w.Length >= 2);
+            if (lines.Count == 0)
+            {
+                Make(name, false);
+                return;
+            }
+            List<GameObject> roots = new List<GameObject>();
+            EngineLoop.suspend++;
+            try
+            {
+                foreach (string[] w in lines)
+                {
+                    GameObject go = null;
+                    foreach (string part in (w.Length > 2 ? w[2] : w[1]).Split('/'))
+                    {
+                        go = (object)go != null ? Under(go, part) : roots.Find(r => r.name == part);
+                        if ((object)go == null)
+                        {
+                            go = new GameObject(part, false);
+                            go.placeholder = true;
+                            roots.Add(go);
+                        }
+                    }
+                    sceneObjects.Add(go);
+                    Type t = GameBehaviour(w[1]);
+                    if (t == null)
+                    {
+                        Debug.LogError("Scene " + name + ": no component named " + w[1]);
+                        continue;
+                    }
+                    EngineLoop.Add(go, t, true);
+                }
+            }
+            finally
+            {
+                EngineLoop.suspend--;
+                sceneObjects.Clear();
+            }
+            foreach (GameObject root in roots)
+            {
+                EngineLoop.Activate(root);
+            }
+        }
+
         internal static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name, parent.isAsset);
@@ -111,6 +204,33 @@ namespace UnityEngine
             go.layer = parent.layer;
             go.transform.SetParent(parent.transform, false);
             return go;
+        }
+
+        // The child of that name, made when missing.
+        private static GameObject Under(GameObject parent, string name)
+        {
+            foreach (Transform ct in parent.transform.children)
+            {
+                if (ct.name == name)
+                {
+                    return ct.gameObject;
+                }
+            }
+            return Child(parent, name);
+        }
+
+        // The placeholder part for the field, under the containers that engine/views places it in.
+        private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
+        {
+            string place = ViewData(f, "place");
+            if (place != null)
+            {
+                foreach (string part in place.Split('/'))
+                {
+                    go = Under(go, part);
+                }
+            }
+            return Under(go, name);
         }
 
         // The component type that a placeholder adds when asked for type.
@@ -134,9 +254,14 @@ namespace UnityEngine
 
         private static Component InTree(GameObject go, Type type)
         {
+            List<GameObject> tree = new List<GameObject>(sceneObjects);
             for (Transform t = go.transform; (object)t != null && t.gameObject.placeholder; t = t.parent)
             {
-                foreach (Component c in t.gameObject.components)
+                tree.Add(t.gameObject);
+            }
+            foreach (GameObject o in tree)
+            {
+                foreach (Component c in o.components)
                 {
                     if (type.IsInstanceOfType(c))
                     {
@@ -199,8 +324,8 @@ namespace UnityEngine
                         continue;
                     }
                     // A field that the game's own code sets is its runtime state, which the prefab
-                    // leaves empty.
-                    bool set = SetByCode(f);
+                    // leaves empty, unless engine/views says the prefab wired it.
+                    bool set = SetByCode(f) && ViewData(f, "wired") == null;
                     Type ft = f.FieldType;
                     if (ft.IsArray && ft.GetArrayRank() == 1 && !set && FillArray(c, f))
                     {
@@ -243,19 +368,7 @@ namespace UnityEngine
                         f.SetValue(c, existing);
                         continue;
                     }
-                    GameObject child = null;
-                    foreach (Transform ct in go.transform.children)
-                    {
-                        if (ct.name == f.Name)
-                        {
-                            child = ct.gameObject;
-                            break;
-                        }
-                    }
-                    if ((object)child == null)
-                    {
-                        child = Child(go, f.Name);
-                    }
+                    GameObject child = FieldChild(go, f, f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
@@ -365,8 +478,9 @@ namespace UnityEngine
             return set;
         }
 
-        // An empty array of parts gets placeholder children named "field[n]", as the missing
-        // prefab's list would have them; false for an array of anything else.
+        // An array of parts gets placeholder children named "field[n]" in its empty entries, as the
+        // missing prefab's list would have them: as long as the code made it, else ArrayLength
+        // entries; false for an array of anything else.
         private static bool FillArray(Component c, FieldInfo f)
         {
             Type et = f.FieldType.GetElementType();
@@ -376,28 +490,17 @@ namespace UnityEngine
                 return false;
             }
             Array arr = f.GetValue(c) as Array;
-            if (arr != null && arr.Length > 0)
+            if (arr == null || arr.Length == 0)
             {
-                return true;
+                arr = Array.CreateInstance(et, ArrayLength);
             }
-            GameObject go = c.gameObject;
-            arr = Array.CreateInstance(et, ArrayLength);
-            for (int n = 0; n < ArrayLength; n++)
+            for (int n = 0; n < arr.Length; n++)
             {
-                string name = f.Name + "[" + n + "]";
-                GameObject child = null;
-                foreach (Transform ct in go.transform.children)
+                if (!Object.IsNull(arr.GetValue(n) as Object))
                 {
-                    if (ct.name == name)
-                    {
-                        child = ct.gameObject;
-                        break;
-                    }
+                    continue;
                 }
-                if ((object)child == null)
-                {
-                    child = Child(go, name);
-                }
+                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
                 arr.SetValue(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete), n);
             }
             f.SetValue(c, arr);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Const;
@@ -37,10 +39,12 @@ public class PetsTests
         return text;
     }
 
-    // The notice shows the text (an empty text, a row the language table lacks yet, shows none).
+    // The notice shows the text, or has it waiting its turn.
     private static bool Noted(string text)
     {
-        return string.IsNullOrEmpty(text) || GameRun.Until(() => UIParent.GetUI<NoticeUI>() != null && UIParent.GetUI<NoticeUI>().labText.text == text);
+        NoticeUI notice = UIParent.GetUI<NoticeUI>();
+        FieldInfo queue = typeof(NoticeUI).GetField("noticeQue", BindingFlags.Instance | BindingFlags.NonPublic);
+        return notice.labText.text == text || ((List<NoticeUI.NoticeParam>)queue.GetValue(notice)).Any(p => p.desc == text);
     }
 
     // The answer that the game gets for the msg and cmd of the request that send makes, from its log.
@@ -98,6 +102,43 @@ public class PetsTests
         return pet ?? TakeBaby(OpenBabies(MainPet(new GameRun.Other("Partner", 2))), 0, "Second");
     }
 
+    private static RecyclePetUI OpenRecycle()
+    {
+        RecyclePetUI.OpenUI();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() != null));
+        GameRun.Frames(2);
+        return UIParent.GetUI<RecyclePetUI>();
+    }
+
+    // The pet ticked, as its row's PetChoiceItem.OnClickChoice does, and recycled: the answer.
+    private static JsonObject Recycle(RecyclePetUI recycle, PetData pet)
+    {
+        foreach (RecyclePetData row in recycle.wrapContent.ItemList.Cast<RecyclePetData>())
+        {
+            row.isChecked = row.petData == pet;
+        }
+        recycle.OnClickRecycle();
+        JsonObject answer = Answered("pets", "21", () => ClickTipOK());
+        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null));
+        return answer;
+    }
+
+    // A test gives up the pets it added: more pets than places would greet the next sign-in with
+    // a hint.
+    private static void GiveUp(PetData pet)
+    {
+        Assert.Equal("0", Recycle(OpenRecycle(), pet)["ret_val"].ToString());
+    }
+
+    // The pet plays its own behaviour, still, as a touch expects (PetEventHandler.OnTap).
+    private static NNPetAI Still(PetData pet)
+    {
+        NNPetAI ai = null;
+        Assert.True(GameRun.Until(() => (ai = PetAICtrl.i.GetBind(pet.PetKey)) != null && ai.curPetAIParam != null && !ai.isMoving
+            && ai.curPetAIParam.curPlayBehavior != null && !string.IsNullOrEmpty(ai.curPetAIParam.curPlayBehavior.name)));
+        return ai;
+    }
+
     // The game asks for its own user data, as the loading step does, and enters the lobby.
     private static void ReloadHome()
     {
@@ -136,6 +177,7 @@ public class PetsTests
         JsonObject taken = other.Send("baby", "2", "\"baby_id\":" + left["baby_id"] + ",\"pets_id\":" + leftId + ",\"pets_name\":\"UGlw\"");
         Assert.Equal("1", taken["pets_data"]["type"].ToString());
         Assert.Empty(other.Send("baby", "1")["baby_data"]["baby_data_json"].AsObject());
+        GiveUp(baby);
     }
 
     [Fact]
@@ -176,6 +218,7 @@ public class PetsTests
         Assert.NotNull(PetAICtrl.i.GetBind(pet.PetKey));
         Assert.NotEqual(code, pet.sendCode);
         Assert.Null(giver.Send("pets", "1", "\"t_user_id\":" + giver.userId)["pets_data"][babyId]);
+        GiveUp(pet);
     }
 
     [Fact]
@@ -183,30 +226,28 @@ public class PetsTests
     {
         PetData second = SecondPet();
         PetData main = My.m_MainPetData;
+        House.i.EnterFloor1Lobby();
         // A touch on an ear or the back, where the home's handler plays no reaction.
         RoomPetEventHandler handler = new RoomPetEventHandler();
 
-        handler.OnTap(PetAICtrl.i.GetBind(second.PetKey), PetLocEnum.EarL);
+        handler.OnTap(Still(second), PetLocEnum.EarL);
         Assert.Same(second, My.CurSelPetData);
         Assert.Same(second, MainUI.i.petsUI.dogData);
-        handler.OnTap(PetAICtrl.i.GetBind(main.PetKey), PetLocEnum.Back);
+        handler.OnTap(Still(main), PetLocEnum.Back);
         Assert.Same(main, My.CurSelPetData);
         Assert.Same(main, MainUI.i.petsUI.dogData);
+        GiveUp(second);
     }
 
     [Fact]
     public void RecycleGivesUpTheTickedPet()
     {
         PetData second = SecondPet();
-        RecyclePetUI.OpenUI();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() != null));
-        GameRun.Frames(2);
-        RecyclePetUI recycle = UIParent.GetUI<RecyclePetUI>();
+        RecyclePetUI recycle = OpenRecycle();
         RecyclePetData[] rows = recycle.wrapContent.ItemList.Cast<RecyclePetData>().ToArray();
         Assert.Equal(My.GetAllMyPetDatas(false, false).Count, rows.Length);
 
-        // Ticking every pet is the game's own mistake to catch: one must stay. A row is ticked as
-        // its PetChoiceItem.OnClickChoice does.
+        // Ticking every pet is the game's own mistake to catch: one must stay.
         foreach (RecyclePetData row in rows)
         {
             row.isChecked = true;
@@ -214,13 +255,7 @@ public class PetsTests
         recycle.OnClickRecycle();
         Assert.Equal(LocalLang.RECYCLE_MUST_HAS_A_PET, ClickTipOK());
 
-        foreach (RecyclePetData row in rows)
-        {
-            row.isChecked = row.petData == second;
-        }
-        recycle.OnClickRecycle();
-        Assert.Equal("0", Answered("pets", "21", () => ClickTipOK())["ret_val"].ToString());
-        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null));
+        Assert.Equal("0", Recycle(recycle, second)["ret_val"].ToString());
         Assert.Null(My.GetPetData(second.m_PetId));
         Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
         Assert.Null(GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + My.userId + "}")["pets_data"][second.m_PetId.ToString()]);
@@ -331,7 +366,9 @@ public class PetsTests
         input.input.value = "Left";
         input.OnClickConfirm();
         Assert.True(GameRun.Until(() => My.GetAllVisablePetDatas().Any(p => p.m_NickName == "Left")));
-        Assert.Equal(1, My.GetAllVisablePetDatas().First(p => p.m_NickName == "Left").m_PetType);
+        PetData left = My.GetAllVisablePetDatas().First(p => p.m_NickName == "Left");
+        Assert.Equal(1, left.m_PetType);
+        GiveUp(left);
 
         // Without the first choice, the partner's owner may choose once three days have passed.
         System.Collections.Hashtable record = new System.Collections.Hashtable { { "user_id", other.userId }, { "t_user_id", My.userId }, { "baby", 8 },
