@@ -169,6 +169,25 @@ namespace GameServer
             return o;
         }
 
+        /// <summary>
+        /// Whether entries of the item stack: its max_num in xml/cfg_item is more than one.
+        /// </summary>
+        private bool Stacks(string itemId)
+        {
+            if (maxNum == null)
+            {
+                maxNum = new Dictionary<string, int>();
+                foreach (XmlNode node in Table("cfg_item"))
+                {
+                    maxNum[node.Attributes["item_id"] == null ? string.Empty : node.Attributes["item_id"].Value] = AttrInt(node, "max_num");
+                }
+            }
+            int max;
+            return maxNum.TryGetValue(itemId, out max) && max > 1;
+        }
+
+        private Dictionary<string, int> maxNum;
+
         private Dictionary<string, int[]> GiftPrices()
         {
             if (giftPrices == null)
@@ -187,12 +206,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// count of an item into the account's bag, on its entry of that item when it has one; the
-        /// entry as the client's bag reads it.
+        /// count of an item into the account's bag, on its entry of that item when the item stacks
+        /// and it has one; the entry as the client's bag reads it.
         /// </summary>
         private JsonObject GiveItem(Account acc, string itemId, int count)
         {
-            JsonObject item = acc.bag.Values.FirstOrDefault(i => Str(i, "item_id") == itemId);
+            JsonObject item = Stacks(itemId) ? acc.bag.Values.FirstOrDefault(i => Str(i, "item_id") == itemId) : null;
             if (item == null)
             {
                 item = new JsonObject();

@@ -246,7 +246,17 @@ namespace GameServer
                 JsonObject item = (JsonObject)t.item.DeepClone();
                 item["user_id"] = to.userId.ToString(CultureInfo.InvariantCulture);
                 item["pets_id"] = 0;
-                to.bag[Str(item, "item_id") + "_" + Str(item, "idx")] = item;
+                // A unit of a stacking item joins the entry of that item that the bag holds.
+                JsonObject entry = Stacks(Str(item, "item_id")) ? to.bag.Values.FirstOrDefault(i => Str(i, "item_id") == Str(item, "item_id")) : null;
+                if (entry != null)
+                {
+                    entry["num"] = Int(entry, "num") + Int(item, "num");
+                    item = entry;
+                }
+                else
+                {
+                    to.bag[Str(item, "item_id") + "_" + Str(item, "idx")] = item;
+                }
                 ret["bag_data"] = item.DeepClone();
             }
             if (t.pet != null)

@@ -74,7 +74,8 @@ public class LoginTests
 
         login.inputPWD.value = "secret1";
         login.OnClickBtnLogin();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null));
+        // Back in the game as the tests after this one expect it: entered, not still loading.
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame));
         GameRun.Frames(30);
         Assert.Equal(plate, UserMgr.i.MyUserId.ToString());
         Assert.Equal("Tester", Label(MainUI.i.userUI, "userName"));

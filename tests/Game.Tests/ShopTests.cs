@@ -18,13 +18,14 @@ public class ShopTests
     // placeholder under the Global scene, so such cells hang higher than the wrap.
     public static T[] Cells<T>(YxUIWrapContent wrap, Transform parent, int count) where T : YxWrapItemAttr
     {
-        T[] cells = new T[count];
-        for (int n = 0; n < count; n++)
+        // A view kept open and shut again holds the cells it was given.
+        System.Collections.Generic.List<T> cells = wrap.mChildren.OfType<T>().ToList();
+        for (int n = cells.Count; n < count; n++)
         {
-            cells[n] = parent.FindChild(typeof(T).Name + n).GetComponent<T>();
+            cells.Add(parent.FindChild(typeof(T).Name + n).GetComponent<T>());
             wrap.mChildren.Add(cells[n]);
         }
-        return cells;
+        return cells.ToArray();
     }
 
     public static TipUI Tip()

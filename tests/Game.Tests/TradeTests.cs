@@ -1,0 +1,125 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The market (MainUI.OnClickMarket -> MarketUI, whose prefab holds TradeUI): another player's items
+// are listed and one is bought with the shared player's gold; the shared player puts an item on
+// sale from the bag and withdraws it; then the rules of the server's market.
+public class TradeTests
+{
+    // A listing put on sale by another player, with the item it bought for it: msg "trade" cmd 3.
+    private static JsonObject PutOnSale(GameRun.Other seller, string itemId, int fee, int price, int priceType = 1)
+    {
+        JsonObject bought = seller.Send("shop", "2", "\"item_id\":\"" + itemId + "\",\"count\":1");
+        string[] key = bought["bag_data"].AsObject().First().Key.Split('_');
+        return seller.Send("trade", "3", "\"expire\":" + fee + ",\"type\":1,\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1]
+            + "\",\"pets_id\":0,\"price_type\":" + priceType + ",\"price\":" + price + ",\"des\":\"\",\"id\":0");
+    }
+
+    private static int GoldOf(GameRun.Other other)
+    {
+        return other.Send("user", "1", "\"pos_x\":0,\"pos_y\":0")["money_data"]["game_money"].GetValue<int>();
+    }
+
+    [Fact]
+    public void MarketListsBuysPutsOnSaleAndWithdraws()
+    {
+        GameRun.Player();
+        GameRun.Other seller = new GameRun.Other("Seller", 1);
+        Assert.Equal("0", PutOnSale(seller, "20301001", 0, 30)["ret_val"].GetValue<string>());
+        Assert.Equal("0", PutOnSale(seller, "20301002", 1, 5000)["ret_val"].GetValue<string>());
+        int sellerGold = GoldOf(seller);
+
+        MainUI.i.OnClickMarket();
+        Assert.True(GameRun.Until(() => MarketUI.i != null));
+        TradeUI trade = MarketUI.i.GetComponent<TradeUI>();
+        TradeWrapItem[] rows = ShopTests.Cells<TradeWrapItem>(trade.wrapContent, trade.transform, 4);
+        MyTradeWrapItem[] mine = ShopTests.Cells<MyTradeWrapItem>(trade.myWrapContent, trade.transform, 3);
+        Assert.True(GameRun.Until(() => rows.Count(r => r.gameObject.activeSelf && (r.price.text == "30" || r.price.text == "5000")) == 2));
+
+        // Too dear: the confirm, then a notice and no request.
+        int from = GameRun.Log.Length;
+        TradeWrapItem dear = rows.First(r => r.gameObject.activeSelf && r.price.text == "5000");
+        dear.OnBtnClick(dear.btnBuy);
+        ShopTests.ClickTip(true);
+        GameRun.Frames(5);
+        Assert.Equal(0, ShopTests.Sent("trade", "4", from));
+
+        // Bought with gold: the cookie to the bag, the price to the seller.
+        int gold = ShopTests.Gold;
+        int cookies = BagMgr.i.GetItemNumByItemId("20301001");
+        TradeWrapItem cheap = rows.First(r => r.gameObject.activeSelf && r.price.text == "30");
+        cheap.OnBtnClick(cheap.btnBuy);
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
+        Assert.True(GameRun.Until(() => ShopTests.Gold == gold - 30));
+        Assert.Equal(sellerGold + 30, GoldOf(seller));
+        Assert.DoesNotContain(rows, r => r.gameObject.activeSelf && r.price.text == "30");
+
+        // Put on sale from the bag (the day's first listing, its fee in gold): another player sees it.
+        trade.OnBtnClick(trade.btnAddItem);
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent, BagUI.i.gGoodsItemsParent, 10);
+        BagUI.FreshBagUI();
+        cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+        trade.priceInput.value = "7";
+        from = GameRun.Log.Length;
+        trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
+        Assert.Equal(cookies, BagMgr.i.GetItemNumByItemId("20301001"));
+        Assert.Equal(gold - 30 - 10, ShopTests.Gold);
+        JsonObject listed = seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject();
+        Assert.Contains(listed, kv => kv.Value["price"].GetValue<int>() == 7 && kv.Value["trade_data_json"]["user_data"]["user_id"].GetValue<int>() == UserMgr.i.MyUserId);
+
+        // Withdrawn from the player's own stall: the cookie comes back.
+        trade.OnBtnClick(trade.tabMyItems);
+        Assert.True(GameRun.Until(() => mine[0].gameObject.activeSelf && !mine[0].myItemUp.IsEmpty));
+        mine[0].myItemUp.AddItem();
+        trade.OnBtnClick(trade.btnChoosePet);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
+        Assert.Empty(seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject().Where(kv => kv.Value["price"].GetValue<int>() == 7));
+
+        trade.OnBtnClick(trade.btnClose);
+        GameRun.Frames(5);
+        Assert.Null(UIParent.GetUI<MarketUI>());
+        Assert.False(BagUI.IsOpen);
+    }
+
+    [Fact]
+    public void MarketRulesFeesLimitsOwnersAndSoldListings()
+    {
+        GameRun.Boot();
+        GameRun.Other a = new GameRun.Other("TraderA", 1);
+        GameRun.Other b = new GameRun.Other("TraderB", 1);
+
+        // The gold fee (fee 0) once a day, then the bone fees; five listings at most, priced.
+        JsonObject first = PutOnSale(a, "20301001", 0, 20);
+        long id = first["trade_data"]["id"].GetValue<long>();
+        Assert.Equal(GameServer.GameData.NewGameMoney - 10 - 10, first["money_data"]["game_money"].GetValue<int>());
+        Assert.Equal("5", PutOnSale(a, "20301001", 0, 20)["ret_type"].GetValue<string>());
+        Assert.Equal("3", PutOnSale(a, "20301001", 1, 0)["ret_type"].GetValue<string>());
+        for (int n = 0; n < 4; n++)
+        {
+            Assert.Equal("0", PutOnSale(a, "20301001", 1, 20)["ret_val"].GetValue<string>());
+        }
+        Assert.Equal("4", PutOnSale(a, "20301001", 1, 20)["ret_type"].GetValue<string>());
+
+        // Nobody buys their own listing or withdraws another's; a sold listing is gone.
+        Assert.Equal("3", a.Send("trade", "4", "\"id\":" + id)["ret_type"].GetValue<string>());
+        Assert.Equal("3", b.Send("trade", "5", "\"id\":" + id)["ret_type"].GetValue<string>());
+        JsonObject bought = b.Send("trade", "4", "\"id\":" + id);
+        Assert.Equal("20301001", bought["bag_data"]["item_id"].GetValue<string>());
+        Assert.Equal("1", b.Send("trade", "4", "\"id\":" + id)["ret_type"].GetValue<string>());
+        Assert.Equal("1", a.Send("trade", "5", "\"id\":" + id)["ret_type"].GetValue<string>());
+
+        // One unit of a stack goes on sale; the rest stays in the bag.
+        JsonObject stack = b.Send("shop", "2", "\"item_id\":\"20200040\",\"count\":3");
+        string[] key = stack["bag_data"].AsObject().First().Key.Split('_');
+        b.Send("trade", "3", "\"expire\":0,\"type\":1,\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":0,\"price_type\":1,\"price\":9,\"des\":\"\",\"id\":0");
+        JsonObject bag = b.Send("bag", "1", "\"t_user_id\":" + b.userId)["bag_data"]["bag_data_json"].AsObject();
+        Assert.Equal(2, bag[key[0] + "_" + key[1]]["num"].GetValue<int>());
+        Assert.Contains(b.Send("trade", "6", "")["trade_data"].AsObject(), kv => kv.Value["trade_data_json"]["bag_data"]["num"].GetValue<int>() == 1);
+    }
+}
