@@ -1,0 +1,123 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.JSON;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using Xunit;
+
+// Gifts between players: GiftUI sends one that the other player opens into its bag; a gift from the
+// other comes with a ping, is opened as the messenger's arrival opens it (GiftReceiveUI and cmd 4),
+// and is thanked from GiftReceiveDialog; then the rules of the server's gifts.
+public class GiftTests
+{
+    private static JsonObject GiftsOf(GameRun.Other other)
+    {
+        return other.Send("gift", "1", "\"max_id\":0")["gift_data"]["gift_data_json"].AsObject();
+    }
+
+    [Fact]
+    public void GiftSentOpenedAndThanked()
+    {
+        GameRun.Player();
+        GameRun.Other friend = new GameRun.Other("Friend", 1);
+        UserData friendData = UserMgr.i.ParseUserData(JSONObject.Parse(friend.Send("user", "3", "\"t_user_id\":" + friend.userId).ToJsonString()).GetRecd<Hashtable>("user_data"), false);
+
+        GiftUI.Open(GiftType.HOME, friendData);
+        Assert.True(GameRun.Until(() => GiftUI.i != null && GiftUI.i.uiGrid.GetComponentsInChildren<GiftItem>().Length >= 3));
+        GiftItem[] items = GiftUI.i.uiGrid.GetComponentsInChildren<GiftItem>();
+
+        // Nothing chosen: an alert, and no request.
+        int from = GameRun.Log.Length;
+        GiftUI.i.OnSend();
+        ShopTests.ClickTip(true);
+        Assert.Equal(0, ShopTests.Sent("gift", "2", from));
+
+        // A rose for 20 gold.
+        int gold = ShopTests.Gold;
+        items.First(i => i.priceTxt.text == "20").OnClickIcon();
+        GiftUI.i.OnSend();
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("gift", "2", from) == 1));
+        Assert.Equal(gold - 20, ShopTests.Gold);
+        GiftUI.i.OnClose();
+        GameRun.Frames(2);
+
+        // The friend has it, and opening it puts the rose in the friend's bag.
+        KeyValuePair<string, JsonNode> rose = GiftsOf(friend).Single(kv => kv.Value["user_id"].GetValue<int>() == UserMgr.i.MyUserId);
+        Assert.Equal("61100040", rose.Value["item_id"].GetValue<string>());
+        JsonObject opened = friend.Send("gift", "4", "\"id\":" + rose.Key);
+        Assert.Equal(1, opened["bag_data"].AsObject().Single().Value["num"].GetValue<int>());
+
+        // A teddy bear back: it comes with the next ping.
+        Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100041\",\"content\":\"" + CommonUtilsBase64("Thanks") + "\"")["ret_val"].GetValue<string>());
+        CallFunctions.PingPongData();
+        Assert.True(GameRun.Until(() => GiftMgr.i.GetFirstData() != null && GiftMgr.i.GetFirstData().itemId == "61100041"));
+        GiftData teddy = GiftMgr.i.GetFirstData();
+        Assert.Equal(friend.userId, teddy.userData.userId);
+        Assert.Equal("Thanks", teddy.sendWord);
+
+        // Opened as the messenger's arrival opens it: the screen, and cmd 4 that brings the bear.
+        int bears = BagMgr.i.GetItemNumByItemId("61100041");
+        GiftReceiveUI.OpenUI(teddy);
+        GiftDto open = GameTool.GetDto<GiftDto>();
+        open.id = teddy.id;
+        open.tUserId = teddy.userData.userId;
+        open.cmd = "4";
+        GameBridge.logicMgr.GetLogic<GiftLogic>().OpenGift(open);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("61100041") == bears + 1));
+
+        // Thanked from the dialog: the friend gets the thanks.
+        Assert.True(GameRun.Until(() => GiftReceiveUI.i != null));
+        GameRun.Frames(2);
+        GiftReceiveUI.i.receiveDialog.OnClickThksBack();
+        GiftReceiveUI.i.thksBackedDialog.OnClickSendThksBack();
+        Assert.True(GameRun.Until(() => GiftsOf(friend).Any(kv => kv.Value["state"].GetValue<int>() == GiftState.BACK_TO_SEND)));
+        GiftReceiveUI.i.OnClose();
+        GameRun.Frames(2);
+    }
+
+    private static string CommonUtilsBase64(string text)
+    {
+        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+    }
+
+    [Fact]
+    public void GiftRulesPriceReceiverOpenOnceThanksOnce()
+    {
+        GameRun.Boot();
+        GameRun.Other a = new GameRun.Other("GiverA", 1);
+        GameRun.Other b = new GameRun.Other("GiverB", 1);
+
+        // Only to another player, and only gifts of the catalogue.
+        Assert.Equal("1", a.Send("gift", "2", "\"t_user_id\":" + a.userId + ",\"item_id\":\"61100040\",\"content\":\"\"")["ret_type"].GetValue<string>());
+        Assert.Equal("1", a.Send("gift", "2", "\"t_user_id\":999999,\"item_id\":\"61100040\",\"content\":\"\"")["ret_type"].GetValue<string>());
+        Assert.Equal("1", a.Send("gift", "2", "\"t_user_id\":" + b.userId + ",\"item_id\":\"20301001\",\"content\":\"\"")["ret_type"].GetValue<string>());
+
+        // A bone gift while the bones last: bound bones first.
+        for (int n = 0; n < GameServer.GameData.NewBindMoney; n++)
+        {
+            Assert.Equal("0", a.Send("gift", "2", "\"t_user_id\":" + b.userId + ",\"item_id\":\"61100041\",\"content\":\"\"")["ret_val"].GetValue<string>());
+        }
+        Assert.Equal("10003", a.Send("gift", "2", "\"t_user_id\":" + b.userId + ",\"item_id\":\"61100041\",\"content\":\"\"")["ret_type"].GetValue<string>());
+
+        // Opened twice, one bear; a ping brings only the gifts above the id the client holds.
+        string first = GiftsOf(b).First().Key;
+        Assert.Single(b.Send("gift", "4", "\"id\":" + first)["bag_data"].AsObject());
+        Assert.Empty(b.Send("gift", "4", "\"id\":" + first)["bag_data"].AsObject());
+        Assert.Equal("1", a.Send("gift", "4", "\"id\":" + first)["ret_type"].GetValue<string>());
+        int top = GiftsOf(b).Max(kv => int.Parse(kv.Key));
+        Assert.Null(b.Send("ping_pong", "2", "\"gift_max_id\":" + top)["gift_data"]);
+        Assert.Single(b.Send("ping_pong", "2", "\"gift_max_id\":" + (top - 1))["gift_data"]["gift_data_json"].AsObject());
+
+        // Thanked once; the thanks gives the giver nothing to open.
+        Assert.Equal("0", b.Send("gift", "6", "\"id\":" + first + ",\"content\":\"\"")["ret_val"].GetValue<string>());
+        Assert.Equal("1", b.Send("gift", "6", "\"id\":" + first + ",\"content\":\"\"")["ret_type"].GetValue<string>());
+        string thanks = GiftsOf(a).Single().Key;
+        Assert.Equal(GiftState.BACK_TO_SEND, GiftsOf(a)[thanks]["state"].GetValue<int>());
+        Assert.Empty(a.Send("gift", "4", "\"id\":" + thanks)["bag_data"].AsObject());
+    }
+}
