@@ -293,6 +293,7 @@ public class ActivityMgr
         data.key = data.sId + "_" + data.idx;
         data.expireDay = CommonUtils.GetVal<DateTime>(table, "expire");
         data.bind = CommonUtils.GetVal<int>(table, "bind");
+        data.num = CommonUtils.GetVal<int>(table, "num");
         data.uId = UserMgr.i.strMyUserId;
         return data;
     }
