@@ -91,4 +91,5 @@ public class ChatTests
 
         LeavePark(peer);
     }
+
 }

@@ -298,4 +298,26 @@ public class SocialTests
         Assert.Equal("0", max.Send("gg", "3", "\"type\":2,\"max_id\":0,\"id\":" + id)["ret_val"].ToString());
         Assert.DoesNotContain(ned.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject(), n => n.Key == id.ToString());
     }
+
+    // The pets' intimacy: the same for both pets, never below the lowest band (-40), only with
+    // another player's pet; ending the relation forgets it.
+    [Fact]
+    public void InteractionRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other oli = new GameRun.Other("Oli", 1);
+        GameRun.Other pam = new GameRun.Other("Pam", 1);
+        int oliPet = GameRun.server.data.AccountOf(oli.userId).mainPetId;
+        int pamPet = GameRun.server.data.AccountOf(pam.userId).mainPetId;
+        string pair = "\"pets_id\":" + oliPet + ",\"t_pets_id\":" + pamPet;
+        Assert.Equal("1", oli.Send("inter", "2", "\"pets_id\":" + oliPet + ",\"t_pets_id\":" + oliPet + ",\"val\":5")["ret_val"].ToString());
+        Assert.Equal(20, oli.Send("inter", "2", pair + ",\"val\":20")["inter_data"]["inter_data_json"][pamPet.ToString()]["val"].GetValue<int>());
+
+        JsonObject seen = pam.Send("inter", "1", "\"pets_id\":" + pamPet)["inter_data"][pamPet.ToString()]["inter_data_json"][oliPet.ToString()].AsObject();
+        Assert.Equal(20, seen["val"].GetValue<int>());
+        Assert.Equal(oli.userId, seen["user_id"].GetValue<int>());
+        Assert.Equal(-40, oli.Send("inter", "2", pair + ",\"val\":-90")["inter_data"]["inter_data_json"][pamPet.ToString()]["val"].GetValue<int>());
+        oli.Send("inter", "3", pair);
+        Assert.Empty(pam.Send("inter", "1", "\"pets_id\":" + pamPet)["inter_data"][pamPet.ToString()]["inter_data_json"].AsObject());
+    }
 }
