@@ -91,5 +91,4 @@ public class ChatTests
 
         LeavePark(peer);
     }
-
 }
