@@ -317,13 +317,16 @@ public class MainUI : YxBaseUI
             CareRobot(true);
 
             System.TimeSpan ts = UserMgr.i.MyUserData.careRobotEndTime.Subtract(BaseData.nowServerDateTime);
-            System.Timers.Timer tm = new System.Timers.Timer(ts.TotalSeconds);
+            // The timer counts milliseconds, runs once started and calls back on another thread;
+            // a robot charged again meanwhile stays on.
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(ts.TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                CareRobot(false);
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > BaseData.nowServerDateTime); });
             };
+            tm.Start();
         }
         else
         {
@@ -335,13 +338,14 @@ public class MainUI : YxBaseUI
         {
             GuardRobot(true);
 
-            System.Timers.Timer tm = new System.Timers.Timer(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalSeconds);
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GuardRobot(false);
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > BaseData.nowServerDateTime); });
             };
+            tm.Start();
         }
         else
         {
@@ -366,13 +370,16 @@ public class MainUI : YxBaseUI
             CareRobot(true);
 
             System.TimeSpan ts = UserMgr.i.MyUserData.careRobotEndTime.Subtract(BaseData.nowServerDateTime);
-            System.Timers.Timer tm = new System.Timers.Timer(ts.TotalSeconds);
+            // The timer counts milliseconds, runs once started and calls back on another thread;
+            // a robot charged again meanwhile stays on.
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(ts.TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                CareRobot(false);
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > BaseData.nowServerDateTime); });
             };
+            tm.Start();
         }
         else
         {
@@ -384,13 +391,14 @@ public class MainUI : YxBaseUI
         {
             GuardRobot(true);
 
-            System.Timers.Timer tm = new System.Timers.Timer(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalSeconds);
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GuardRobot(false);
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > BaseData.nowServerDateTime); });
             };
+            tm.Start();
         }
         else
         {

@@ -99,9 +99,19 @@ namespace GameServer
             ReadTables();
         }
 
+        /// <summary>
+        /// The server's clock: the machine's, moved by what a test's own call sets.
+        /// </summary>
+        public static TimeSpan clockOffset = TimeSpan.Zero;
+
+        public static DateTime Clock
+        {
+            get { return DateTime.Now + clockOffset; }
+        }
+
         public static string Now()
         {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Clock.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private void ReadRoot()

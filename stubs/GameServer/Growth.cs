@@ -127,11 +127,11 @@ namespace GameServer
 
         private static void FillPools(Account acc)
         {
-            if (acc.poolDay == DateTime.Today)
+            if (acc.poolDay == Clock.Date)
             {
                 return;
             }
-            acc.poolDay = DateTime.Today;
+            acc.poolDay = Clock.Date;
             acc.userExpPool = DayExpPool;
             acc.petsExpPool = DayExpPool;
             acc.strokeCoins = DayStrokeCoins;
@@ -298,10 +298,10 @@ namespace GameServer
                 {
                     me.bag.Remove(key);
                 }
-                expire = (expire > DateTime.Now ? expire : DateTime.Now).AddHours(hours);
+                expire = (expire > Clock ? expire : Clock).AddHours(hours);
                 robot["expire"] = expire.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
-            else if (expire <= DateTime.Now)
+            else if (expire <= Clock)
             {
                 Fail(ret, "4");
                 return;

@@ -6,7 +6,8 @@ using Xunit;
 
 // The robots from MainUI: RobotUI takes a battery from the bag (BagUI's energy bag), the functions
 // picked, and Ok sends them (user cmd 14); the server's user_data_json feed_robot/defend_robot
-// {expire, type} switch the robot on, MainUI shows it and the feed robot fills the pets' care.
+// {expire, type} switch the robot on, MainUI shows it until its time is over and the feed robot
+// fills the pets' care.
 public class RobotTests
 {
     // The battery picked in the bag that the battery slot opens, as the bag's cell for it is clicked:
@@ -70,6 +71,27 @@ public class RobotTests
         Assert.True(GameRun.Until(() => pet.m_eat.mValue == pet.m_eat.mMax));
         Assert.Equal("feedRobotBg", MainUI.i.feedRobotBg.spriteName);
         Assert.Equal(0, PlayerSteps.Count("211010a0"));
+        RobotUI.i.OnClickQuit();
+        GameRun.Frames(2);
+
+        // Two seconds before its time is over, the robot set to pick exp as well, without a battery:
+        // when the time is over MainUI shows it off.
+        GameServer.GameData.clockOffset = me.careRobotEndTime - BaseData.nowServerDateTime - TimeSpan.FromSeconds(2);
+        try
+        {
+            PlayerSteps.Click(MainUI.i, "OnClickWeiYangJiQiRen");
+            Assert.True(GameRun.Until(() => RobotUI.i != null));
+            RobotUI.i.OnClickSecondSprite();
+            RobotUI.i.OnClickOk();
+            Assert.True(GameRun.Until(() => me.careRobotType == CareRobotType.Auto_Feed_Pick));
+            Assert.Equal("feedRobotBg", MainUI.i.feedRobotBg.spriteName);
+            Assert.True(GameRun.Until(() => MainUI.i.feedRobotBg.spriteName == "rightIconBg"));
+            Assert.True(GameRun.Until(() => RobotMgr.i.IsFeedRobotOverrude));
+        }
+        finally
+        {
+            GameServer.GameData.clockOffset = TimeSpan.Zero;
+        }
         RobotUI.i.OnClickQuit();
         GameRun.Frames(2);
 
