@@ -176,6 +176,7 @@ namespace GameServer
                     me.posX = Long(req, "pos_x");
                     me.posY = Long(req, "pos_y");
                     UserAll(me, ret);
+                    ret["task_data"] = TaskTable(me);
                     break;
                 case "3":
                 {
@@ -278,6 +279,8 @@ namespace GameServer
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
             GrowthTable(acc, u, j);
+            AwardFields(acc, j);
+            FamilyUserFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
@@ -285,6 +288,8 @@ namespace GameServer
         private static JsonObject MoneyTable(Account acc)
         {
             JsonObject m = new JsonObject();
+            // UserData.FreshMoney takes the money of the player's own user id only.
+            m["user_id"] = acc.userId;
             m["rmb_money"] = acc.rmbMoney;
             m["game_money"] = acc.gameMoney;
             m["bind_money"] = acc.bindMoney;
