@@ -730,8 +730,8 @@ public class ShopUIWrapTypeAttr : YxWrapItemAttr
     static ShopUIWrapTypeAttr Ins;
 
     /// <summary>
-    /// Holds whichever type row woke last; SelectType walks that row's siblings, so it throws if no
-    /// row has woken yet.
+    /// Holds whichever type row woke last; SelectType walks that row's siblings, none while no row
+    /// has woken yet.
     /// </summary>
     void Awake()
     {
@@ -799,6 +799,10 @@ public class ShopUIWrapTypeAttr : YxWrapItemAttr
 
     public static void SelectType(int type)
     {
+        if (null == Ins)
+        {
+            return;
+        }
         for (int i = 0; i < Ins.transform.parent.childCount; ++i)
         {
             GameObject go = Ins.transform.parent.GetChild(i).gameObject;

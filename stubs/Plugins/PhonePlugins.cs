@@ -1,17 +1,60 @@
-// Stand-in for the phone-only plug-ins (NativeToolkit, GooglePlayDownloader): answers as a desktop player, where no phone side, store or gallery is.
+// Stand-in for the phone-only plug-ins (NativeToolkit, GooglePlayDownloader): answers as a desktop player, where no phone side, gallery or paying store is.
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 /// <summary>
-/// The bridge to the phone's native code. A desktop has none: calls go nowhere and answer empty.
+/// The bridge to the phone's native code. A desktop has none: calls go nowhere and answer empty,
+/// but for the store: a "pay" is answered through the game's native callback (the object and
+/// method that "init" names) with the store's receipt of a purchase that nobody paid.
 /// </summary>
 public static class NativeToolkit
 {
+    private static string callbackObject;
+    private static string callbackMethod;
+    private static int transactions;
+
     public static void Init()
     {
     }
 
     public static void CallNativeJSON(string method, string param)
     {
+        JsonObject req = null;
+        try
+        {
+            req = JsonNode.Parse(param ?? "") as JsonObject;
+        }
+        catch (JsonException)
+        {
+        }
+        string realMethod = Str(req, "method");
+        if (realMethod == "init")
+        {
+            callbackObject = Str(req, "Global");
+            callbackMethod = Str(req, "NativeCallBack");
+        }
+        else if (realMethod == "pay" && callbackObject != null)
+        {
+            JsonObject receipt = new JsonObject();
+            receipt["product_id"] = Str(req, "product_id");
+            receipt["transaction_id"] = (++transactions).ToString();
+            receipt["purchase_state"] = "unpaid";
+            JsonObject answer = new JsonObject();
+            answer["method"] = "pay";
+            answer["content"] = receipt.ToJsonString();
+            GameObject target = GameObject.Find(callbackObject);
+            if (target != null)
+            {
+                target.SendMessage(callbackMethod, answer.ToJsonString());
+            }
+        }
+    }
+
+    private static string Str(JsonObject o, string key)
+    {
+        JsonNode n;
+        return o != null && o.TryGetPropertyValue(key, out n) && n != null ? (n.GetValueKind() == JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString()) : null;
     }
 
     public static string CallNativeJSONRet(string method, string param)

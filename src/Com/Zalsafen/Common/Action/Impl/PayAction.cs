@@ -48,12 +48,13 @@ namespace Com.Zalsafen.Common.Action.Impl
 				string strRetType = dto.GetRecd<string>("ret_type");
 				switch (strRetType)
 				{
-				// Only ret_type 1 or 3 drops the receipt. Any other failure leaves it pending for
-				// a later check.
+				// Only ret_type 1 or 3 drops the receipt, and the player is told that it paid
+				// nothing. Any other failure leaves it pending for a later check.
 				case "1":
 				case "3":
 					PrisaLin.yxClient.logicMgr.GetLogic<PayLogic>().RemoveContentIPhone(dto.ParseDto<PayDto>().content);
 					PrisaLin.yxClient.logicMgr.GetLogic<PayLogic>().CheckPayContentIPhone();
+					TipMgr.i.Alert(LocalLang.OPT_FAIL_TRY_LATE);
 					break;
 				}
 				break;

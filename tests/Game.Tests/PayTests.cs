@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Reflection;
+using Com.Zalsafen.Common.Manager;
+using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The pay job: the recharge tab (UserUI's add-bone button, shop type 4) lists the cash goods; a
+// good goes to the platform's store (IOSPlatform.DoPay, the native "pay"), whose stand-in answers
+// through the game's native callback with the receipt of a purchase nobody paid; the pay server
+// refuses it, no money comes, and the player reads the failure text.
+public class PayTests
+{
+    // The rows that the shop's prefab holds under a wrap, which the engine stand-in's placeholder
+    // lacks; the wrap binds them as it binds the rows it collects in Awake.
+    private static void PrefabRows<T>(string wrapField, int count) where T : YxWrapItemAttr
+    {
+        YxUIWrapContent wrap = Wrap(wrapField);
+        for (int n = 0; n < count; n++)
+        {
+            GameObject row = (GameObject)Object.Instantiate(Resources.Load(typeof(T).Name));
+            row.transform.parent = wrap.transform;
+            wrap.mChildren.Add(row.GetComponent<T>());
+        }
+    }
+
+    private static YxUIWrapContent Wrap(string field)
+    {
+        return (YxUIWrapContent)typeof(ShopUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ShopUI.i);
+    }
+
+    private static int ServerBones()
+    {
+        return GameRun.Send("{\"msg\":\"user\",\"cmd\":\"3\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["money_data"]["rmb_money"].GetValue<int>();
+    }
+
+    [Fact]
+    public void RechargeEndsUnpaidWithNoMoney()
+    {
+        GameRun.Player();
+        MainUI.i.userUI.OnClickAddBone();
+        Assert.NotNull(ShopUI.i);
+        PrefabRows<ShopUIWrapTypeAttr>("typeWrap", 3);
+        PrefabRows<ShopUIWrapSubAttr>("subWrap", 3);
+        PrefabRows<ShopUIWrapItemAttr>("itemWrap", 2);
+        Assert.True(GameRun.Until(() => ShopUI.CurSelectTypeIndex == 4));
+        ShopUIWrapItemAttr row = (ShopUIWrapItemAttr)Wrap("itemWrap").mChildren[0];
+        Assert.Equal(new[] { "70100130", "70100131" }, new[] { row.mData.mShopItems[0].sId, row.mData.mShopItems[1].sId });
+        int bones = UserMgr.i.MyUserData.moneyData.Bone;
+        int serverBones = ServerBones();
+
+        for (int n = 0; n < 2; n++)
+        {
+            GoodsItemAttr good = row.goodsItems[n];
+            UICamera.Notify(good.gameObject, "OnClick", null);
+            ItemDetailUI detail = UIParent.GetUI<ItemDetailUI>();
+            Assert.NotNull(detail);
+            // A bone pack is bought one at a time: the count's arrows are hidden and ignored.
+            Assert.False(detail.goRightArrow.activeSelf);
+            detail.AddBuyCount();
+            Assert.NotEqual("2", detail.label_BuyCount.text);
+
+            int sent = GameRun.Log.Length;
+            detail.gameObject.SendMessage("OnClickOk");
+            Assert.Contains("\"content\":\"{\\\"product_id\\\":\\\"bones_" + (n == 0 ? "60" : "300") + "\\\"", GameRun.Log.Substring(sent));
+            Assert.Equal(LocalLang.OPT_FAIL_TRY_LATE, AccountTests.ClickTipOK());
+            Assert.Contains("http://127.0.0.1:18080/pay : {\"ret_val\":\"1\",\"msg\":\"pay\",\"cmd\":\"2\"", GameRun.Log.Substring(sent));
+            Assert.Equal(bones, UserMgr.i.MyUserData.moneyData.Bone);
+            Assert.Equal(serverBones, ServerBones());
+            // The refused receipt is not kept for a later check.
+            Assert.Empty((ArrayList)FileMgr.i.GetVal<Hashtable>("pay_ios", "pay_data")["pay_data"]);
+        }
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(ShopUI.i);
+    }
+}
