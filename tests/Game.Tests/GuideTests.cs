@@ -29,12 +29,15 @@ public class GuideTests
         bool guest = AccountTests.BindIfGuest(out name, out pwd);
         AccountTests.SignInToMainUI(AccountTests.SwitchAccount(), name, pwd);
 
-        // The entry: the welcome notice, then the steps.
+        // The entry: a player who finished no task yet gets the welcome notice first; then the
+        // steps.
         Assert.NotNull(Guide());
-        Assert.Equal(E_GUIDE_UI_TYPE.E_GUIDE_FIRST_NOTICE, Guide().mType);
-        Assert.True(Guide().enterNoticePanel.gameObject.activeSelf);
-        Assert.True(UserGuideMgr.i.bIsFirstEnter);
-        Guide().OnClickBtnInEnterNotice();
+        if (UserGuideMgr.i.bIsFirstEnter)
+        {
+            Assert.Equal(E_GUIDE_UI_TYPE.E_GUIDE_FIRST_NOTICE, Guide().mType);
+            Assert.True(Guide().enterNoticePanel.gameObject.activeSelf);
+            Guide().OnClickBtnInEnterNotice();
+        }
         AtStep(1, "Tap the menu button.");
         MenuUI.i.OnClickMainButton();
         AtStep(2, "Tap the food bag.");

@@ -41,7 +41,7 @@ public class PayTests
         GameRun.Player();
         MainUI.i.userUI.OnClickAddBone();
         Assert.NotNull(ShopUI.i);
-        PrefabRows<ShopUIWrapTypeAttr>("typeWrap", 3);
+        PrefabRows<ShopUIWrapTypeAttr>("typeWrap", 6);
         PrefabRows<ShopUIWrapSubAttr>("subWrap", 3);
         PrefabRows<ShopUIWrapItemAttr>("itemWrap", 2);
         Assert.True(GameRun.Until(() => ShopUI.CurSelectTypeIndex == 4));
