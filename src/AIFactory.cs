@@ -26,6 +26,7 @@ public class AIFactory
         {
             ai = new PlaceAI();
             ai.mKey = aiKey;
+            ai.mPetEventHandler = NewPetEventHandler(aiKey);
             ai.Init();
             aiDict[aiKey] = ai;
         }
@@ -59,6 +60,36 @@ public class AIFactory
     }
 
     /// <summary>
+    /// The handler of touches on a pet under the AI of the key (its place).
+    /// </summary>
+    public static PetEventHandler NewPetEventHandler(string aiKey)
+    {
+        switch (aiKey)
+        {
+            case NAIConst.KEY_ROOM: return new RoomPetEventHandler();
+            case NAIConst.KEY_TRAINING: return new TrainPetEventHandler();
+            case NAIConst.KEY_YARD: return new YardPetEventHandler();
+            case NAIConst.KEY_BATH: return new BathPetEventHandler();
+            case NAIConst.KEY_BED: return new BedPetEventHandler();
+            case NAIConst.KEY_ON_FURN:
+            case NAIConst.KEY_OFF_FURN: return new FurnPetEventHandler();
+            case NAIConst.KEY_ON_SWING: return new SwingPetEventHandler();
+            case NAIConst.KEY_PARK: return new ParkPetEventHandler();
+            case NAIConst.KEY_STREET: return new StreetPetEventHandler();
+            case NAIConst.KEY_BEAUTY: return new BeautyPetEventHandler();
+            case NAIConst.KEY_CHARM: return new CharmPetEventHandler();
+            case NAIConst.KEY_JUMP: return new JumpPetEvnetHandler();
+            case NAIConst.KEY_RACE: return new RacePetEventHandler();
+            case NAIConst.KEY_SELECT: return new SelectPetEventHandler();
+            case NAIConst.KEY_SPECIAL: return new SpecialPetEventHandler();
+            case NAIConst.KEY_SWIM: return new SwimPetEventHandler();
+            case NAIConst.KEY_TRAVEL: return new TravelPetEventHandler();
+            case NAIConst.KEY_MARKET: return new MarketPetEventHandler();
+            default: return new PetEventHandler();
+        }
+    }
+
+    /// <summary>
     /// Weighs the random behaviors, keeping only those the pet may do now.
     /// </summary>
     private class PlaceAI : BaseAI
@@ -66,12 +97,13 @@ public class AIFactory
         public override void UpdateRandomBehav(RandomBehavParam param)
         {
             mBehavs.Clear();
-            if (param == null || !param.bCanRand)
+            if (param == null)
             {
                 return;
             }
             mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.Loop, 4));
-            mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.RandomAct, 3));
+            // A random act only swaps the screen idles (NNPetAI.DoRand), which CanRand tells.
+            if (param.bCanRand) mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.RandomAct, 3));
             if (param.bCanMove) mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.RandomMove, 3));
             if (param.bCanJump) mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.Jump, 1));
             if (param.bCanPet2pet) mBehavs.Add(new RandomAIBehavObj(RandomAIBehavType.IA_p2p, 1));

@@ -4,8 +4,12 @@
 /// </summary>
 public enum ConsumablesSubs
 {
-    Food = 1,
+    // the pots set down in the house, which pets eat and drink from (FoodPot, WaterPot; ItemManager)
+    FOOD_POT = 1,
+    WATER_POT = 2,
     OTHER = 3,
+    // a full meal used on a pet (BagLogic), e.g. "20400101"
+    Food = 4,
     MONEY = 10,
     COIN = 11,
     BATH = 20,

@@ -10,5 +10,6 @@ public enum ConsumablesTypes
     ATTR_ENHANCE = 8,
     HAIR_DYE = 9,
     BABY = 10,
-    WASH = 11,
+    // the bath's soap (ConsumablesSubs.BATH), which adds its cleanliness
+    WASH = 20,
 }

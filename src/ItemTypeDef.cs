@@ -3,6 +3,7 @@
 /// </summary>
 public enum ItemTypeDef
 {
-    CLEAN = 6,
-    BRUSH = 7,
+    // the bag's bath items (ConsumablesSubs.BATH, BATHUP), e.g. "21400101"
+    CLEAN = 20,
+    BRUSH = 21,
 }

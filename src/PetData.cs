@@ -350,14 +350,16 @@ public class PetData : YxWrapItemData
         return IsAdopted && m_AdoptUserId == userId;
     }
 
+    /// <summary>
+    /// Every need met (eat, drink, clean, mood): a sick pet then sleeps its sickness off
+    /// (BasePetScript.EndDo).
+    /// </summary>
     public bool IsAllStateGood()
     {
-        return !m_IsSick
-            && m_eat.GetStage() >= (int)PetHungerState.Good
+        return m_eat.GetStage() >= (int)PetHungerState.Good
             && m_drink.GetStage() >= (int)PetThirstyState.Good
             && m_clean.GetStage() >= (int)PetCleanState.Clean
-            && m_emotion.GetStage() >= (int)PetSpriteState.Normal
-            && m_health.GetStage() != (int)PetHealthState.Unhealthy;
+            && m_emotion.GetStage() >= (int)PetSpriteState.Normal;
     }
 
     /// <summary>

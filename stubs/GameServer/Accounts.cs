@@ -273,6 +273,8 @@ namespace GameServer
             j["max_adopt_num"] = MaxAdoptNum;
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
+            j["power"] = Power(acc);
+            j["max_power"] = MaxPower;
             u["user_data_json"] = j;
             return u;
         }

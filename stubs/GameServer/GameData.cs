@@ -218,6 +218,8 @@ namespace GameServer
                     case "park": Park(cmd, ret); break;
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
+                    case "shit": Shit(req, cmd, me, ret); break;
+                    case "bag_idx": BagIdx(cmd, ret); break;
                 }
             }
             return ret;

@@ -36,7 +36,7 @@ namespace GameServer
             JsonObject p = new JsonObject();
             foreach (KeyValuePair<int, JsonObject> kv in acc.pets)
             {
-                p[kv.Key.ToString(CultureInfo.InvariantCulture)] = kv.Value.DeepClone();
+                p[kv.Key.ToString(CultureInfo.InvariantCulture)] = Cared(kv.Value).DeepClone();
             }
             return p;
         }
@@ -69,7 +69,7 @@ namespace GameServer
                     pet["type"] = Int(req, "type");
                     pet["pets_sex"] = Int(req, "pets_sex");
                     pet["pets_name"] = Str(req, "pets_name");
-                    ret["pets_data"] = pet.DeepClone();
+                    ret["pets_data"] = Cared(pet).DeepClone();
                     break;
                 }
                 case "4":
@@ -88,7 +88,7 @@ namespace GameServer
                     {
                         pet["pets_sex"] = Int(req, "pets_sex");
                     }
-                    ret["pets_data"] = pet.DeepClone();
+                    ret["pets_data"] = Cared(pet).DeepClone();
                     break;
                 }
                 case "13":
@@ -115,6 +115,18 @@ namespace GameServer
                     ret["pets_data"] = PetsTable(me);
                     break;
                 }
+                case "3":
+                case "8":
+                case "9":
+                case "17":
+                case "18":
+                case "20":
+                case "100":
+                case "101":
+                case "102":
+                case "103":
+                    PetCare(req, cmd, me, ret);
+                    break;
             }
         }
     }

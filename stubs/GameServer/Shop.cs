@@ -51,9 +51,16 @@ namespace GameServer
                         item["pets_id"] = petId;
                         changed[parts[0] + "_" + parts[1]] = item.DeepClone();
                     }
+                    if (me != null)
+                    {
+                        DressPets(me);
+                    }
                     ret["bag_data"] = changed;
                     break;
                 }
+                case "6":
+                    PlacePaints(req, me, ret);
+                    break;
                 case "5":
                 {
                     // One use of a disposable item.
@@ -71,6 +78,7 @@ namespace GameServer
                     {
                         me.bag.Remove(key);
                     }
+                    Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
                     ret["bag_data"] = changed;
                     break;
                 }

@@ -29,6 +29,23 @@ namespace Com.Zalsafen.Common.Tool
         }
 
         /// <summary>
+        /// The ItemBase kind of a placed item: the food and water pots (type 2, sub 1 and 2); null
+        /// for the others.
+        /// </summary>
+        private static System.Type ItemScript(BagItem item)
+        {
+            if (item.Type == (int)ConsumablesType.Consumables && item.Sub == (int)ConsumablesSubs.FOOD_POT)
+            {
+                return typeof(FoodPot);
+            }
+            if (item.Type == (int)ConsumablesType.Consumables && item.Sub == (int)ConsumablesSubs.WATER_POT)
+            {
+                return typeof(WaterPot);
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Creates the item's model at the world position pos, gives its ItemBase the item and
         /// calls back with it; nothing is called when the model is missing.
         /// </summary>
@@ -48,7 +65,13 @@ namespace Com.Zalsafen.Common.Tool
                 go.name = item.key;
             }
             go.transform.position = pos;
-            ItemBase itemBase = go.GetComponent<ItemBase>();
+            // Pots get their behaviour here, as the droppings get theirs in House.
+            System.Type kind = ItemScript(item);
+            ItemBase itemBase = (kind == null ? go.GetComponent<ItemBase>() : go.GetComponent(kind)) as ItemBase;
+            if (itemBase == null && kind != null)
+            {
+                itemBase = go.AddComponent(kind) as ItemBase;
+            }
             if (itemBase != null)
             {
                 itemBase.mData = item;

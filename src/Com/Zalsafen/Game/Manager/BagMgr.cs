@@ -965,6 +965,8 @@ namespace Com.Zalsafen.Game.Manager
             ConsumablesSubs consubs = (ConsumablesSubs)item.Sub;
             switch (consubs)
             {
+                case ConsumablesSubs.FOOD_POT:
+                case ConsumablesSubs.WATER_POT:
                 case ConsumablesSubs.BALLOON:
                 case ConsumablesSubs.LOVE_BALLOON:
                 case ConsumablesSubs.GIFT:

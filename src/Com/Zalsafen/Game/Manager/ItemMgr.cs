@@ -269,7 +269,9 @@ namespace Com.Zalsafen.Game.Manager
                                 switch ((ItemTypes)item.Type)
                                 {
                                     case ItemTypes.CONSUMABLES:
-                                        if (item.Sub == (int)ConsumablesTypes.ATTR_ENHANCE ||
+                                        if (item.Sub == (int)ConsumablesSubs.FOOD_POT ||
+                                          item.Sub == (int)ConsumablesSubs.WATER_POT ||
+                                          item.Sub == (int)ConsumablesTypes.ATTR_ENHANCE ||
                                           item.Sub == (int)ConsumablesTypes.HAIR_DYE ||
                                           item.Sub == (int)ConsumablesTypes.BABY ||
                                           item.Sub == (int)ConsumablesTypes.WASH)

@@ -1,0 +1,159 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using UnityEngine;
+using Xunit;
+
+// What the home, care, practice, dress-up and painting tests share: the shared player's pet, its
+// server side, buying through the shop's own logic and the requests the game sent.
+internal static class Home
+{
+    public static NNPetAI Pet
+    {
+        get { return PetAICtrl.i.GetBind(PetAICtrl.i.mMyPetList[0]); }
+    }
+
+    // The pet as the server keeps it now (pets cmd 1), and its care values.
+    public static JsonObject ServerPet()
+    {
+        JsonObject pets = (JsonObject)GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["pets_data"];
+        return (JsonObject)pets[Pet.mPetData.m_PetId.ToString()];
+    }
+
+    public static int ServerCare(string key)
+    {
+        return ServerPet()["pets_data_json"][key].GetValue<int>();
+    }
+
+    // Buys as a shop cell does (ShopLogic, shop cmd 2) and waits for the item in the bag.
+    public static BagItem Buy(string itemId, int count = 1)
+    {
+        int had = BagMgr.i.GetItemNumByItemId(itemId);
+        ShopDto dto = new ShopDto();
+        dto.itemId = itemId;
+        dto.count = count;
+        GameBridge.logicMgr.GetLogic<ShopLogic>().DoBuyShopItem(dto);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(itemId) > had));
+        return BagMgr.i.GetDataByItemId(itemId);
+    }
+
+    // A bag cell clicked: the handler that BagUI's cells call, with the cell as its prefab has it.
+    public static void ClickCell(BagItem item)
+    {
+        GameObject cell = (GameObject)Object.Instantiate(Resources.Load("Prefab/UI/BagItemAttr"));
+        cell.GetComponent<BagItemAttr>().mData = item;
+        BagUI.i.OnClickGoodsItem(cell);
+        Object.Destroy(cell);
+    }
+
+    public static void CloseBag()
+    {
+        if (BagUI.i != null && BagUI.IsOpen)
+        {
+            BagUI.i.OnClickClose(null);
+        }
+        MenuUI.i.MenuClose();
+        GameRun.Frames(10);
+    }
+
+    // The requests of msg/cmd that the game sent since the log's length mark.
+    public static int Sent(int mark, string msg, string cmd)
+    {
+        return GameRun.Log.Substring(mark).Split('\n').Count(l => l.Contains("[HTTPClientManager.SendMsg]")
+            && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
+    }
+
+    public static TipUI Tip()
+    {
+        TipUI tip = UIParent.GetUI<TipUI>();
+        return tip != null && tip.IsAct ? tip : null;
+    }
+
+    public static void CloseTip()
+    {
+        TipUI tip = Tip();
+        if (tip != null)
+        {
+            tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
+            GameRun.Frames(2);
+        }
+    }
+
+    // The pet's body part under a collider as the pet's prefab has it: a PetFG naming the pet.
+    public static GameObject Part(NNPetAI pet, string name, PetLocEnum loc)
+    {
+        GameObject part = pet.transform.Find(name).gameObject;
+        PetFG fg = part.GetComponent<PetFG>() ?? part.AddComponent<PetFG>();
+        fg.mTargetGo = pet.gameObject;
+        fg.mLoc = loc;
+        return part;
+    }
+
+    // One finger's drag on the object, as FingerGestures reports it.
+    public static DragGesture Drag(GameObject on, ContinuousGesturePhase phase, Vector2 total)
+    {
+        DragGesture g = new DragGesture { Selection = on, Phase = phase, TotalMove = total };
+        g.Fingers.Add(new FingerGestures.Finger(0));
+        return g;
+    }
+
+    public static bool RunUntil(System.Func<bool> done, int frames)
+    {
+        for (int n = 0; n < frames && !done(); n++)
+        {
+            GameRun.Frames(1);
+        }
+        return done();
+    }
+}
+
+// The home: the pet's AI walks it about the room, and touches on its body reach the room's handler
+// through its parts (PetFG -> BaseAI.mPetEventHandler): a tap plays a reaction, a stroke raises the
+// mood that pets cmd 18 keeps.
+public class HomeTests
+{
+    [Fact]
+    public void PetWalksReactsToATapAndIsStroked()
+    {
+        GameRun.Player();
+        Random.seed = 14;
+        NNPetAI pet = Home.Pet;
+        Vector3 from = pet.transform.localPosition;
+        Assert.True(Home.RunUntil(() => pet.isMoving, 30 * 90));
+        Assert.True(Home.RunUntil(() => !pet.isMoving, 30 * 30));
+        Assert.NotEqual(from, pet.transform.localPosition);
+        Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
+
+        // A tap on the head: the room's handler plays a reaction, then the pet goes back to its AI.
+        GameObject head = Home.Part(pet, "head", PetLocEnum.Head);
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = head });
+        Assert.Equal("humer_opt", pet.curPetAIParam.curPlayState.name);
+        // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws.
+        Assert.Contains(pet.curPetAIParam.curPlayBehavior.name, new[] { "zl_shakehead", "zl_bark", "dz_bark", "dz_waitou_l", "dz_taishou_r", "dz_htnbz_l", "dz_htnbz_r" });
+        Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayState.name == "ai", 30 * 15));
+
+        // A stroke up from a leg while the pet stands is no gesture: nothing happens.
+        int mark = GameRun.Log.Length;
+        GameObject leg = Home.Part(pet, "legL", PetLocEnum.LegL);
+        DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
+        drag.Raise(Home.Drag(leg, ContinuousGesturePhase.Started, new Vector2(0, 80)));
+        Assert.NotEqual("touch", pet.curPetAIParam.curPlayBehavior.name);
+        drag.Raise(Home.Drag(leg, ContinuousGesturePhase.Ended, Vector2.zero));
+
+        // A stroke down the back: the pet sits and is touched; its mood rises each second and, let
+        // go, the server keeps it.
+        int mood = pet.mPetData.m_emotion.mValue;
+        GameObject back = Home.Part(pet, "back", PetLocEnum.Back);
+        drag.Raise(Home.Drag(back, ContinuousGesturePhase.Started, new Vector2(0, -80)));
+        Assert.Equal("touch", pet.curPetAIParam.curPlayBehavior.name);
+        GameRun.Frames(30 * 3);
+        Assert.True(pet.mPetData.m_emotion.mValue > mood);
+        drag.Raise(Home.Drag(back, ContinuousGesturePhase.Ended, Vector2.zero));
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "18") == 1));
+        Assert.True(GameRun.Until(() => Home.ServerCare("emotion") == pet.mPetData.m_emotion.mValue));
+        Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
+    }
+}
