@@ -243,6 +243,8 @@ namespace GameServer
                     case "achieve": Achieve(req, cmd, me, ret); break;
                     case "family": FamilyAnswer(req, cmd, me, ret); break;
                     case "inter": Inter(req, cmd, me, ret); break;
+                    case "shit": Shit(req, cmd, me, ret); break;
+                    case "bag_idx": BagIdx(cmd, ret); break;
                 }
                 if (msg == "ping_pong")
                 {
