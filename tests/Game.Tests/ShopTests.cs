@@ -145,12 +145,13 @@ public class ShopTests
     {
         GameRun.Player();
         OpenShop();
-        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 5);
+        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 6);
         ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
-        // Each type tab, then its second sub tab: two goods or more, each hot on the first sub.
-        foreach (ShopUIWrapTypeAttr type in types)
+        // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
+        // each hot on the first sub.
+        foreach (ShopUIWrapTypeAttr type in types.Where(t => t.mData.shopType != 4))
         {
             type.OnClick();
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "hot goods of type " + type.mData.shopType);
@@ -158,7 +159,7 @@ public class ShopTests
             Assert.Equal(1, ShopUI.CurSelectSubIndex);
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "goods of type " + type.mData.shopType);
         }
-        Assert.Equal(new[] { 0, 1, 2, 3, 5 }, types.Select(t => t.mData.shopType).ToArray());
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, types.Select(t => t.mData.shopType).ToArray());
 
         // A sofa for gold, a lamp for bones.
         int gold = Gold;
