@@ -14,11 +14,6 @@ namespace GameServer
         /// </summary>
         private readonly Dictionary<int, List<int>> adoptRequests = new Dictionary<int, List<int>>();
 
-        private static JsonObject DataJson(JsonObject pet)
-        {
-            return (JsonObject)pet["pets_data_json"];
-        }
-
         /// <summary>
         /// A pet's adopt code (pets_data_json send_code), which its owner reads in PetInfoUI and
         /// gives to the one who shall adopt it: six digits, one pet each.

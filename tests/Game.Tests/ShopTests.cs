@@ -149,8 +149,8 @@ public class ShopTests
         ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
-        // Each type tab, then its second sub tab: two goods or more, each hot on the first sub.
-        // (The recharge tab, type 4, has its one sub of cash goods: PayTests.)
+        // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
+        // each hot on the first sub.
         foreach (ShopUIWrapTypeAttr type in types.Where(t => t.mData.shopType != 4))
         {
             type.OnClick();
