@@ -220,7 +220,8 @@ namespace UnityEngine
         }
 
         // The placeholder part for the field, under the containers that engine/views places it in,
-        // with the values that it sets on the part ("View.part set Component.field value").
+        // or the part that it names as the same ("View.field as part"), with the values that it
+        // sets on the part ("View.part set Component.field value").
         private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
         {
             string place = ViewData(f, "place");
@@ -231,7 +232,7 @@ namespace UnityEngine
                     go = Under(go, part);
                 }
             }
-            GameObject child = Under(go, name);
+            GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);
             foreach (string[] w in Data("views"))
             {
                 int dot = w.Length == 4 && w[1] == "set" && w[0] == f.DeclaringType.Name + "." + name ? w[2].LastIndexOf('.') : -1;

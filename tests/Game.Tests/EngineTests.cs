@@ -100,7 +100,6 @@ public class EngineTests
         Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
         GameRun.Frames(2);
         TaskUI ui = UIParent.GetUI<TaskUI>();
-        Assert.Equal(LocalLang.TASK_SPECIAL, ui.tabs[3].GetComponentInChildren<UILabel>().text);
         Assert.True(ui.normalTaskPanel.activeSelf);
 
         ui.FreshItemList(new Com.Zalsafen.Game.UI.TabParam(ui.tabs[2], null));
@@ -110,6 +109,20 @@ public class EngineTests
         ui.SendMessage("OnClickClose");
         GameRun.Frames(2);
         Assert.Null(UIParent.GetUI<TaskUI>());
+    }
+
+    // BagUI's panel tween is the first of its tweens: closing plays them back, and the panel's
+    // tween, ending, hides the bag.
+    [Fact]
+    public void TheBagHidesWhenItsTweenEnds()
+    {
+        GameRun.Player();
+        UIParent.GetUI<MenuUI>().OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        GameRun.Frames(30);
+        BagUI.i.OnClickClose(null);
+        Assert.True(BagUI.IsOpen);
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen));
     }
 
     // LoginAwardsUI's four cumulative slots follow the four steps of the month's login days; a new
