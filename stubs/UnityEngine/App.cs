@@ -192,6 +192,8 @@ namespace UnityEngine
         // Destroys what DontDestroyOnLoad does not keep, then places the scene's own objects by the placeholder rule.
         private static void DoLoadLevel(string name, AsyncOperation op)
         {
+            // What was destroyed before the load goes first, as at the end of the frame that asked.
+            EngineLoop.DestroyPending();
             foreach (GameObject go in EngineLoop.objects.ToArray())
             {
                 if ((object)go.transform.parent == null && !go.keepOnLoad && !go.destroyed)

@@ -100,15 +100,7 @@ namespace UnityEngine
                         toDestroy.Add(kv.Value);
                     }
                 }
-                while (toDestroy.Count > 0)
-                {
-                    Object[] list = toDestroy.ToArray();
-                    toDestroy.Clear();
-                    foreach (Object o in list)
-                    {
-                        DestroyNow(o);
-                    }
-                }
+                DestroyPending();
                 while (endOfFrame.Count > 0)
                 {
                     Action[] list = endOfFrame.ToArray();
@@ -390,6 +382,20 @@ namespace UnityEngine
             {
                 mb.enableCalled = false;
                 Message(mb, "OnDisable", null, false);
+            }
+        }
+
+        // The Destroys asked for so far, as the end of a frame does them.
+        internal static void DestroyPending()
+        {
+            while (toDestroy.Count > 0)
+            {
+                Object[] list = toDestroy.ToArray();
+                toDestroy.Clear();
+                foreach (Object o in list)
+                {
+                    DestroyNow(o);
+                }
             }
         }
 
