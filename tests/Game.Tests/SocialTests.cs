@@ -35,6 +35,31 @@ internal static class Social
         return text;
     }
 
+    // The task and achievement notices that the test's doings popped up, closed with their button
+    // until none is left, so the next test starts at MainUI alone.
+    public static void CloseNotices()
+    {
+        GameRun.Frames(30);
+        for (int n = 0; n < 10; n++)
+        {
+            TaskNoticeUI task = UIParent.GetUI<TaskNoticeUI>();
+            AchievementNoticeUI achieve = UIParent.GetUI<AchievementNoticeUI>();
+            if (task != null && task.gameObject.activeSelf)
+            {
+                task.CloseUI();
+            }
+            else if (achieve != null)
+            {
+                achieve.CloseUI();
+            }
+            else
+            {
+                return;
+            }
+            GameRun.Frames(2);
+        }
+    }
+
     // The requests of a msg and cmd that the game sent since the log's mark.
     public static int Sent(int mark, string msg, string cmd)
     {
@@ -133,6 +158,7 @@ public class SocialTests
         // The others see it: Bob has the player as a friend, Ann no longer.
         Assert.True(bob.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
         Assert.False(ann.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
+        Social.CloseNotices();
     }
 
     [Fact]
@@ -222,6 +248,7 @@ public class SocialTests
 
         JsonObject seen = gus.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject();
         Assert.Contains(seen, n => n.Value["content"].GetValue<string>() == Social.B64("Lost ball, blue") && n.Value["user_id"].GetValue<int>() == me);
+        Social.CloseNotices();
     }
 
     // The server's friend rules: a block stops an add and ends the friendship; the lists name

@@ -31,8 +31,7 @@ public class TaskTests
         Assert.True(GameRun.Until(() => acc.dailyDone.Contains(2) && BagMgr.i.GetItemNumByItemId(treat) == treats + 1));
         Assert.True(TaskMgr.i.IsComplete(2));
         Assert.True(GameRun.Until(() => UIParent.GetUI<TaskNoticeUI>() != null));
-        UIParent.GetUI<TaskNoticeUI>().CloseUI();
-        GameRun.Frames(2);
+        Social.CloseNotices();
         // Task 3 needs level 5: the adds did not count for it.
         Assert.False(TaskMgr.i.taskRecord.dataDict.ContainsKey(3) || TaskMgr.i.IsComplete(3) || acc.taskProgress.ContainsKey(3));
 
@@ -50,6 +49,6 @@ public class TaskTests
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(treat) == treats + 2 && AchievementMgr.i.IsComplete(11001)));
         Assert.Equal(1, acc.achieve[11001][1]);
         UIParent.RemoveUI<AchievementUI>();
-        GameRun.Frames(2);
+        Social.CloseNotices();
     }
 }
