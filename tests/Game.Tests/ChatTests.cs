@@ -26,15 +26,11 @@ public class ChatTests
         return peer;
     }
 
-    // Back home as the way home does from outside the house (GotoElementAttr, Location.Lobby).
     private static void LeavePark(Social.Peer peer)
     {
         peer.sfs.Disconnect();
-        UserMgr.i.curVisitUserId = UserMgr.i.MyUserId;
-        GameHelper.GetPaintMgr().IsWallFloorInited = false;
-        House.OpenScene();
-        Assert.True(GameRun.Until(() => Park.ins == null && MainUI.i != null && GlobalParameters.CurLocation != Location.Park));
-        GameRun.Frames(10);
+        Social.GoHome();
+        Assert.Null(Park.ins);
     }
 
     [Fact]

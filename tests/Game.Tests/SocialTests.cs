@@ -60,6 +60,16 @@ internal static class Social
         }
     }
 
+    // Home again from outside the house, as the way home goes (GotoElementAttr, Location.Lobby).
+    public static void GoHome()
+    {
+        UserMgr.i.curVisitUserId = UserMgr.i.MyUserId;
+        GameHelper.GetPaintMgr().IsWallFloorInited = false;
+        House.OpenScene();
+        Assert.True(GameRun.Until(() => House.i != null && MainUI.i != null && GlobalParameters.CurLocation == Location.Lobby));
+        GameRun.Frames(10);
+    }
+
     // The requests of a msg and cmd that the game sent since the log's mark.
     public static int Sent(int mark, string msg, string cmd)
     {
@@ -131,6 +141,12 @@ internal static class Social
 // other players as the server stand-in sees them.
 public class SocialTests
 {
+    // The friends shown in the street's friend list, FrdListUI's first tab.
+    private static int[] Listed()
+    {
+        return FrdListUI.i.m_list.Select(d => (FrdItemData)d).Where(d => !d.bIsLast && d.userId != UserMgr.i.MyUserId).Select(d => d.mUserData.userId).ToArray();
+    }
+
     [Fact]
     public void TwoFriendsAddedOneRemovedAndABlockStopsAnAdd()
     {
@@ -140,25 +156,38 @@ public class SocialTests
         GameRun.Other bob = new GameRun.Other("Bob", 1);
         GameRun.Other cal = new GameRun.Other("Cal", 1);
         cal.Send("frd", "4", "\"t_user_id\":" + me);
+
+        // The street, as its way there from home goes (GotoElementAttr, Location.Street); its
+        // friend list opens on the friends tab.
+        StreetMgr.i.m_StartPlate = UserMgr.i.MyUserData.nPlate;
+        StateManager.GetInstance().SetState(StateManager.SceneState.Street);
+        Assert.True(GameRun.Until(() => FrdListUI.i != null && FrdListUI.i.mCurrTab == 1 && FrdListUI.i.gFrdList.activeSelf));
+        GameRun.Frames(5);
         int mark = GameRun.Log.Length;
 
         // A row's add, as FrdItemAttr confirms it: the answer's lists make Ann a friend and show
         // that Cal blocked the player.
         FrdMgr.i.SendAdd(ann.userId);
-        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(ann.userId)));
+        Assert.True(GameRun.Until(() => Listed().Contains(ann.userId)));
         Assert.True(FrdMgr.i.ContainsBlacked(cal.userId));
         FrdMgr.i.SendAdd(cal.userId);
         Assert.Equal(LocalLang.IN_BLACKED, Social.TakeTip());
         FrdMgr.i.SendAdd(bob.userId);
-        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(bob.userId)));
+        Assert.True(GameRun.Until(() => Listed().Contains(bob.userId)));
         Assert.Equal(2, Social.Sent(mark, "frd", "2"));
 
+        // A row's delete, as FrdItemAttr confirms it; the list shows the lists as they are now.
         FrdMgr.i.SendDel(ann.userId);
         Assert.True(GameRun.Until(() => !FrdMgr.i.ContainsFrd(ann.userId)));
+        FrdListUI.i.UpdateCurrTab("3");
+        Assert.Contains(bob.userId, Listed());
+        Assert.DoesNotContain(ann.userId, Listed());
         // The others see it: Bob has the player as a friend, Ann no longer.
         Assert.True(bob.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
         Assert.False(ann.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
         Social.CloseNotices();
+        Social.GoHome();
+        Assert.True(FrdListUI.i == null && UIParent.GetUI<FrdListUI>() == null);
     }
 
     [Fact]
