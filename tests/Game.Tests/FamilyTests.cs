@@ -3,8 +3,7 @@ using System.Text.Json.Nodes;
 using Com.Zalsafen.Game.Manager;
 using Xunit;
 
-// Families through FamilyListUI (opened as StreetMainUI.GotoFamily does) and another player who
-// leads one; the server's rules of joining and of the leader's powers (cfg_family_power).
+// Families through the street's family button (FamilyListUI) and another player who leads one; the server's rules of joining and of the leader's powers (cfg_family_power).
 public class FamilyTests
 {
     private static GameRun.Other Leader(string nick, string family)
@@ -25,8 +24,9 @@ public class FamilyTests
         GameRun.Other cat = Leader("Cat", "Cats");
         int mark = GameRun.Log.Length;
 
-        FamilyListUI.OpenUI();
-        GameRun.Frames(3);
+        StreetMainUI street = Social.ToStreet();
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null));
         FamilyListUI ui = FamilyListUI.i;
         Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats")));
         FamilyInfoData cats = (FamilyInfoData)ui.wrapContent.ItemList.First(f => ((FamilyInfoData)f).name == "Cats");
@@ -58,12 +58,12 @@ public class FamilyTests
         Assert.Contains(requests, r => r.Value["user_id"].GetValue<int>() == me && r.Value["content"].GetValue<string>() == Social.B64("I bring treats"));
         Assert.Equal("0", cat.Send("family", "20", "\"id\":0,\"t_user_id\":" + me)["ret_val"].ToString());
         Assert.True(cat.Send("family", "13", "\"id\":0")["family_data"]["family_data_json"]["mem_data"].AsObject().ContainsKey(me.ToString()));
-        FamilyListUI.OpenUI();
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
         GameRun.Frames(3);
         ui = FamilyListUI.i;
         Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats" && ((FamilyInfoData)f).memNub == 2)));
         ui.OnClose();
-        GameRun.Frames(2);
+        Social.GoHome();
     }
 
     // Joining: one family at a time; a request to a missing family fails; only a position with

@@ -60,6 +60,16 @@ internal static class Social
         }
     }
 
+    // The street, as its way there from home goes (GotoElementAttr, Location.Street).
+    public static StreetMainUI ToStreet()
+    {
+        StreetMgr.i.m_StartPlate = UserMgr.i.MyUserData.nPlate;
+        StateManager.GetInstance().SetState(StateManager.SceneState.Street);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<StreetUI>() != null && GlobalParameters.CurLocation == Location.Street));
+        GameRun.Frames(5);
+        return UIParent.GetUI<StreetUI>().mStreetMainUI;
+    }
+
     // Home again from outside the house, as the way home goes (GotoElementAttr, Location.Lobby).
     public static void GoHome()
     {
@@ -157,10 +167,8 @@ public class SocialTests
         GameRun.Other cal = new GameRun.Other("Cal", 1);
         cal.Send("frd", "4", "\"t_user_id\":" + me);
 
-        // The street, as its way there from home goes (GotoElementAttr, Location.Street); its
-        // friend list opens on the friends tab.
-        StreetMgr.i.m_StartPlate = UserMgr.i.MyUserData.nPlate;
-        StateManager.GetInstance().SetState(StateManager.SceneState.Street);
+        // The street's friend list opens on the friends tab.
+        Social.ToStreet();
         Assert.True(GameRun.Until(() => FrdListUI.i != null && FrdListUI.i.mCurrTab == 1 && FrdListUI.i.gFrdList.activeSelf));
         GameRun.Frames(5);
         int mark = GameRun.Log.Length;
@@ -254,8 +262,10 @@ public class SocialTests
         GameRun.server.data.AccountOf(me).bindMoney += 5;
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
 
-        PublicNoticeUI.OpenUI();
-        GameRun.Frames(3);
+        StreetMainUI street = Social.ToStreet();
+        street.SendMessage("OnBtnClick", street.m_BtnNotice);
+        Assert.True(GameRun.Until(() => PublicNoticeUI.i != null));
+        GameRun.Frames(2);
         PublicNoticeUI ui = PublicNoticeUI.i;
         Social.Tab(ui.tabs[0], "1", ui, "FreshUI");
         Assert.False(ui.btnPublish.activeSelf);
@@ -278,6 +288,7 @@ public class SocialTests
         JsonObject seen = gus.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject();
         Assert.Contains(seen, n => n.Value["content"].GetValue<string>() == Social.B64("Lost ball, blue") && n.Value["user_id"].GetValue<int>() == me);
         Social.CloseNotices();
+        Social.GoHome();
     }
 
     // The server's friend rules: a block stops an add and ends the friendship; the lists name
