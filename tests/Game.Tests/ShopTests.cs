@@ -18,13 +18,14 @@ public class ShopTests
     // placeholder under the Global scene, so such cells hang higher than the wrap.
     public static T[] Cells<T>(YxUIWrapContent wrap, Transform parent, int count) where T : YxWrapItemAttr
     {
-        T[] cells = new T[count];
-        for (int n = 0; n < count; n++)
+        // A view kept open and shut again holds the cells it was given.
+        System.Collections.Generic.List<T> cells = wrap.mChildren.OfType<T>().ToList();
+        for (int n = cells.Count; n < count; n++)
         {
-            cells[n] = parent.FindChild(typeof(T).Name + n).GetComponent<T>();
+            cells.Add(parent.FindChild(typeof(T).Name + n).GetComponent<T>());
             wrap.mChildren.Add(cells[n]);
         }
-        return cells;
+        return cells.ToArray();
     }
 
     public static TipUI Tip()
@@ -144,12 +145,13 @@ public class ShopTests
     {
         GameRun.Player();
         OpenShop();
-        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 5);
+        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 6);
         ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
-        // Each type tab, then its second sub tab: two goods or more, each hot on the first sub.
-        foreach (ShopUIWrapTypeAttr type in types)
+        // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
+        // each hot on the first sub.
+        foreach (ShopUIWrapTypeAttr type in types.Where(t => t.mData.shopType != 4))
         {
             type.OnClick();
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "hot goods of type " + type.mData.shopType);
@@ -157,7 +159,7 @@ public class ShopTests
             Assert.Equal(1, ShopUI.CurSelectSubIndex);
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "goods of type " + type.mData.shopType);
         }
-        Assert.Equal(new[] { 0, 1, 2, 3, 5 }, types.Select(t => t.mData.shopType).ToArray());
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, types.Select(t => t.mData.shopType).ToArray());
 
         // A sofa for gold, a lamp for bones.
         int gold = Gold;
