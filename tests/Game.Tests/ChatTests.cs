@@ -85,6 +85,16 @@ public class ChatTests
         played.clip.GetData(back, 0);
         Assert.InRange(back[100] - samples[100], -0.01f, 0.01f);
 
+        // A recording of the player's own (the microphone's silence) goes up the same way and
+        // reaches the other account.
+        chat.recorder.OnEnterRecord();
+        GameRun.Frames(20);
+        chat.recorder.OnExitRecord();
+        JsonObject got = peer.Got("record/" + UserMgr.i.MyUserId + "/");
+        Assert.NotNull(got);
+        Assert.Equal(UserMgr.i.MyUserId, got["chat_data"]["user_id"].GetValue<int>());
+        Assert.True(got["chat_data"]["record_cnt"].GetValue<int>() > 0);
+
         LeavePark(peer);
     }
 }

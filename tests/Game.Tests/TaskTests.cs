@@ -4,6 +4,7 @@ using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
+using Com.Zalsafen.Game.UI;
 using Xunit;
 
 // Tasks and achievements against the game's own tables (cfg_task, cfg_achieve): the daily task
@@ -12,6 +13,14 @@ using Xunit;
 // friendship treat (20301060).
 public class TaskTests
 {
+    // The rows that the task window's list of a type shows.
+    private static TaskUIItemWrapData[] Listed(TaskUI ui, int type)
+    {
+        string field = type == 3 ? "dailyItemWrap" : "itemWrap";
+        YxUIWrapContent list = (YxUIWrapContent)typeof(TaskUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+        return list.ItemList.Cast<TaskUIItemWrapData>().ToArray();
+    }
+
     [Fact]
     public void TaskFinishedGivesItsAwardAndAnAchievementAwardIsTaken()
     {
@@ -20,6 +29,19 @@ public class TaskTests
         const string treat = "20301060";
         int treats = BagMgr.i.GetItemNumByItemId(treat);
         GameServer.Account acc = GameRun.server.data.AccountOf(me);
+
+        // The task window (MainUI's task button) lists the daily task on its daily tab, and the
+        // level-5 task among the main ones.
+        MainUI.i.SendMessage("OnClickTask");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
+        GameRun.Frames(2);
+        TaskUI tasks = UIParent.GetUI<TaskUI>();
+        Assert.True(GameRun.Until(() => Listed(tasks, 1).Any(t => t.nTaskId == 3)));
+        tasks.FreshItemList(new TabParam(tasks.tabs[2], null));
+        Assert.True(tasks.dailyTaskPanel.activeSelf);
+        Assert.Contains(Listed(tasks, 3), t => t.nTaskId == 2);
+        tasks.SendMessage("OnClickClose");
+        GameRun.Frames(2);
 
         // Three new friends, as a friend row's add sends them; the third at the latest finishes it.
         for (int n = 0; n < 3; n++)
@@ -30,6 +52,7 @@ public class TaskTests
         }
         Assert.True(GameRun.Until(() => acc.dailyDone.Contains(2) && BagMgr.i.GetItemNumByItemId(treat) == treats + 1));
         Assert.True(TaskMgr.i.IsComplete(2));
+        Assert.DoesNotContain(GameBridge.logicMgr.GetLogic<TaskLogic>().GetTypeWrapItemList(3), t => ((TaskUIItemWrapData)t).nTaskId == 2);
         Assert.True(GameRun.Until(() => UIParent.GetUI<TaskNoticeUI>() != null));
         Social.CloseNotices();
         // Task 3 needs level 5: the adds did not count for it.
