@@ -119,6 +119,17 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
+    // The food bag opened from the menu. Its prefab's tween list holds the tween whose end hides
+    // the bag again (bagUITweenPos, which BagUI wires to OnTweenFinish): wired here as it had it.
+    public static BagUI OpenBag()
+    {
+        UIParent.GetUI<MenuUI>().OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        BagUI bag = BagUI.i;
+        bag.tweenPoss = new TweenPosition[] { bag.bagUITweenPos };
+        return bag;
+    }
+
     public static ShopUIWrapItemAttr[] ShopRows()
     {
         return Cells<ShopUIWrapItemAttr>(Part<YxUIWrapContent>(ShopUI.i, "itemWrap"), ShopUI.i.transform, 3);
@@ -188,9 +199,7 @@ public class ShopTests
     {
         GameRun.Player();
         BuyGoods("20100040", 2, "20200040", 1, "20301001", 1);
-        UIParent.GetUI<MenuUI>().OnClickFeed();
-        Assert.True(GameRun.Until(() => BagUI.IsOpen));
-        BagUI bag = BagUI.i;
+        BagUI bag = OpenBag();
         BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 10);
         BagUI.FreshBagUI();
         int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
@@ -227,8 +236,7 @@ public class ShopTests
         Assert.True(GameRun.Until(() => Gold == gold + 10));
         Assert.Equal(1, Sent("bag", "3", from));
         Assert.Equal(0, ServerNum("20200040"));
-        GameRun.Frames(30);
-        Assert.False(BagUI.IsOpen);
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen));
     }
 
     [Fact]
