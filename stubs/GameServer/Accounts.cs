@@ -214,6 +214,10 @@ namespace GameServer
                 case "16":
                     Growth(req, cmd, me, ret);
                     break;
+                case "18":
+                    // The magic wardrobe's play (MagicalMirrorUI), the magical chest's cmd 2.
+                    MagicalChest("2", me, ret);
+                    break;
                 case "7":
                     if (me == null)
                     {

@@ -340,8 +340,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// msg "magical_chest": 1 the day's plays, 2 a play, free the first FreeChestPlays times a
-        /// day and a bone after.
+        /// msg "magical_chest" (the magic wardrobe, whose plays user cmd 18 sends too): 1 the day's
+        /// plays, 2 a play, free the first FreeChestPlays times a day and a bone after.
         /// </summary>
         private void MagicalChest(string cmd, Account me, JsonObject ret)
         {
@@ -360,6 +360,7 @@ namespace GameServer
                 }
                 me.chestPlays++;
                 ret["money_data"] = MoneyTable(me);
+                ret["user_data"] = UserTable(me);
             }
             JsonObject j = new JsonObject();
             j["mlyc_play_count"] = me.chestPlays;

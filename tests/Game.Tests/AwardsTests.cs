@@ -155,14 +155,15 @@ public class AwardsTests
         Assert.Equal("1", Send(a, "activity", "2", "\"id\":1", "ret_type"));
         Assert.Equal("1", Send(a, "activity", "3", "\"id\":1", "ret_type"));
 
-        // The magical chest: free twice a day, then a bone a play while the bones last.
+        // The magical chest (its play also user cmd 18, the magic wardrobe's): free twice a day,
+        // then a bone a play while the bones last.
         for (int n = 1; n <= GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney; n++)
         {
             JsonObject play = a.Send("magical_chest", "2", null);
             Assert.Equal(n, play["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
             Assert.Equal(GameServer.GameData.NewBindMoney - System.Math.Max(0, n - GameServer.GameData.FreeChestPlays), play["money_data"]["bind_money"].GetValue<int>());
         }
-        Assert.Equal("10003", Send(a, "magical_chest", "2", null, "ret_type"));
+        Assert.Equal("10003", Send(a, "user", "18", null, "ret_type"));
         Assert.Equal(GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney, a.Send("magical_chest", "1", null)["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
     }
 }
