@@ -15,6 +15,10 @@ namespace GameServer
         /// When the account last put something on sale with the day's gold fee (fee 0).
         /// </summary>
         public DateTime lastFirstTrade = DateTime.MinValue;
+        /// <summary>
+        /// The cells of the bag's pages by "type_sub", past the BaseCells each page has.
+        /// </summary>
+        public Dictionary<string, int> cells = new Dictionary<string, int>();
     }
 
     public partial class GameData
@@ -25,6 +29,11 @@ namespace GameServer
         public const int MaxTrades = 5;
         // Listings in one answer of cmd 1 or 2 (a page of TradeMgr).
         public const int TradePage = 20;
+        // The cells of a bag page (BagMgr.GetBagGrid's default), and those one bag card adds; the
+        // card that the bag's "+" cell buys.
+        public const int BaseCells = 15;
+        public const int CardCells = 5;
+        public const string BagCard = "60500001";
 
         /// <summary>
         /// One listing: its owner, what is sold (a bag entry or a pet), its price and its end.
@@ -71,6 +80,41 @@ namespace GameServer
             }
             me.gameMoney += sold * SalePrice;
             ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// bag cmd 10: a bag card for the page (bag_type, bag_sub) bought at its shop price, which
+        /// gives the page CardCells more.
+        /// </summary>
+        private void BuyCells(JsonObject req, Account me, JsonObject ret)
+        {
+            int[] price;
+            if (me == null || !prices.TryGetValue(BagCard, out price))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (!Spend(me, price[1] == 1 ? 1 : 0, price[0]))
+            {
+                Fail(ret, price[1] == 1 ? "10003" : "10004");
+                return;
+            }
+            string page = Int(req, "bag_type") + "_" + Int(req, "bag_sub");
+            int cells;
+            me.cells.TryGetValue(page, out cells);
+            me.cells[page] = (cells == 0 ? BaseCells : cells) + CardCells;
+            ret["cell_cnt"] = CellTable(me);
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        private static JsonObject CellTable(Account acc)
+        {
+            JsonObject o = new JsonObject();
+            foreach (KeyValuePair<string, int> kv in acc.cells)
+            {
+                o[kv.Key] = kv.Value;
+            }
+            return o;
         }
 
         private void Trades(JsonObject req, string cmd, Account me, JsonObject ret)

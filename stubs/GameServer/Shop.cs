@@ -30,13 +30,16 @@ namespace GameServer
                         items[kv.Key] = kv.Value.DeepClone();
                     }
                     JsonObject bd = new JsonObject();
-                    bd["cell_cnt"] = new JsonObject();
+                    bd["cell_cnt"] = CellTable(t);
                     bd["bag_data_json"] = items;
                     ret["bag_data"] = bd;
                     break;
                 }
                 case "3":
                     SellItems(req, me, ret);
+                    break;
+                case "10":
+                    BuyCells(req, me, ret);
                     break;
                 case "4":
                 {

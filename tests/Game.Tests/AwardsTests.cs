@@ -71,15 +71,15 @@ public class AwardsTests
         Assert.True(GameRun.Until(() => ShopTests.Answered("activity", "1", from) == 1));
         GameRun.Frames(2);
         int points = int.Parse(activity.lblMyActPoint.text);
-        Assert.True(points >= 2 && points < 7);
+        Assert.True(points >= 1 && points < 5);
 
-        // Two points for a cookie of either kind.
+        // A point for a cookie of either kind.
         int cookies = BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002");
         activity.exchangeItems[0].OnExchange();
         ShopTests.ClickTip(true);
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002") == cookies + 1));
         Assert.Equal(1, ShopTests.Answered("activity", "3", from));
-        Assert.Equal(points - 2, int.Parse(activity.lblMyActPoint.text));
+        Assert.Equal(points - 1, int.Parse(activity.lblMyActPoint.text));
 
         // Five points are more than are left: an alert, and nothing sent.
         activity.exchangeItems[1].OnExchange();

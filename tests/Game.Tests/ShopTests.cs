@@ -179,15 +179,15 @@ public class ShopTests
         Assert.Equal(gold - 80, Gold);
         Buy(rows, "40100041", 1);
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("40100041") >= 1));
-        Assert.Equal(bones - 3, Bones);
+        Assert.Equal(bones - 1, Bones);
         Assert.True(ServerNum("40100041") >= 1);
 
-        // Four lamps are more bones than the player has: refused before any request.
+        // Eleven teddy bears are more bones than a player is given: refused before any request.
         int from = GameRun.Log.Length;
-        Buy(rows, "40100041", 4);
+        Buy(rows, "61100041", GameServer.GameData.NewBindMoney + 1);
         GameRun.Frames(10);
         Assert.Equal(0, Sent("shop", "2", from));
-        Assert.Equal(bones - 3, Bones);
+        Assert.Equal(bones - 1, Bones);
 
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
@@ -200,7 +200,7 @@ public class ShopTests
         GameRun.Player();
         BuyGoods("20100040", 2, "20200040", 1, "20301001", 1);
         BagUI bag = OpenBag();
-        BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 10);
+        BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 16);
         BagUI.FreshBagUI();
         int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
         Assert.True(held >= 3);
@@ -222,9 +222,17 @@ public class ShopTests
         ClickTip(true);
         Assert.Equal(0, Sent("bag", "5", from));
 
+        // The "+" cell after the page's cells: a bag card bought for gold, five cells more.
+        int gold = Gold;
+        cells.First(c => c.gameObject.activeSelf && c.wrapData != null && c.wrapData.isLast).OnClickItem();
+        ClickTip(true);
+        Assert.True(GameRun.Until(() => bag.bagCapacity.text == held + "/20"));
+        Assert.Equal(gold - 50, Gold);
+        ClickTip(true);
+
         // Selling the milk: one confirm, the item leaves the bag; closing the bag commits the sale,
         // which pays the quoted price.
-        int gold = Gold;
+        gold = Gold;
         bag.OnClickRecycle();
         cells.First(c => c.mData != null && c.mData.sId == "20200040").OnClickItem();
         ClickTip(true);
@@ -240,7 +248,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void SaleTakesTheHeldEntriesOnlyAndPaysEach()
+    public void BagRulesSaleOfHeldEntriesAndCardCells()
     {
         GameRun.Boot();
         GameRun.Other seller = new GameRun.Other("Vendor", 1);
@@ -254,5 +262,12 @@ public class ShopTests
         Assert.Empty(seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["bag_data_json"].AsObject());
         JsonObject again = seller.Send("bag", "3", "\"item_id\":\"" + key + "\"");
         Assert.Equal(gold + GameServer.GameData.SalePrice, again["money_data"]["game_money"].GetValue<int>());
+
+        // Bag cards: each gives the page five cells more, which the bag's answer keeps.
+        seller.Send("bag", "10", "\"bag_type\":1,\"bag_sub\":0");
+        JsonObject card = seller.Send("bag", "10", "\"bag_type\":1,\"bag_sub\":0");
+        Assert.Equal(GameServer.GameData.BaseCells + 2 * GameServer.GameData.CardCells, card["cell_cnt"]["1_0"].GetValue<int>());
+        Assert.Equal(gold + GameServer.GameData.SalePrice - 100, card["money_data"]["game_money"].GetValue<int>());
+        Assert.Equal(card["cell_cnt"].ToJsonString(), seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["cell_cnt"].ToJsonString());
     }
 }
