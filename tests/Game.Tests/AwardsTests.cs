@@ -71,15 +71,15 @@ public class AwardsTests
         Assert.True(GameRun.Until(() => ShopTests.Answered("activity", "1", from) == 1));
         GameRun.Frames(2);
         int points = int.Parse(activity.lblMyActPoint.text);
-        Assert.True(points >= 2 && points < 7);
+        Assert.True(points >= 1 && points < 5);
 
-        // Two points for a cookie of either kind.
+        // A point for a cookie of either kind.
         int cookies = BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002");
         activity.exchangeItems[0].OnExchange();
         ShopTests.ClickTip(true);
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002") == cookies + 1));
         Assert.Equal(1, ShopTests.Answered("activity", "3", from));
-        Assert.Equal(points - 2, int.Parse(activity.lblMyActPoint.text));
+        Assert.Equal(points - 1, int.Parse(activity.lblMyActPoint.text));
 
         // Five points are more than are left: an alert, and nothing sent.
         activity.exchangeItems[1].OnExchange();
@@ -155,14 +155,15 @@ public class AwardsTests
         Assert.Equal("1", Send(a, "activity", "2", "\"id\":1", "ret_type"));
         Assert.Equal("1", Send(a, "activity", "3", "\"id\":1", "ret_type"));
 
-        // The magical chest: free twice a day, then a bone a play while the bones last.
+        // The magical chest (its play also user cmd 18, the magic wardrobe's): free twice a day,
+        // then a bone a play while the bones last.
         for (int n = 1; n <= GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney; n++)
         {
             JsonObject play = a.Send("magical_chest", "2", null);
             Assert.Equal(n, play["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
             Assert.Equal(GameServer.GameData.NewBindMoney - System.Math.Max(0, n - GameServer.GameData.FreeChestPlays), play["money_data"]["bind_money"].GetValue<int>());
         }
-        Assert.Equal("10003", Send(a, "magical_chest", "2", null, "ret_type"));
+        Assert.Equal("10003", Send(a, "user", "18", null, "ret_type"));
         Assert.Equal(GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney, a.Send("magical_chest", "1", null)["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
     }
 }
