@@ -168,6 +168,9 @@ public class PetsTests
         PetData baby = TakeBaby(select, System.Array.IndexOf(icons, GameTool.GetPetIconSpriteName(3)), "Pup");
         Assert.Equal(3, baby.m_PetType);
         Assert.Equal(My.userId, baby.userId);
+        // Its parents, as PetInfoUI lists them: the other player's pet of its chosen type, and the player's.
+        Assert.Equal(new[] { 1, 3 }, baby.parents.Select(p => p.m_PetType).OrderBy(t => t));
+        Assert.Contains(baby.parents, p => p.userId == other.userId && p.m_PetType == 3);
         Assert.NotNull(PetAICtrl.i.GetBind(baby.PetKey));
         Assert.Null(UIParent.GetUI<InputPetNameUI>());
 
