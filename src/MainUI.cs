@@ -318,13 +318,14 @@ public class MainUI : YxBaseUI
 
             System.TimeSpan ts = UserMgr.i.MyUserData.careRobotEndTime.Subtract(BaseData.nowServerDateTime);
             // The timer counts milliseconds, runs once started and calls back on another thread;
-            // a robot charged again meanwhile stays on.
+            // a robot charged again meanwhile (a later end) stays on.
+            System.DateTime end = UserMgr.i.MyUserData.careRobotEndTime;
             System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(ts.TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > BaseData.nowServerDateTime); });
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > end); });
             };
             tm.Start();
         }
@@ -338,12 +339,13 @@ public class MainUI : YxBaseUI
         {
             GuardRobot(true);
 
-            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
+            System.DateTime end = UserMgr.i.MyUserData.guardRobotEndTime;
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(end.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > BaseData.nowServerDateTime); });
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > end); });
             };
             tm.Start();
         }
@@ -371,13 +373,14 @@ public class MainUI : YxBaseUI
 
             System.TimeSpan ts = UserMgr.i.MyUserData.careRobotEndTime.Subtract(BaseData.nowServerDateTime);
             // The timer counts milliseconds, runs once started and calls back on another thread;
-            // a robot charged again meanwhile stays on.
+            // a robot charged again meanwhile (a later end) stays on.
+            System.DateTime end = UserMgr.i.MyUserData.careRobotEndTime;
             System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(ts.TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > BaseData.nowServerDateTime); });
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { CareRobot(UserMgr.i.MyUserData.careRobotEndTime > end); });
             };
             tm.Start();
         }
@@ -391,12 +394,13 @@ public class MainUI : YxBaseUI
         {
             GuardRobot(true);
 
-            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(UserMgr.i.MyUserData.guardRobotEndTime.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
+            System.DateTime end = UserMgr.i.MyUserData.guardRobotEndTime;
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(end.Subtract(BaseData.nowServerDateTime).TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
             {
                 tm.Close();
 
-                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > BaseData.nowServerDateTime); });
+                GameBridge.yxClient.DispatchToMainThread(delegate(object a) { GuardRobot(UserMgr.i.MyUserData.guardRobotEndTime > end); });
             };
             tm.Start();
         }

@@ -76,7 +76,7 @@ public class RobotTests
 
         // Two seconds before its time is over, the robot set to pick exp as well, without a battery:
         // when the time is over MainUI shows it off.
-        GameServer.GameData.clockOffset = me.careRobotEndTime - BaseData.nowServerDateTime - TimeSpan.FromSeconds(2);
+        GameServer.GameData.clockOffset = me.careRobotEndTime - DateTime.Now - TimeSpan.FromSeconds(2);
         try
         {
             PlayerSteps.Click(MainUI.i, "OnClickWeiYangJiQiRen");
