@@ -90,6 +90,40 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The account's pets as if their care had last been counted the given hours earlier: they
+        /// lose what those hours take (a test's own call, in place of the clock).
+        /// </summary>
+        public void AgePets(int userId, int hours)
+        {
+            lock (sync)
+            {
+                Account acc = Get(userId);
+                foreach (JsonObject pet in acc == null ? new List<JsonObject>() : acc.pets.Values.ToList())
+                {
+                    JsonObject j = DataJson(Cared(pet));
+                    j["care_time"] = Stamp(ParseTime(Str(j, "care_time"), DateTime.Now).AddHours(-hours));
+                    Cared(pet);
+                }
+            }
+        }
+
+        /// <summary>
+        /// One care value of the account's pet set (a test's own call).
+        /// </summary>
+        public void SetPetCare(int userId, int petId, string key, int value)
+        {
+            lock (sync)
+            {
+                Account acc = Get(userId);
+                JsonObject pet;
+                if (acc != null && acc.pets.TryGetValue(petId, out pet))
+                {
+                    SetCare(Cared(pet), key, value);
+                }
+            }
+        }
+
+        /// <summary>
         /// The maximum of a care value for the pet's level (PetConst's MAX_*_VALS by level band).
         /// </summary>
         public static int CareMax(JsonObject pet, string key)

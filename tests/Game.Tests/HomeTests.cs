@@ -11,6 +11,19 @@ using Xunit;
 // server side, buying through the shop's own logic and the requests the game sent.
 internal static class Home
 {
+    // The shared player at home in the lobby with its pet settled (not walking, in its AI), as a
+    // test that starts at MainUI finds it after whatever ran before.
+    public static void AtHome()
+    {
+        GameRun.Player();
+        if (GlobalParameters.CurLocation != Location.Lobby)
+        {
+            House.i.EnterHouseLoc(Location.Lobby);
+        }
+        GameRun.Frames(30 * 3);
+        RunUntil(() => !Pet.isMoving && Pet.curPetAIParam.curPlayState.name == "ai", 30 * 30);
+    }
+
     public static NNPetAI Pet
     {
         get { return PetAICtrl.i.GetBind(PetAICtrl.i.mMyPetList[0]); }
@@ -21,6 +34,13 @@ internal static class Home
     {
         JsonObject pets = (JsonObject)GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["pets_data"];
         return (JsonObject)pets[Pet.mPetData.m_PetId.ToString()];
+    }
+
+    // The pet's care value set on the server, as the game then reads the pet.
+    public static void Care(string key, int value)
+    {
+        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, Pet.mPetData.m_PetId, key, value);
+        PetDataMgr.i.ParsePetData(Com.Zalsafen.Common.Tool.CommonUtils.GetVal<System.Collections.Hashtable>(new System.Collections.Hashtable { { "pet", ServerPet().ToJsonString() } }, "pet"), true);
     }
 
     public static int ServerCare(string key)
@@ -40,13 +60,17 @@ internal static class Home
         return BagMgr.i.GetDataByItemId(itemId);
     }
 
-    // A bag cell clicked: the handler that BagUI's cells call, with the cell as its prefab has it.
+    // A bag cell clicked: the handler that BagUI's cells call, with the cell's selection and
+    // "used" marks that its prefab has.
     public static void ClickCell(BagItem item)
     {
-        GameObject cell = (GameObject)Object.Instantiate(Resources.Load("Prefab/UI/BagItemAttr"));
-        cell.GetComponent<BagItemAttr>().mData = item;
+        GameObject cell = new GameObject("cell");
+        BagItemAttr attr = cell.AddComponent<BagItemAttr>();
+        attr.mData = item;
+        System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+        typeof(BagItemAttr).GetField("selectedbg", flags).SetValue(attr, new GameObject("selectedbg").AddComponent<UISprite>());
+        typeof(BagItemAttr).GetField("tfUsed", flags).SetValue(attr, new GameObject("tfUsed").transform);
         BagUI.i.OnClickGoodsItem(cell);
-        Object.Destroy(cell);
     }
 
     public static void CloseBag()
@@ -118,7 +142,8 @@ public class HomeTests
     [Fact]
     public void PetWalksReactsToATapAndIsStroked()
     {
-        GameRun.Player();
+        Home.AtHome();
+        Home.Care("emotion", 60);
         Random.seed = 14;
         NNPetAI pet = Home.Pet;
         Vector3 from = pet.transform.localPosition;

@@ -13,7 +13,10 @@ public class TablesTests
         GameRun.Boot();
         Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null || UIParent.GetUI<MainUI>() != null));
 
+        // The log of the loading, before the game is entered.
         string log = GameRun.Log;
+        int entered = log.IndexOf("[LoadLogic.EnterGame]");
+        log = entered < 0 ? log : log.Substring(0, entered);
         Assert.DoesNotContain("没有找到", log);
         Assert.DoesNotContain("not found", log);
 

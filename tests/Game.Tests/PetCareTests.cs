@@ -1,0 +1,107 @@
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// Pet care from the menu's feed bag: a bowl set down in the room, which the pet runs to and eats
+// from (pets cmd 3 keeps what it ate), and a meal used on the pet (bag cmd 5); the treats are
+// refused outside training.
+public class PetCareTests
+{
+    [Fact]
+    public void BowlAndMealFeedThePetAndLeaveTheBag()
+    {
+        Home.AtHome();
+        Home.Care("eat", 40);
+        NNPetAI pet = Home.Pet;
+        BagItem bowl = Home.Buy("20100101");
+        BagItem meal = Home.Buy("20400101");
+        BagItem treat = Home.Buy("20301001");
+        int eat = pet.mPetData.m_eat.mValue;
+        int mark = GameRun.Log.Length;
+
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+
+        // A treat is for training only: refused with a tip, nothing used.
+        Home.ClickCell(treat);
+        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Home.CloseTip();
+        Assert.Equal(1, BagMgr.i.GetItemNumByItemId("20301001"));
+
+        // The bowl is set down; once on the floor the pet runs to it and eats it empty.
+        Home.ClickCell(bowl);
+        GameRun.Frames(2);
+        FoodPot pot = ItemManager.GetItemTf(bowl).GetComponent<FoodPot>();
+        pot.SendMessage("OnTriggerEnter", House.i.CurrentTempFloor.GetComponent<Collider>());
+        Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
+        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30));
+        // What the bowl lost went into the pet; the answer brings the pet's values to the server's.
+        Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == eat + 30));
+        Assert.Equal(eat + 30, Home.ServerCare("eat"));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20100101"));
+
+        // The meal, used on the pet, fills it up.
+        Home.ClickCell(meal);
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "5") == 1 && Home.ServerCare("eat") == 100));
+        Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == 100));
+        Assert.Equal(100, pet.mPetData.m_drink.mValue);
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20400101"));
+        Home.CloseBag();
+    }
+
+    // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing is
+    // refused; washing with a shampoo raises the pet's cleanliness, which pets cmd 17 keeps with the
+    // shampoo used; the one-key clean (pets cmd 20) costs three bones and makes it clean at once.
+    [Fact]
+    public void BathWashesThePetWithShampooAndOneKey()
+    {
+        Home.AtHome();
+        Home.Care("clean", 80);
+        NNPetAI pet = Home.Pet;
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, "head", PetLocEnum.Head) });
+        BagItem shampoo = Home.Buy("21400101");
+        int clean = pet.mPetData.m_clean.mValue;
+        int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+        int mark = GameRun.Log.Length;
+
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(shampoo);
+        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
+        Assert.True(GameRun.Until(() => BatheUI.i != null));
+        GameRun.Frames(5);
+
+        // Rinsing comes after washing.
+        BatheUI.i.Water();
+        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Home.CloseTip();
+        Assert.False(BatheUI.i.isWater);
+
+        // Washing with the shampoo from the bag, rubbed in for three seconds.
+        BatheUI.i.Wash();
+        Assert.True(BatheUI.i.isWash);
+        BatheUI.i.CallToBathe();
+        GameRun.Frames(30 * 3);
+        BatheUI.i.StopBathe();
+        Assert.True(pet.mPetData.m_clean.mValue > clean);
+        BatheUI.i.CloseUI();
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mValue));
+
+        // One key: three bones, clean at once.
+        BatheUI.OpenUI();
+        Assert.True(GameRun.Until(() => BatheUI.i != null));
+        BatheUI.i.OnClickOneKeyClean();
+        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "20") == 1 && pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
+        GameRun.Frames(30 * 6);
+        Assert.Equal(bones - 3, UserMgr.i.MyUserData.moneyData.TotalBone);
+        Assert.Equal(pet.mPetData.m_clean.mMax, Home.ServerCare("clean"));
+        BatheUI.i.CloseUI();
+        GameRun.Frames(10);
+    }
+}
