@@ -79,10 +79,15 @@ namespace GameServer
                     }
                     item["num"] = Int(item, "num") - 1;
                     JsonObject changed = new JsonObject();
-                    changed[key] = item.DeepClone();
+                    // The last one used leaves the bag: the client has taken it out (BagAction adds
+                    // back what the answer lists).
                     if (Int(item, "num") <= 0)
                     {
                         me.bag.Remove(key);
+                    }
+                    else
+                    {
+                        changed[key] = item.DeepClone();
                     }
                     Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
                     ret["bag_data"] = changed;

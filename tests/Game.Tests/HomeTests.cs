@@ -48,9 +48,11 @@ internal static class Home
         return ServerPet()["pets_data_json"][key].GetValue<int>();
     }
 
-    // Buys as a shop cell does (ShopLogic, shop cmd 2) and waits for the item in the bag.
+    // Buys as a shop cell does (ShopLogic, shop cmd 2) and waits for the item in the bag; the test's
+    // own grant pays for it, so the player keeps its money.
     public static BagItem Buy(string itemId, int count = 1)
     {
+        Grant(ShopMgr.i.GetData(itemId).currencyType == CurrencyType.Gold, (int)ShopMgr.i.GetData(itemId).price * count);
         int had = BagMgr.i.GetItemNumByItemId(itemId);
         ShopDto dto = new ShopDto();
         dto.itemId = itemId;
@@ -58,6 +60,22 @@ internal static class Home
         GameBridge.logicMgr.GetLogic<ShopLogic>().DoBuyShopItem(dto);
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(itemId) > had));
         return BagMgr.i.GetDataByItemId(itemId);
+    }
+
+    public static void Grant(bool gold, int amount)
+    {
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        lock (GameRun.server.data.sync)
+        {
+            if (gold)
+            {
+                acc.gameMoney += amount;
+            }
+            else
+            {
+                acc.bindMoney += amount;
+            }
+        }
     }
 
     // A bag cell clicked: the handler that BagUI's cells call, with the cell's selection and

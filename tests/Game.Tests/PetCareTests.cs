@@ -16,7 +16,8 @@ public class PetCareTests
         NNPetAI pet = Home.Pet;
         BagItem bowl = Home.Buy("20100101");
         BagItem meal = Home.Buy("20400101");
-        BagItem treat = Home.Buy("20301001");
+        BagItem treat = BagMgr.i.GetDataByItemId("20301001") ?? Home.Buy("20301001");
+        int treats = BagMgr.i.GetItemNumByItemId("20301001");
         int eat = pet.mPetData.m_eat.mValue;
         int mark = GameRun.Log.Length;
 
@@ -28,7 +29,7 @@ public class PetCareTests
         Home.ClickCell(treat);
         Assert.True(GameRun.Until(() => Home.Tip() != null));
         Home.CloseTip();
-        Assert.Equal(1, BagMgr.i.GetItemNumByItemId("20301001"));
+        Assert.Equal(treats, BagMgr.i.GetItemNumByItemId("20301001"));
 
         // The bowl is set down; once on the floor the pet runs to it and eats it empty.
         Home.ClickCell(bowl);
@@ -61,7 +62,7 @@ public class PetCareTests
         Home.Care("clean", 80);
         NNPetAI pet = Home.Pet;
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, "head", PetLocEnum.Head) });
-        BagItem shampoo = Home.Buy("21400101");
+        BagItem shampoo = BagMgr.i.GetDataByItemId("21400101") ?? Home.Buy("21400101");
         int clean = pet.mPetData.m_clean.mValue;
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
         int mark = GameRun.Log.Length;
@@ -91,7 +92,8 @@ public class PetCareTests
         BatheUI.i.CloseUI();
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mValue));
 
-        // One key: three bones, clean at once.
+        // One key: three bones (the test's own grant), clean at once.
+        Home.Grant(false, 3);
         BatheUI.OpenUI();
         Assert.True(GameRun.Until(() => BatheUI.i != null));
         BatheUI.i.OnClickOneKeyClean();
@@ -99,7 +101,7 @@ public class PetCareTests
         Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "20") == 1 && pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
         GameRun.Frames(30 * 6);
-        Assert.Equal(bones - 3, UserMgr.i.MyUserData.moneyData.TotalBone);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
         Assert.Equal(pet.mPetData.m_clean.mMax, Home.ServerCare("clean"));
         BatheUI.i.CloseUI();
         GameRun.Frames(10);

@@ -199,14 +199,14 @@ public class ShopTests
     public void BagListsUsesAFoodAndSellsAnItem()
     {
         GameRun.Player();
-        BuyGoods("20100040", 2, "20200040", 1, "20301001", 1);
+        BuyGoods("20400101", 2, "20200040", 1, "20301001", 1);
         BagUI bag = OpenBag();
         BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 16);
         BagUI.FreshBagUI();
         int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
         Assert.True(held >= 3);
         Assert.Equal(held + "/15", bag.bagCapacity.text);
-        BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20100040");
+        BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20400101");
         int meals = meal.mData.num;
 
         // A meal is used outside training: one fewer, in the bag and on the server.
@@ -214,8 +214,8 @@ public class ShopTests
         meal.OnClickItem();
         Assert.True(GameRun.Until(() => Answered("bag", "5", from) == 1));
         Assert.Equal(1, Sent("bag", "5", from));
-        Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20100040"));
-        Assert.Equal(meals - 1, ServerNum("20100040"));
+        Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20400101"));
+        Assert.Equal(meals - 1, ServerNum("20400101"));
 
         // A training cookie is not: an alert, and nothing sent.
         from = GameRun.Log.Length;
