@@ -11,6 +11,8 @@ using UnityEngine;
 public static class GameRun
 {
     private static StringWriter log;
+    // The writer that the log is written through: it locks itself for each write.
+    private static TextWriter logWriter;
     public static GameServer.Server server;
 
     // LoadUI as the first frames left it, before the loading step moves on.
@@ -20,7 +22,7 @@ public static class GameRun
     public static string loadUILabel;
     public static float loadUIFill;
 
-    public static string Log { get { lock (log) { return log.ToString(); } } }
+    public static string Log { get { lock (logWriter) { return log.ToString(); } } }
 
     public static void Boot()
     {
@@ -31,7 +33,8 @@ public static class GameRun
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         log = new StringWriter();
-        Console.SetOut(TextWriter.Synchronized(log));
+        logWriter = TextWriter.Synchronized(log);
+        Console.SetOut(logWriter);
         server = new GameServer.Server();
         server.Start(18080, 18081);
         Application.LoadLevel("Global");

@@ -64,15 +64,35 @@ public class PetsTests
         return int.Parse(other.Send("user", "4", "\"t_user_id\":" + other.userId)["user_data"]["main_pets_id"].ToString());
     }
 
-    // The babies of the player's main pet and the partner, as the game asks for them (BabyLogic,
-    // as on entering the game): SelectPetUI opens for the player, who takes first.
-    private static SelectPetUI OpenBabies(int partnerPetId)
+    // Windows of births from before are closed, as the player would: each close shows the next
+    // birth that BabyMgr holds (a birth answered twice, to the sign-in's request and a later one,
+    // is held again once shown).
+    private static void CloseBabies()
     {
-        Assert.NotNull(GameRun.server.data.Birth(My.m_nMainPetID, partnerPetId));
+        while (SelectPetUI.i != null)
+        {
+            SelectPetUI.i.OnClose();
+            GameRun.Frames(2);
+        }
+    }
+
+    // The player's births, as the game asks for them (BabyLogic, as on entering the game).
+    private static SelectPetUI ShowBabies()
+    {
+        CloseBabies();
         GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
         Assert.True(GameRun.Until(() => SelectPetUI.i != null));
         GameRun.Frames(3);
         return SelectPetUI.i;
+    }
+
+    // The babies of the player's main pet and the partner: SelectPetUI opens for the player, who
+    // takes first.
+    private static SelectPetUI OpenBabies(int partnerPetId)
+    {
+        CloseBabies();
+        Assert.NotNull(GameRun.server.data.Birth(My.m_nMainPetID, partnerPetId));
+        return ShowBabies();
     }
 
     // The baby in the slot, ticked as the prefab wires the toggle, named in InputPetNameUI.
@@ -90,6 +110,7 @@ public class PetsTests
         input.OnClickConfirm();
         Assert.True(GameRun.Until(() => My.GetAllVisablePetCnt() == count + 1));
         GameRun.Frames(5);
+        CloseBabies();
         return My.GetAllVisablePetDatas().First(p => p.m_NickName == name);
     }
 
@@ -333,26 +354,19 @@ public class PetsTests
     {
         GameRun.Player();
         GameRun.Other other = new GameRun.Other("Bearer", 4);
+        CloseBabies();
         JsonObject birth = GameRun.server.data.Birth(MainPet(other), My.m_nMainPetID);
-        GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
-        Assert.True(GameRun.Until(() => SelectPetUI.i != null));
-        GameRun.Frames(3);
         // The other player's pet bore the babies: that player chooses first.
-        SelectPetUI select = SelectPetUI.i;
+        SelectPetUI select = ShowBabies();
         Assert.False(select.togg1.gameObject.activeSelf);
         select.OnSend();
         Assert.Equal(LocalLang.OTHER_PRIORITY, ClickTipOK());
-        select.OnClose();
-        GameRun.Frames(2);
-        Assert.Null(SelectPetUI.i);
+        CloseBabies();
 
         string taken = birth["pets_data"].AsObject().First(kv => kv.Value["type"].ToString() == "4").Key;
         Assert.Equal("0", other.Send("baby", "2", "\"baby_id\":" + birth["baby_id"] + ",\"pets_id\":" + taken + ",\"pets_name\":\"QmVl\"")["ret_val"].ToString());
-        GameBridge.logicMgr.GetLogic<BabyLogic>().GetBaby();
-        Assert.True(GameRun.Until(() => SelectPetUI.i != null));
-        GameRun.Frames(3);
         // Only the baby that is left shows, and now the player may take it.
-        select = SelectPetUI.i;
+        select = ShowBabies();
         Assert.True(select.gameO1.activeSelf && select.togg1.gameObject.activeSelf);
         Assert.False(select.gameO2.activeSelf);
         select.togg1.onChange.Add(new EventDelegate(select, "OnValueChange1"));
@@ -369,6 +383,8 @@ public class PetsTests
         input.input.value = "Left";
         input.OnClickConfirm();
         Assert.True(GameRun.Until(() => My.GetAllVisablePetDatas().Any(p => p.m_NickName == "Left")));
+        GameRun.Frames(5);
+        CloseBabies();
         PetData left = My.GetAllVisablePetDatas().First(p => p.m_NickName == "Left");
         Assert.Equal(1, left.m_PetType);
         GiveUp(left);
