@@ -99,9 +99,19 @@ namespace GameServer
             ReadTables();
         }
 
+        /// <summary>
+        /// The server's clock: the machine's, moved by what a test's own call sets.
+        /// </summary>
+        public static TimeSpan clockOffset = TimeSpan.Zero;
+
+        public static DateTime Clock
+        {
+            get { return DateTime.Now + clockOffset; }
+        }
+
         public static string Now()
         {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Clock.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private void ReadRoot()
@@ -220,7 +230,25 @@ namespace GameServer
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
-                    case "task": GuideTask(cmd, me, ret); break;
+                    case "trade": Trades(req, cmd, me, ret); break;
+                    case "gift": Gifts(req, cmd, me, ret); break;
+                    case "login_reward": LoginReward(req, cmd, me, ret); break;
+                    case "activity": Activity(req, cmd, me, ret); break;
+                    case "magical_chest": MagicalChest(cmd, me, ret); break;
+                    case "frd": Frd(req, cmd, me, ret); break;
+                    case "msg_board": MsgBoard(req, cmd, me, ret); break;
+                    case "msg": News(req, cmd, me, ret); break;
+                    case "gg": Notice(req, cmd, me, ret); break;
+                    case "task": Task(req, cmd, me, ret); break;
+                    case "achieve": Achieve(req, cmd, me, ret); break;
+                    case "family": FamilyAnswer(req, cmd, me, ret); break;
+                    case "inter": Inter(req, cmd, me, ret); break;
+                    case "shit": Shit(req, cmd, me, ret); break;
+                    case "bag_idx": BagIdx(cmd, ret); break;
+                }
+                if (msg == "ping_pong")
+                {
+                    GiftsOnPing(req, me, ret);
                 }
             }
             return ret;

@@ -30,11 +30,17 @@ namespace GameServer
                         items[kv.Key] = kv.Value.DeepClone();
                     }
                     JsonObject bd = new JsonObject();
-                    bd["cell_cnt"] = new JsonObject();
+                    bd["cell_cnt"] = CellTable(t);
                     bd["bag_data_json"] = items;
                     ret["bag_data"] = bd;
                     break;
                 }
+                case "3":
+                    SellItems(req, me, ret);
+                    break;
+                case "10":
+                    BuyCells(req, me, ret);
+                    break;
                 case "4":
                 {
                     // Clothes put on or taken off: "itemId_idx_petId" entries, pet id 0 for off.
@@ -51,9 +57,16 @@ namespace GameServer
                         item["pets_id"] = petId;
                         changed[parts[0] + "_" + parts[1]] = item.DeepClone();
                     }
+                    if (me != null)
+                    {
+                        DressPets(me);
+                    }
                     ret["bag_data"] = changed;
                     break;
                 }
+                case "6":
+                    PlacePaints(req, me, ret);
+                    break;
                 case "5":
                 {
                     // One use of a disposable item.
@@ -71,6 +84,7 @@ namespace GameServer
                     {
                         me.bag.Remove(key);
                     }
+                    Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
                     ret["bag_data"] = changed;
                     break;
                 }
@@ -112,6 +126,7 @@ namespace GameServer
                 int fromBind = Math.Min(me.bindMoney, cost);
                 me.bindMoney -= fromBind;
                 me.rmbMoney -= cost - fromBind;
+                ActivityPoints(me, cost);
             }
             int add;
             if (!buyAddNum.TryGetValue(itemId, out add))
