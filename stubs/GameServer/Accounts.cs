@@ -285,6 +285,8 @@ namespace GameServer
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
             FamilyUserFields(acc, j);
+            j["power"] = Power(acc);
+            j["max_power"] = MaxPower;
             u["user_data_json"] = j;
             return u;
         }

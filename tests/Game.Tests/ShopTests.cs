@@ -156,12 +156,13 @@ public class ShopTests
     {
         GameRun.Player();
         OpenShop();
-        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 5);
+        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 6);
         ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
-        // Each type tab, then its second sub tab: two goods or more, each hot on the first sub.
-        foreach (ShopUIWrapTypeAttr type in types)
+        // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
+        // each hot on the first sub.
+        foreach (ShopUIWrapTypeAttr type in types.Where(t => t.mData.shopType != 4))
         {
             type.OnClick();
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "hot goods of type " + type.mData.shopType);
@@ -169,7 +170,7 @@ public class ShopTests
             Assert.Equal(1, ShopUI.CurSelectSubIndex);
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "goods of type " + type.mData.shopType);
         }
-        Assert.Equal(new[] { 0, 1, 2, 3, 5 }, types.Select(t => t.mData.shopType).ToArray());
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, types.Select(t => t.mData.shopType).ToArray());
 
         // A sofa for gold, a lamp for bones.
         int gold = Gold;
@@ -198,14 +199,14 @@ public class ShopTests
     public void BagListsUsesAFoodAndSellsAnItem()
     {
         GameRun.Player();
-        BuyGoods("20100040", 2, "20200040", 1, "20301001", 1);
+        BuyGoods("20400040", 2, "20200040", 1, "20301001", 1);
         BagUI bag = OpenBag();
         BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 16);
         BagUI.FreshBagUI();
         int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
         Assert.True(held >= 3);
         Assert.Equal(held + "/15", bag.bagCapacity.text);
-        BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20100040");
+        BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20400040");
         int meals = meal.mData.num;
 
         // A meal is used outside training: one fewer, in the bag and on the server.
@@ -213,8 +214,8 @@ public class ShopTests
         meal.OnClickItem();
         Assert.True(GameRun.Until(() => Answered("bag", "5", from) == 1));
         Assert.Equal(1, Sent("bag", "5", from));
-        Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20100040"));
-        Assert.Equal(meals - 1, ServerNum("20100040"));
+        Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20400040"));
+        Assert.Equal(meals - 1, ServerNum("20400040"));
 
         // A training cookie is not: an alert, and nothing sent.
         from = GameRun.Log.Length;
