@@ -281,6 +281,7 @@ namespace GameServer
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
             FamilyUserFields(acc, j);
+            TravelFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }

@@ -216,7 +216,9 @@ namespace GameServer
                     case "bag": Bag(req, cmd, me, ret); break;
                     case "shop": Shop(req, cmd, me, ret); break;
                     case "park": Park(cmd, ret); break;
-                    case "street": Street(cmd, me, ret); break;
+                    case "street": Street(req, cmd, me, ret); break;
+                    case "minigame": MiniGame(req, cmd, me, ret); break;
+                    case "travel": Travel(req, cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
                     case "trade": Trades(req, cmd, me, ret); break;

@@ -344,6 +344,8 @@ namespace GameServer
             }
             fields["user_id"] = c.userId;
 
+            // What the sender alone gets besides (its money after a purchase).
+            JsonObject own = new JsonObject();
             if (msg == "park")
             {
                 switch (cmd)
@@ -374,6 +376,16 @@ namespace GameServer
                         fields["cloth"] = c.cloth;
                         break;
                     }
+                    case "10":
+                        // A firework costs the sender its bones; with too few, only the sender hears.
+                        if (!data.ParkFirework(c.userId, GameData.Int(p, "firework_id"), own))
+                        {
+                            JsonObject f = Reply(msg, cmd, reqId, null, null);
+                            f["ret_val"] = "1";
+                            Send(c, ExtMessage(extCmd, f, r));
+                            return;
+                        }
+                        break;
                 }
             }
 
@@ -383,6 +395,10 @@ namespace GameServer
             foreach (Conn u in to)
             {
                 JsonObject reply = Reply(msg, cmd, u == c ? reqId : null, msg + "_data", fields.DeepClone());
+                foreach (KeyValuePair<string, JsonNode> kv in u == c ? own : new JsonObject())
+                {
+                    reply[kv.Key] = kv.Value.DeepClone();
+                }
                 Send(u, ExtMessage(extCmd, reply, r));
             }
         }
