@@ -287,6 +287,7 @@ namespace GameServer
             FamilyUserFields(acc, j);
             j["power"] = Power(acc);
             j["max_power"] = MaxPower;
+            TravelFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
