@@ -21,8 +21,9 @@ using UnityEngine;namespace Com.Zalsafen.Game.Logic
             {
                 dto.msg = "phb";
                 dto.cmd = "1";
-                // Rank is reset to 0 for every server request, whatever the caller set.
-                dto.rank = 0;
+                // A forced request asks for the page after the rows already held, which
+                // PhbMgr appends; any other starts from the first rank.
+                dto.rank = dto.isMust ? record.Count : 0;
                 SendHTTPRequest(dto);
             }
             else

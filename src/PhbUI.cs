@@ -45,6 +45,8 @@ public class PhbUI : YxBaseUI
     void Awake()
     {
         _i = this;
+        // The list asks for its next page when scrolled to its end.
+        wrapContent.gotoEndFreshDelegate = RequestMore;
     }
 
 	void Start () {

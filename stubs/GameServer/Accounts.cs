@@ -281,6 +281,7 @@ namespace GameServer
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
             FamilyUserFields(acc, j);
+            ContestUserFields(acc, j);
             j["power"] = Power(acc);
             j["max_power"] = MaxPower;
             u["user_data_json"] = j;

@@ -230,6 +230,10 @@ namespace GameServer
                     case "street": Street(cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
+                    case "bty": Beauty(req, cmd, me, ret); break;
+                    case "race": Race(req, cmd, me, ret); break;
+                    case "charm": ShowTime(req, cmd, me, ret); break;
+                    case "phb": Phb(req, cmd, me, ret); break;
                     case "trade": Trades(req, cmd, me, ret); break;
                     case "gift": Gifts(req, cmd, me, ret); break;
                     case "login_reward": LoginReward(req, cmd, me, ret); break;
@@ -245,6 +249,10 @@ namespace GameServer
                     case "inter": Inter(req, cmd, me, ret); break;
                     case "shit": Shit(req, cmd, me, ret); break;
                     case "bag_idx": BagIdx(cmd, ret); break;
+                }
+                if (msg == "minigame")
+                {
+                    BroadJump(req, cmd, me, ret);
                 }
                 if (msg == "ping_pong")
                 {

@@ -355,6 +355,7 @@ namespace UnityEngine
                             else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                             {
                                 f.SetValue(c, Activator.CreateInstance(ft));
+                                FillList(c, f);
                             }
                             else if (ft == typeof(string))
                             {
@@ -518,6 +519,25 @@ namespace UnityEngine
             }
             f.SetValue(c, arr);
             return true;
+        }
+
+        // A list of parts that engine/views gives a size holds that many placeholder parts
+        // "field[n]", as an array of parts does.
+        private static void FillList(Component c, FieldInfo f)
+        {
+            Type et = f.FieldType.GetGenericArguments()[0];
+            Type concrete = et == typeof(GameObject) ? null : Concrete(et);
+            string size = ViewData(f, "size");
+            if (size == null || (et != typeof(GameObject) && concrete == null))
+            {
+                return;
+            }
+            IList list = (IList)f.GetValue(c);
+            for (int n = 0; n < int.Parse(size); n++)
+            {
+                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
+                list.Add(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
+            }
         }
     }
 
