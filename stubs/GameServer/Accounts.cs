@@ -285,6 +285,7 @@ namespace GameServer
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
             FamilyUserFields(acc, j);
+            ContestUserFields(acc, j);
             j["power"] = Power(acc);
             j["max_power"] = MaxPower;
             TravelFields(acc, j);
