@@ -10,7 +10,6 @@ namespace GameServer
 {
     public partial class Account
     {
-        public int power = GameData.MaxPower;
         public int travelExp;
         public int travelSkipIntro;
         /// <summary>
@@ -28,8 +27,7 @@ namespace GameServer
 
     public partial class GameData
     {
-        // The travel energy (user_data_json power), 2 a roll; 4 bones buy 5.
-        public const int MaxPower = 20;
+        // The travel energy (user_data_json power, Care.cs), 2 a roll; 4 bones buy 5.
         public const int RollPower = 2;
         public const int EnergyBones = 4;
         public const int EnergyBought = 5;
@@ -41,12 +39,10 @@ namespace GameServer
         private static readonly int[] TravelEvents = { 14, 8, 7, 4, 9, 18, 10, 11 };
 
         /// <summary>
-        /// The user data json's travel fields: the energy and the travel credit.
+        /// The user data json's travel field: the travel credit.
         /// </summary>
         private void TravelFields(Account acc, JsonObject j)
         {
-            j["power"] = acc.power;
-            j["max_power"] = MaxPower;
             j["travel_exp"] = acc.travelExp;
         }
 
@@ -237,7 +233,7 @@ namespace GameServer
             if (!me.travelDone.Contains(idx))
             {
                 me.travelDone.Add(idx);
-                me.power = Math.Max(0, me.power - RollPower);
+                me.power = Math.Max(0, Power(me) - RollPower);
                 int num = Int(e, "num");
                 switch (Int(e, "type"))
                 {
