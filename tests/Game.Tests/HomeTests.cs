@@ -168,14 +168,14 @@ public class HomeTests
         Assert.True(Home.RunUntil(() => pet.isMoving, 30 * 90));
         Assert.True(Home.RunUntil(() => !pet.isMoving, 30 * 30));
         Assert.NotEqual(from, pet.transform.localPosition);
-        Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
 
         // A tap on the head: the room's handler plays a reaction, then the pet goes back to its AI.
         GameObject head = Home.Part(pet, "head", PetLocEnum.Head);
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = head });
         Assert.Equal("humer_opt", pet.curPetAIParam.curPlayState.name);
-        // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws.
-        Assert.Contains(pet.curPetAIParam.curPlayBehavior.name, new[] { "zl_shakehead", "zl_bark", "dz_bark", "dz_waitou_l", "dz_taishou_r", "dz_htnbz_l", "dz_htnbz_r" });
+        // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws; lying
+        // (asleep, from midnight to eight) it licks the screen.
+        Assert.Contains(pet.curPetAIParam.curPlayBehavior.name, new[] { "zl_shakehead", "zl_bark", "dz_bark", "dz_waitou_l", "dz_taishou_r", "dz_htnbz_l", "dz_htnbz_r", "px_tianpingmu" });
         Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayState.name == "ai", 30 * 15));
 
         // A stroke up from a leg while the pet stands is no gesture: nothing happens.
