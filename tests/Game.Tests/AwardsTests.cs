@@ -26,15 +26,14 @@ public class AwardsTests
         GameRun.Frames(2);
         LoginAwardsUI awards = LoginAwardsUI.i;
 
-        // The day's draw: gold or a cookie, as the wheel's award row says.
+        // The day's draw: the gold of the wheel's award row.
         Assert.Equal(GameServer.GameData.DailyDraws, LoginAwardsMgr.i.data.leftRandAwardTimes);
         int gold = ShopTests.Gold;
-        int cookies = BagMgr.i.GetItemNumByItemId("20301001");
         int from = GameRun.Log.Length;
         awards.OnClickStartRand();
         Assert.True(GameRun.Until(() => ShopTests.Answered("login_reward", "1", from) == 1));
         GameRun.Frames(2);
-        Assert.True(ShopTests.Gold == gold + 100 || BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1);
+        Assert.True(ShopTests.Gold == gold + 100 || ShopTests.Gold == gold + 50);
         Assert.Equal(0, LoginAwardsMgr.i.data.leftRandAwardTimes);
 
         // A second draw the same day: nothing sent.
@@ -73,11 +72,11 @@ public class AwardsTests
         int points = int.Parse(activity.lblMyActPoint.text);
         Assert.True(points >= 1 && points < 5);
 
-        // A point for a cookie of either kind.
-        int cookies = BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002");
+        // A point for a yard bench or a fountain.
+        int yard = BagMgr.i.GetDataListByItemId("40200040").Count + BagMgr.i.GetDataListByItemId("40200041").Count;
         activity.exchangeItems[0].OnExchange();
         ShopTests.ClickTip(true);
-        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") + BagMgr.i.GetItemNumByItemId("20301002") == cookies + 1));
+        Assert.True(GameRun.Until(() => BagMgr.i.GetDataListByItemId("40200040").Count + BagMgr.i.GetDataListByItemId("40200041").Count == yard + 1));
         Assert.Equal(1, ShopTests.Answered("activity", "3", from));
         Assert.Equal(points - 1, int.Parse(activity.lblMyActPoint.text));
 
