@@ -4,6 +4,9 @@ using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Game.Data;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.UI;
 using UnityEngine;
@@ -258,9 +261,12 @@ public class SocialTests
         GameRun.Player();
         int me = UserMgr.i.MyUserId;
         GameRun.Other gus = new GameRun.Other("Gus", 1);
-        // The test's own grant pays for the notice, so the player keeps its bones.
-        GameRun.server.data.AccountOf(me).bindMoney += 5;
+        // The test's own grant pays for the notice, so the player keeps its bones; the game reads
+        // its money again as it reads the user's data.
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+        GameRun.server.data.AccountOf(me).bindMoney += 5;
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones + 5));
 
         StreetMainUI street = Social.ToStreet();
         street.SendMessage("OnBtnClick", street.m_BtnNotice);

@@ -36,6 +36,7 @@ public class WeatherTests
             Assert.True(GameRun.Until(() => WeatherMgr.i.weatherItem != null && WeatherMgr.i.weatherItem.code == 16));
             Assert.Equal(-8, WeatherMgr.i.weatherItem.temp);
             Assert.Equal("Snow", WeatherMgr.i.weatherItem.desc);
+            GameRun.Frames(2);
             Assert.Equal("Snow_NoSplash_Yard(Clone)", Effect());
 
             Locate("39.9,116.4");
