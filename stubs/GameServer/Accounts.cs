@@ -285,8 +285,10 @@ namespace GameServer
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
             FamilyUserFields(acc, j);
+            ContestUserFields(acc, j);
             j["power"] = Power(acc);
             j["max_power"] = MaxPower;
+            TravelFields(acc, j);
             u["user_data_json"] = j;
             return u;
         }
