@@ -119,15 +119,12 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
-    // The food bag opened from the menu. Its prefab's tween list holds the tween whose end hides
-    // the bag again (bagUITweenPos, which BagUI wires to OnTweenFinish): wired here as it had it.
+    // The food bag opened from the menu.
     public static BagUI OpenBag()
     {
         UIParent.GetUI<MenuUI>().OnClickFeed();
         Assert.True(GameRun.Until(() => BagUI.IsOpen));
-        BagUI bag = BagUI.i;
-        bag.tweenPoss = new TweenPosition[] { bag.bagUITweenPos };
-        return bag;
+        return BagUI.i;
     }
 
     public static ShopUIWrapItemAttr[] ShopRows()
