@@ -128,7 +128,7 @@ public class StreetMgr
             StreetPet streetPet = streetPetsList[i];
             if (streetPet.m_user.userId == user.userId)
             {
-                continue;
+                return;
             }
         }
 

@@ -1,0 +1,64 @@
+using System.Linq;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The park from the street's go-to button against the server stand-in: the lobby lists the rooms
+// of its table with their players, the quick enter joins the fullest, two players in a room see
+// each other's pets, a facility and a firework reach the other, and leaving is seen too.
+public class ParkTests
+{
+    [Fact]
+    public void LobbyListsTheRoomsAndTwoPlayersInOneSeeEachOther()
+    {
+        GameRun.Player();
+        int level = UserMgr.i.MyUserData.m_nLv;
+        GameRun.Other other = new GameRun.Other("Parker", 1);
+        Social.Peer peer = new Social.Peer(other, "2");
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => StreetScene.i != null && StreetUI.i != null));
+
+        // Below level 10 the park is closed.
+        PlayerSteps.SetLevel(9);
+        StreetTests.GoTo("gotoPark");
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(string.Format(LocalLang.PARK_LEVEL_LIMIT_HINT, 10), PlayerSteps.Tip().m_lblText.text);
+        PlayerSteps.ClickTipOK();
+        PlayerSteps.SetLevel(10);
+        StreetTests.GoTo("gotoPark");
+        Assert.True(GameRun.Until(() => ParkLobbyUI.ins != null && ParkLobbyUI.ins.houseDataList.Count == 2));
+        Assert.Equal(new[] { 0, 1 }, ParkLobbyUI.ins.houseDataList.Select(h => h.curNumber));
+
+        // The quick enter joins the room with the most players.
+        ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
+        Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.parkUi != null));
+        peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
+        Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
+        Assert.NotNull(peer.Got("\"" + UserMgr.i.strMyUserId + "\":{"));
+
+        // The player's pet takes the quanquan; the other hears which facility.
+        Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
+        UICamera.Notify(Park.ins.facilityMgr.transform.Find("quanquan").gameObject, "OnClick", null);
+        Assert.Equal(1, (int)peer.Got("facilities_id")["park_data"]["facilities_id"]);
+
+        // A firework of 1 bone is seen by the other; one of 20 is more bones than the player has.
+        int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+        ParkFireWorkUI.i.OnBtnClick(ParkFireWorkUI.i.btn01);
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(1, (int)peer.Got("firework_id")["park_data"]["firework_id"]);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones - 1));
+        ParkFireWorkUI.i.OnBtnClick(ParkFireWorkUI.i.btn04);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(string.Format(LocalLang.BUY_USE_BONE_LACK, bones - 1, 20), PlayerSteps.Tip().m_lblText.text);
+        PlayerSteps.ClickTipOK();
+
+        // Back to the street: the other sees the player leave.
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
+        Assert.NotNull(peer.Got("\"cmd\":\"5\""));
+        peer.sfs.Disconnect();
+        PlayerSteps.SetLevel(level);
+        StreetTests.GoTo("gotoLobby");
+        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+    }
+}
