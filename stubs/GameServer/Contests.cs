@@ -72,10 +72,11 @@ namespace GameServer
         private readonly List<BeautyVote> beautyVotes = new List<BeautyVote>();
 
         /// <summary>
-        /// A test's own call: the server's clock moved to the next time of the day of week and
-        /// hour, or back to the machine's clock with null.
+        /// A test's own call: the server's clock moved to the day and hour of the contests' week
+        /// that starts on the next Thursday (today if it is one), or back to the machine's clock
+        /// with null.
         /// </summary>
-        public static void SetClock(DayOfWeek? day, int hour = 12)
+        public static void SetClock(DayOfWeek? day, int hour = 12, int minute = 0)
         {
             if (day == null)
             {
@@ -83,8 +84,19 @@ namespace GameServer
                 return;
             }
             DateTime now = DateTime.Now;
-            DateTime at = now.Date.AddDays(((int)day.Value - (int)now.DayOfWeek + 7) % 7).AddHours(hour);
-            clockOffset = at - now;
+            DateTime thursday = now.Date.AddDays(((int)DayOfWeek.Thursday - (int)now.DayOfWeek + 7) % 7);
+            clockOffset = thursday.AddDays(((int)day.Value - (int)DayOfWeek.Thursday + 7) % 7).AddHours(hour).AddMinutes(minute) - now;
+        }
+
+        /// <summary>
+        /// A test's own call: a recharge of bones paid (pay itself answers unpaid).
+        /// </summary>
+        public void Recharge(int userId, int bones)
+        {
+            lock (sync)
+            {
+                Get(userId).rmbMoney += bones;
+            }
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -37,9 +38,13 @@ public static class Contests
         AccountTests.InFrame(() => main.SendMessage("OnBtnClick", button));
     }
 
-    // Back home, as the way home does from outside the house.
+    // Back home, as the way home does from outside the house (when the player is out).
     public static void Home()
     {
+        if (House.i != null && House.i.IsInHouse && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy)
+        {
+            return;
+        }
         House.OpenScene();
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
         GameRun.Frames(5);
@@ -52,5 +57,36 @@ public static class Contests
         return GameRun.Log.Substring(mark).Split('\n').Where(l => l.StartsWith(tag))
             .Select(l => (JsonObject)JsonNode.Parse(l.Substring(l.IndexOf(" : ", tag.Length) + 3)))
             .Where(o => o["msg"].ToString() == msg && (cmd == null || o["cmd"].ToString() == cmd)).ToArray();
+    }
+
+    // The notice shows the text, or has it waiting its turn.
+    public static bool Noted(string text)
+    {
+        NoticeUI notice = UIParent.GetUI<NoticeUI>();
+        FieldInfo queue = typeof(NoticeUI).GetField("noticeQue", BindingFlags.Instance | BindingFlags.NonPublic);
+        return notice.labText.text == text || ((List<NoticeUI.NoticeParam>)queue.GetValue(notice)).Any(p => p.desc == text);
+    }
+
+    // Rows under a wrap list, as its missing prefab had them.
+    public static T[] Rows<T>(Com.Zalsafen.Common.UI.YxUIWrapContent wrap, int count) where T : Com.Zalsafen.Common.UI.YxWrapItemAttr
+    {
+        for (int n = wrap.mChildren.Count; n < count; n++)
+        {
+            GameObject row = (GameObject)Object.Instantiate(Resources.Load(typeof(T).Name));
+            row.transform.parent = wrap.transform;
+            wrap.mChildren.Add(row.GetComponent<T>());
+        }
+        return wrap.mChildren.Cast<T>().ToArray();
+    }
+
+    // The game loads the player's own data again, as at sign-in, and shows the home.
+    public static void Reload()
+    {
+        Home();
+        int asked = GameRun.Log.Length;
+        Com.Zalsafen.Game.Tool.GameBridge.logicMgr.GetLogic<Com.Zalsafen.Game.Logic.LoadLogic>().GetUserData(null);
+        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("EnterMyHouse", asked) >= 0));
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
     }
 }

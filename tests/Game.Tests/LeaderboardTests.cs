@@ -10,18 +10,6 @@ using Xunit;
 // end, and the day's board kept for the next opening.
 public class LeaderboardTests
 {
-    // Two rows under the list, as its missing prefab had them.
-    private static PhbItem[] Rows(PhbUI ui)
-    {
-        for (int n = ui.wrapContent.mChildren.Count; n < 2; n++)
-        {
-            GameObject row = (GameObject)Object.Instantiate(Resources.Load("PhbItem"));
-            row.transform.parent = ui.wrapContent.transform;
-            ui.wrapContent.mChildren.Add(row.GetComponent<PhbItem>());
-        }
-        return ui.wrapContent.mChildren.Cast<PhbItem>().ToArray();
-    }
-
     private static List<PhbData> Board(PhbUI ui)
     {
         return ui.wrapContent.ItemList.Cast<PhbData>().ToList();
@@ -44,7 +32,7 @@ public class LeaderboardTests
         PlayerSteps.SetLevel(59);
         Contests.ToStreet();
         PhbUI ui = Open();
-        PhbItem[] rows = Rows(ui);
+        PhbItem[] rows = Contests.Rows<PhbItem>(ui.wrapContent, 2);
 
         // The level board: Ivy first, the player next; the player's rank under the list.
         int mark = GameRun.Log.Length;
@@ -87,7 +75,7 @@ public class LeaderboardTests
         // Opened again the same day, the board that the day brought is shown without asking.
         ui.OnClose();
         ui = Open();
-        Rows(ui);
+        Contests.Rows<PhbItem>(ui.wrapContent, 2);
         mark = GameRun.Log.Length;
         Social.Tab(ui.btnTabs[0], "1", ui, "FreshTab");
         Assert.Equal("Ivy", Board(ui)[0].nickName);

@@ -1,0 +1,213 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The beauty contest (StreetMainUI's beauty button -> BeautyScene, BeautyUI, BeautyMgr): pets
+// signed up on Thursday and Friday of the server's week, votes from level 15 that add up, the
+// ranking and who voted for whom; after Sunday 22:00 the week's contest has finished.
+public class BeautyTests
+{
+    private static GameServer.GameData Server
+    {
+        get { return GameRun.server.data; }
+    }
+
+    // The other player's main pet, grown to the contest's level, signed up as its own game sends it.
+    private static JsonObject SignUp(GameRun.Other other)
+    {
+        int petId = Server.AccountOf(other.userId).mainPetId;
+        Server.SetPetLevel(petId, 20);
+        Server.Recharge(other.userId, 20);
+        return other.Send("bty", "2", "\"user_id\":" + other.userId + ",\"pets_id\":" + petId + ",\"clothes\":\"\"");
+    }
+
+    private static JsonObject Vote(GameRun.Other other, int userId, int signId)
+    {
+        return other.Send("bty", "3", "\"t_user_id\":" + userId + ",\"sign_id\":" + signId + ",\"item_id\":\"\",\"idx\":\"\"");
+    }
+
+    private static void Enter()
+    {
+        Contests.ToStreet();
+        int mark = GameRun.Log.Length;
+        Contests.StreetButton("m_BtnBeauty");
+        Assert.True(GameRun.Until(() => BeautyScene.i != null && GameRun.Log.IndexOf("\"msg\":\"bty\",\"cmd\":\"1\"", mark) >= 0));
+        GameRun.Frames(10);
+    }
+
+    private static void Leave()
+    {
+        AccountTests.InFrame(() => BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnReturn));
+        Assert.True(GameRun.Until(() => BeautyScene.i == null && StreetScene.i != null));
+        Contests.Home();
+    }
+
+    // The contestant's info as the player walks up to its number (the find box takes the player
+    // there), and the vote button clicked.
+    private static BeautyInfoAttr Find(int no)
+    {
+        BeautyUI.i.DoFind(no.ToString());
+        GameRun.Frames(5);
+        BeautyInfoAttr info = BeautyUI.i.m_gBeautyInfo.GetComponent<BeautyInfoAttr>();
+        Assert.Equal(no, info.GetCurrNo());
+        return info;
+    }
+
+    private static BeautyItem Slot(int no)
+    {
+        return BeautyScene.i.beautyUnitList.SelectMany(u => u.GetComponent<NBeautyUnit>().pets).Single(p => p.m_nNo == no);
+    }
+
+    [Fact]
+    public void PetsSignUpOnThursdayAndVotesAddUp()
+    {
+        GameRun.Player();
+        GameServer.GameData.SetClock(DayOfWeek.Thursday);
+        PetData pet = UserMgr.i.MyUserData.m_MainPetData;
+        GameServer.Account me = Server.AccountOf(UserMgr.i.MyUserId);
+        int[] money = { me.rmbMoney, me.bindMoney };
+        try
+        {
+            GameRun.Other bea = new GameRun.Other("Bea", 2);
+            Assert.Equal("0", SignUp(bea)["ret_val"].ToString());
+            int beaNo = BeautyNo(bea.userId);
+            Server.SetPetLevel(pet.m_PetId, 20);
+            Server.Recharge(UserMgr.i.MyUserId, 50);
+            Contests.Reload();
+            Enter();
+            Assert.Equal("Bea", BeautyMgr.i.GetDataByNo(beaNo).m_data.m_strUserName);
+            Assert.Equal("0", Slot(beaNo).m_txtVote.text);
+
+            // Below level 15 the vote goes nowhere.
+            BeautyInfoAttr info = Find(beaNo);
+            Assert.Equal("Bea", info.m_lblName.text);
+            int mark = GameRun.Log.Length;
+            info.OnBtnClick(info.m_BtnVote);
+            Assert.Equal(string.Format(LocalLang.Beauty.BEAUTY_NO_ENOUGH_VOTE_LEVEL, 15), AccountTests.ClickTipOK());
+            Assert.Empty(Contests.Sent(mark, "bty", "3"));
+
+            // At level 15 the vote is paid and counted.
+            PlayerSteps.SetLevel(15);
+            info = Find(beaNo);
+            info.OnBtnClick(info.m_BtnVote);
+            PlayerSteps.ClickTipOK();
+            Assert.True(GameRun.Until(() => Slot(beaNo).m_txtVote.text == "1"));
+            Assert.True(Contests.Noted(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE));
+
+            // The player's pet signs up for 20 bones and gets the next number.
+            int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+            BeautyPetWrapItem row = Contests.Rows<BeautyPetWrapItem>(BeautyUI.i.petWrapContent, 1)[0];
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRegister);
+            Assert.True(BeautyUI.i.applyPanel.activeSelf);
+            Assert.Equal(pet.m_NickName, row.lblPetName.text);
+            row.OnBtnClick(row.objFlag);
+            BeautyUI.i.OnBtnClick(BeautyUI.i.btnApplyOK);
+            PlayerSteps.ClickTipOK();
+            Assert.Equal(LocalLang.Beauty.BEAUTY_SUCCESS_SIGN_UP, AccountTests.ClickTipOK());
+            int myNo = BeautyNo(UserMgr.i.MyUserId);
+            Assert.True(GameRun.Until(() => BeautyMgr.i.GetDataByNo(myNo) != null));
+            Assert.Equal(pet.m_NickName, BeautyMgr.i.GetDataByNo(myNo).m_petdata.m_NickName);
+            Assert.Equal(bones - 20, UserMgr.i.MyUserData.moneyData.TotalBone);
+            // One pet a week: a second sign-up is refused, and the game then knows it has one.
+            mark = GameRun.Log.Length;
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRegister);
+            row.OnBtnClick(row.objFlag);
+            BeautyUI.i.OnBtnClick(BeautyUI.i.btnApplyOK);
+            PlayerSteps.ClickTipOK();
+            Assert.Equal(LocalLang.Beauty.BEAUTY_HAS_PARTICIPATE, AccountTests.ClickTipOK());
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRegister);
+            Assert.Equal(LocalLang.Beauty.BEAUTY_HAS_PARTICIPATE, AccountTests.ClickTipOK());
+            Assert.Single(Contests.Sent(mark, "bty", "2"));
+            Assert.Equal(bones - 20, UserMgr.i.MyUserData.moneyData.TotalBone);
+
+            // Bea votes twice for the player's pet: the ranking puts it first, and the player sees
+            // who voted.
+            Server.SetLevel(bea.userId, 15);
+            Server.Recharge(bea.userId, 4);
+            Assert.Equal("0", Vote(bea, UserMgr.i.MyUserId, myNo)["ret_val"].ToString());
+            Assert.Equal("0", Vote(bea, UserMgr.i.MyUserId, myNo)["ret_val"].ToString());
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRank);
+            Assert.True(GameRun.Until(() => BeautyUI.i.wrapContent.ItemList != null && BeautyUI.i.wrapContent.ItemList.Count >= 2));
+            BeautyData[] ranked = BeautyUI.i.wrapContent.ItemList.Cast<BeautyData>().ToArray();
+            Assert.Equal(new[] { UserMgr.i.strMyUserId, bea.userId.ToString() }, ranked.Take(2).Select(d => d.m_data.m_strUserId));
+            Assert.Equal(new[] { 2, 1 }, ranked.Take(2).Select(d => d.m_nVote));
+            BeautyUI.i.OnBtnClick(BeautyUI.i.btnCloseRank);
+
+            BeautyUI.i.OnBtnClick(BeautyUI.i.m_BtnVoteInfo);
+            Assert.True(GameRun.Until(() => BeautyUI.i.voteInfoContent.ItemList != null && BeautyUI.i.voteInfoContent.ItemList.Count > 0));
+            BeautyData voter = (BeautyData)BeautyUI.i.voteInfoContent.ItemList.Single();
+            Assert.Equal(new object[] { "Bea", 2 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
+            BeautyUI.i.OnBtnClick(BeautyUI.i.tabMyVoteInfo);
+            voter = (BeautyData)BeautyUI.i.voteInfoContent.ItemList.Single();
+            Assert.Equal(new object[] { "Bea", 1 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
+            BeautyUI.i.OnBtnClick(BeautyUI.i.voteInfoBtnClose);
+            Leave();
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            // The player's pet, level and bones as the test found them.
+            Server.SetPetLevel(pet.m_PetId, 1);
+            me.rmbMoney = money[0];
+            me.bindMoney = money[1];
+            PlayerSteps.SetLevel(1);
+            Contests.Reload();
+        }
+    }
+
+    // Out of Thursday and Friday no pet signs up; from Sunday 22:00 no vote counts and the week's
+    // contest shows its pets numbered by their votes.
+    [Fact]
+    public void SignUpOnThursdayAndFridayOnlyAndTheContestEndsOnSundayNight()
+    {
+        GameRun.Player();
+        try
+        {
+            GameServer.GameData.SetClock(DayOfWeek.Friday);
+            GameRun.Other dot = new GameRun.Other("Dot", 3);
+            Assert.Equal("0", SignUp(dot)["ret_val"].ToString());
+            GameServer.GameData.SetClock(DayOfWeek.Saturday);
+            GameRun.Other eve = new GameRun.Other("Eve", 4);
+            Assert.Equal("1", SignUp(eve)["ret_val"].ToString());
+            Enter();
+            int mark = GameRun.Log.Length;
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRegister);
+            Assert.True(Contests.Noted(LocalLang.Beauty.BEAUTY_NOT_REGISTER_TIME));
+            Assert.False(BeautyUI.i.applyPanel.activeSelf);
+            Assert.Empty(Contests.Sent(mark, "bty", "2"));
+            Leave();
+
+            GameServer.GameData.SetClock(DayOfWeek.Sunday, 22, 30);
+            Enter();
+            Assert.True(BeautyMgr.i.BeautyIsFinished);
+            int count = GameRun.Send("{\"msg\":\"bty\",\"cmd\":\"4\",\"sign_id\":0,\"cookie_data\":{\"cookie_user_id\":\"" + dot.userId + "\"}}")["bty_data"].AsObject().Count;
+            int[] votes = Enumerable.Range(1, count).Select(n => BeautyMgr.i.GetDataByNo(n).m_nVote).ToArray();
+            Assert.Equal(votes.OrderByDescending(v => v), votes);
+            Assert.Contains(Enumerable.Range(1, count), n => BeautyMgr.i.GetDataByNo(n).m_data.m_strUserName == "Dot");
+            BeautyInfoAttr info = Find(1);
+            mark = GameRun.Log.Length;
+            info.OnBtnClick(info.m_BtnVote);
+            Assert.True(Contests.Noted(LocalLang.Beauty.BEAUTY_NOT_VOTE_TIME));
+            Assert.Empty(Contests.Sent(mark, "bty", "3"));
+            Server.SetLevel(eve.userId, 15);
+            Server.Recharge(eve.userId, 2);
+            Assert.Equal("1", Vote(eve, dot.userId, BeautyNo(dot.userId))["ret_val"].ToString());
+            Leave();
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            Contests.Home();
+        }
+    }
+
+    // The number that the player's pet got in the week's contest.
+    private static int BeautyNo(int userId)
+    {
+        JsonObject ret = GameRun.Send("{\"msg\":\"bty\",\"cmd\":\"1\",\"sign_id\":0,\"cookie_data\":{\"cookie_user_id\":\"" + userId + "\"}}");
+        return ret["bty_data"].AsObject().Select(kv => kv.Value).Where(e => (int)e["bty_data_json"]["user_data"]["user_id"] == userId).Select(e => (int)e["sign_id"]).Single();
+    }
+}
