@@ -26,15 +26,11 @@ public class ChatTests
         return peer;
     }
 
-    // Back home as the way home does from outside the house (GotoElementAttr, Location.Lobby).
     private static void LeavePark(Social.Peer peer)
     {
         peer.sfs.Disconnect();
-        UserMgr.i.curVisitUserId = UserMgr.i.MyUserId;
-        GameHelper.GetPaintMgr().IsWallFloorInited = false;
-        House.OpenScene();
-        Assert.True(GameRun.Until(() => Park.ins == null && MainUI.i != null && GlobalParameters.CurLocation != Location.Park));
-        GameRun.Frames(10);
+        Social.GoHome();
+        Assert.Null(Park.ins);
     }
 
     [Fact]
@@ -88,6 +84,16 @@ public class ChatTests
         float[] back = new float[samples.Length];
         played.clip.GetData(back, 0);
         Assert.InRange(back[100] - samples[100], -0.01f, 0.01f);
+
+        // A recording of the player's own (the microphone's silence) goes up the same way and
+        // reaches the other account.
+        chat.recorder.OnEnterRecord();
+        GameRun.Frames(20);
+        chat.recorder.OnExitRecord();
+        JsonObject got = peer.Got("record/" + UserMgr.i.MyUserId + "/");
+        Assert.NotNull(got);
+        Assert.Equal(UserMgr.i.MyUserId, got["chat_data"]["user_id"].GetValue<int>());
+        Assert.True(got["chat_data"]["record_cnt"].GetValue<int>() > 0);
 
         LeavePark(peer);
     }
