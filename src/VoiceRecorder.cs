@@ -72,6 +72,8 @@ public class VoiceRecorder : MonoBehaviour
         timeTicket = 0;
         recordSeconds = 0;
         clipList.Clear();
+        buffIdx = 0;
+        previousPosition = 0;
 
 
         // A looping clip one second long, so Microphone.GetPosition wraps to 0 every second.

@@ -208,28 +208,27 @@ public class EngineTests
     }
 
     // A voice message recorded in the chat window holds a 40 ms piece for each 40 ms recorded:
-    // the tone of the WAV file that GAME_MIC_WAV names, else silence.
+    // the tone of the WAV file that GAME_MIC_WAV names, else silence; a second recording with the
+    // same recorder holds its own pieces only.
     [Fact]
     public void ARecordingHoldsTheMicrophonesPieces()
     {
         GameRun.Player();
         string wav = ToneWav();
+        ChatUI chat = null;
+        UIParent.AddUIToLayer<ChatUI>(UILayerDef.FullScreenLayer, true, (path, name, obj, param) => chat = ((GameObject)obj).GetComponent<ChatUI>());
+        Assert.True(GameRun.Until(() => chat != null));
+        List<float[]> pieces = null;
+        chat.SayRecord += (user, list, clipLen) => pieces = new List<float[]>(list);
+        chat.SendMessage("OnClickVoice");
         try
         {
             foreach (string setting in new[] { wav, null })
             {
                 Environment.SetEnvironmentVariable("GAME_MIC_WAV", setting);
-                ChatUI chat = null;
-                UIParent.AddUIToLayer<ChatUI>(UILayerDef.FullScreenLayer, true, (path, name, obj, param) => chat = ((GameObject)obj).GetComponent<ChatUI>());
-                Assert.True(GameRun.Until(() => chat != null));
-                List<float[]> pieces = null;
-                chat.SayRecord += (user, list, clipLen) => pieces = new List<float[]>(list);
-                chat.SendMessage("OnClickVoice");
                 chat.recorder.OnEnterRecord();
                 GameRun.Frames(24);
                 chat.recorder.OnExitRecord();
-                UIParent.RemoveUI<ChatUI>();
-                GameRun.Frames(1);
 
                 Assert.InRange(pieces.Count, 19, 20);
                 float loudest = 0f;
@@ -248,6 +247,8 @@ public class EngineTests
         {
             Environment.SetEnvironmentVariable("GAME_MIC_WAV", null);
             File.Delete(wav);
+            UIParent.RemoveUI<ChatUI>();
+            GameRun.Frames(1);
         }
     }
 }
