@@ -37,7 +37,7 @@ public class PetCareTests
         FoodPot pot = ItemManager.GetItemTf(bowl).GetComponent<FoodPot>();
         pot.SendMessage("OnTriggerEnter", House.i.CurrentTempFloor.GetComponent<Collider>());
         Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
-        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30), pet.curPetAIParam.curPlayState.name + " " + pet.curPetAIParam.curPlayBehavior.name + " " + pet.curPetAIParam.curPlayAction.name + " " + pet.isMoving + " " + pet.mPetData + " loc " + GlobalParameters.CurLocation + " pos " + pet.transform.localPosition + "\n" + GameRun.Log.Substring(mark));
+        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30));
         // What the bowl lost went into the pet; the answer brings the pet's values to the server's.
         Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == eat + 30));
         Assert.Equal(eat + 30, Home.ServerCare("eat"));
