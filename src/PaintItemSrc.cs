@@ -707,6 +707,8 @@ public class PaintItemSrc : ItemBaseFG
         yardToyAI = new YardToyBaseAI();
 
         yardToyAI.StartPlay(petAI, this);
+        // The play counts its swings on PlayBallUI, against the player's best.
+        PlayBallUI.OpenUI();
     }
 
     /// <summary>
@@ -778,6 +780,7 @@ public class PaintItemSrc : ItemBaseFG
     public void SwingComplelte(object param)
     {
         swingCount = swingCount + 1;
+        PlayBallUI.i.UpdateBallCount(swingCount, Mathf.Max(swingCount, UserMgr.i.MyUserData.MaxBallPlayCount));
         if (swingCount >= maxSwingCount)
         {
             // After maxSwingCount completions the pet goes back under the pet controller and the
@@ -808,6 +811,11 @@ public class PaintItemSrc : ItemBaseFG
         vec.x = 0;
         vec.z = 0;
         petAI.transform.localEulerAngles = vec;
+
+        // The play is told to the server (the pet's mood, the best count) before the toy AI's end
+        // resets the pet and the count.
+        PetCareMgr.i.SendPetPlayMsg(petAI.mPetData, data, swingCount);
+        PlayBallUI.i.CloseUI();
 
         if (yardToyAI != null)
         {

@@ -906,7 +906,7 @@ public class UserData : BaseData
 					{
                         GameBridge.yxClient.DispatchToMainThread(delegate(BaseDto a)
 						{
-							UserUpgradeUI.OpenUI(E_UPGRADE_UI_TYPE.E_UPGRADE_NO_PRIZE, null, string.Format(LocalLang.CONGRATULATION_UPGRADE, this.m_NickName, this.level), 0);
+							UserUpgradeUI.OpenUIStdItem(E_UPGRADE_UI_TYPE.E_UPGRADE_NO_PRIZE, null, string.Format(LocalLang.CONGRATULATION_UPGRADE, this.m_NickName, this.level), 0);
 	                    });
 	                }
 				}

@@ -46,33 +46,46 @@ public class LoginTests
         GameRun.Other other = new GameRun.Other("Other", 1);
         Assert.Equal("1", other.Send("pets", "1", "\"t_user_id\":" + other.userId)["pets_data"].AsObject().First().Value["type"].ToString());
 
-        // A guest binds a name and password on switching account, and is signed out.
-        MainUI.i.OnClickSetting();
-        Assert.True(GameRun.Until(() => SettingUI.i != null));
-        SettingUI.i.OnClickSwitchAccount();
-        ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-        GameRun.Frames(2);
-        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-        bind.inputBindAccount.value = "tester01";
-        bind.inputBindPsw.value = "secret1";
-        bind.inputBindPswRepeat.value = "secret1";
-        bind.inputBindEmail.value = "tester01@example.com";
-        bind.OnClickBtnBindOk();
-        ClickTipOK();
+        // A guest binds a name and password on switching account, and is signed out; a player that
+        // a test before this bound is signed out at once.
+        string name;
+        string pwd;
+        LoadMgr.i.TryGetAccount(out name, out pwd);
+        if (string.IsNullOrEmpty(name))
+        {
+            name = "tester01";
+            pwd = "secret1";
+            MainUI.i.OnClickSetting();
+            Assert.True(GameRun.Until(() => SettingUI.i != null));
+            SettingUI.i.OnClickSwitchAccount();
+            ClickTipOK();
+            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+            GameRun.Frames(2);
+            BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+            bind.inputBindAccount.value = name;
+            bind.inputBindPsw.value = pwd;
+            bind.inputBindPswRepeat.value = pwd;
+            bind.inputBindEmail.value = "tester01@example.com";
+            bind.OnClickBtnBindOk();
+            ClickTipOK();
+        }
+        else
+        {
+            AccountTests.SwitchAccount();
+        }
         Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
         GameRun.Frames(5);
 
         LoginUI login = UIParent.GetUI<LoginUI>();
         login.OnClickBtnExist();
-        login.inputAccount.value = "tester01";
+        login.inputAccount.value = name;
         login.inputPWD.value = "wrong99";
         login.OnClickBtnLogin();
         Assert.True(GameRun.Until(() => Tip() != null));
         Assert.Equal(LocalLang.LOGIN_FAIL, Tip().m_lblText.text);
         ClickTipOK();
 
-        login.inputPWD.value = "secret1";
+        login.inputPWD.value = pwd;
         login.OnClickBtnLogin();
         Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null));
         GameRun.Frames(30);

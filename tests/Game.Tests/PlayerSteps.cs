@@ -59,4 +59,53 @@ public static class PlayerSteps
         GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.m_nLv == level));
     }
+
+    // A player of the test's own, so that what it does stays off the shared player (bound first,
+    // so that it can sign in again): a new guest from LoginUI ("New account") with the first pet,
+    // past the guide (skipped), which holds the level-up popup back.
+    public static void NewGuestPastTheGuide(string nick, out string name, out string pwd)
+    {
+        AccountTests.BindIfGuest(out name, out pwd);
+        LoginUI login = AccountTests.SwitchAccount();
+        login.OnClickBtnNew();
+        login.inputNewNickName.value = nick;
+        login.toggleNewMale.value = true;
+        login.OnToggleNewMale();
+        login.OnClickNewConfirm();
+        Assert.True(GameRun.Until(() => login.tfRegisterEnd.gameObject.activeSelf));
+        login.OnClickRegisterOK();
+        Assert.True(GameRun.Until(() => PetChooseUI.i != null));
+        GameRun.Frames(5);
+        PetChooseUI choose = PetChooseUI.i;
+        choose.OnClickAdopt(choose.wrapContent.data);
+        choose.inputPetsName.value = "Max";
+        choose.toggleBoy.value = true;
+        choose.OnToggleBoy();
+        choose.OnClickPetsBtnOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<PetChooseUI>() == null && GameBridge.yxClient.IsEnterGame && PetAICtrl.i.CurrPetAI != null));
+        GameRun.Frames(30);
+        UIParent.GetUI<UserGuideUI>().SkipGuide();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<UserGuideUI>() == null && !UserGuideMgr.i.IsGuideGoing));
+    }
+
+    // That player, a guest, binds a name on switching account; the shared player signs in again.
+    public static void BackToTheSharedPlayer(string name, string pwd)
+    {
+        MainUI.i.OnClickSetting();
+        Assert.True(GameRun.Until(() => SettingUI.i != null));
+        SettingUI.i.OnClickSwitchAccount();
+        AccountTests.ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+        GameRun.Frames(2);
+        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+        bind.inputBindAccount.value = "lvl" + UserMgr.i.MyUserId;
+        bind.inputBindPsw.value = "pass16";
+        bind.inputBindPswRepeat.value = "pass16";
+        bind.inputBindEmail.value = "lvl" + UserMgr.i.MyUserId + "@example.com";
+        bind.OnClickBtnBindOk();
+        AccountTests.ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
+        GameRun.Frames(5);
+        AccountTests.SignInToMainUI(UIParent.GetUI<LoginUI>(), name, pwd);
+    }
 }

@@ -95,18 +95,11 @@ public class PluginPathTests
     [Fact]
     public void TrapezeFallMovesThePetByITween()
     {
-        bool signedIn = SignIn();
-        if (PetAICtrl.i.CurrPetAI == null)
-        {
-            Assert.True(GameRun.Until(() => PetChooseUI.i != null && PetChooseUI.i.wrapContent.data.type != 0));
-            PetChooseUI choose = PetChooseUI.i;
-            choose.OnClickAdopt(choose.wrapContent.data);
-            choose.inputPetsName.value = "Rex";
-            choose.toggleBoy.value = true;
-            choose.OnToggleBoy();
-            choose.OnClickPetsBtnOK();
-            Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
-        }
+        // On a player of its own: the ride ends the pet's eating, which counts a meal for its tasks.
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Plugger", out name, out pwd);
         NNPetAI pet = PetAICtrl.i.CurrPetAI;
         House.i.EnterYard();
         GameRun.Frames(5);
@@ -137,9 +130,6 @@ public class PluginPathTests
         Assert.False(pet.IsPlayInYard);
         UnityEngine.Object.Destroy(toy);
         House.i.EnterFloor1Lobby();
-        if (signedIn)
-        {
-            SignOut();
-        }
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }
 }

@@ -1835,16 +1835,17 @@ namespace Com.Zalsafen.Game.Manager
                         // still reports one prize.
                         if (item.std.maxAddNum > 1)
                         {
-                            // This runs after AddItem, on the main thread. By then the bag copy
-                            // may already carry the new count.
+                            // On the main thread this runs at once, before AddItem: the bag holds
+                            // the count from before, or nothing for a first one.
                             BagItem bagItem = GetItemByKey(item.key);
-                            if (item.num - bagItem.num <= 0)
+                            int held = bagItem == null ? 0 : bagItem.num;
+                            if (item.num - held <= 0)
                             {
                                 UserUpgradeUI.OpenUI(E_UPGRADE_UI_TYPE.E_GOT_PRIZE, item, string.Empty, 1);
                             }
                             else
                             {
-                                UserUpgradeUI.OpenUI(E_UPGRADE_UI_TYPE.E_GOT_PRIZE, item, string.Empty, item.num - bagItem.num);
+                                UserUpgradeUI.OpenUI(E_UPGRADE_UI_TYPE.E_GOT_PRIZE, item, string.Empty, item.num - held);
                             }
                         }
                         else

@@ -1,0 +1,108 @@
+using System.Linq;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using UnityEngine;
+using Xunit;
+
+// Exp, coins and the level-up from the house: the pet's care drops exp balls for the pet and the
+// user from the day's pools and coins from the touch pool (PropManager, as the care calls it); a
+// finger down picks each (RoomFG), it flies to the user panel, and the server settles the picked
+// exp (user cmd 10) and coins (cmd 11); a new level opens the level-up popup. The street's
+// treasure cases give their prizes (cmd 16).
+public class ExpTests
+{
+    private static void FingerDown(Component pickup)
+    {
+        House.i.roomFg.OnFingerDownImpl(new FingerDownEvent { Selection = pickup.gameObject });
+    }
+
+    [Fact]
+    public void PickedExpRaisesTheLevelAndPickedCoinsTheGold()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Leveler", out name, out pwd);
+        UserData me = UserMgr.i.MyUserData;
+        PetData pet = me.m_MainPetData;
+        Transform petTf = PetAICtrl.i.CurrPetAI.transform;
+        Assert.Equal(1, me.m_nLv);
+        // A popup of the sign-in (an award) closed first.
+        while (UserUpgradeUI.i != null)
+        {
+            UserUpgradeUI.i.OnConfirmBtnClick();
+            GameRun.Frames(2);
+        }
+        Assert.Equal(GameServer.GameData.DayExpPool, me.UserExpPool);
+
+        // 120 exp of care: balls for the pet and for the user, taken from the day's pools.
+        GameHelper.GetPropManager().CreatPickedExp(120, petTf, pet.m_PetId);
+        GameRun.Frames(60);
+        PickedExp[] balls = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedExp>();
+        Assert.Equal(120, balls.Where(b => b.IsPetExp).Sum(b => b.ExpValue));
+        Assert.Equal(120, balls.Where(b => !b.IsPetExp).Sum(b => b.ExpValue));
+        Assert.Equal(GameServer.GameData.DayExpPool - 120, me.UserExpPool);
+
+        // Each picked once, a second finger on a flying ball counts nothing more: the user reaches
+        // level 2 (100 exp) and the popup shows, the pet's exp counts within its new level.
+        foreach (PickedExp ball in balls)
+        {
+            FingerDown(ball);
+            FingerDown(ball);
+        }
+        Assert.True(GameRun.Until(() => me.UserExp == 120 && pet.PetExp == 20));
+        Assert.Equal(2, me.m_nLv);
+        Assert.Equal(2, pet.level);
+        Assert.Equal(GameServer.GameData.DayExpPool - 120, me.PetsExpPool);
+        Assert.True(GameRun.Until(() => UserUpgradeUI.i != null));
+        Assert.Equal(string.Format(LocalLang.CONGRATULATION_UPGRADE, me.m_NickName, 2), UserUpgradeUI.i.normal_CongratulateContent.text);
+        UserUpgradeUI.i.OnConfirmBtnClick();
+        GameRun.Frames(2);
+        Assert.Null(UserUpgradeUI.i);
+
+        // 14 coins of touching the pet (10, 3 and 1) from the touch pool, picked: gold, which the
+        // server settles.
+        int gold = me.moneyData.Gold;
+        GameHelper.GetPropManager().CreatPickedCoin(14, petTf, CoinSource.TouchPet);
+        GameRun.Frames(2);
+        Assert.Equal(GameServer.GameData.DayStrokeCoins - 14, me.StrokeCoins);
+        foreach (PickedCoin coin in PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>())
+        {
+            FingerDown(coin);
+        }
+        Assert.True(GameRun.Until(() => me.moneyData.Gold == gold + 14));
+        Assert.True(GameRun.Until(() => ServerGold(me.userId) == gold + 14));
+
+        // The street's treasure cases (user cmd 16), as the street places them: each gives its item
+        // and gold, shown as prizes; three a day, the fourth is refused before any request.
+        for (int n = 1; n <= GameServer.GameData.MaxTreasureCases; n++)
+        {
+            gold = me.moneyData.Gold;
+            new GameObject("case").AddComponent<TreasureCase>().OnTap();
+            Assert.True(GameRun.Until(() => PlayerSteps.Count(GameServer.GameData.TreasureItemId) == n && me.moneyData.Gold == gold + GameServer.GameData.TreasureGold));
+            Assert.Equal(n, me.TreasureCaseCnt);
+            // A prize popup for the gold and one for the item.
+            Assert.True(GameRun.Until(() => UserUpgradeUI.i != null));
+            for (int popups = 0; popups < 2; popups++)
+            {
+                Assert.NotNull(UserUpgradeUI.i);
+                UserUpgradeUI.i.OnConfirmBtnClick();
+                GameRun.Frames(2);
+            }
+            Assert.Null(UserUpgradeUI.i);
+        }
+        int from = GameRun.Log.Length;
+        new GameObject("case").AddComponent<TreasureCase>().OnTap();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(LocalLang.OPEN_CASE_NUM_HAVE_USE_UP, PlayerSteps.Tip().m_lblText.text);
+        PlayerSteps.ClickTipOK();
+        Assert.DoesNotContain("\"cmd\":\"16\"", GameRun.Log.Substring(from));
+
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    private static int ServerGold(int userId)
+    {
+        return GameRun.Send("{\"msg\":\"user\",\"cmd\":\"3\",\"t_user_id\":" + userId + "}")["money_data"]["game_money"].GetValue<int>();
+    }
+}
