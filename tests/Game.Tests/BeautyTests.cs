@@ -34,7 +34,7 @@ public class BeautyTests
         Contests.ToStreet();
         int mark = GameRun.Log.Length;
         Contests.StreetButton("m_BtnBeauty");
-        Assert.True(GameRun.Until(() => BeautyScene.i != null && GameRun.Log.IndexOf("\"msg\":\"bty\",\"cmd\":\"1\"", mark) >= 0));
+        Assert.True(GameRun.Until(() => BeautyScene.i != null && Contests.Answer(mark, "bty", "1") != null));
         GameRun.Frames(10);
     }
 

@@ -11,6 +11,8 @@ public static class Contests
     // To the street as MainUI's go-to list takes the player there.
     public static void ToStreet()
     {
+        // The way out takes the pet that the home shows.
+        Assert.True(GameRun.Until(() => PetAICtrl.i.PetListInCurScene(Com.Zalsafen.Game.Manager.UserMgr.i.MyUserId).Count > 0));
         MainUI.i.OnClickGoTo();
         UICamera.Notify(GotoElement("gotoStreet"), "OnClick", null);
         Assert.True(GameRun.Until(() => StreetScene.i != null && UIParent.GetUI<StreetUI>() != null));
@@ -88,5 +90,13 @@ public static class Contests
         Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("EnterMyHouse", asked) >= 0));
         House.i.EnterFloor1Lobby();
         GameRun.Frames(10);
+    }
+
+    // The last answer of msg and cmd that the game got since mark, else null.
+    public static JsonObject Answer(int mark, string msg, string cmd)
+    {
+        const string tag = "[HTTPClientManager.OnResponse] ";
+        string line = GameRun.Log.Substring(mark).Split('\n').LastOrDefault(l => l.StartsWith(tag) && l.Contains("\"msg\":\"" + msg + "\",\"cmd\":\"" + cmd + "\""));
+        return line == null ? null : (JsonObject)JsonNode.Parse(line.Substring(line.IndexOf(" : ", tag.Length) + 3));
     }
 }

@@ -1,0 +1,229 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using Xunit;
+
+// The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
+// RaceUI, RaceMgr): a primary promotion race against two players of the street run over frames
+// to its place and award, and a bet on one of three racers settled by the place it comes.
+public class RaceTests
+{
+    private static GameServer.GameData Server
+    {
+        get { return GameRun.server.data; }
+    }
+
+    private static void Chooser()
+    {
+        Contests.ToStreet();
+        Contests.StreetButton("m_BtnRace");
+        Assert.True(GameRun.Until(() => SportChooseUI.i != null && UIParent.GetUI<SportChooseUI>() != null));
+    }
+
+    // The day's races as the server answers them; the option buttons then show.
+    private static RaceUI WaitForOptions(int mark)
+    {
+        Assert.True(GameRun.Until(() => RaceUI.i != null && Contests.Answer(mark, "race", "1") != null));
+        GameRun.Frames(2);
+        Assert.True(RaceUI.i.options.activeSelf);
+        return RaceUI.i;
+    }
+
+    // The pet's eat, drink and clean as the server keeps them, set to the values given (a test's
+    // own call, kept within their maximums); the values they had.
+    private static int[] Care(PetData pet, params int[] values)
+    {
+        string[] keys = { "eat", "drink", "clean" };
+        JsonNode json = GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["pets_data"][pet.m_PetId.ToString()]["pets_data_json"];
+        int[] had = keys.Select(k => (int)json[k]).ToArray();
+        for (int n = 0; n < keys.Length; n++)
+        {
+            Server.SetPetCare(UserMgr.i.MyUserId, pet.m_PetId, keys[n], values[n % values.Length]);
+        }
+        return had;
+    }
+
+    private static int Gold()
+    {
+        return Server.AccountOf(UserMgr.i.MyUserId).gameMoney;
+    }
+
+    // At pet level 14 the chooser refuses; at 15 the race opens with the day's races, and the
+    // primary promotion lines up the player's pet with two of the street's players'.
+    [Fact]
+    public void RaceOpensFromPetLevel15WithRivalsFromTheStreet()
+    {
+        GameRun.Player();
+        new GameRun.Other("Gus", 2);
+        new GameRun.Other("Hal", 3);
+        PetData pet = GlobalParameters.CurSelectedMyPetData;
+        int level = pet.level;
+        int[] care = null;
+        try
+        {
+            Server.SetPetLevel(pet.m_PetId, 14);
+            Contests.Reload();
+            Chooser();
+            SportChooseUI.i.OnBtnClick(SportChooseUI.i.btnRace);
+            Assert.Equal(string.Format(LocalLang.RACE.RACE_NOT_ENOUGH_LEVEL, 15), AccountTests.ClickTipOK());
+            Assert.True(RaceScene.i == null);
+            SportChooseUI.i.OnBtnClick(SportChooseUI.i.btnClose);
+            Contests.Home();
+
+            Server.SetPetLevel(pet.m_PetId, 15);
+            care = Care(pet, 1000);
+            Contests.Reload();
+            RaceUI ui = Open();
+            ui.OnBtnClick(ui.opt2);
+            Assert.Equal(string.Format(LocalLang.RACE.RACE_PROMOTION_DES_1, RaceMgr.i.ChampionPoints, LocalLang.RACE.RACE_INTERMEDIATE, 20), ui.lblPromotionDes.text);
+            ui.OnBtnClick(ui.btnStage1);
+            Assert.True(ui.racersPanel.activeSelf);
+            Assert.Equal(UserMgr.i.MyUserId, ui.racers[0].mUserData.userId);
+            int[] rivals = ui.racers.Skip(1).Where(r => r.mUserData != null).Select(r => r.mUserData.userId).ToArray();
+            Assert.Equal(2, rivals.Distinct().Count(id => id != UserMgr.i.MyUserId && Server.AccountOf(id) != null));
+            ui.OnBtnClick(ui.btnRacersClose);
+            Assert.True(ui.options.activeSelf);
+            AccountTests.InFrame(() => ui.OnBtnClick(ui.btnBack));
+            Assert.True(GameRun.Until(() => RaceScene.i == null && StreetScene.i != null));
+        }
+        finally
+        {
+            Server.SetPetLevel(pet.m_PetId, level);
+            if (care != null)
+            {
+                Care(pet, care);
+            }
+            Contests.Reload();
+        }
+    }
+
+    private static RaceUI Open()
+    {
+        Chooser();
+        int mark = GameRun.Log.Length;
+        AccountTests.InFrame(() => SportChooseUI.i.OnBtnClick(SportChooseUI.i.btnRace));
+        return WaitForOptions(mark);
+    }
+
+    [Fact(Skip = "A rival's clothes are goods of shop type 1 (ShopMgr.GetRandClothes) and the shop's type 1 goods have no fbx_id (batteries 211010a0/211010a1 in 1_0, scarves 10100040/10100041/10100101/10400101 in 1_1): PetDressMgr.HandleDressEvent throws on a rival")]
+    public void PromotionRaceRunsToItsAwardAndABetIsSettledByThePlace()
+    {
+        GameRun.Player();
+        new GameRun.Other("Gus", 2);
+        new GameRun.Other("Hal", 3);
+        PetData pet = GlobalParameters.CurSelectedMyPetData;
+        int level = pet.level;
+        int[] care = null;
+        try
+        {
+            Server.SetPetLevel(pet.m_PetId, 15);
+            care = Care(pet, 1000);
+            Contests.Reload();
+            RaceUI ui = Open();
+
+            // The primary promotion against two of the street's players.
+            ui.OnBtnClick(ui.opt2);
+            ui.OnBtnClick(ui.btnStage1);
+            int gold = Gold();
+            int mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnRacersOK);
+            ui.OnBtnClick(ui.btnReady);
+            // The player clicks once the GO shows (the stand-in has no mouse: the race starts as
+            // RaceUI.Update starts it on that click).
+            Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
+            GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
+            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            int place = (int)Contests.Sent(mark, "race", "2").Single()["race_place"];
+            Assert.Equal("NO." + place, ui.lblRank.text);
+            RaceAwardItem award = RaceMgr.i.GetRaceAward((int)RaceType.PROMOTIONPRIMARYRACE, place);
+            Assert.Equal("X" + award.gold, ui.lblGoldAward.text);
+            Assert.Equal("X" + award.exp, ui.lblExpAward.text);
+            Assert.Equal(gold + award.gold, Gold());
+            Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.Gold == gold + award.gold));
+
+            // Again: the day's races count the promotion run.
+            mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnResultOK);
+            ui = WaitForOptions(mark);
+            Assert.Equal(1, RaceMgr.i.racePromotionNum);
+
+            // A bet of 10 gold on the first of three racers: won at first place, lost at any other.
+            ui.OnBtnClick(ui.opt4);
+            Assert.Equal(3, ui.racers.Count(r => r.mUserData != null));
+            ui.ChoosePlayer(ui.racers[0].gameObject);
+            ui.OnBtnBet(ui.btnAdd2);
+            Assert.Equal(new[] { "0", "0", "0", "1", "0" }, ui.betAmount.Select(l => l.text));
+            gold = Gold();
+            mark = GameRun.Log.Length;
+            ui.OnBtnBet(ui.btnBetOK);
+            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            int betPlace = (int)Contests.Answer(mark, "race", "4")["race_place"];
+            string name = ui.racers[0].mPetData.m_NickName;
+            Assert.Equal(betPlace == 1 ? gold + 10 : gold - 10, Gold());
+            Assert.Equal(betPlace == 1 ? string.Format(LocalLang.RACE.RACE_RESULT_TIPS_9, name, LocalLang.RACE.RACE_GOLD, 10) : string.Format(LocalLang.RACE.RACE_RESULT_TIPS_10, name), ui.lblReusltDes.text);
+
+            AccountTests.InFrame(() => ui.OnBtnClick(ui.btnBack));
+            Assert.True(GameRun.Until(() => RaceScene.i == null && StreetScene.i != null));
+        }
+        finally
+        {
+            Server.SetPetLevel(pet.m_PetId, level);
+            if (care != null)
+            {
+                Care(pet, care);
+            }
+            Contests.Reload();
+        }
+    }
+
+    // What the server counts of a player's races: the award of race_award for the type and place
+    // (none for a place without a row), three promotions a day, a bet won or lost by the place
+    // drawn and never more than the player has, the best hurdle distance and its place, and the
+    // day's races counted again from the next day.
+    [Fact]
+    public void ServerAwardsCountsAndSettlesTheRaces()
+    {
+        GameRun.Boot();
+        GameRun.Other ian = new GameRun.Other("Ian", 2);
+        GameServer.Account acc = Server.AccountOf(ian.userId);
+        string pet = "\"pets_id\":" + acc.mainPetId;
+        try
+        {
+            int gold = acc.gameMoney;
+            JsonObject ret = ian.Send("race", "2", pet + ",\"race_type\":1,\"race_place\":2");
+            Assert.Equal(gold + 50, (int)ret["money_data"]["game_money"]);
+            Assert.Equal(5, (int)ret["user_data"]["user_exp"]);
+            Assert.Equal(1, (int)ret["race_data"]["race_data_json"]["race_challenge_last_num"]);
+            ret = ian.Send("race", "2", pet + ",\"race_type\":2,\"race_place\":4");
+            Assert.Equal(gold + 50, (int)ret["money_data"]["game_money"]);
+            Assert.Equal("1", ian.Send("race", "2", pet + ",\"race_type\":2,\"race_place\":0")["ret_val"].ToString());
+            ian.Send("race", "2", pet + ",\"race_type\":2,\"race_place\":1");
+            ret = ian.Send("race", "2", pet + ",\"race_type\":2,\"race_place\":1");
+            Assert.Equal(3, (int)ret["race_data"]["race_data_json"]["race_promotion_last_num"]);
+            Assert.Equal(6, (int)ret["race_data"]["race_data_json"]["race_promotion_point"]);
+            Assert.Equal("1", ian.Send("race", "2", pet + ",\"race_type\":2,\"race_place\":1")["ret_val"].ToString());
+
+            gold = acc.gameMoney;
+            Assert.Equal("1", ian.Send("race", "4", "\"race_type\":7,\"race_bet_pet_idx\":1,\"race_bet_money_type\":1,\"race_bet_money_amount\":" + (gold + 1))["ret_val"].ToString());
+            ret = ian.Send("race", "4", "\"race_type\":7,\"race_bet_pet_idx\":2,\"race_bet_money_type\":1,\"race_bet_money_amount\":7");
+            Assert.Equal((int)ret["race_place"] == 1 ? gold + 7 : gold - 7, (int)ret["money_data"]["game_money"]);
+
+            ret = ian.Send("race", "5", pet + ",\"race_type\":6,\"race_hurdle_best_distance\":5000.5,\"collected_coin_num\":3");
+            Assert.Equal(0, (int)ret["rank"]);
+            ret = ian.Send("race", "5", pet + ",\"race_type\":6,\"race_hurdle_best_distance\":12");
+            Assert.Equal(5000.5f, (float)ret["race_data"]["race_hurdle_best_distance"]);
+            Assert.Equal("1", ian.Send("race", "5", pet + ",\"race_type\":6,\"race_hurdle_best_distance\":1")["ret_val"].ToString());
+            Assert.Contains(ian.userId.ToString(), ian.Send("race", "3", "\"race_rank_type\":2")["race_data"].AsObject().Select(kv => kv.Key));
+
+            GameServer.GameData.SetClock(System.DateTime.Now.AddDays(1).DayOfWeek, 9);
+            ret = ian.Send("race", "1");
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { "race_challenge_last_num", "race_promotion_last_num", "race_hurdle_last_num" }.Select(k => (int)ret["race_data"]["race_data_json"][k]));
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+        }
+    }
+}
