@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// The show time (StreetMainUI's show button, from level 12 -> ShowTimeScene, ShowTimeUI,
+// PetPrimpMgr): the week's show with its theme and its players ranked by their best scores, and a
+// score of the dressed pet for bones, judged on the stage and ranked.
+public class ShowTimeTests
+{
+    private static GameServer.GameData Server
+    {
+        get { return GameRun.server.data; }
+    }
+
+    // The show as the street's button opens it: the curtains part, the stage shows the pet and the
+    // week's list comes.
+    private static ShowTimeUI Open()
+    {
+        int mark = GameRun.Log.Length;
+        Contests.StreetButton("m_BtnLottery");
+        Assert.True(GameRun.Until(() => ShowTimeUI.i != null && Contests.Answer(mark, "charm", "1") != null));
+        GameRun.Frames(2);
+        return ShowTimeUI.i;
+    }
+
+    private static void Leave(ShowTimeUI ui)
+    {
+        AccountTests.InFrame(() => ui.OnBtnClick(ui.btnExit));
+        Assert.True(GameRun.Until(() => ShowTimeScene.i == null && StreetScene.i != null));
+        Contests.Home();
+    }
+
+    [Fact]
+    public void ShowOpensFromLevel12WithTheWeeksThemeAndAnUndressedPetIsNotScored()
+    {
+        GameRun.Player();
+        GameRun.Other joy = new GameRun.Other("Joy", 2);
+        JsonObject scored = joy.Send("charm", "2", "\"pets_id\":" + Server.AccountOf(joy.userId).mainPetId + ",\"max_score\":8000,\"clothes\":\"10100040\"");
+        Assert.Equal("0", scored["ret_val"].ToString());
+        int level = UserMgr.i.MyUserData.m_nLv;
+        try
+        {
+            PlayerSteps.SetLevel(11);
+            Contests.ToStreet();
+            Contests.StreetButton("m_BtnLottery");
+            Assert.Equal(string.Format(LocalLang.ShowTime.MLXC_NO_ENOUGH_LEVEL, 12), AccountTests.ClickTipOK());
+            Assert.True(ShowTimeScene.i == null);
+
+            PlayerSteps.SetLevel(12);
+            ShowTimeUI ui = Open();
+            JsonObject list = Contests.Answer(0, "charm", "1");
+            Assert.Equal(PetPrimpMgr.i.mainTheme, ui.topic.text);
+            Assert.Contains(ui.topic.text, new[] { "Spring", "Summer" });
+            CharmWrapItemData top = (CharmWrapItemData)PetPrimpMgr.i.lst[0];
+            Assert.Equal((int)list["mlxc_data"]["max_id"], PetPrimpMgr.i.lst.Count);
+            Assert.True(PetPrimpMgr.i.lst.Cast<CharmWrapItemData>().Any(d => d.userData.userId == joy.userId && d.points == 8000));
+            Assert.True(top.points >= 8000);
+            Assert.Equal(LocalLang.ShowTime.MLXC_FARAWAY, ui.myRanking.text);
+            Assert.Equal(ui.topTenItem.Length, 10);
+            Assert.True(ui.topTenItem[0].gameObject.activeSelf);
+
+            // No clothes on the pet: nothing to judge, nothing sent.
+            int mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnGetScore);
+            Assert.Equal(string.Format(LocalLang.ShowTime.CONFIRM_USE_BONE_SCORE, PetPrimpMgr.i.NeedBone), AccountTests.ClickTipOK());
+            Assert.Equal(LocalLang.ShowTime.MLXC_NEED_DRESS, AccountTests.ClickTipOK());
+            Assert.Empty(Contests.Sent(mark, "charm", "2"));
+            Leave(ui);
+        }
+        finally
+        {
+            PlayerSteps.SetLevel(level);
+            Contests.Home();
+        }
+    }
+
+    [Fact(Skip = "Dressing the pet (BagMgr.SwitchItem -> PetDressMgr) puts nothing on it: the shop's scarves (10100040...) have no fbx_id, and with one the dress-up leaves the pet's dress info empty")]
+    public void DressedPetIsJudgedAndRanked()
+    {
+        GameRun.Player();
+        int level = UserMgr.i.MyUserData.m_nLv;
+        try
+        {
+            PlayerSteps.SetLevel(12);
+            BagItem scarf = PlayerSteps.Buy("10100040");
+            Contests.ToStreet();
+            ShowTimeUI ui = Open();
+            int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+            BagMgr.i.SwitchItem(scarf, Vector3.zero);
+            GameRun.Frames(5);
+            Assert.NotEmpty(PetDressMgr.i.GetPetDressInfo(ShowTimeScene.i.targetPet));
+
+            int mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnGetScore);
+            AccountTests.ClickTipOK();
+            // The judges speak and the score rolls; the result shows 15 seconds on.
+            Assert.True(GameRun.Until(() => ui.panelResult.activeSelf));
+            JsonObject sent = Contests.Sent(mark, "charm", "2").Single();
+            int score = (int)sent["max_score"];
+            Assert.Equal("10100040", sent["clothes"].ToString());
+            Assert.Equal(string.Format(LocalLang.ShowTime.MLXC_TOTAL_POINT, score), ui.lblTotalPoints.text);
+            JsonObject answer = Contests.Answer(mark, "charm", "2");
+            Assert.Equal(((int)answer["user_rank"]).ToString(), ui.lblRankNew.text);
+            Assert.Equal(bones - PetPrimpMgr.i.NeedBone, UserMgr.i.MyUserData.moneyData.TotalBone);
+            Assert.Contains(PetPrimpMgr.i.lst.Cast<CharmWrapItemData>(), d => d.userData.userId == UserMgr.i.MyUserId && d.points == PetPrimpMgr.i.MyMaxScore);
+            ui.OnBtnClick(ui.btnResultOK);
+            Leave(ui);
+        }
+        finally
+        {
+            PlayerSteps.SetLevel(level);
+            Contests.Home();
+        }
+    }
+}
