@@ -99,9 +99,19 @@ namespace GameServer
             ReadTables();
         }
 
+        /// <summary>
+        /// The server's clock: the machine's, moved by what a test's own call sets.
+        /// </summary>
+        public static TimeSpan clockOffset = TimeSpan.Zero;
+
+        public static DateTime Clock
+        {
+            get { return DateTime.Now + clockOffset; }
+        }
+
         public static string Now()
         {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Clock.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private void ReadRoot()
@@ -213,6 +223,7 @@ namespace GameServer
                     case "pay": Fail(ret, "1"); break;
                     case "user": User(req, cmd, me, ret); break;
                     case "pets": Pets(req, cmd, me, ret); break;
+                    case "baby": Baby(req, cmd, me, ret); break;
                     case "bag": Bag(req, cmd, me, ret); break;
                     case "shop": Shop(req, cmd, me, ret); break;
                     case "park": Park(cmd, ret); break;
@@ -221,6 +232,10 @@ namespace GameServer
                     case "travel": Travel(req, cmd, me, ret); break;
                     case "file": Upload(req, cmd, ret); break;
                     case "weather": Weather(req, cmd, ret); break;
+                    case "bty": Beauty(req, cmd, me, ret); break;
+                    case "race": Race(req, cmd, me, ret); break;
+                    case "charm": ShowTime(req, cmd, me, ret); break;
+                    case "phb": Phb(req, cmd, me, ret); break;
                     case "trade": Trades(req, cmd, me, ret); break;
                     case "gift": Gifts(req, cmd, me, ret); break;
                     case "login_reward": LoginReward(req, cmd, me, ret); break;
@@ -234,6 +249,12 @@ namespace GameServer
                     case "achieve": Achieve(req, cmd, me, ret); break;
                     case "family": FamilyAnswer(req, cmd, me, ret); break;
                     case "inter": Inter(req, cmd, me, ret); break;
+                    case "shit": Shit(req, cmd, me, ret); break;
+                    case "bag_idx": BagIdx(cmd, ret); break;
+                }
+                if (msg == "minigame")
+                {
+                    BroadJump(req, cmd, me, ret);
                 }
                 if (msg == "ping_pong")
                 {

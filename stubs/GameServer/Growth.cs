@@ -127,11 +127,11 @@ namespace GameServer
 
         private static void FillPools(Account acc)
         {
-            if (acc.poolDay == DateTime.Today)
+            if (acc.poolDay == Clock.Date)
             {
                 return;
             }
-            acc.poolDay = DateTime.Today;
+            acc.poolDay = Clock.Date;
             acc.userExpPool = DayExpPool;
             acc.petsExpPool = DayExpPool;
             acc.strokeCoins = DayStrokeCoins;
@@ -298,10 +298,10 @@ namespace GameServer
                 {
                     me.bag.Remove(key);
                 }
-                expire = (expire > DateTime.Now ? expire : DateTime.Now).AddHours(hours);
+                expire = (expire > Clock ? expire : Clock).AddHours(hours);
                 robot["expire"] = expire.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
-            else if (expire <= DateTime.Now)
+            else if (expire <= Clock)
             {
                 Fail(ret, "4");
                 return;
@@ -368,32 +368,6 @@ namespace GameServer
             ret["user_data"] = UserTable(me);
             ret["money_data"] = MoneyTable(me);
             ret["bag_data"] = bag;
-        }
-
-        /// <summary>
-        /// pets cmd 18: a pet touched or played with a toy (care_type 8) has its emotion as the client
-        /// sent it; a toy's play count beyond the account's best becomes the best.
-        /// </summary>
-        private void PetPlay(JsonObject req, Account me, JsonObject ret)
-        {
-            JsonObject pet;
-            if (me == null || !me.pets.TryGetValue(Int(req, "pets_id"), out pet))
-            {
-                Fail(ret, "2");
-                return;
-            }
-            JsonObject json = pet["pets_data_json"] as JsonObject;
-            if (json != null && req.ContainsKey("emotion"))
-            {
-                json["emotion"] = Int(req, "emotion");
-            }
-            me.maxBallPlayCount = Math.Max(me.maxBallPlayCount, Int(req, "max_ball_play_count"));
-            FillPools(me);
-            JsonObject pets = new JsonObject();
-            pets[Str(pet, "pets_id")] = pet.DeepClone();
-            ret["pets_data"] = pets;
-            ret["pets_exp_pool"] = me.petsExpPool;
-            ret["user_exp_pool"] = me.userExpPool;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace GameServer
             pet["exp"] = 0;
             pet["level"] = 1;
             pet["store"] = 1;
-            pet["pets_data_json"] = new JsonObject();
+            pet["pets_data_json"] = new JsonObject { ["send_code"] = NewSendCode() };
             acc.pets[petId] = pet;
             petOwner[petId] = acc.userId;
             return pet;
@@ -36,7 +36,7 @@ namespace GameServer
             JsonObject p = new JsonObject();
             foreach (KeyValuePair<int, JsonObject> kv in acc.pets)
             {
-                p[kv.Key.ToString(CultureInfo.InvariantCulture)] = kv.Value.DeepClone();
+                p[kv.Key.ToString(CultureInfo.InvariantCulture)] = Cared(kv.Value).DeepClone();
             }
             return p;
         }
@@ -70,7 +70,7 @@ namespace GameServer
                     pet["type"] = Int(req, "type");
                     pet["pets_sex"] = Int(req, "pets_sex");
                     pet["pets_name"] = Str(req, "pets_name");
-                    ret["pets_data"] = pet.DeepClone();
+                    ret["pets_data"] = Cared(pet).DeepClone();
                     break;
                 }
                 case "4":
@@ -89,10 +89,14 @@ namespace GameServer
                     {
                         pet["pets_sex"] = Int(req, "pets_sex");
                     }
-                    ret["pets_data"] = pet.DeepClone();
+                    ret["pets_data"] = Cared(pet).DeepClone();
                     break;
                 }
-                case "18": PetPlay(req, me, ret); break;
+                case "10": ReqAdopt(req, me, ret); break;
+                case "11":
+                case "12": AnswerAdopt(req, cmd, me, ret); break;
+                case "21": Recycle(req, me, ret); break;
+                case "23": Donate(req, me, ret); break;
                 case "13":
                 {
                     // Pets moved to the storage (100), the first floor (1) or the second (2): comma
@@ -117,6 +121,18 @@ namespace GameServer
                     ret["pets_data"] = PetsTable(me);
                     break;
                 }
+                case "3":
+                case "8":
+                case "9":
+                case "17":
+                case "18":
+                case "20":
+                case "100":
+                case "101":
+                case "102":
+                case "103":
+                    PetCare(req, cmd, me, ret);
+                    break;
             }
         }
     }

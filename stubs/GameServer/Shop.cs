@@ -30,13 +30,16 @@ namespace GameServer
                         items[kv.Key] = kv.Value.DeepClone();
                     }
                     JsonObject bd = new JsonObject();
-                    bd["cell_cnt"] = new JsonObject();
+                    bd["cell_cnt"] = CellTable(t);
                     bd["bag_data_json"] = items;
                     ret["bag_data"] = bd;
                     break;
                 }
                 case "3":
                     SellItems(req, me, ret);
+                    break;
+                case "10":
+                    BuyCells(req, me, ret);
                     break;
                 case "4":
                 {
@@ -54,9 +57,16 @@ namespace GameServer
                         item["pets_id"] = petId;
                         changed[parts[0] + "_" + parts[1]] = item.DeepClone();
                     }
+                    if (me != null)
+                    {
+                        DressPets(me);
+                    }
                     ret["bag_data"] = changed;
                     break;
                 }
+                case "6":
+                    PlacePaints(req, me, ret);
+                    break;
                 case "5":
                 {
                     // One use of a disposable item.
@@ -69,11 +79,17 @@ namespace GameServer
                     }
                     item["num"] = Int(item, "num") - 1;
                     JsonObject changed = new JsonObject();
-                    changed[key] = item.DeepClone();
+                    // The last one used leaves the bag: the client has taken it out (BagAction adds
+                    // back what the answer lists).
                     if (Int(item, "num") <= 0)
                     {
                         me.bag.Remove(key);
                     }
+                    else
+                    {
+                        changed[key] = item.DeepClone();
+                    }
+                    Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
                     ret["bag_data"] = changed;
                     break;
                 }

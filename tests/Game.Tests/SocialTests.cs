@@ -4,6 +4,9 @@ using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Game.Data;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
+using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.UI;
 using UnityEngine;
@@ -33,6 +36,51 @@ internal static class Social
         tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
         GameRun.Frames(2);
         return text;
+    }
+
+    // The task and achievement notices that the test's doings popped up, closed with their button
+    // until none is left, so the next test starts at MainUI alone.
+    public static void CloseNotices()
+    {
+        GameRun.Frames(30);
+        for (int n = 0; n < 10; n++)
+        {
+            TaskNoticeUI task = UIParent.GetUI<TaskNoticeUI>();
+            AchievementNoticeUI achieve = UIParent.GetUI<AchievementNoticeUI>();
+            if (task != null && task.gameObject.activeSelf)
+            {
+                task.CloseUI();
+            }
+            else if (achieve != null)
+            {
+                achieve.CloseUI();
+            }
+            else
+            {
+                return;
+            }
+            GameRun.Frames(2);
+        }
+    }
+
+    // The street, as its way there from home goes (GotoElementAttr, Location.Street).
+    public static StreetMainUI ToStreet()
+    {
+        StreetMgr.i.m_StartPlate = UserMgr.i.MyUserData.nPlate;
+        StateManager.GetInstance().SetState(StateManager.SceneState.Street);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<StreetUI>() != null && GlobalParameters.CurLocation == Location.Street));
+        GameRun.Frames(5);
+        return UIParent.GetUI<StreetUI>().mStreetMainUI;
+    }
+
+    // Home again from outside the house, as the way home goes (GotoElementAttr, Location.Lobby).
+    public static void GoHome()
+    {
+        UserMgr.i.curVisitUserId = UserMgr.i.MyUserId;
+        GameHelper.GetPaintMgr().IsWallFloorInited = false;
+        House.OpenScene();
+        Assert.True(GameRun.Until(() => House.i != null && MainUI.i != null && GlobalParameters.CurLocation == Location.Lobby));
+        GameRun.Frames(10);
     }
 
     // The requests of a msg and cmd that the game sent since the log's mark.
@@ -106,6 +154,12 @@ internal static class Social
 // other players as the server stand-in sees them.
 public class SocialTests
 {
+    // The friends shown in the street's friend list, FrdListUI's first tab.
+    private static int[] Listed()
+    {
+        return FrdListUI.i.m_list.Select(d => (FrdItemData)d).Where(d => !d.bIsLast && d.userId != UserMgr.i.MyUserId).Select(d => d.mUserData.userId).ToArray();
+    }
+
     [Fact]
     public void TwoFriendsAddedOneRemovedAndABlockStopsAnAdd()
     {
@@ -115,24 +169,36 @@ public class SocialTests
         GameRun.Other bob = new GameRun.Other("Bob", 1);
         GameRun.Other cal = new GameRun.Other("Cal", 1);
         cal.Send("frd", "4", "\"t_user_id\":" + me);
+
+        // The street's friend list opens on the friends tab.
+        Social.ToStreet();
+        Assert.True(GameRun.Until(() => FrdListUI.i != null && FrdListUI.i.mCurrTab == 1 && FrdListUI.i.gFrdList.activeSelf));
+        GameRun.Frames(5);
         int mark = GameRun.Log.Length;
 
         // A row's add, as FrdItemAttr confirms it: the answer's lists make Ann a friend and show
         // that Cal blocked the player.
         FrdMgr.i.SendAdd(ann.userId);
-        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(ann.userId)));
+        Assert.True(GameRun.Until(() => Listed().Contains(ann.userId)));
         Assert.True(FrdMgr.i.ContainsBlacked(cal.userId));
         FrdMgr.i.SendAdd(cal.userId);
         Assert.Equal(LocalLang.IN_BLACKED, Social.TakeTip());
         FrdMgr.i.SendAdd(bob.userId);
-        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(bob.userId)));
+        Assert.True(GameRun.Until(() => Listed().Contains(bob.userId)));
         Assert.Equal(2, Social.Sent(mark, "frd", "2"));
 
+        // A row's delete, as FrdItemAttr confirms it; the list shows the lists as they are now.
         FrdMgr.i.SendDel(ann.userId);
         Assert.True(GameRun.Until(() => !FrdMgr.i.ContainsFrd(ann.userId)));
+        FrdListUI.i.UpdateCurrTab("3");
+        Assert.Contains(bob.userId, Listed());
+        Assert.DoesNotContain(ann.userId, Listed());
         // The others see it: Bob has the player as a friend, Ann no longer.
         Assert.True(bob.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
         Assert.False(ann.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
+        Social.CloseNotices();
+        Social.GoHome();
+        Assert.True(FrdListUI.i == null && UIParent.GetUI<FrdListUI>() == null);
     }
 
     [Fact]
@@ -195,12 +261,17 @@ public class SocialTests
         GameRun.Player();
         int me = UserMgr.i.MyUserId;
         GameRun.Other gus = new GameRun.Other("Gus", 1);
-        // The test's own grant pays for the notice, so the player keeps its bones.
-        GameRun.server.data.AccountOf(me).bindMoney += 5;
+        // The test's own grant pays for the notice, so the player keeps its bones; the game reads
+        // its money again as it reads the user's data.
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+        GameRun.server.data.AccountOf(me).bindMoney += 5;
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones + 5));
 
-        PublicNoticeUI.OpenUI();
-        GameRun.Frames(3);
+        StreetMainUI street = Social.ToStreet();
+        street.SendMessage("OnBtnClick", street.m_BtnNotice);
+        Assert.True(GameRun.Until(() => PublicNoticeUI.i != null));
+        GameRun.Frames(2);
         PublicNoticeUI ui = PublicNoticeUI.i;
         Social.Tab(ui.tabs[0], "1", ui, "FreshUI");
         Assert.False(ui.btnPublish.activeSelf);
@@ -222,6 +293,8 @@ public class SocialTests
 
         JsonObject seen = gus.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject();
         Assert.Contains(seen, n => n.Value["content"].GetValue<string>() == Social.B64("Lost ball, blue") && n.Value["user_id"].GetValue<int>() == me);
+        Social.CloseNotices();
+        Social.GoHome();
     }
 
     // The server's friend rules: a block stops an add and ends the friendship; the lists name
@@ -297,5 +370,27 @@ public class SocialTests
         Assert.Equal("1", ned.Send("gg", "3", "\"type\":2,\"max_id\":0,\"id\":" + id)["ret_val"].ToString());
         Assert.Equal("0", max.Send("gg", "3", "\"type\":2,\"max_id\":0,\"id\":" + id)["ret_val"].ToString());
         Assert.DoesNotContain(ned.Send("gg", "1", "\"type\":2,\"max_id\":0")["gg_data"]["gg_data_json"].AsObject(), n => n.Key == id.ToString());
+    }
+
+    // The pets' intimacy: the same for both pets, never below the lowest band (-40), only with
+    // another player's pet; ending the relation forgets it.
+    [Fact]
+    public void InteractionRulesOnTheServer()
+    {
+        GameRun.Boot();
+        GameRun.Other oli = new GameRun.Other("Oli", 1);
+        GameRun.Other pam = new GameRun.Other("Pam", 1);
+        int oliPet = GameRun.server.data.AccountOf(oli.userId).mainPetId;
+        int pamPet = GameRun.server.data.AccountOf(pam.userId).mainPetId;
+        string pair = "\"pets_id\":" + oliPet + ",\"t_pets_id\":" + pamPet;
+        Assert.Equal("1", oli.Send("inter", "2", "\"pets_id\":" + oliPet + ",\"t_pets_id\":" + oliPet + ",\"val\":5")["ret_val"].ToString());
+        Assert.Equal(20, oli.Send("inter", "2", pair + ",\"val\":20")["inter_data"]["inter_data_json"][pamPet.ToString()]["val"].GetValue<int>());
+
+        JsonObject seen = pam.Send("inter", "1", "\"pets_id\":" + pamPet)["inter_data"][pamPet.ToString()]["inter_data_json"][oliPet.ToString()].AsObject();
+        Assert.Equal(20, seen["val"].GetValue<int>());
+        Assert.Equal(oli.userId, seen["user_id"].GetValue<int>());
+        Assert.Equal(-40, oli.Send("inter", "2", pair + ",\"val\":-90")["inter_data"]["inter_data_json"][pamPet.ToString()]["val"].GetValue<int>());
+        oli.Send("inter", "3", pair);
+        Assert.Empty(pam.Send("inter", "1", "\"pets_id\":" + pamPet)["inter_data"][pamPet.ToString()]["inter_data_json"].AsObject());
     }
 }
