@@ -1,8 +1,9 @@
 /// <summary>
-/// How a travel is entered ("enter_type"): with a ticket, or by paying bones for the board.
+/// How a travel is entered ("enter_type"): by paying bones for the board (1), or with a ticket (2),
+/// as TravelUI sends them.
 /// </summary>
 public enum E_ENTER_TRAVEL_TYPE
 {
-    E_TICKET = 1,
-    E_THE_STONE_BOARD = 2,
+    E_THE_STONE_BOARD = 1,
+    E_TICKET = 2,
 }

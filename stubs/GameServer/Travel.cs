@@ -184,8 +184,8 @@ namespace GameServer
             me.travelScored = false;
             for (int idx = 0; idx < places; idx++)
             {
-                // The end pays gold; the others are dealt from the event kinds.
-                int type = idx == places - 1 ? 14 : TravelEvents[random.Next(TravelEvents.Length)];
+                // The end pays gold; the others take the event kinds in turn.
+                int type = idx == places - 1 ? 14 : TravelEvents[idx % TravelEvents.Length];
                 JsonObject e = new JsonObject();
                 e["check_index"] = idx;
                 e["type"] = type;
