@@ -289,22 +289,17 @@ namespace GameServer
                 Fail(ret, "1");
                 return;
             }
-            JsonObject bag = new JsonObject();
             foreach (string[] p in parts)
             {
                 KeyValuePair<string, JsonObject> entry = me.bag.First(b => Str(b.Value, "item_id") == p[0]);
                 entry.Value["num"] = Int(entry.Value, "num") - int.Parse(p[1], CultureInfo.InvariantCulture);
-                bag[entry.Key] = entry.Value.DeepClone();
                 if (Int(entry.Value, "num") <= 0)
                 {
                     me.bag.Remove(entry.Key);
                 }
             }
-            foreach (KeyValuePair<string, JsonNode> kv in TravelGive(me, row.Attributes["finalprop_id"].Value, Math.Max(1, AttrInt(row, "num"))))
-            {
-                bag[kv.Key] = kv.Value.DeepClone();
-            }
-            ret["bag_data"] = bag;
+            // The final item only: the client takes the parts off itself.
+            ret["bag_data"] = TravelGive(me, row.Attributes["finalprop_id"].Value, Math.Max(1, AttrInt(row, "num")));
         }
 
         /// <summary>

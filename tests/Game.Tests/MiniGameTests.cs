@@ -107,4 +107,120 @@ public class MiniGameTests
         ui.CloseUI();
         GameRun.Frames(2);
     }
+
+    [Fact]
+    public void SurpriseCardsDropTwoAndWinOneOfTheRest()
+    {
+        GameRun.Player();
+        int gold = Me().gameMoney;
+        TurnCardsUI.OpenUI();
+        Assert.True(GameRun.Until(() => Me().miniCards != null && MiniGameMgr.i.itemList.Count == 6));
+        // The cards are dealt one by one, then they can be dropped.
+        GameRun.Frames(150);
+        Assert.True(TurnCardsUI.i.btnStart.GetComponent<BoxCollider>().enabled);
+        TurnCardsUI ui = TurnCardsUI.i;
+        TurnCardsItem[] cards = ui.cardItems;
+        Assert.Equal(Me().miniCards, MiniGameMgr.i.itemList);
+        System.Collections.Generic.Dictionary<string, int> counts = Me().miniCards.Distinct().ToDictionary(id => id, Count);
+
+        // Three cards at most are dropped: a fourth is refused, one is taken back.
+        for (int n = 0; n < 4; n++)
+        {
+            cards[n].OnBtnClick(cards[n].btn.gameObject);
+        }
+        GameRun.Frames(5);
+        Assert.Equal(3, MiniGameMgr.i.ValidCards);
+        Assert.True(TravelTests.Noticed(LocalLang.MiniGames.CANNOT_ABANDON_CARD));
+        cards[2].OnBtnClick(cards[2].btn.gameObject);
+        Assert.Equal("300", ui.labelSpendGold.text);
+        string[] kept = MiniGameMgr.i.itemList.ToArray();
+
+        ui.OnBtnClick(ui.btnStart);
+        Assert.True(ui.tips.gameObject.activeSelf);
+        ui.OnBtnClick(ui.btnOK);
+        Assert.True(GameRun.Until(() => Me().miniCards == null && UserMgr.i.MyUserData.moneyData.Gold == gold - 300));
+        GameRun.Frames(100);
+        TurnCardsItem pick = cards.First(c => c.IsValid);
+        pick.OnBtnClick(pick.gameObject);
+        // The prize is one of the cards kept, into the bag.
+        string prize = kept.First(id => Count(id) > counts[id]);
+        Assert.Equal(counts[prize] + 1, Count(prize));
+        Assert.Equal(Count(prize), BagMgr.i.GetItemNumByItemId(prize));
+        GameRun.Frames(100);
+        ui.OnBtnClick(ui.btnStart);
+        GameRun.Frames(2);
+        Assert.Null(TurnCardsUI.i);
+    }
+
+    [Fact]
+    public void CardFlipPaysEachNumberFoundThriceOnce()
+    {
+        GameRun.Player();
+        int bones = Bones();
+        FanFanLeUI.OpenUI();
+        Assert.True(GameRun.Until(() => FanFanLeUI.i != null && FanFanLeUI.i.items[0].Price != 0));
+        GameRun.Frames(2);
+        FanFanLeUI ui = FanFanLeUI.i;
+        int[] numbers = Me().miniFlip.Select(id => MiniGameMgr.fanfanleNumberDic[id]).ToArray();
+        Assert.Equal(numbers.OrderBy(n => n), ui.items.Select(item => item.Price).OrderBy(n => n));
+
+        foreach (FanFanLeItem item in ui.items)
+        {
+            item.ShowPrice();
+            GameRun.Frames(40);
+        }
+        int won = numbers.Distinct().Where(n => numbers.Count(m => m == n) >= 3).Sum();
+        Assert.True(GameRun.Until(() => Bones() == bones + won && UserMgr.i.MyUserData.moneyData.TotalBone == Bones()));
+        Assert.True(ui.tipsPanel.gameObject.activeSelf);
+        // A number that is not in three pots, or one paid already, pays nothing.
+        GameRun.Other cheat = new GameRun.Other("Flip", 1);
+        cheat.Send("minigame", "21", "\"game_id\":2");
+        int[] ids = GameRun.server.data.AccountOf(cheat.userId).miniFlip.ToArray();
+        int few = MiniGameMgr.fanfanleNumberDic.Keys.FirstOrDefault(id => ids.Count(m => m == id) < 3);
+        int many = ids.First(id => ids.Count(m => m == id) >= 3);
+        Assert.Equal("1", cheat.Send("minigame", "22", "\"game_id\":2,\"fanfanle_award_number\":" + few)["ret_val"].ToString());
+        Assert.Equal("0", cheat.Send("minigame", "22", "\"game_id\":2,\"fanfanle_award_number\":" + many)["ret_val"].ToString());
+        Assert.Equal("1", cheat.Send("minigame", "22", "\"game_id\":2,\"fanfanle_award_number\":" + many)["ret_val"].ToString());
+        ui.CloseUI();
+        GameRun.Frames(2);
+    }
+
+    [Fact]
+    public void LuckyNumberPaysTheWinningBoxesOnce()
+    {
+        GameRun.Player();
+        int bones = Bones();
+        LuckyNumberUI.OpenUI();
+        Assert.True(GameRun.Until(() => LuckyNumberUI.i != null && Me().miniLucky != null && MiniGameMgr.i.luckyNumbers.Count == 4));
+        GameRun.Frames(2);
+        LuckyNumberUI ui = LuckyNumberUI.i;
+        int[] wins = Me().miniLucky.ToArray();
+        Assert.Equal(wins, MiniGameMgr.i.luckyNumbers.Take(MiniGameMgr.i.winBoxNum));
+        foreach (LuckyNumberItem box in ui.luckyNumbers)
+        {
+            ui.OnClickBox(box.gameObject);
+            GameRun.Frames(10);
+        }
+        Assert.True(GameRun.Until(() => Bones() == bones + wins.Sum() && Me().miniLucky.Count == 0));
+        ui.OnClickMyBox();
+        GameRun.Frames(60);
+        Assert.True(ui.tips.gameObject.activeSelf);
+        Assert.Equal(wins.Length > 0, ui.labelWin.gameObject.activeSelf);
+        // A box paid already pays nothing.
+        GameRun.Other cheat = new GameRun.Other("Lucky", 1);
+        while (GameRun.server.data.AccountOf(cheat.userId).miniLucky == null || GameRun.server.data.AccountOf(cheat.userId).miniLucky.Count == 0)
+        {
+            cheat.Send("minigame", "41", "\"game_id\":4");
+        }
+        int win = GameRun.server.data.AccountOf(cheat.userId).miniLucky[0];
+        int count = GameRun.server.data.AccountOf(cheat.userId).miniLucky.Count(w => w == win);
+        for (int n = 0; n < count; n++)
+        {
+            Assert.Equal("0", cheat.Send("minigame", "42", "\"game_id\":4,\"xysz_award\":" + win)["ret_val"].ToString());
+        }
+        Assert.Equal("1", cheat.Send("minigame", "42", "\"game_id\":4,\"xysz_award\":" + win)["ret_val"].ToString());
+        ui.OnBtnClick(ui.btnOK);
+        GameRun.Frames(2);
+        Assert.Null(LuckyNumberUI.i);
+    }
 }

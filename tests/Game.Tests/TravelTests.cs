@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
@@ -21,18 +22,48 @@ public class TravelTests
         return notice.labText.text == text || queue.Any(p => p.desc == text);
     }
 
-    [Fact]
-    public void MapEnteredWithBonesIsRolledToItsEndAndPaysItsPassOnce()
+    // The street's travel button: the map list, after the travel's state asked for.
+    private static void OpenMapList()
     {
-        GameRun.Player();
-        int level = UserMgr.i.MyUserData.m_nLv;
-        PlayerSteps.SetLevel(1);
         StreetTests.GoTo("gotoStreet");
         Assert.True(GameRun.Until(() => StreetScene.i != null && StreetUI.i != null));
         StreetMainUI main = StreetUI.i.mStreetMainUI;
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnTravel);
         Assert.True(GameRun.Until(() => TravelUI.i != null && TravelMgr.i.passedCheck != -1));
         GameRun.Frames(3);
+    }
+
+    // Green Land paid with bones, no ticket held.
+    private static void PayWithBones()
+    {
+        TravelUI.i.SelectType(1);
+        TravelUI.i.TicketGo();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.StartsWith(LocalLang.NO_ENOUGH_TICKET, PlayerSteps.Tip().m_lblText.text);
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => TravelMapScene.i != null && Me().travelMap == 1 && Me().travelExit == 0));
+        GameRun.Frames(5);
+    }
+
+    // Back home from the map list on the street.
+    private static void Home(int level)
+    {
+        UIParent.RemoveUI<TravelShopUI>();
+        UIParent.RemoveUI<TravelTakePhotoUI>();
+        UIParent.RemoveUI<TravelLuckyNumberUI>();
+        TravelUI.i.OnClickCloseBtn();
+        PlayerSteps.SetLevel(level);
+        StreetTests.GoTo("gotoLobby");
+        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+    }
+
+    [Fact]
+    public void MapEnteredWithBonesIsRolledToItsEndAndPaysItsPassOnce()
+    {
+        GameRun.Player();
+        int level = UserMgr.i.MyUserData.m_nLv;
+        PlayerSteps.SetLevel(1);
+        OpenMapList();
 
         // Snow Land opens at level 5.
         TravelUI.i.SelectType(2);
@@ -43,12 +74,7 @@ public class TravelTests
         // Without Green Land's ticket, 2 bones pay for its board.
         int bones = Me().bindMoney + Me().rmbMoney;
         int gold = Me().gameMoney;
-        TravelUI.i.SelectType(1);
-        TravelUI.i.TicketGo();
-        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
-        Assert.StartsWith(LocalLang.NO_ENOUGH_TICKET, PlayerSteps.Tip().m_lblText.text);
-        PlayerSteps.ClickTipOK();
-        Assert.True(GameRun.Until(() => TravelMapScene.i != null && Me().travelMap == 1));
+        PayWithBones();
         Assert.Equal(bones - 2, Me().bindMoney + Me().rmbMoney);
         Assert.Equal(11, Me().travelBoard.Count);
 
@@ -71,13 +97,79 @@ public class TravelTests
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null && PlayerSteps.Tip().m_lblText.text.Contains(LocalLang.IF_EXIT_TRAVEL_MAP)));
         PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => TravelMapScene.i == null && StreetScene.i != null && TravelUI.i != null));
-        UIParent.RemoveUI<TravelShopUI>();
-        UIParent.RemoveUI<TravelTakePhotoUI>();
-        UIParent.RemoveUI<TravelLuckyNumberUI>();
-        TravelUI.i.OnClickCloseBtn();
-        PlayerSteps.SetLevel(level);
-        StreetTests.GoTo("gotoLobby");
-        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        Home(level);
+    }
+
+    // On the board: its shop sells the map's leaf and stamp, the lucky number pays its winning
+    // boxes, the handbook lists the map's souvenirs; the player leaves by hand, and on the map
+    // list the leaf and the stamp make the medal.
+    [Fact]
+    public void BoardShopLuckyNumberHandbookAndTheMedalCombined()
+    {
+        GameRun.Player();
+        int level = UserMgr.i.MyUserData.m_nLv;
+        // The test's own grant pays the board and the stamp in bones.
+        Me().bindMoney += 4;
+        OpenMapList();
+        PayWithBones();
+
+        // The shop of place 4, as the board opens it: two slots bought.
+        int leaves = BagMgr.i.GetItemNumByItemId("20301072");
+        int stamps = BagMgr.i.GetItemNumByItemId("20301073");
+        int medals = BagMgr.i.GetItemNumByItemId("20301076");
+        TravelShopUI.OpenUI();
+        Assert.True(GameRun.Until(() => TravelShopUI.i != null));
+        GameRun.Frames(3);
+        foreach (int slot in new[] { 0, 1 })
+        {
+            TravelShopUI.i.m_arrShopWrapItem[slot].OnClickItem();
+            PlayerSteps.ClickTipOK();
+        }
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301072") == leaves + 1 && BagMgr.i.GetItemNumByItemId("20301073") == stamps + 1));
+        Assert.False(((JsonObject)Me().travelShop["4"]).ContainsKey("0"));
+        TravelShopUI.i.OnCloseBtn();
+
+        // The lucky number of place 5: the winning boxes paid.
+        int gold = Me().gameMoney;
+        TravelLuckyNumberUI.OpenUI();
+        Assert.True(GameRun.Until(() => TravelLuckyNumberUI.i != null && Me().miniTravelLucky != null && MiniGameMgr.i.luckyNumbers.Count == 4));
+        GameRun.Frames(2);
+        int[] wins = Me().miniTravelLucky.ToArray();
+        foreach (LuckyNumberItem box in TravelLuckyNumberUI.i.luckyNumbers)
+        {
+            TravelLuckyNumberUI.i.OnClickBox(box.gameObject);
+            GameRun.Frames(10);
+        }
+        Assert.True(GameRun.Until(() => Me().miniTravelLucky.Count == 0));
+        Assert.Equal(gold + 100 * wins.Count(w => w == 1), Me().gameMoney);
+        TravelLuckyNumberUI.i.OnBtnClick(TravelLuckyNumberUI.i.btnOK);
+
+        // The handbook: the map's leaf and stamp.
+        TravelMainUI.i.OnClickHandBook();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<TravelHandBookUI>() != null));
+        GameRun.Frames(2);
+        Assert.Equal(new[] { "20301072", "20301073" }, TravelMgr.i.GetTravelHandBookItemDataLtByType(1).Select(g => g.strId).OrderBy(id => id));
+        UIParent.GetUI<TravelHandBookUI>().OnClickClose();
+
+        // Leaving by hand, with no place reached: the credit is asked for, then the exit.
+        TravelMainUI.i.OnClickExit();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => TravelMapScene.i == null && TravelUI.i != null && Me().travelExit == 1));
+        GameRun.Frames(5);
+
+        // The medal of Green Land from its leaf and stamp, on the row that the map list binds to
+        // it (the row's prefab is missing, so it is its placeholder).
+        TravelCombineUIWrapItemAttr medal = ((GameObject)Object.Instantiate(Resources.Load("Prefab/UI/TravelCombineUIWrapItemAttr"))).GetComponent<TravelCombineUIWrapItemAttr>();
+        medal.SetData(TravelMgr.i.GetTravelCombineWrapDataDict(1, 1).Single(), 0);
+        medal.OnClickItem();
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301076") == medals + 1));
+        Assert.Equal(leaves, BagMgr.i.GetItemNumByItemId("20301072"));
+        Assert.Equal(stamps, BagMgr.i.GetItemNumByItemId("20301073"));
+        Assert.Equal(leaves, Me().bag.Values.Where(b => GameServer.GameData.Str(b, "item_id") == "20301072").Sum(b => GameServer.GameData.Int(b, "num")));
+        Object.Destroy(medal.gameObject);
+        Home(level);
     }
 
     // A board's entry takes its ticket (or, without one, is refused), a locked map none; a place's
