@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the mini games (msg "minigame": 1x the surprise cards, 2x the card flip, 3x the wishing well, 4x the lucky number, 6x the story game, 7x the travel lucky number).
+// Stand-in for the game's server: the mini games (msg "minigame": 1x the surprise cards, 2x the card flip, 3x the wishing well, 4x the lucky number, 6x the story game, 7x the travel lucky number) and the coins found in a paint (bag cmds 7, 8).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -303,6 +303,55 @@ namespace GameServer
             }
             ret["user_data"] = UserTable(me);
             ret["pets_data"] = PetsTable(me);
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// bag cmd 7: a paint of t_user_id's house (paint_key) found at find_level
+        /// (tables/cfg_paint_find.xml): its price in gold and a power, the paint keeping its finder
+        /// until its minutes are over; one find at a time. bag cmd 8: a find that is over
+        /// harvested, its gold to the harvester, once. ret_type 1 no such paint or find, 2 gold.
+        /// </summary>
+        private void FindPaint(JsonObject req, string cmd, Account me, JsonObject ret)
+        {
+            Account owner = Get(Int(req, "t_user_id")) ?? me;
+            JsonObject paint = null;
+            if (me == null || owner == null || !owner.bag.TryGetValue(Str(req, "paint_key"), out paint))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            bool finding = Str(paint, "find_user_id").Length > 0;
+            XmlNode row = TableRows("cfg_paint_find.xml").FirstOrDefault(r => AttrInt(r, "id") == (cmd == "7" ? Int(req, "find_level") : Int(paint, "find_id")));
+            DateTime end;
+            if (row == null || finding == (cmd == "7") || (cmd == "8" && (!DateTime.TryParse(Str(paint, "find_end_time"), CultureInfo.InvariantCulture, DateTimeStyles.None, out end) || end > DateTime.Now)))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (cmd == "7")
+            {
+                if (!Spend(me, 0, AttrInt(row, "price")))
+                {
+                    Fail(ret, "2");
+                    return;
+                }
+                me.power = Math.Max(0, Power(me) - 1);
+                paint["find_id"] = AttrInt(row, "id");
+                paint["find_end_time"] = DateTime.Now.AddMinutes(AttrInt(row, "minutes")).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                paint["find_user_id"] = me.userId.ToString(CultureInfo.InvariantCulture);
+                paint["find_nick_name"] = me.nickName;
+            }
+            else
+            {
+                me.gameMoney += AttrInt(row, "harvest");
+                ret["game_money"] = AttrInt(row, "harvest");
+                foreach (string key in new[] { "find_id", "find_end_time", "find_user_id", "find_nick_name" })
+                {
+                    paint.Remove(key);
+                }
+            }
+            ret["bag_data"] = paint.DeepClone();
             ret["money_data"] = MoneyTable(me);
         }
 

@@ -16,6 +16,10 @@ namespace GameServer
         {
             switch (cmd)
             {
+                case "7":
+                case "8":
+                    FindPaint(req, cmd, me, ret);
+                    break;
                 case "1":
                 {
                     Account t = Get(Int(req, "t_user_id")) ?? me;

@@ -223,4 +223,31 @@ public class MiniGameTests
         GameRun.Frames(2);
         Assert.Null(LuckyNumberUI.i);
     }
+
+    // The coins of a paint (bag cmds 7, 8; FindPaintUI's find and the paint's harvest): one find
+    // at a time for its price, the harvest only once its minutes are over, and only once.
+    [Fact]
+    public void PaintFoundForItsPriceIsHarvestedOnceItsMinutesAreOver()
+    {
+        GameRun.Boot();
+        GameRun.Other host = new GameRun.Other("Host", 1);
+        GameRun.Other finder = new GameRun.Other("Finder", 1);
+        string key = host.Send("shop", "2", "\"item_id\":\"40300170\",\"count\":1")["bag_data"].AsObject().Single().Key;
+        host.Send("bag", "6", "\"changed_paints\":\"" + key + "_0,0,0_0_1\"");
+        string find = "\"t_user_id\":" + host.userId + ",\"paint_key\":\"" + key + "\"";
+        GameServer.Account acc = GameRun.server.data.AccountOf(finder.userId);
+        int gold = acc.gameMoney;
+
+        System.Text.Json.Nodes.JsonObject found = finder.Send("bag", "7", find + ",\"find_level\":1");
+        Assert.Equal(finder.userId.ToString(), found["bag_data"]["find_user_id"].ToString());
+        Assert.Equal(gold - 100, acc.gameMoney);
+        Assert.Equal("1", host.Send("bag", "7", find + ",\"find_level\":2")["ret_type"].ToString());
+        Assert.Equal("1", finder.Send("bag", "8", find)["ret_type"].ToString());
+
+        // The test's own call: the find's minutes are over.
+        GameRun.server.data.AccountOf(host.userId).bag[key]["find_end_time"] = "2000-01-01 00:00:00";
+        Assert.Equal(150, (int)finder.Send("bag", "8", find)["game_money"]);
+        Assert.Equal(gold + 50, acc.gameMoney);
+        Assert.Equal("1", finder.Send("bag", "8", find)["ret_type"].ToString());
+    }
 }
