@@ -215,13 +215,14 @@ namespace GameServer
 
         /// <summary>
         /// The event of a place landed on, once (repeat: the same answer again): 2 energy a roll,
-        /// then its gold, exp, energy or item; the last place passes the board.
+        /// then its gold, exp, energy or item; the last place passes the board. The end's event
+        /// and the exit go out together, so a board's places stay open until the next board.
         /// </summary>
         private void TravelEvent(JsonObject req, Account me, JsonObject ret)
         {
             int idx = Int(req, "check_index");
             JsonObject e;
-            if (me.travelExit == 1 || !me.travelBoard.TryGetValue(idx, out e) || (me.travelDone.Contains(idx) && Int(req, "repeat") == 0))
+            if (!me.travelBoard.TryGetValue(idx, out e) || (me.travelDone.Contains(idx) && Int(req, "repeat") == 0))
             {
                 Fail(ret, "1");
                 return;

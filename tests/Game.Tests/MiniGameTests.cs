@@ -48,7 +48,7 @@ public class MiniGameTests
         // Story 1 opens a box (10 gold) and finds 20 in it; story 2 plays on to its end (20).
         Assert.True(GameRun.Until(() => Me().miniStories.ContainsKey(story.ToString())));
         Assert.Equal(story == 1 ? "1" : "2_3", Me().miniStories[story.ToString()]);
-        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.Gold == gold + (story == 1 ? 10 : 20)));
+        Assert.True(GameRun.Until(() => Me().gameMoney == gold + (story == 1 ? 10 : 20)));
 
         ui.OnBtnClick(ui.btnOk);
         GameRun.Frames(2);
