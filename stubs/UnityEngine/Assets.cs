@@ -57,7 +57,7 @@ namespace UnityEngine
             {
                 if (systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
                 {
-                    o = Placeholders.Make(LastPart(path), true);
+                    o = Placeholders.Prefab(path);
                 }
                 else if (typeof(Object).IsAssignableFrom(systemTypeInstance) && !systemTypeInstance.IsAbstract && !typeof(Component).IsAssignableFrom(systemTypeInstance) && systemTypeInstance != typeof(TextAsset))
                 {

@@ -145,6 +145,41 @@ namespace UnityEngine
             return go;
         }
 
+        // A missing prefab at the resource path: the components that engine/prefabs lists for it
+        // ("Prefab Component [path below its root]"), else the placeholder that Make gives.
+        internal static GameObject Prefab(string path)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            List<string[]> lines = Data("prefabs").FindAll(w => w[0] == path && w.Length >= 2);
+            if (lines.Count == 0)
+            {
+                return Make(name, true);
+            }
+            GameObject root = new GameObject(name, true);
+            root.placeholder = true;
+            foreach (string[] w in lines)
+            {
+                GameObject go = root;
+                foreach (string part in w.Length > 2 ? w[2].Split('/') : new string[0])
+                {
+                    go = Under(go, part);
+                }
+                Place(go, "Prefab " + path, w[1]);
+            }
+            return root;
+        }
+
+        private static void Place(GameObject go, string owner, string component)
+        {
+            Type t = GameBehaviour(component);
+            if (t == null)
+            {
+                Debug.LogError(owner + ": no component named " + component);
+                return;
+            }
+            EngineLoop.Add(go, t, true);
+        }
+
         // The objects of the scene being loaded, whose parts its other objects' fields point to.
         private static readonly List<GameObject> sceneObjects = new List<GameObject>();
 
@@ -177,13 +212,7 @@ namespace UnityEngine
                         }
                     }
                     sceneObjects.Add(go);
-                    Type t = GameBehaviour(w[1]);
-                    if (t == null)
-                    {
-                        Debug.LogError("Scene " + name + ": no component named " + w[1]);
-                        continue;
-                    }
-                    EngineLoop.Add(go, t, true);
+                    Place(go, "Scene " + name, w[1]);
                 }
             }
             finally
@@ -221,7 +250,8 @@ namespace UnityEngine
 
         // The placeholder part for the field, under the containers that engine/views places it in,
         // or the part that it names as the same ("View.field as part"), with the values that it
-        // sets on the part ("View.part set Component.field value").
+        // sets on the part ("View.part set Component.field value") and the children that it holds
+        // ("View.part holds N Component", for an array's part each entry's).
         private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
         {
             string place = ViewData(f, "place");
@@ -241,6 +271,12 @@ namespace UnityEngine
                 if (member != null)
                 {
                     member.SetValue(child.GetComponent(t), Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+                Type held = w.Length == 4 && w[1] == "holds" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name)
+                    ? FindType(w[3], typeof(Component)) : null;
+                for (int n = 0; held != null && n < int.Parse(w[2]); n++)
+                {
+                    Under(child, w[3] + "[" + n + "]").GetComponent(held);
                 }
             }
             return child;
@@ -347,21 +383,25 @@ namespace UnityEngine
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
                     {
                         // As the engine loads a prefab: its lists and texts are empty, never null.
+                        bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
                         if (f.GetValue(c) == null)
                         {
                             if (ft.IsArray && ft.GetArrayRank() == 1)
                             {
                                 f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                             }
-                            else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                            else if (list)
                             {
                                 f.SetValue(c, Activator.CreateInstance(ft));
-                                FillList(c, f);
                             }
                             else if (ft == typeof(string))
                             {
                                 f.SetValue(c, "");
                             }
+                        }
+                        if (list && ((IList)f.GetValue(c)).Count == 0)
+                        {
+                            FillList(c, f);
                         }
                         continue;
                     }

@@ -99,7 +99,7 @@ public class BeautyTests
 
             // The player's pet signs up for 20 bones and gets the next number.
             int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
-            BeautyPetWrapItem row = Contests.Rows<BeautyPetWrapItem>(BeautyUI.i.petWrapContent, 1)[0];
+            BeautyPetWrapItem row = ShopTests.Cells<BeautyPetWrapItem>(BeautyUI.i.petWrapContent)[0];
             BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRegister);
             Assert.True(BeautyUI.i.applyPanel.activeSelf);
             Assert.Equal(pet.m_NickName, row.lblPetName.text);

@@ -69,18 +69,6 @@ public static class Contests
         return notice.labText.text == text || ((List<NoticeUI.NoticeParam>)queue.GetValue(notice)).Any(p => p.desc == text);
     }
 
-    // Rows under a wrap list, as its missing prefab had them.
-    public static T[] Rows<T>(Com.Zalsafen.Common.UI.YxUIWrapContent wrap, int count) where T : Com.Zalsafen.Common.UI.YxWrapItemAttr
-    {
-        for (int n = wrap.mChildren.Count; n < count; n++)
-        {
-            GameObject row = (GameObject)Object.Instantiate(Resources.Load(typeof(T).Name));
-            row.transform.parent = wrap.transform;
-            wrap.mChildren.Add(row.GetComponent<T>());
-        }
-        return wrap.mChildren.Cast<T>().ToArray();
-    }
-
     // The game loads the player's own data again, as at sign-in, and shows the home.
     public static void Reload()
     {

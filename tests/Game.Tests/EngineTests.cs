@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Com.Zalsafen.Common.Plat;
+using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
@@ -90,7 +92,8 @@ public class EngineTests
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
     }
 
-    // TaskUI's four tabs, one for each task type that it names; a tab hands its value to the list.
+    // TaskUI's four tabs, one for each task type that it names, each showing it on its label; a tab
+    // hands its value to the list.
     [Fact]
     public void TaskUIOpensOnItsFourTabs()
     {
@@ -101,6 +104,8 @@ public class EngineTests
         GameRun.Frames(2);
         TaskUI ui = UIParent.GetUI<TaskUI>();
         Assert.True(ui.normalTaskPanel.activeSelf);
+        Assert.Equal(new[] { LocalLang.TASK_MAIN, LocalLang.TASK_BRANCH, LocalLang.TASK_DAILY, LocalLang.TASK_SPECIAL },
+            System.Linq.Enumerable.Select(ui.tabs, t => Com.Zalsafen.Game.Tool.GameTool.GetBtnLabel(t).text));
 
         ui.FreshItemList(new Com.Zalsafen.Game.UI.TabParam(ui.tabs[2], null));
         Assert.True(ui.dailyTaskPanel.activeSelf);
@@ -109,6 +114,48 @@ public class EngineTests
         ui.SendMessage("OnClickClose");
         GameRun.Frames(2);
         Assert.Null(UIParent.GetUI<TaskUI>());
+    }
+
+    // A paint's find coin tapped: FindPaintUI shows a row for each find level of the paint.
+    [Fact]
+    public void FindPaintUIShowsARowForEachFindLevel()
+    {
+        GameRun.Player();
+        if (BagMgr.i.GetDataByItemId("40300170") == null)
+        {
+            ShopTests.BuyGoods("40300170", 1);
+        }
+        int at = GameRun.Log.Length;
+        FindCoinCtrl coin = new GameObject("find_coin").AddComponent<FindCoinCtrl>();
+        coin.SetData(BagMgr.i.GetDataByItemId("40300170").key);
+        coin.CallOnTap();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<FindPaintUI>() != null));
+        FindPaintUI ui = UIParent.GetUI<FindPaintUI>();
+        Transform grid = ShopTests.Part<UIGrid>(ui, "attrGrid").transform;
+        Assert.Equal(new[] { LocalLang.FIND_LEVEL(1), LocalLang.FIND_LEVEL(2) },
+            new[] { 0, 1 }.Select(n => ShopTests.Part<UILabel>(grid.GetChild(n).GetComponent<FindAttr>(), "findLevel").text));
+        Assert.DoesNotContain("Exception", GameRun.Log.Substring(at));
+        ui.OnClickClose();
+        UnityEngine.Object.Destroy(coin.gameObject);
+        GameRun.Frames(2);
+        Assert.Null(UIParent.GetUI<FindPaintUI>());
+    }
+
+    // The park's grand show sets off six fireworks of both kinds, each with its sound.
+    [Fact]
+    public void TheParksFireworksGoOff()
+    {
+        GameRun.Player();
+        StateManager.GetInstance().SetState(StateManager.SceneState.Park);
+        Assert.True(GameRun.Until(() => Application.loadedLevelName == "Park" && FireworksMgr.i != null));
+        int at = GameRun.Log.Length;
+        FireworksMgr.i.PlayCallBackFireWork(4, Vector3.zero);
+        Assert.True(GameRun.Until(() => FireworksMgr.i.tfParent.childCount == 6));
+        GameRun.Frames(90);
+        Assert.DoesNotContain("Exception", GameRun.Log.Substring(at));
+
+        House.OpenScene();
+        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
     }
 
     // BagUI's panel tween is the first of its tweens: closing plays them back, and the panel's

@@ -32,7 +32,7 @@ public class LeaderboardTests
         PlayerSteps.SetLevel(59);
         Contests.ToStreet();
         PhbUI ui = Open();
-        PhbItem[] rows = Contests.Rows<PhbItem>(ui.wrapContent, 2);
+        PhbItem[] rows = ShopTests.Cells<PhbItem>(ui.wrapContent);
 
         // The level board: Ivy first, the player next; the player's rank under the list.
         int mark = GameRun.Log.Length;
@@ -75,7 +75,6 @@ public class LeaderboardTests
         // Opened again the same day, the board that the day brought is shown without asking.
         ui.OnClose();
         ui = Open();
-        Contests.Rows<PhbItem>(ui.wrapContent, 2);
         mark = GameRun.Log.Length;
         Social.Tab(ui.btnTabs[0], "1", ui, "FreshTab");
         Assert.Equal("Ivy", Board(ui)[0].nickName);

@@ -12,19 +12,6 @@ using Xunit;
 // refuses it, no money comes, and the player reads the failure text.
 public class PayTests
 {
-    // The rows that the shop's prefab holds under a wrap, which the engine stand-in's placeholder
-    // lacks; the wrap binds them as it binds the rows it collects in Awake.
-    private static void PrefabRows<T>(string wrapField, int count) where T : YxWrapItemAttr
-    {
-        YxUIWrapContent wrap = Wrap(wrapField);
-        for (int n = 0; n < count; n++)
-        {
-            GameObject row = (GameObject)Object.Instantiate(Resources.Load(typeof(T).Name));
-            row.transform.parent = wrap.transform;
-            wrap.mChildren.Add(row.GetComponent<T>());
-        }
-    }
-
     private static YxUIWrapContent Wrap(string field)
     {
         return (YxUIWrapContent)typeof(ShopUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ShopUI.i);
@@ -41,9 +28,6 @@ public class PayTests
         GameRun.Player();
         MainUI.i.userUI.OnClickAddBone();
         Assert.NotNull(ShopUI.i);
-        PrefabRows<ShopUIWrapTypeAttr>("typeWrap", 6);
-        PrefabRows<ShopUIWrapSubAttr>("subWrap", 3);
-        PrefabRows<ShopUIWrapItemAttr>("itemWrap", 2);
         Assert.True(GameRun.Until(() => ShopUI.CurSelectTypeIndex == 4));
         ShopUIWrapItemAttr row = (ShopUIWrapItemAttr)Wrap("itemWrap").mChildren[0];
         Assert.Equal(new[] { "70100130", "70100131" }, new[] { row.mData.mShopItems[0].sId, row.mData.mShopItems[1].sId });

@@ -12,20 +12,10 @@ using Xunit;
 // gold and bones; BagUI lists what was bought, uses a food, refuses a training food and sells.
 public class ShopTests
 {
-    // The cells that a list's missing prefab holds: count parts of T on placeholder children of
-    // parent, taken into the wrap's pool as its Awake takes the prefab's children. A part two levels
-    // under the cell (a shop tile's icon) is past the depth to which the engine stand-in fills a
-    // placeholder under the Global scene, so such cells hang higher than the wrap.
-    public static T[] Cells<T>(YxUIWrapContent wrap, Transform parent, int count) where T : YxWrapItemAttr
+    // The cells of a list, as its wrap took them from the prefab's children in its Awake.
+    public static T[] Cells<T>(YxUIWrapContent wrap) where T : YxWrapItemAttr
     {
-        // A view kept open and shut again holds the cells it was given.
-        System.Collections.Generic.List<T> cells = wrap.mChildren.OfType<T>().ToList();
-        for (int n = cells.Count; n < count; n++)
-        {
-            cells.Add(parent.FindChild(typeof(T).Name + n).GetComponent<T>());
-            wrap.mChildren.Add(cells[n]);
-        }
-        return cells.ToArray();
+        return wrap.mChildren.Cast<T>().ToArray();
     }
 
     public static TipUI Tip()
@@ -129,7 +119,7 @@ public class ShopTests
 
     public static ShopUIWrapItemAttr[] ShopRows()
     {
-        return Cells<ShopUIWrapItemAttr>(Part<YxUIWrapContent>(ShopUI.i, "itemWrap"), ShopUI.i.transform, 3);
+        return Cells<ShopUIWrapItemAttr>(Part<YxUIWrapContent>(ShopUI.i, "itemWrap"));
     }
 
     // Goods bought through the shop, for a test that needs them in the bag.
@@ -153,8 +143,8 @@ public class ShopTests
     {
         GameRun.Player();
         OpenShop();
-        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"), Part<YxUIWrapContent>(ShopUI.i, "typeWrap").transform, 6);
-        ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"), Part<YxUIWrapContent>(ShopUI.i, "subWrap").transform, 2);
+        ShopUIWrapTypeAttr[] types = Cells<ShopUIWrapTypeAttr>(Part<YxUIWrapContent>(ShopUI.i, "typeWrap"));
+        ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"));
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
         // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
@@ -198,7 +188,7 @@ public class ShopTests
         GameRun.Player();
         BuyGoods("20400040", 2, "20200040", 1, "20301001", 1);
         BagUI bag = OpenBag();
-        BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent, bag.gGoodsItemsParent, 16);
+        BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent);
         BagUI.FreshBagUI();
         int held = BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count;
         Assert.True(held >= 3);

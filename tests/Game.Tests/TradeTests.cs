@@ -34,9 +34,10 @@ public class TradeTests
 
         MainUI.i.OnClickMarket();
         Assert.True(GameRun.Until(() => MarketUI.i != null));
-        TradeUI trade = MarketUI.i.GetComponent<TradeUI>();
-        TradeWrapItem[] rows = ShopTests.Cells<TradeWrapItem>(trade.wrapContent, trade.transform, 4);
-        MyTradeWrapItem[] mine = ShopTests.Cells<MyTradeWrapItem>(trade.myWrapContent, trade.transform, 3);
+        TradeUI trade = TradeUI.i;
+        Assert.Same(MarketUI.i.gameObject, trade.gameObject);
+        TradeWrapItem[] rows = ShopTests.Cells<TradeWrapItem>(trade.wrapContent);
+        MyTradeWrapItem[] mine = ShopTests.Cells<MyTradeWrapItem>(trade.myWrapContent);
         Assert.True(GameRun.Until(() => rows.Count(r => r.gameObject.activeSelf && (r.price.text == "30" || r.price.text == "5000")) == 2));
 
         // Too dear: the confirm, then a notice and no request.
@@ -61,7 +62,7 @@ public class TradeTests
         // Put on sale from the bag (the day's first listing, its fee in gold): another player sees it.
         trade.OnBtnClick(trade.btnAddItem);
         Assert.True(GameRun.Until(() => BagUI.IsOpen));
-        BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent, BagUI.i.gGoodsItemsParent, 10);
+        BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent);
         BagUI.FreshBagUI();
         cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
         trade.priceInput.value = "7";

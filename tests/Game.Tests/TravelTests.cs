@@ -158,17 +158,14 @@ public class TravelTests
         Assert.True(GameRun.Until(() => TravelMapScene.i == null && TravelUI.i != null && Me().travelExit == 1));
         GameRun.Frames(5);
 
-        // The medal of Green Land from its leaf and stamp, on the row that the map list binds to
-        // it (the row's prefab is missing, so it is its placeholder).
-        TravelCombineUIWrapItemAttr medal = ((GameObject)Object.Instantiate(Resources.Load("Prefab/UI/TravelCombineUIWrapItemAttr"))).GetComponent<TravelCombineUIWrapItemAttr>();
-        medal.SetData(TravelMgr.i.GetTravelCombineWrapDataDict(1, 1).Single(), 0);
+        // The medal of Green Land from its leaf and stamp, on the row that the map list binds to it.
+        TravelCombineUIWrapItemAttr medal = ShopTests.Cells<TravelCombineUIWrapItemAttr>(TravelUI.i.m_CombinesContent)[0];
         medal.OnClickItem();
         PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301076") == medals + 1));
         Assert.Equal(leaves, BagMgr.i.GetItemNumByItemId("20301072"));
         Assert.Equal(stamps, BagMgr.i.GetItemNumByItemId("20301073"));
         Assert.Equal(leaves, Me().bag.Values.Where(b => GameServer.GameData.Str(b, "item_id") == "20301072").Sum(b => GameServer.GameData.Int(b, "num")));
-        Object.Destroy(medal.gameObject);
         Home(level);
     }
 
