@@ -169,6 +169,7 @@ namespace UnityEngine
             return root;
         }
 
+        // The game's component of that name on go, its fields filled as the prefab or scene had them.
         private static void Place(GameObject go, string owner, string component)
         {
             Type t = GameBehaviour(component);
@@ -399,6 +400,7 @@ namespace UnityEngine
                                 f.SetValue(c, "");
                             }
                         }
+                        // The prefab's list, even where the code's initializer made it empty.
                         if (list && ((IList)f.GetValue(c)).Count == 0)
                         {
                             FillList(c, f);
