@@ -126,9 +126,9 @@ public class GiftReceiveDialog : YxBaseUI
     }
 
     /// <summary>
-    /// All buttons are hidden first, so only the set for the current state stays visible. Wedding
-    /// states get agree/refuse, invitation states get send-gift, every other state gets thank-back
-    /// and send-back.
+    /// All buttons are hidden first, so only the set for the current state stays visible. The asks
+    /// (InterLogic.SendAgree's 101 and 110) get agree/refuse, an accepted ask gets send-gift, every
+    /// other state gets thank-back and send-back.
     /// </summary>
     private void ChekBtns()
     {
@@ -136,12 +136,11 @@ public class GiftReceiveDialog : YxBaseUI
         DebugTool.Log("-----------------------------------------------------------------------" + "ChekBtns giftData.state: " + giftData.state);
         switch (giftData.state)
         {
-            case GiftState.WEDDING_LOVER_IDIO:
+            case GiftState.FROM_INTER_TO_INVITE:
             case GiftState.WEDDING_LOVER_SEND:
                 GameTool.SetActive(btnAgree, true);
                 GameTool.SetActive(btnRefuse, true);
                 break;
-            case GiftState.FROM_INTER_TO_INVITE:
             case GiftState.FROM_INTER_TO_ACCEPT:
                 GameTool.SetActive(btnSendGift, true);
                 break;
@@ -223,7 +222,7 @@ public class GiftReceiveDialog : YxBaseUI
         string msg = string.Empty;
         // The refuse message reads paramArr[2] and paramArr[3], so wedding gifts must carry at
         // least four params. For any other state msg stays empty.
-        if (giftData.state == GiftState.WEDDING_LOVER_IDIO)
+        if (giftData.state == GiftState.FROM_INTER_TO_INVITE)
         {
             msg = string.Format(LocalLang.REFUSE_LA, giftData.userData.m_NickName, giftData.paramArr[2], giftData.paramArr[3]);
         }

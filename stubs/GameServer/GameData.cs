@@ -259,6 +259,7 @@ namespace GameServer
                 if (msg == "ping_pong")
                 {
                     GiftsOnPing(req, me, ret);
+                    InterOnPing(me, ret);
                 }
             }
             return ret;

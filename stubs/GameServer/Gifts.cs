@@ -29,6 +29,8 @@ namespace GameServer
             // Whether its item has reached the bag (a thanks has none to give).
             public bool given;
             public string created;
+            // What the gift is about ("pet|pet|name|name" for a love step's gift).
+            public string param;
         }
 
         private readonly List<Gift> gifts = new List<Gift>();
@@ -127,7 +129,7 @@ namespace GameServer
             }
         }
 
-        private void AddGift(int to, int from, string itemId, string content, int state)
+        private Gift AddGift(int to, int from, string itemId, string content, int state)
         {
             Gift g = new Gift();
             g.id = nextGiftId++;
@@ -139,6 +141,7 @@ namespace GameServer
             g.given = state == GiftThanks;
             g.created = Now();
             gifts.Add(g);
+            return g;
         }
 
         /// <summary>
@@ -158,7 +161,7 @@ namespace GameServer
                 r["state"] = g.state;
                 r["item_id"] = g.itemId;
                 r["content"] = g.content;
-                r["param"] = string.Empty;
+                r["param"] = g.param ?? string.Empty;
                 r["gmt_create"] = g.created;
                 list[g.id.ToString(CultureInfo.InvariantCulture)] = r;
                 top = Math.Max(top, g.id);
