@@ -510,6 +510,8 @@ public class InterTests
         Assert.Equal("4", Ret(Bo.Send("inter", "11", Pair(b, c) + ",\"baby\":3")));
         Assert.Equal("0", Ret(Zoe.Send("inter", "11", Pair(c, b) + ",\"baby\":3")));
         Assert.Equal(new[] { 7, 6 }, new[] { BabySeen(Bo, b, c), BabySeen(Zoe, c, b) });
+        // A pill (bones) raises the pair's rate.
+        Assert.Equal(10, Bo.Send("inter", "13", Pair(b, c) + tryFields)["baby_rate"].GetValue<int>());
 
         // A failed try wants a rest before the next (the clock moved by the test's own call).
         Assert.Equal("0", Ret(Bo.Send("inter", "17", Pair(b, c) + tryFields)));
