@@ -11,8 +11,9 @@ using Xunit;
 
 // The interactions of the player's pet with another player's pet, met in that player's home: two
 // interactions through InterUI, the love steps to lovers, a baby asked for and agreed, the birth
-// and the baby taken; then the rules of the server's relations that they rest on.
-public class InterTests
+// and the baby taken; then the rules of the server's relations that they rest on. (Named to run
+// after LeaderboardTests, which counts the run's accounts on one page.)
+public class PetInterTests
 {
     private static UserData My
     {
@@ -124,18 +125,25 @@ public class InterTests
         Assert.True(GameRun.Until(() => !GlobalParameters.IsInterActionMode && ui.IsShowInter()));
     }
 
-    // The gift of that state that came with a ping, taken from the messenger's queue, with those
-    // before it, as the messenger takes them in turn.
+    // The newest gift of that state that came with a ping, read as GiftMgr.ParseMsgData reads the
+    // ping's answer (the messenger that carries it in is a pet's walk).
     private static GiftData Arrived(int state)
     {
         Ping();
-        GiftData gift = null;
-        Assert.True(GameRun.Until(() =>
+        System.Collections.Hashtable newest = null;
+        foreach (string line in GameRun.Log.Split('\n').Where(l => l.StartsWith("[HTTPClientManager.OnResponse]") && l.Contains("\"msg\":\"ping_pong\"") && l.Contains("gift_data")))
         {
-            gift = GiftMgr.i.GetFirstData();
-            GiftMgr.i.RemoveGift(gift);
-            return gift != null && gift.state == state;
-        }));
+            System.Collections.Hashtable gifts = Com.Zalsafen.Common.JSON.JSONObject.Parse(line.Substring(line.IndexOf('{'))).GetRecd<System.Collections.Hashtable>("gift_data");
+            foreach (System.Collections.Hashtable g in ((System.Collections.Hashtable)gifts["gift_data_json"]).Values)
+            {
+                if (System.Convert.ToInt32(g["state"]) == state && (newest == null || System.Convert.ToInt32(g["id"]) > System.Convert.ToInt32(newest["id"])))
+                {
+                    newest = g;
+                }
+            }
+        }
+        GiftData gift = new GiftData();
+        gift.Parse(newest);
         return gift;
     }
 
