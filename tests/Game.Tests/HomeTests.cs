@@ -33,13 +33,13 @@ internal static class Home
     public static JsonObject ServerPet()
     {
         JsonObject pets = (JsonObject)GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["pets_data"];
-        return (JsonObject)pets[Pet.mPetData.m_PetId.ToString()];
+        return (JsonObject)pets[UserMgr.i.MyUserData.m_MainPetData.m_PetId.ToString()];
     }
 
     // The pet's care value set on the server, as the game then reads the pet.
     public static void Care(string key, int value)
     {
-        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, Pet.mPetData.m_PetId, key, value);
+        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, UserMgr.i.MyUserData.m_MainPetData.m_PetId, key, value);
         PetDataMgr.i.ParsePetData(Com.Zalsafen.Common.Tool.CommonUtils.GetVal<System.Collections.Hashtable>(new System.Collections.Hashtable { { "pet", ServerPet().ToJsonString() } }, "pet"), true);
     }
 
