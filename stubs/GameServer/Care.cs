@@ -102,6 +102,10 @@ namespace GameServer
                 {
                     JsonObject j = DataJson(Cared(pet));
                     j["care_time"] = Stamp(ParseTime(Str(j, "care_time"), DateTime.Now).AddHours(-hours));
+                    if (Str(j, "sick_sleep_time").Length > 0)
+                    {
+                        j["sick_sleep_time"] = Stamp(ParseTime(Str(j, "sick_sleep_time"), DateTime.Now).AddHours(-hours));
+                    }
                     Cared(pet);
                 }
             }

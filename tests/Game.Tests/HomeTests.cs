@@ -199,4 +199,30 @@ public class HomeTests
         Assert.True(GameRun.Until(() => Home.ServerCare("emotion") == pet.mPetData.m_emotion.mValue));
         Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
     }
+
+    // Each place's AI hands touches to its own handler; a pet left alone may move, loop, jump or
+    // play, and swaps its screen idles (a random act) only while in one.
+    [Fact]
+    public void PlacesHaveTheirHandlersAndRandomBehaviours()
+    {
+        Assert.IsType<RoomPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_ROOM).mPetEventHandler);
+        Assert.IsType<TrainPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_TRAINING).mPetEventHandler);
+        Assert.IsType<BathPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_BATH).mPetEventHandler);
+        Assert.IsType<FurnPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_ON_FURN).mPetEventHandler);
+
+        BaseAI room = AIFactory.i.GetAIByKey(NAIConst.KEY_ROOM);
+        RandomBehavParam idle = new RandomBehavParam { bCanMove = true, bCanJump = true };
+        System.Collections.Generic.HashSet<RandomAIBehavType> seen = new System.Collections.Generic.HashSet<RandomAIBehavType>();
+        for (int n = 0; n < 200; n++)
+        {
+            seen.Add(room.GetRandomAIBehavType(idle));
+        }
+        Assert.Equal(new[] { RandomAIBehavType.Loop, RandomAIBehavType.RandomMove, RandomAIBehavType.Jump }.OrderBy(t => t), seen.OrderBy(t => t));
+        idle.bCanRand = true;
+        for (int n = 0; n < 200; n++)
+        {
+            seen.Add(room.GetRandomAIBehavType(idle));
+        }
+        Assert.Contains(RandomAIBehavType.RandomAct, seen);
+    }
 }

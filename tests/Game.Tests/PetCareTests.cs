@@ -1,5 +1,7 @@
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
@@ -105,5 +107,55 @@ public class PetCareTests
         Assert.Equal(pet.mPetData.m_clean.mMax, Home.ServerCare("clean"));
         BatheUI.i.CloseUI();
         GameRun.Frames(10);
+    }
+
+    // Droppings: the pet relieves itself (shit cmd 3 keeps it in the house, and the pet's day);
+    // dragged onto the menu it is cleaned away (shit cmd 2); cleaning it twice is refused.
+    [Fact]
+    public void DroppingMadeAndCleanedOnce()
+    {
+        Home.AtHome();
+        NNPetAI pet = Home.Pet;
+        int mark = GameRun.Log.Length;
+        NAIUtils.SetState(pet, "humer", "zl_ladabian");
+        Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
+        Assert.True(pet.mPetData.IsShitToday);
+        ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
+        JsonObject house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
+        Assert.Single(house["shit_data"]["shit_data_json"].AsObject());
+
+        // Dropped on the menu button: cleaned away.
+        ShitMgr.i.RemoveShit(UserMgr.i.curVisitUserId, int.Parse(shit.name));
+        shit.CallGC();
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "shit", "2") == 1 && House.i.shitTier.childCount == 0));
+        house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
+        Assert.Empty(house["shit_data"]["shit_data_json"].AsObject());
+
+        // Cleaned again (a second client still showing it): the server says it is gone already.
+        GameBridge.logicMgr.GetLogic<ShitLogic>().BackShit(UserMgr.i.MyUserId, int.Parse(shit.name), null);
+        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Home.CloseTip();
+    }
+
+    // Sickness: a pet whose health fell under 30 is sick and lies down sick; a meal cures it, on the
+    // server too.
+    [Fact]
+    public void SickPetLiesDownAndAMealCuresIt()
+    {
+        Home.AtHome();
+        NNPetAI pet = Home.Pet;
+        Home.Care("health", 20);
+        Assert.True(pet.mPetData.m_IsSick);
+        Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayBehavior.name == "sick", 30 * 60));
+
+        BagItem meal = Home.Buy("20400101");
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, "head", PetLocEnum.Head) });
+        Home.ClickCell(meal);
+        Assert.True(GameRun.Until(() => !pet.mPetData.m_IsSick && Home.ServerCare("health") == 100));
+        Assert.Equal(100, pet.mPetData.m_health.mValue);
+        Home.CloseBag();
     }
 }

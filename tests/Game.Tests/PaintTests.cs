@@ -1,0 +1,50 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Manager;
+using UnityEngine;
+using Xunit;
+
+// Painting the house from the menu's furniture bag: a sofa is placed, moved into place and committed
+// in PaintUI, and closing the bag saves it (bag cmd 6), which the server keeps with its place; a
+// yard gnome is refused in the lobby.
+public class PaintTests
+{
+    [Fact]
+    public void SofaPlacedCommittedAndSaved()
+    {
+        Home.AtHome();
+        BagItem sofa = BagMgr.i.GetDataByItemId("40b00101") ?? Home.Buy("40b00101");
+        BagItem gnome = BagMgr.i.GetDataByItemId("40300102") ?? Home.Buy("40300102");
+        int mark = GameRun.Log.Length;
+
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickPaint();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+
+        // The gnome belongs to the yard: refused here, left in the bag.
+        Home.ClickCell(gnome);
+        GameRun.Frames(5);
+        Assert.Equal(Location.None, gnome.location);
+        Assert.Null(UIParent.GetUI<PaintUI>());
+
+        Home.ClickCell(sofa);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
+        GameRun.Frames(5);
+        UIParent.GetUI<PaintUI>().SendMessage("OnClickCommit");
+        GameRun.Frames(5);
+        Assert.Equal(Location.Lobby, sofa.location);
+        Assert.Null(UIParent.GetUI<PaintUI>());
+
+        BagUI.i.OnClickClose(null);
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "6") == 1));
+        Assert.True(GameRun.Until(() => ServerItem(sofa.key)?["location"]?.ToString() == ((int)Location.Lobby).ToString()));
+        Assert.Equal("0", ServerItem(gnome.key)?["location"]?.ToString() ?? "0");
+        MenuUI.i.MenuClose();
+        GameRun.Frames(10);
+    }
+
+    private static JsonNode ServerItem(string key)
+    {
+        return GameRun.Send("{\"msg\":\"bag\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")?["bag_data"]?["bag_data_json"]?[key];
+    }
+}
