@@ -184,8 +184,8 @@ namespace GameServer
             me.travelScored = false;
             for (int idx = 0; idx < places; idx++)
             {
-                // The end pays gold; the others are dealt from the event kinds.
-                int type = idx == places - 1 ? 14 : TravelEvents[random.Next(TravelEvents.Length)];
+                // The end pays gold; the others take the event kinds in turn.
+                int type = idx == places - 1 ? 14 : TravelEvents[idx % TravelEvents.Length];
                 JsonObject e = new JsonObject();
                 e["check_index"] = idx;
                 e["type"] = type;
@@ -215,13 +215,14 @@ namespace GameServer
 
         /// <summary>
         /// The event of a place landed on, once (repeat: the same answer again): 2 energy a roll,
-        /// then its gold, exp, energy or item; the last place passes the board.
+        /// then its gold, exp, energy or item; the last place passes the board. The end's event
+        /// and the exit go out together, so a board's places stay open until the next board.
         /// </summary>
         private void TravelEvent(JsonObject req, Account me, JsonObject ret)
         {
             int idx = Int(req, "check_index");
             JsonObject e;
-            if (me.travelExit == 1 || !me.travelBoard.TryGetValue(idx, out e) || (me.travelDone.Contains(idx) && Int(req, "repeat") == 0))
+            if (!me.travelBoard.TryGetValue(idx, out e) || (me.travelDone.Contains(idx) && Int(req, "repeat") == 0))
             {
                 Fail(ret, "1");
                 return;
@@ -289,22 +290,17 @@ namespace GameServer
                 Fail(ret, "1");
                 return;
             }
-            JsonObject bag = new JsonObject();
             foreach (string[] p in parts)
             {
                 KeyValuePair<string, JsonObject> entry = me.bag.First(b => Str(b.Value, "item_id") == p[0]);
                 entry.Value["num"] = Int(entry.Value, "num") - int.Parse(p[1], CultureInfo.InvariantCulture);
-                bag[entry.Key] = entry.Value.DeepClone();
                 if (Int(entry.Value, "num") <= 0)
                 {
                     me.bag.Remove(entry.Key);
                 }
             }
-            foreach (KeyValuePair<string, JsonNode> kv in TravelGive(me, row.Attributes["finalprop_id"].Value, Math.Max(1, AttrInt(row, "num"))))
-            {
-                bag[kv.Key] = kv.Value.DeepClone();
-            }
-            ret["bag_data"] = bag;
+            // The final item only: the client takes the parts off itself.
+            ret["bag_data"] = TravelGive(me, row.Attributes["finalprop_id"].Value, Math.Max(1, AttrInt(row, "num")));
         }
 
         /// <summary>
