@@ -33,13 +33,13 @@ internal static class Home
     public static JsonObject ServerPet()
     {
         JsonObject pets = (JsonObject)GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + "}")["pets_data"];
-        return (JsonObject)pets[Pet.mPetData.m_PetId.ToString()];
+        return (JsonObject)pets[UserMgr.i.MyUserData.m_MainPetData.m_PetId.ToString()];
     }
 
     // The pet's care value set on the server, as the game then reads the pet.
     public static void Care(string key, int value)
     {
-        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, Pet.mPetData.m_PetId, key, value);
+        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, UserMgr.i.MyUserData.m_MainPetData.m_PetId, key, value);
         PetDataMgr.i.ParsePetData(Com.Zalsafen.Common.Tool.CommonUtils.GetVal<System.Collections.Hashtable>(new System.Collections.Hashtable { { "pet", ServerPet().ToJsonString() } }, "pet"), true);
     }
 
@@ -198,5 +198,31 @@ public class HomeTests
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "18") == 1));
         Assert.True(GameRun.Until(() => Home.ServerCare("emotion") == pet.mPetData.m_emotion.mValue));
         Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
+    }
+
+    // Each place's AI hands touches to its own handler; a pet left alone may move, loop, jump or
+    // play, and swaps its screen idles (a random act) only while in one.
+    [Fact]
+    public void PlacesHaveTheirHandlersAndRandomBehaviours()
+    {
+        Assert.IsType<RoomPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_ROOM).mPetEventHandler);
+        Assert.IsType<TrainPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_TRAINING).mPetEventHandler);
+        Assert.IsType<BathPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_BATH).mPetEventHandler);
+        Assert.IsType<FurnPetEventHandler>(AIFactory.i.GetAIByKey(NAIConst.KEY_ON_FURN).mPetEventHandler);
+
+        BaseAI room = AIFactory.i.GetAIByKey(NAIConst.KEY_ROOM);
+        RandomBehavParam idle = new RandomBehavParam { bCanMove = true, bCanJump = true };
+        System.Collections.Generic.HashSet<RandomAIBehavType> seen = new System.Collections.Generic.HashSet<RandomAIBehavType>();
+        for (int n = 0; n < 200; n++)
+        {
+            seen.Add(room.GetRandomAIBehavType(idle));
+        }
+        Assert.Equal(new[] { RandomAIBehavType.Loop, RandomAIBehavType.RandomMove, RandomAIBehavType.Jump }.OrderBy(t => t), seen.OrderBy(t => t));
+        idle.bCanRand = true;
+        for (int n = 0; n < 200; n++)
+        {
+            seen.Add(room.GetRandomAIBehavType(idle));
+        }
+        Assert.Contains(RandomAIBehavType.RandomAct, seen);
     }
 }
