@@ -146,11 +146,13 @@ namespace UnityEngine
         }
 
         // A missing prefab at the resource path: the components that engine/prefabs lists for it
-        // ("Prefab Component [path below its root]"), else the placeholder that Make gives.
+        // or for its folder ("Prefab Component [path below its root] [field=value...]"), else the
+        // placeholder that Make gives.
         internal static GameObject Prefab(string path)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            List<string[]> lines = Data("prefabs").FindAll(w => w[0] == path && w.Length >= 2);
+            string folder = path.Substring(0, path.Length - name.Length);
+            List<string[]> lines = Data("prefabs").FindAll(w => (w[0] == path || w[0] == folder) && w.Length >= 2);
             if (lines.Count == 0)
             {
                 return Make(name, true);
@@ -160,13 +162,42 @@ namespace UnityEngine
             foreach (string[] w in lines)
             {
                 GameObject go = root;
-                foreach (string part in w.Length > 2 ? w[2].Split('/') : new string[0])
+                int at = w.Length > 2 && w[2].IndexOf('=') < 0 ? 3 : 2;
+                foreach (string part in at == 3 ? w[2].Split('/') : new string[0])
                 {
                     go = Under(go, part);
                 }
-                Place(go, "Prefab " + path, w[1]);
+                Type t = GameBehaviour(w[1]);
+                if (t == null)
+                {
+                    Debug.LogError("Prefab " + path + ": no component named " + w[1]);
+                    continue;
+                }
+                // The values that the prefab gave its fields, before the empty ones are filled.
+                Component c = EngineLoop.Add(go, t, false);
+                for (; at < w.Length; at++)
+                {
+                    Given(c, root, w[at]);
+                }
+                Fill(c);
             }
             return root;
+        }
+
+        // A value that the prefab gave the component's field (field=value): for a GameObject, the
+        // object at that path below the prefab's root ("." the root), else the value as read.
+        private static void Given(Component c, GameObject root, string value)
+        {
+            int eq = value.IndexOf('=');
+            FieldInfo f = c.GetType().GetField(value.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            string v = value.Substring(eq + 1);
+            GameObject go = root;
+            foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
+            {
+                go = part == "." ? go : Under(go, part);
+            }
+            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
+                : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         // The game's component of that name on go, its fields filled as the prefab or scene had them.

@@ -78,17 +78,13 @@ internal static class Home
         }
     }
 
-    // A bag cell clicked: the handler that BagUI's cells call, with the cell's selection and
-    // "used" marks that its prefab has.
+    // A bag cell clicked: the open bag's own row that shows the item, through the handler that
+    // the row's button calls.
     public static void ClickCell(BagItem item)
     {
-        GameObject cell = new GameObject("cell");
-        BagItemAttr attr = cell.AddComponent<BagItemAttr>();
-        attr.mData = item;
-        System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-        typeof(BagItemAttr).GetField("selectedbg", flags).SetValue(attr, new GameObject("selectedbg").AddComponent<UISprite>());
-        typeof(BagItemAttr).GetField("tfUsed", flags).SetValue(attr, new GameObject("tfUsed").transform);
-        BagUI.i.OnClickGoodsItem(cell);
+        BagItemAttr row = null;
+        Assert.True(GameRun.Until(() => (row = BagUI.i.wrapContent.mChildren.Cast<BagItemAttr>().FirstOrDefault(c => c.gameObject.activeSelf && c.mData == item)) != null));
+        row.OnClickItem();
     }
 
     public static void CloseBag()
@@ -124,14 +120,10 @@ internal static class Home
         }
     }
 
-    // The pet's body part under a collider as the pet's prefab has it: a PetFG naming the pet.
-    public static GameObject Part(NNPetAI pet, string name, PetLocEnum loc)
+    // The pet's body part as the pet's prefab has it: the collider whose PetFG names the part.
+    public static GameObject Part(NNPetAI pet, PetLocEnum loc)
     {
-        GameObject part = pet.transform.Find(name).gameObject;
-        PetFG fg = part.GetComponent<PetFG>() ?? part.AddComponent<PetFG>();
-        fg.mTargetGo = pet.gameObject;
-        fg.mLoc = loc;
-        return part;
+        return pet.GetComponentsInChildren<PetFG>().Single(fg => fg.mLoc == loc && fg.mTargetGo == pet.gameObject).gameObject;
     }
 
     // One finger's drag on the object, as FingerGestures reports it.
@@ -170,7 +162,7 @@ public class HomeTests
         Assert.NotEqual(from, pet.transform.localPosition);
 
         // A tap on the head: the room's handler plays a reaction, then the pet goes back to its AI.
-        GameObject head = Home.Part(pet, "head", PetLocEnum.Head);
+        GameObject head = Home.Part(pet, PetLocEnum.Head);
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = head });
         Assert.Equal("humer_opt", pet.curPetAIParam.curPlayState.name);
         // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws; lying
@@ -180,7 +172,7 @@ public class HomeTests
 
         // A stroke up from a leg while the pet stands is no gesture: nothing happens.
         int mark = GameRun.Log.Length;
-        GameObject leg = Home.Part(pet, "legL", PetLocEnum.LegL);
+        GameObject leg = Home.Part(pet, PetLocEnum.LegL);
         DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
         drag.Raise(Home.Drag(leg, ContinuousGesturePhase.Started, new Vector2(0, 80)));
         Assert.NotEqual("touch", pet.curPetAIParam.curPlayBehavior.name);
@@ -189,7 +181,7 @@ public class HomeTests
         // A stroke down the back: the pet sits and is touched; its mood rises each second and, let
         // go, the server keeps it.
         int mood = pet.mPetData.m_emotion.mValue;
-        GameObject back = Home.Part(pet, "back", PetLocEnum.Back);
+        GameObject back = Home.Part(pet, PetLocEnum.Back);
         drag.Raise(Home.Drag(back, ContinuousGesturePhase.Started, new Vector2(0, -80)));
         Assert.Equal("touch", pet.curPetAIParam.curPlayBehavior.name);
         GameRun.Frames(30 * 3);

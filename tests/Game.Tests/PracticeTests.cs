@@ -21,7 +21,7 @@ public class PracticeTests
         Random.seed = 14;
         NNPetAI pet = Home.Pet;
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, "head", PetLocEnum.Head) });
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
         MainUI.i.petsUI.SendMessage("OnClickTrain");
         Assert.True(GameRun.Until(() => PracticeUI.i != null));
         GameRun.Frames(3);

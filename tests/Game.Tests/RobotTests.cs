@@ -10,19 +10,13 @@ using Xunit;
 // fills the pets' care.
 public class RobotTests
 {
-    // The battery picked in the bag that the battery slot opens, as the bag's cell for it is clicked:
-    // a cell of the bag's list, as the missing prefab has it.
+    // The battery picked in the bag that the battery slot opens, as the bag's row for it is clicked.
     private static void PickBattery(BagItem battery)
     {
         RobotUI.i.OnClicknBatterySlot();
         Assert.True(GameRun.Until(() => BagUI.i != null));
-        GameObject cell = BagUI.i.wrapContent.transform.Find("cell").gameObject;
-        BagWrapItemData data = new BagWrapItemData();
-        data.item = battery;
-        cell.GetComponent<BagItemAttr>().SetData(data, 0);
-        BagUI.i.OnClickGoodsItem(cell);
+        Home.ClickCell(battery);
         GameRun.Frames(2);
-        UnityEngine.Object.Destroy(cell);
         Assert.Equal(battery.sId, RobotUI.i.batteryId);
     }
 

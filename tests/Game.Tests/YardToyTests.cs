@@ -11,12 +11,7 @@ public class YardToyTests
 {
     private static PaintItemSrc Place(BagItem toy)
     {
-        GameObject cell = BagUI.i.wrapContent.transform.Find("cell").gameObject;
-        BagWrapItemData data = new BagWrapItemData();
-        data.item = toy;
-        cell.GetComponent<BagItemAttr>().SetData(data, 0);
-        BagUI.i.OnClickGoodsItem(cell);
-        Object.Destroy(cell);
+        Home.ClickCell(toy);
         Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
         PlayerSteps.Click(UIParent.GetUI<PaintUI>(), "OnClickCommit");
         Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() == null));
