@@ -6,6 +6,7 @@ using UnityEngine;
 /// <summary>
 /// A callback that is either a delegate or a method named on a target behaviour.
 /// </summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();

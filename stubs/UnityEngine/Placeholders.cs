@@ -280,12 +280,14 @@ namespace UnityEngine
             return Child(parent, name);
         }
 
-        // The placeholder part for the field, under the containers that engine/views places it in,
-        // or the part that it names as the same ("View.field as part"), with the values that it
-        // sets on the part ("View.part set Component.field value") and the children that it holds
-        // ("View.part holds N Component", for an array's part each entry's).
-        private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
+        // The placeholder part for the field of c, under the containers that engine/views places it
+        // in, or the part that it names as the same ("View.field as part"), with the values that it
+        // sets on the part ("View.part set Component.field value"; a delegate's value is the method
+        // of c that it calls) and the children that it holds ("View.part holds N Component"); a
+        // line for an array's field holds for each entry.
+        private static GameObject FieldChild(Component c, FieldInfo f, string name)
         {
+            GameObject go = c.gameObject;
             string place = ViewData(f, "place");
             if (place != null)
             {
@@ -297,12 +299,14 @@ namespace UnityEngine
             GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);
             foreach (string[] w in Data("views"))
             {
-                int dot = w.Length == 4 && w[1] == "set" && w[0] == f.DeclaringType.Name + "." + name ? w[2].LastIndexOf('.') : -1;
+                int dot = w.Length == 4 && w[1] == "set" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name) ? w[2].LastIndexOf('.') : -1;
                 Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
                 FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (member != null)
                 {
-                    member.SetValue(child.GetComponent(t), Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    member.SetValue(child.GetComponent(t), member.FieldType.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
+                        ? Activator.CreateInstance(member.FieldType, c, w[3])
+                        : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
                 Type held = w.Length == 4 && w[1] == "holds" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name)
                     ? FindType(w[3], typeof(Component)) : null;
@@ -455,7 +459,7 @@ namespace UnityEngine
                         f.SetValue(c, existing);
                         continue;
                     }
-                    GameObject child = FieldChild(go, f, f.Name);
+                    GameObject child = FieldChild(c, f, f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
@@ -588,7 +592,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
+                GameObject child = FieldChild(c, f, f.Name + "[" + n + "]");
                 arr.SetValue(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete), n);
             }
             f.SetValue(c, arr);
@@ -609,7 +613,7 @@ namespace UnityEngine
             IList list = (IList)f.GetValue(c);
             for (int n = 0; n < int.Parse(size); n++)
             {
-                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
+                GameObject child = FieldChild(c, f, f.Name + "[" + n + "]");
                 list.Add(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
             }
         }
@@ -743,7 +747,9 @@ namespace UnityEngine
             }
         }
 
-        // Arrays and lists get their own copy; references into the copied tree point to the copies.
+        // Arrays, lists and serializable classes of the game or a stand-in get their own copy (such a
+        // class a new one with its serialized fields); references into the copied tree point to the
+        // copies.
         private static object Remap(object value, Dictionary<object, object> map)
         {
             object mapped;
@@ -751,7 +757,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (value is Object && map.TryGetValue(value, out mapped))
+            if (map.TryGetValue(value, out mapped))
             {
                 return mapped;
             }
@@ -772,6 +778,23 @@ namespace UnityEngine
                 foreach (object o in (IList)value)
                 {
                     copy.Add(Remap(o, map));
+                }
+                return copy;
+            }
+            if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && (IsStandIn(vt) || vt.Assembly.GetName().Name == "Game")
+                && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                object copy = Activator.CreateInstance(vt, true);
+                map[value] = copy;
+                for (Type t = vt; t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (Serialized(f))
+                        {
+                            f.SetValue(copy, Remap(f.GetValue(value), map));
+                        }
+                    }
                 }
                 return copy;
             }

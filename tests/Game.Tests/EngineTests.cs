@@ -93,7 +93,7 @@ public class EngineTests
     }
 
     // TaskUI's four tabs, one for each task type that it names, each showing it on its label; a tab
-    // hands its value to the list.
+    // clicked hands its value to the list.
     [Fact]
     public void TaskUIOpensOnItsFourTabs()
     {
@@ -107,7 +107,7 @@ public class EngineTests
         Assert.Equal(new[] { LocalLang.TASK_MAIN, LocalLang.TASK_BRANCH, LocalLang.TASK_DAILY, LocalLang.TASK_SPECIAL },
             System.Linq.Enumerable.Select(ui.tabs, t => Com.Zalsafen.Game.Tool.GameTool.GetBtnLabel(t).text));
 
-        ui.FreshItemList(new Com.Zalsafen.Game.UI.TabParam(ui.tabs[2], null));
+        Social.Tab(ui.tabs[2]);
         Assert.True(ui.dailyTaskPanel.activeSelf);
         Assert.False(ui.normalTaskPanel.activeSelf);
         Assert.DoesNotContain("Exception", GameRun.Log.Substring(at));

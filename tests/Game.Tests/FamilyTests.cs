@@ -41,8 +41,8 @@ public class FamilyTests
         ui.createFamilyUI.OnClickClose();
         Assert.Equal(0, Social.Sent(mark, "family", "3"));
 
-        // A row chosen (FamilyListItem), then the join request with its introduction.
-        ui.OnSelectItem(cats);
+        // The family's row clicked, then the join request with its introduction.
+        ShopTests.Cells<FamilyListItem>(ui.wrapContent).First(r => r.gameObject.activeSelf && r.lbFamilyName.text == "Cats").OnClickItem();
         Assert.Equal("all welcome", ui.lbFamilyDeclaration.text);
         ui.OnclickRequestJoin();
         GameRun.Frames(2);

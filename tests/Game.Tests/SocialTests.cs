@@ -12,8 +12,8 @@ using Com.Zalsafen.Game.UI;
 using UnityEngine;
 using Xunit;
 
-// What the social tests share: texts as the game sends them, the tip, a tab clicked as its prefab
-// wires it, and another player in a park room on the socket.
+// What the social tests share: texts as the game sends them, the tip, a tab clicked, and another
+// player in a park room on the socket.
 internal static class Social
 {
     public static string B64(string s)
@@ -89,12 +89,19 @@ internal static class Social
         return GameRun.Log.Substring(mark).Split('\n').Count(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
     }
 
-    // A tab as its prefab has it: a YxTabButton with its value, sending the view's method; clicked.
+    // A tab wired here as its prefab has it: a YxTabButton with its value, sending the view's
+    // method; clicked.
     public static void Tab(GameObject tabObj, string value, MonoBehaviour view, string method)
     {
         YxTabButton tab = tabObj.GetComponent<YxTabButton>();
         tab.tabValue = value;
         tab.onChange = new EventDelegate(view, method);
+        Tab(tabObj);
+    }
+
+    // A view's tab clicked, wired as the views data gives its prefab.
+    public static void Tab(GameObject tabObj)
+    {
         UIToggle toggle = tabObj.GetComponent<UIToggle>();
         if (toggle.value)
         {
@@ -212,7 +219,6 @@ public class SocialTests
         NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.MsgBorad);
         GameRun.Frames(3);
         NewsAndBoradUI ui = NewsAndBoradUI.i;
-        Social.Tab(ui.tabMsgBorad.gameObject, "0", ui, "FreshUI");
         Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 1));
         Assert.Equal("【Eve】hello from Eve", ((MsgBoradData)ui.uiWrapContentBorad.ItemList[0]).Content);
 
@@ -246,7 +252,6 @@ public class SocialTests
         NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.FreshNews);
         GameRun.Frames(3);
         NewsAndBoradUI ui = NewsAndBoradUI.i;
-        Social.Tab(ui.tabNews.gameObject, "1", ui, "FreshUI");
         Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Any(d => ((FreshNewsData)d).userData.userId == fay.userId)));
         FreshNewsData news = (FreshNewsData)ui.uiWrapContentNews.ItemList.First(d => ((FreshNewsData)d).userData.userId == fay.userId);
         Assert.Equal("10003", news.msgId);
@@ -273,9 +278,9 @@ public class SocialTests
         Assert.True(GameRun.Until(() => PublicNoticeUI.i != null));
         GameRun.Frames(2);
         PublicNoticeUI ui = PublicNoticeUI.i;
-        Social.Tab(ui.tabs[0], "1", ui, "FreshUI");
+        Social.Tab(ui.tabs[0]);
         Assert.False(ui.btnPublish.activeSelf);
-        Social.Tab(ui.tabs[1], "2", ui, "FreshUI");
+        Social.Tab(ui.tabs[1]);
         Assert.True(ui.btnPublish.activeSelf);
         int before = ui.uiWrapContent.ItemList.Count;
 

@@ -37,7 +37,7 @@ public class TaskTests
         GameRun.Frames(2);
         TaskUI tasks = UIParent.GetUI<TaskUI>();
         Assert.True(GameRun.Until(() => Listed(tasks, 1).Any(t => t.nTaskId == 3)));
-        tasks.FreshItemList(new TabParam(tasks.tabs[2], null));
+        Social.Tab(tasks.tabs[2]);
         Assert.True(tasks.dailyTaskPanel.activeSelf);
         Assert.Contains(Listed(tasks, 3), t => t.nTaskId == 2);
         tasks.SendMessage("OnClickClose");
@@ -58,17 +58,15 @@ public class TaskTests
         // Task 3 needs level 5: the adds did not count for it.
         Assert.False(TaskMgr.i.taskRecord.dataDict.ContainsKey(3) || TaskMgr.i.IsComplete(3) || acc.taskProgress.ContainsKey(3));
 
-        // The achievement list, and its reached row's award as AchievementUIWrapItemAttr takes it.
+        // The achievement list, and its reached row's award taken by a click on the row.
         AchievementUI.OpenUI();
         GameRun.Frames(3);
         AchievementUI ui = AchievementUI.i;
-        Social.Tab(ui.tabs[0], "1", ui, "FreshItemList");
+        Social.Tab(ui.tabs[0]);
         YxUIWrapContent list = (YxUIWrapContent)typeof(AchievementUI).GetField("itemWrap", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
-        AchieveUIItemWrapData row = (AchieveUIItemWrapData)list.ItemList.First(d => ((AchieveUIItemWrapData)d).nID == 11001);
-        Assert.True(row.data.nProgress >= row.item.nTargetNum && row.data.nStatus != 1);
-        AchievementDto dto = GameTool.GetDto<AchievementDto>();
-        dto.id = row.nID;
-        GameBridge.logicMgr.GetLogic<AchievementLogic>().RewardAchieve(dto);
+        AchievementUIWrapItemAttr row = ShopTests.Cells<AchievementUIWrapItemAttr>(list).First(r => r.gameObject.activeSelf && r.mData.nID == 11001);
+        Assert.True(row.mData.data.nProgress >= row.mData.item.nTargetNum && row.mData.data.nStatus != 1);
+        row.SendMessage("OnClickItem");
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(treat) == treats + 2 && AchievementMgr.i.IsComplete(11001)));
         Assert.Equal(1, acc.achieve[11001][1]);
         UIParent.RemoveUI<AchievementUI>();
