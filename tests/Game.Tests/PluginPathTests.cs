@@ -101,23 +101,19 @@ public class PluginPathTests
         string pwd;
         PlayerSteps.NewGuestPastTheGuide("Plugger", out name, out pwd);
         NNPetAI pet = PetAICtrl.i.CurrPetAI;
+        BagItem trapeze = PlayerSteps.Buy("42c01001");
         House.i.EnterYard();
         GameRun.Frames(5);
 
-        // The yard trapeze "42c01001" (paint type 4, sub TRAPEZE 44), 60 high, beside the pet.
-        GameObject toy = new GameObject("42c01001");
-        toy.transform.parent = House.i.yardPaintTier;
-        toy.transform.localPosition = new Vector3(pet.transform.localPosition.x + 100f, 0f, pet.transform.localPosition.z);
-        Transform swing = new GameObject("trapeze_swing").transform;
-        swing.parent = toy.transform;
-        PaintItemSrc paint = toy.AddComponent<PaintItemSrc>();
-        paint.data = new BagItem();
-        paint.data.sId = "42c01001";
-        paint.data.nId = 0x42c01001;
-        paint.data.std = new StdItem();
-        paint.data.std.sId = "42c01001";
-        paint.data.std.nId = 0x42c01001;
-        paint.data.std.paintHeight = 60;
+        // The yard trapeze "42c01001" (paint type 4, sub TRAPEZE 44, 60 high), placed from the bag.
+        UIParent.GetUI<MenuUI>().OnClickYardPaint();
+        Assert.True(GameRun.Until(() => BagUI.i != null));
+        GameRun.Frames(2);
+        PaintItemSrc paint = YardToyTests.Place(trapeze);
+        BagUI.i.OnClickClose(null);
+        GameRun.Frames(2);
+        GameObject toy = paint.gameObject;
+        Transform swing = toy.transform.Find("trapeze_swing");
 
         paint.CallOnTap();
         Assert.True(paint.IsUsed);
@@ -126,9 +122,11 @@ public class PluginPathTests
         Assert.True(pet.transform.position.y > 30f);
 
         Assert.True(GameRun.Until(() => !paint.IsUsed));
-        Assert.True(Vector3.Distance(toy.transform.position, pet.transform.position) < 0.01f);
+        // Dropped to the jump point: before the toy, at the far side of its collider.
+        BoxCollider box = toy.GetComponent<BoxCollider>();
+        Vector3 jumpPoint = toy.transform.position + toy.transform.rotation * new Vector3(0f, 0f, box.size.z / 2 + box.center.z);
+        Assert.True(Vector3.Distance(jumpPoint, pet.transform.position) < 0.01f);
         Assert.False(pet.IsPlayInYard);
-        UnityEngine.Object.Destroy(toy);
         House.i.EnterFloor1Lobby();
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }

@@ -9,7 +9,8 @@ using Xunit;
 // play (pets cmd 18, the toy and the best count); the ball only shakes.
 public class YardToyTests
 {
-    private static PaintItemSrc Place(BagItem toy)
+    // The toy's row clicked in the open yard paint bag, placed where PaintUI put it.
+    public static PaintItemSrc Place(BagItem toy)
     {
         Home.ClickCell(toy);
         Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
