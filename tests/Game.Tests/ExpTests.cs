@@ -73,12 +73,14 @@ public class ExpTests
         Assert.True(GameRun.Until(() => me.moneyData.Gold == gold + 14));
         Assert.True(GameRun.Until(() => ServerGold(me.userId) == gold + 14));
 
-        // The street's treasure cases (user cmd 16), as the street places them: each gives its item
-        // and gold, shown as prizes; three a day, the fourth is refused before any request.
+        // The street's treasure cases (user cmd 16), where the street places them: each gives its
+        // item and gold, shown as prizes; three a day, the fourth is refused before any request.
+        StreetMainUI street = Social.ToStreet();
+        int nextDoor = me.nPlate - 1;
         for (int n = 1; n <= GameServer.GameData.MaxTreasureCases; n++)
         {
             gold = me.moneyData.Gold;
-            new GameObject("case").AddComponent<TreasureCase>().OnTap();
+            StreetCase(street, nextDoor).OnTap();
             Assert.True(GameRun.Until(() => PlayerSteps.Count(GameServer.GameData.TreasureItemId) == n && me.moneyData.Gold == gold + GameServer.GameData.TreasureGold));
             Assert.Equal(n, me.TreasureCaseCnt);
             // A prize popup for the gold and one for the item.
@@ -92,13 +94,28 @@ public class ExpTests
             Assert.Null(UserUpgradeUI.i);
         }
         int from = GameRun.Log.Length;
-        new GameObject("case").AddComponent<TreasureCase>().OnTap();
+        StreetCase(street, nextDoor).OnTap();
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Assert.Equal(LocalLang.OPEN_CASE_NUM_HAVE_USE_UP, PlayerSteps.Tip().m_lblText.text);
         PlayerSteps.ClickTipOK();
         Assert.DoesNotContain("\"cmd\":\"16\"", GameRun.Log.Substring(from));
+        street.gameObject.SendMessage("OnBtnClick", street.m_BtnBackHome);
+        Assert.True(GameRun.Until(() => House.i != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
 
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // The case that the street places next door: the street's roll of the case plates around the
+    // player's (its Random seeded so that the first is next door), and the find box to that plate.
+    private static TreasureCase StreetCase(StreetMainUI street, int plate)
+    {
+        Random.seed = 2;
+        StreetMgr.i.SetEnterStreetTime();
+        Assert.True(StreetMgr.i.IsTreasureCasesPlate(plate));
+        StreetTests.Find(street, plate.ToString());
+        TreasureCase box = null;
+        Assert.True(GameRun.Until(() => (box = Object.FindObjectsOfType<TreasureCase>().FirstOrDefault()) != null));
+        return box;
     }
 
     private static int ServerGold(int userId)

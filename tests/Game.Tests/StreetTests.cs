@@ -19,7 +19,7 @@ public class StreetTests
         UICamera.Notify(element.gameObject, "OnClick", null);
     }
 
-    private static void Find(StreetMainUI main, string plate)
+    public static void Find(StreetMainUI main, string plate)
     {
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
         main.OnFindTweenFinish();
