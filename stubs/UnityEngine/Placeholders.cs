@@ -146,11 +146,13 @@ namespace UnityEngine
         }
 
         // A missing prefab at the resource path: the components that engine/prefabs lists for it
-        // ("Prefab Component [path below its root]"), else the placeholder that Make gives.
+        // or for its folder ("Prefab Component [path below its root] [field=value...]"), else the
+        // placeholder that Make gives.
         internal static GameObject Prefab(string path)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            List<string[]> lines = Data("prefabs").FindAll(w => w[0] == path && w.Length >= 2);
+            string folder = path.Substring(0, path.Length - name.Length);
+            List<string[]> lines = Data("prefabs").FindAll(w => (w[0] == path || w[0] == folder) && w.Length >= 2);
             if (lines.Count == 0)
             {
                 return Make(name, true);
@@ -160,13 +162,42 @@ namespace UnityEngine
             foreach (string[] w in lines)
             {
                 GameObject go = root;
-                foreach (string part in w.Length > 2 ? w[2].Split('/') : new string[0])
+                int at = w.Length > 2 && w[2].IndexOf('=') < 0 ? 3 : 2;
+                foreach (string part in at == 3 ? w[2].Split('/') : new string[0])
                 {
                     go = Under(go, part);
                 }
-                Place(go, "Prefab " + path, w[1]);
+                Type t = GameBehaviour(w[1]);
+                if (t == null)
+                {
+                    Debug.LogError("Prefab " + path + ": no component named " + w[1]);
+                    continue;
+                }
+                // The values that the prefab gave its fields, before the empty ones are filled.
+                Component c = EngineLoop.Add(go, t, false);
+                for (; at < w.Length; at++)
+                {
+                    Given(c, root, w[at]);
+                }
+                Fill(c);
             }
             return root;
+        }
+
+        // A value that the prefab gave the component's field (field=value): for a GameObject, the
+        // object at that path below the prefab's root ("." the root), else the value as read.
+        private static void Given(Component c, GameObject root, string value)
+        {
+            int eq = value.IndexOf('=');
+            FieldInfo f = c.GetType().GetField(value.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            string v = value.Substring(eq + 1);
+            GameObject go = root;
+            foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
+            {
+                go = part == "." ? go : Under(go, part);
+            }
+            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
+                : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         // The game's component of that name on go, its fields filled as the prefab or scene had them.
@@ -249,12 +280,14 @@ namespace UnityEngine
             return Child(parent, name);
         }
 
-        // The placeholder part for the field, under the containers that engine/views places it in,
-        // or the part that it names as the same ("View.field as part"), with the values that it
-        // sets on the part ("View.part set Component.field value") and the children that it holds
-        // ("View.part holds N Component", for an array's part each entry's).
-        private static GameObject FieldChild(GameObject go, FieldInfo f, string name)
+        // The placeholder part for the field of c, under the containers that engine/views places it
+        // in, or the part that it names as the same ("View.field as part"), with the values that it
+        // sets on the part ("View.part set Component.field value"; a delegate's value is the method
+        // of c that it calls) and the children that it holds ("View.part holds N Component"); a
+        // line for an array's field holds for each entry.
+        private static GameObject FieldChild(Component c, FieldInfo f, string name)
         {
+            GameObject go = c.gameObject;
             string place = ViewData(f, "place");
             if (place != null)
             {
@@ -266,12 +299,14 @@ namespace UnityEngine
             GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);
             foreach (string[] w in Data("views"))
             {
-                int dot = w.Length == 4 && w[1] == "set" && w[0] == f.DeclaringType.Name + "." + name ? w[2].LastIndexOf('.') : -1;
+                int dot = w.Length == 4 && w[1] == "set" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name) ? w[2].LastIndexOf('.') : -1;
                 Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
                 FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (member != null)
                 {
-                    member.SetValue(child.GetComponent(t), Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    member.SetValue(child.GetComponent(t), member.FieldType.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
+                        ? Activator.CreateInstance(member.FieldType, c, w[3])
+                        : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
                 Type held = w.Length == 4 && w[1] == "holds" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name)
                     ? FindType(w[3], typeof(Component)) : null;
@@ -424,7 +459,7 @@ namespace UnityEngine
                         f.SetValue(c, existing);
                         continue;
                     }
-                    GameObject child = FieldChild(go, f, f.Name);
+                    GameObject child = FieldChild(c, f, f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }
             }
@@ -557,7 +592,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
+                GameObject child = FieldChild(c, f, f.Name + "[" + n + "]");
                 arr.SetValue(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete), n);
             }
             f.SetValue(c, arr);
@@ -578,7 +613,7 @@ namespace UnityEngine
             IList list = (IList)f.GetValue(c);
             for (int n = 0; n < int.Parse(size); n++)
             {
-                GameObject child = FieldChild(c.gameObject, f, f.Name + "[" + n + "]");
+                GameObject child = FieldChild(c, f, f.Name + "[" + n + "]");
                 list.Add(et == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
             }
         }
@@ -712,7 +747,9 @@ namespace UnityEngine
             }
         }
 
-        // Arrays and lists get their own copy; references into the copied tree point to the copies.
+        // Arrays, lists and serializable classes of the game or a stand-in get their own copy (such a
+        // class a new one with its serialized fields); references into the copied tree point to the
+        // copies.
         private static object Remap(object value, Dictionary<object, object> map)
         {
             object mapped;
@@ -720,7 +757,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (value is Object && map.TryGetValue(value, out mapped))
+            if (map.TryGetValue(value, out mapped))
             {
                 return mapped;
             }
@@ -741,6 +778,23 @@ namespace UnityEngine
                 foreach (object o in (IList)value)
                 {
                     copy.Add(Remap(o, map));
+                }
+                return copy;
+            }
+            if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && (IsStandIn(vt) || vt.Assembly.GetName().Name == "Game")
+                && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                object copy = Activator.CreateInstance(vt, true);
+                map[value] = copy;
+                for (Type t = vt; t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (Serialized(f))
+                        {
+                            f.SetValue(copy, Remap(f.GetValue(value), map));
+                        }
+                    }
                 }
                 return copy;
             }
