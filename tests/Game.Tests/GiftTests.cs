@@ -52,9 +52,14 @@ public class GiftTests
         JsonObject opened = friend.Send("gift", "4", "\"id\":" + rose.Key);
         Assert.Equal(1, opened["bag_data"].AsObject().Single().Value["num"].GetValue<int>());
 
-        // A teddy bear back: it comes with the next ping.
+        // A teddy bear back: it comes with the next ping and shows at the house's door once the
+        // sender's pet is known (the new player's guide, which hides it, set aside meanwhile).
         Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100041\",\"content\":\"" + CommonUtilsBase64("Thanks") + "\"")["ret_val"].GetValue<string>());
+        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
+        UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
         CallFunctions.PingPongData();
+        Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
+        UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
         Assert.True(GameRun.Until(() => GiftMgr.i.GetFirstData() != null && GiftMgr.i.GetFirstData().itemId == "61100041"));
         GiftData teddy = GiftMgr.i.GetFirstData();
         Assert.Equal(friend.userId, teddy.userData.userId);

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // Practice from the pet's panel: a gesture drawn while training raises the practice's gesture count
-// (pets cmd 102, one power a step), a treat bought in the training panel raises it without power;
-// with no power left, training is refused before any request.
+// (pets cmd 102, one power a step), a treat bought in the training panel raises it without power
+// and is caught by the pet; with no power left, training is refused before any request.
 public class PracticeTests
 {
     private static PointCloudGesture Drawn(string name)
@@ -57,6 +57,8 @@ public class PracticeTests
         Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 3 && UserMgr.i.MyUserData.Power == 0));
         Assert.Equal(gold - 10, acc.gameMoney);
+        // The pet catches the treat thrown to it.
+        Assert.True(GameRun.Until(() => pet.curPetAIParam.curPlayAction.name == "zl_catch"));
 
         mark = GameRun.Log.Length;
         for (int n = 0; n < 10 && Home.Tip() == null; n++)
