@@ -169,10 +169,11 @@ namespace UnityEngine
             return root;
         }
 
-        // The game's component of that name on go, its fields filled as the prefab or scene had them.
+        // The game's component of that name on go (else the engine's, as a model's renderer), its
+        // fields filled as the prefab or scene had them.
         private static void Place(GameObject go, string owner, string component)
         {
-            Type t = GameBehaviour(component);
+            Type t = GameBehaviour(component) ?? FindType(component, typeof(Component));
             if (t == null)
             {
                 Debug.LogError(owner + ": no component named " + component);

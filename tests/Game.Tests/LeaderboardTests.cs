@@ -61,16 +61,18 @@ public class LeaderboardTests
         Assert.Equal(UserMgr.i.MyUserData.moneyData.Gold, me.coin);
         Assert.Equal(string.Format(LocalLang.MY_RANK, me.rank), ui.myBank.text);
 
-        // Scrolled to its end the list asks for the rows after those it holds; there are none
-        // more, and none is listed twice.
+        // Scrolled to its end the list asks for the rows after those it holds (none more when the
+        // run's accounts fit one page) and adds them below, richest first, none listed twice.
         mark = GameRun.Log.Length;
         ui.wrapContent.gotoEndFreshDelegate();
-        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("[HTTPClientManager.OnResponse]", mark) >= 0));
+        Assert.True(GameRun.Until(() => Contests.Answer(mark, "phb", "1") != null));
         GameRun.Frames(2);
         asked = Contests.Sent(mark, "phb").Single();
         Assert.Equal(new[] { 2, gold.Count }, new[] { (int)asked["type"], (int)asked["rank"] });
-        Assert.Equal(gold.Count, Board(ui).Select(d => d.userId).Distinct().Count());
-        Assert.Equal(gold.Count, PhbMgr.i.GetRecord(2).Count);
+        List<PhbData> all = Board(ui);
+        Assert.Equal(gold.Count + Contests.Answer(mark, "phb", "1")["phb_data"].AsArray().Count, all.Select(d => d.userId).Distinct().Count());
+        Assert.Equal(all.Select(d => d.coin).OrderByDescending(c => c), all.Select(d => d.coin));
+        Assert.Equal(all.Count, PhbMgr.i.GetRecord(2).Count);
 
         // Opened again the same day, the board that the day brought is shown without asking.
         ui.OnClose();

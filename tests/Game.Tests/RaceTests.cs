@@ -107,7 +107,7 @@ public class RaceTests
         return WaitForOptions(mark);
     }
 
-    [Fact(Skip = "A rival's clothes are goods of shop type 1 (ShopMgr.GetRandClothes) and the shop's type 1 goods have no fbx_id (batteries 211010a0/211010a1 in 1_0, scarves 10100040/10100041/10100101/10400101 in 1_1): PetDressMgr.HandleDressEvent throws on a rival")]
+    [Fact]
     public void PromotionRaceRunsToItsAwardAndABetIsSettledByThePlace()
     {
         GameRun.Player();

@@ -57,11 +57,16 @@ public class ShowTimeTests
             Assert.Equal((int)list["mlxc_data"]["max_id"], PetPrimpMgr.i.lst.Count);
             Assert.True(PetPrimpMgr.i.lst.Cast<CharmWrapItemData>().Any(d => d.userData.userId == joy.userId && d.points == 8000));
             Assert.True(top.points >= 8000);
-            Assert.Equal(LocalLang.ShowTime.MLXC_FARAWAY, ui.myRanking.text);
+            Assert.Equal((int)list["user_rank"] > 0 ? list["user_rank"].ToString() : LocalLang.ShowTime.MLXC_FARAWAY, ui.myRanking.text);
             Assert.Equal(ui.topTenItem.Length, 10);
             Assert.True(ui.topTenItem[0].gameObject.activeSelf);
 
-            // No clothes on the pet: nothing to judge, nothing sent.
+            // No clothes on the pet (what earlier dress-ups left on it comes off as its bag cells
+            // are clicked): nothing to judge, nothing sent.
+            foreach (BagItem worn in BagMgr.i.GetPetCloths(GlobalParameters.CurSelectedMyPetData))
+            {
+                BagMgr.i.SwitchItem(worn, Vector3.zero);
+            }
             int mark = GameRun.Log.Length;
             ui.OnBtnClick(ui.btnGetScore);
             Assert.Equal(string.Format(LocalLang.ShowTime.CONFIRM_USE_BONE_SCORE, PetPrimpMgr.i.NeedBone), AccountTests.ClickTipOK());
@@ -76,7 +81,7 @@ public class ShowTimeTests
         }
     }
 
-    [Fact(Skip = "Dressing the pet (BagMgr.SwitchItem -> PetDressMgr) puts nothing on it: the shop's scarves (10100040...) have no fbx_id, and with one the dress-up leaves the pet's dress info empty")]
+    [Fact]
     public void DressedPetIsJudgedAndRanked()
     {
         GameRun.Player();
@@ -99,7 +104,7 @@ public class ShowTimeTests
             Assert.True(GameRun.Until(() => ui.panelResult.activeSelf));
             JsonObject sent = Contests.Sent(mark, "charm", "2").Single();
             int score = (int)sent["max_score"];
-            Assert.Equal("10100040", sent["clothes"].ToString());
+            Assert.Contains("10100040", sent["clothes"].ToString().Split('_'));
             Assert.Equal(string.Format(LocalLang.ShowTime.MLXC_TOTAL_POINT, score), ui.lblTotalPoints.text);
             JsonObject answer = Contests.Answer(mark, "charm", "2");
             Assert.Equal(((int)answer["user_rank"]).ToString(), ui.lblRankNew.text);
