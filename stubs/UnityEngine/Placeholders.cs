@@ -167,7 +167,7 @@ namespace UnityEngine
                 {
                     go = Under(go, part);
                 }
-                Type t = GameBehaviour(w[1]);
+                Type t = GameBehaviour(w[1]) ?? FindType(w[1], typeof(Component));
                 if (t == null)
                 {
                     Debug.LogError("Prefab " + path + ": no component named " + w[1]);
