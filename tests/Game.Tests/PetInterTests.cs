@@ -31,8 +31,7 @@ public class PetInterTests
         return other;
     }
 
-    // The two players whom these tests share (the leaderboards list the run's accounts on one
-    // page): Zoe with her girl, Bo with his boy.
+    // The two players whom these tests share: Zoe with her girl, Bo with his boy.
     private static GameRun.Other zoe;
     private static GameRun.Other bo;
 

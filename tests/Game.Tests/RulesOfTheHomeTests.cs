@@ -3,7 +3,6 @@ using System.Text.Json.Nodes;
 using Xunit;
 
 // The server's rules under the home and its care, practice and painting, as other players meet them.
-// (Named to run after the leaderboard's test, which counts every account made before it.)
 public class RulesOfTheHomeTests
 {
     // Two players for these rules, made once: a house's owner and a visitor.
