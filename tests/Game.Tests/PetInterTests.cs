@@ -11,8 +11,7 @@ using Xunit;
 
 // The interactions of the player's pet with another player's pet, met in that player's home: two
 // interactions through InterUI, the love steps to lovers, a baby asked for and agreed, the birth
-// and the baby taken; then the rules of the server's relations that they rest on. (Named to run
-// after LeaderboardTests, which counts the run's accounts on one page.)
+// and the baby taken; then the rules of the server's relations that they rest on.
 public class PetInterTests
 {
     private static UserData My
