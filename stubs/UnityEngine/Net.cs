@@ -51,6 +51,9 @@ namespace UnityEngine
     public class WWW
     {
         private static readonly HttpClient client = new HttpClient();
+        // The request made last: each waits for the one before, so the server takes them and
+        // they are answered in the order the game made them.
+        private static Task last = Task.CompletedTask;
 
         private readonly string mUrl;
         private readonly Task task;
@@ -73,7 +76,13 @@ namespace UnityEngine
         private WWW(string url, HttpContent content, Dictionary<string, string> headers)
         {
             mUrl = url;
-            task = Fetch(url, content, headers);
+            task = last = FetchAfter(last, url, content, headers);
+        }
+
+        private async Task FetchAfter(Task before, string url, HttpContent content, Dictionary<string, string> headers)
+        {
+            await before.ConfigureAwait(false);
+            await Fetch(url, content, headers).ConfigureAwait(false);
         }
 
         // GET, or POST when there is something to send; headers go on the request or on its content.

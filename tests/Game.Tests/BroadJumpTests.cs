@@ -55,6 +55,7 @@ public class BroadJumpTests
         Assert.True(length > 0);
         System.Text.Json.Nodes.JsonObject sent = Contests.Sent(mark, "minigame", "51").Single();
         Assert.Equal(length, (float)sent["jump_length"], 2);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "51", mark) == 1));
         Assert.Equal(System.Math.Max(record, length), MiniGameMgr.i.JumpRecord, 2);
         Assert.True(GameRun.Until(() => MiniGameMgr.i.GetMyRank() > 0));
 

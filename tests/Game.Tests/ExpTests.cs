@@ -55,6 +55,8 @@ public class ExpTests
         Assert.Equal(2, pet.level);
         Assert.Equal(GameServer.GameData.DayExpPool - 120, me.PetsExpPool);
         Assert.True(GameRun.Until(() => UserUpgradeUI.i != null));
+        // Its Start, which fills the text, runs on the next frame.
+        GameRun.Frames(1);
         Assert.Equal(string.Format(LocalLang.CONGRATULATION_UPGRADE, me.m_NickName, 2), UserUpgradeUI.i.normal_CongratulateContent.text);
         UserUpgradeUI.i.OnConfirmBtnClick();
         GameRun.Frames(2);

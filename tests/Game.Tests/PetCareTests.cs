@@ -127,7 +127,7 @@ public class PetCareTests
         // Dropped on the menu button: cleaned away.
         ShitMgr.i.RemoveShit(UserMgr.i.curVisitUserId, int.Parse(shit.name));
         shit.CallGC();
-        Assert.True(GameRun.Until(() => Home.Sent(mark, "shit", "2") == 1 && House.i.shitTier.childCount == 0));
+        Assert.True(GameRun.Until(() => ShopTests.Answered("shit", "2", mark) == 1 && House.i.shitTier.childCount == 0));
         house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
         Assert.Empty(house["shit_data"]["shit_data_json"].AsObject());
 

@@ -170,9 +170,10 @@ public class ShopTests
         Assert.Equal(bones - 1, Bones);
         Assert.True(ServerNum("40100041") >= 1);
 
-        // Eleven teddy bears are more bones than a player is given: refused before any request.
+        // A teddy bear more than the player's bones (which the mini games' random wins vary):
+        // refused before any request.
         int from = GameRun.Log.Length;
-        Buy(rows, "61100041", GameServer.GameData.NewBindMoney + 1);
+        Buy(rows, "61100041", Bones + 1);
         GameRun.Frames(10);
         Assert.Equal(0, Sent("shop", "2", from));
         Assert.Equal(bones - 1, Bones);
