@@ -57,7 +57,7 @@ public class ShowTimeTests
             Assert.Equal((int)list["mlxc_data"]["max_id"], PetPrimpMgr.i.lst.Count);
             Assert.True(PetPrimpMgr.i.lst.Cast<CharmWrapItemData>().Any(d => d.userData.userId == joy.userId && d.points == 8000));
             Assert.True(top.points >= 8000);
-            Assert.Equal((int)list["user_rank"] > 0 ? list["user_rank"].ToString() : LocalLang.ShowTime.MLXC_FARAWAY, ui.myRanking.text);
+            Assert.Equal((int)list["user_rank"], PetPrimpMgr.i.MyRank);
             Assert.Equal(ui.topTenItem.Length, 10);
             Assert.True(ui.topTenItem[0].gameObject.activeSelf);
 
