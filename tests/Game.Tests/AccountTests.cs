@@ -15,12 +15,6 @@ public class AccountTests
         return ((UILabel)info.GetValue(ui)).text;
     }
 
-    public static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
     // A click comes from NGUI's camera during a frame, as Unity delivers input; a scene load that
     // it starts happens at that frame's end.
     public static void InFrame(Action click)
@@ -38,8 +32,8 @@ public class AccountTests
     // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
     public static string ClickTipOK()
     {
-        Assert.True(GameRun.Until(() => Tip() != null));
-        TipUI tip = Tip();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        TipUI tip = PlayerSteps.Tip();
         string text = tip.m_lblText.text;
         InFrame(() => tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK));
         return text;

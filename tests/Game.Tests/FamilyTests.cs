@@ -37,7 +37,7 @@ public class FamilyTests
         ui.OnClickCreateFamily();
         ui.createFamilyUI.inputName.value = "Dogs";
         ui.createFamilyUI.OnClickCreateConfirm();
-        Assert.Equal(string.Format(LocalLang.HINT_MIN_LEVEL, 35), Social.TakeTip());
+        Assert.Equal(string.Format(LocalLang.HINT_MIN_LEVEL, 35), PlayerSteps.ClickTipOK());
         ui.createFamilyUI.OnClickClose();
         Assert.Equal(0, Social.Sent(mark, "family", "3"));
 
@@ -49,7 +49,7 @@ public class FamilyTests
         InputDialogUI input = UIParent.GetUI<InputDialogUI>();
         input.input.value = "I bring treats";
         input.OnPublish();
-        Assert.Equal(LocalLang.SEND_REQUEST_SUCC, Social.TakeTip());
+        Assert.Equal(LocalLang.SEND_REQUEST_SUCC, PlayerSteps.ClickTipOK());
         ui.OnClose();
         GameRun.Frames(2);
 

@@ -104,15 +104,9 @@ internal static class Home
             && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
     }
 
-    public static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
     public static void CloseTip()
     {
-        TipUI tip = Tip();
+        TipUI tip = PlayerSteps.Tip();
         if (tip != null)
         {
             tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);

@@ -15,21 +15,6 @@ public class LoginTests
         return ((UILabel)info.GetValue(ui)).text;
     }
 
-    private static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
-    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
-    private static void ClickTipOK()
-    {
-        Assert.True(GameRun.Until(() => Tip() != null));
-        TipUI tip = Tip();
-        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
-        GameRun.Frames(2);
-    }
-
     [Fact]
     public void RegisterThenSignInReachesMainUI()
     {
@@ -58,7 +43,7 @@ public class LoginTests
             MainUI.i.OnClickSetting();
             Assert.True(GameRun.Until(() => SettingUI.i != null));
             SettingUI.i.OnClickSwitchAccount();
-            ClickTipOK();
+            PlayerSteps.ClickTipOK();
             Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
             GameRun.Frames(2);
             BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
@@ -67,7 +52,7 @@ public class LoginTests
             bind.inputBindPswRepeat.value = pwd;
             bind.inputBindEmail.value = "tester01@example.com";
             bind.OnClickBtnBindOk();
-            ClickTipOK();
+            PlayerSteps.ClickTipOK();
         }
         else
         {
@@ -81,9 +66,9 @@ public class LoginTests
         login.inputAccount.value = name;
         login.inputPWD.value = "wrong99";
         login.OnClickBtnLogin();
-        Assert.True(GameRun.Until(() => Tip() != null));
-        Assert.Equal(LocalLang.LOGIN_FAIL, Tip().m_lblText.text);
-        ClickTipOK();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(LocalLang.LOGIN_FAIL, PlayerSteps.Tip().m_lblText.text);
+        PlayerSteps.ClickTipOK();
 
         login.inputPWD.value = pwd;
         login.OnClickBtnLogin();

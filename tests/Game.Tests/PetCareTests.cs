@@ -29,7 +29,7 @@ public class PetCareTests
 
         // A treat is for training only: refused with a tip, nothing used.
         Home.ClickCell(treat);
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Home.CloseTip();
         Assert.Equal(treats, BagMgr.i.GetItemNumByItemId("20301001"));
 
@@ -73,14 +73,14 @@ public class PetCareTests
         MenuUI.i.OnClickFeed();
         Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
         Home.ClickCell(shampoo);
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
-        Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        PlayerSteps.Tip().gameObject.SendMessage("OnBtnClick", PlayerSteps.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => BatheUI.i != null));
         GameRun.Frames(5);
 
         // Rinsing comes after washing.
         BatheUI.i.Water();
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Home.CloseTip();
         Assert.False(BatheUI.i.isWater);
 
@@ -99,8 +99,8 @@ public class PetCareTests
         BatheUI.OpenUI();
         Assert.True(GameRun.Until(() => BatheUI.i != null));
         BatheUI.i.OnClickOneKeyClean();
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
-        Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        PlayerSteps.Tip().gameObject.SendMessage("OnBtnClick", PlayerSteps.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "20") == 1 && pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
         GameRun.Frames(30 * 6);
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
@@ -133,7 +133,7 @@ public class PetCareTests
 
         // Cleaned again (a second client still showing it): the server says it is gone already.
         GameBridge.logicMgr.GetLogic<ShitLogic>().BackShit(UserMgr.i.MyUserId, int.Parse(shit.name), null);
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Home.CloseTip();
     }
 

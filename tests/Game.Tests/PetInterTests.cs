@@ -271,7 +271,7 @@ public class PetInterTests
             row.isChecked = row.petData == pet;
         }
         recycle.OnClickRecycle();
-        Social.TakeTip();
+        PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null && My.GetPetData(pet.m_PetId) == null));
     }
 
@@ -300,7 +300,7 @@ public class PetInterTests
         // Pets below level 5 don't interact: the game says so and sends nothing.
         int mark = GameRun.Log.Length;
         ui.ClickInteraction();
-        Assert.Equal(string.Format(LocalLang.INTER_LEVEL_LIMIT_DOUBLE_HINT, InterConst.INTER_OPEN_LVL), Social.TakeTip());
+        Assert.Equal(string.Format(LocalLang.INTER_LEVEL_LIMIT_DOUBLE_HINT, InterConst.INTER_OPEN_LVL), PlayerSteps.ClickTipOK());
         Assert.Equal(0, Social.Sent(mark, "inter", "2"));
 
         Level(other, InterConst.INTER_OPEN_LVL);
@@ -335,17 +335,17 @@ public class PetInterTests
         // Good friends of the other sex: an interaction asks first to send a gift to be sweethearts.
         ui.menus[0].ClickMenu();
         ui.menus[0].ClickSubMenu(ui.menus[0].subMenus[1].gameObject);
-        Assert.Equal(LocalLang.TO_BE_LOVING_HINT, Social.TakeTip());
+        Assert.Equal(LocalLang.TO_BE_LOVING_HINT, PlayerSteps.ClickTipOK());
         Assert.True(GameRun.Until(() => GiftUI.i != null && GiftUI.i.uiGrid.GetComponentsInChildren<GiftItem>().Length >= 3));
         GiftUI.i.uiGrid.GetComponentsInChildren<GiftItem>().First(i => i.priceTxt.text == "20").OnClickIcon();
         GiftUI.i.OnSend();
-        Social.TakeTip();
+        PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => Relation(other).state == 1));
         GiftUI.i.OnClose();
         GameRun.Frames(2);
         // Asking again is the game's own mistake to catch.
         ui.menus[0].ClickSubMenu(ui.menus[0].subMenus[1].gameObject);
-        Assert.Equal(LocalLang.GB_REPEAT_HINT, Social.TakeTip());
+        Assert.Equal(LocalLang.GB_REPEAT_HINT, PlayerSteps.ClickTipOK());
 
         // The other agrees by the gift (as its GiftReceiveDialog does), grows to the top band and
         // asks to get engaged; the player agrees in the gift's dialog.
@@ -373,7 +373,7 @@ public class PetInterTests
         InterUI ui = Intimate(other);
         int mark = GameRun.Log.Length;
         Baby(ui);
-        Assert.Equal(LocalLang.INTER_NEED_LOVER, Social.TakeTip());
+        Assert.Equal(LocalLang.INTER_NEED_LOVER, PlayerSteps.ClickTipOK());
         Assert.Equal(0, Social.Sent(mark, "inter", "10"));
 
         Lovers(other);
@@ -417,7 +417,7 @@ public class PetInterTests
             GameRun.Frames(31);
         }
         string made = string.Format(LocalLang.XXOO_SUCC_HINT, "Zoe");
-        Assert.Equal(made, Social.TakeTip());
+        Assert.Equal(made, PlayerSteps.ClickTipOK());
         Assert.True(GameRun.Until(() => UIParent.GetUI<PetBirthUI>() == null));
         Assert.True(PetDataMgr.i.GetPetData(mother).IsConceive);
 
@@ -434,7 +434,7 @@ public class PetInterTests
         Home();
         Visit(other);
         BirthOf(mother).OnClickBaby();
-        Assert.Equal(LocalLang.READY_TO_BIRTH, Social.TakeTip());
+        Assert.Equal(LocalLang.READY_TO_BIRTH, PlayerSteps.ClickTipOK());
         PetData baby = TakeBaby("Bub");
         Assert.Equal(1, Social.Sent(mark, "inter", "15"));
         Assert.Contains(baby.parents, p => p.m_PetId == mother);

@@ -22,23 +22,6 @@ public class PetsTests
         get { return UserMgr.i.MyUserData; }
     }
 
-    private static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
-    // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
-    private static string ClickTipOK()
-    {
-        Assert.True(GameRun.Until(() => Tip() != null));
-        TipUI tip = Tip();
-        string text = tip.m_lblText.text;
-        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
-        GameRun.Frames(2);
-        return text;
-    }
-
     // The notice shows the text, or has it waiting its turn.
     private static bool Noted(string text)
     {
@@ -139,7 +122,7 @@ public class PetsTests
             row.isChecked = row.petData == pet;
         }
         recycle.OnClickRecycle();
-        JsonObject answer = Answered("pets", "21", () => ClickTipOK());
+        JsonObject answer = Answered("pets", "21", () => PlayerSteps.ClickTipOK());
         Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null));
         return answer;
     }
@@ -180,7 +163,7 @@ public class PetsTests
 
         // Sending before ticking a baby is the game's own mistake to catch.
         select.OnSend();
-        Assert.Equal(LocalLang.LACK_SLT_DOG, ClickTipOK());
+        Assert.Equal(LocalLang.LACK_SLT_DOG, PlayerSteps.ClickTipOK());
         Assert.NotNull(SelectPetUI.i);
 
         // The babies are of their parents' types: the player's (1) and the one the other chose (3).
@@ -277,7 +260,7 @@ public class PetsTests
             row.isChecked = true;
         }
         recycle.OnClickRecycle();
-        Assert.Equal(LocalLang.RECYCLE_MUST_HAS_A_PET, ClickTipOK());
+        Assert.Equal(LocalLang.RECYCLE_MUST_HAS_A_PET, PlayerSteps.ClickTipOK());
 
         Assert.Equal("0", Recycle(recycle, second)["ret_val"].ToString());
         Assert.Null(My.GetPetData(second.m_PetId));
@@ -294,7 +277,7 @@ public class PetsTests
         Assert.True(GameRun.Until(() => PetInfoUI.i != null));
         GameRun.Frames(2);
         PetInfoUI.i.OnClickDonate();
-        Assert.Equal(string.Format(LocalLang.DONATE.CANNOT_DONATE_PET, PetConst.PET_DONATE_LEVEL), ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.DONATE.CANNOT_DONATE_PET, PetConst.PET_DONATE_LEVEL), PlayerSteps.ClickTipOK());
         PetInfoUI.i.Close();
 
         // The pet has grown to the donate level when the game next loads its home.
@@ -304,7 +287,7 @@ public class PetsTests
         Assert.True(GameRun.Until(() => PetInfoUI.i != null));
         GameRun.Frames(2);
         PetInfoUI.i.OnClickDonate();
-        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, second.m_NickName), ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, second.m_NickName), PlayerSteps.ClickTipOK());
         Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
         GameRun.Frames(2);
         PetDonateUI donate = PetDonateUI.i;
@@ -312,7 +295,7 @@ public class PetsTests
         Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData()).Where(d => d != null).Select(d => d.jobName));
         donate.jobs[1].OnSelectJob();
         donate.DoDonate();
-        Assert.Equal("0", Answered("pets", "23", () => ClickTipOK())["ret_val"].ToString());
+        Assert.Equal("0", Answered("pets", "23", () => PlayerSteps.ClickTipOK())["ret_val"].ToString());
         GameRun.Frames(2);
         Assert.True(donate.tipsPanel.activeSelf);
         Assert.Null(My.GetPetData(second.m_PetId));
@@ -360,7 +343,7 @@ public class PetsTests
         SelectPetUI select = ShowBabies();
         Assert.False(select.togg1.gameObject.activeSelf);
         select.OnSend();
-        Assert.Equal(LocalLang.OTHER_PRIORITY, ClickTipOK());
+        Assert.Equal(LocalLang.OTHER_PRIORITY, PlayerSteps.ClickTipOK());
         CloseBabies();
 
         string taken = birth["pets_data"].AsObject().First(kv => kv.Value["type"].ToString() == "4").Key;
@@ -407,8 +390,8 @@ public class PetsTests
         Assert.True(GameRun.Until(() => PetInfoUI.i != null));
         GameRun.Frames(2);
         PetInfoUI.i.OnClickSend();
-        Assert.Equal(string.Format(LocalLang.ADOPT_HINT, pet.m_NickName), ClickTipOK());
-        Assert.Equal(string.Format(LocalLang.ADOPT_NUM_HINT, pet.sendCode), ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.ADOPT_HINT, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.ADOPT_NUM_HINT, pet.sendCode), PlayerSteps.ClickTipOK());
         PetInfoUI.i.Close();
 
         GameRun.Other asker = new GameRun.Other("Asker", 17);

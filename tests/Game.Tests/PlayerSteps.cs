@@ -25,12 +25,14 @@ public static class PlayerSteps
     }
 
     // The tip's OK button as its prefab wires it: the button sends OnBtnClick with itself.
-    public static void ClickTipOK()
+    public static string ClickTipOK()
     {
         Assert.True(GameRun.Until(() => Tip() != null));
         TipUI tip = Tip();
+        string text = tip.m_lblText.text;
         tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
         GameRun.Frames(2);
+        return text;
     }
 
     // A purchase as the shop's goods row sends it, answered with the bag's new count.

@@ -33,15 +33,6 @@ public class PluginPathTests
         return true;
     }
 
-    // The tip's OK button as its prefab wires it (as in LoginTests).
-    private static void ClickTipOK()
-    {
-        Assert.True(GameRun.Until(() => UIParent.GetUI<TipUI>() != null && UIParent.GetUI<TipUI>().IsAct));
-        TipUI tip = UIParent.GetUI<TipUI>();
-        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
-        GameRun.Frames(2);
-    }
-
     // Switching account as LoginTests does: the guest binds a name and password and the game
     // starts over at LoginUI.
     private static void SignOut()
@@ -49,7 +40,7 @@ public class PluginPathTests
         MainUI.i.OnClickSetting();
         Assert.True(GameRun.Until(() => SettingUI.i != null));
         SettingUI.i.OnClickSwitchAccount();
-        ClickTipOK();
+        PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
         GameRun.Frames(2);
         BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
@@ -58,7 +49,7 @@ public class PluginPathTests
         bind.inputBindPswRepeat.value = "secret1";
         bind.inputBindEmail.value = "plugger0" + players + "@example.com";
         bind.OnClickBtnBindOk();
-        ClickTipOK();
+        PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
         GameRun.Frames(5);
     }

@@ -53,21 +53,21 @@ public class PracticeTests
         Home.Grant(true, 10);
         int gold = acc.gameMoney;
         PracticeUI.i.trainUI.OnClickBtns(PracticeUI.i.trainUI.btnCookyNormal);
-        Assert.True(GameRun.Until(() => Home.Tip() != null));
-        Home.Tip().gameObject.SendMessage("OnBtnClick", Home.Tip().m_BtnOK);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        PlayerSteps.Tip().gameObject.SendMessage("OnBtnClick", PlayerSteps.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 3 && UserMgr.i.MyUserData.Power == 0));
         Assert.Equal(gold - 10, acc.gameMoney);
         // The pet catches the treat thrown to it.
         Assert.True(GameRun.Until(() => pet.curPetAIParam.curPlayAction.name == "zl_catch"));
 
         mark = GameRun.Log.Length;
-        for (int n = 0; n < 10 && Home.Tip() == null; n++)
+        for (int n = 0; n < 10 && PlayerSteps.Tip() == null; n++)
         {
             GameRun.Frames(30 * 3);
             PracticeUI.i.OnCustomGesture2(Drawn("circle"));
             GameRun.Frames(2);
         }
-        Assert.NotNull(Home.Tip());
+        Assert.NotNull(PlayerSteps.Tip());
         Home.CloseTip();
         Assert.Equal(0, Home.Sent(mark, "pets", "102"));
 

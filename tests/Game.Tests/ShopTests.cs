@@ -18,17 +18,11 @@ public class ShopTests
         return wrap.mChildren.Cast<T>().ToArray();
     }
 
-    public static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
     // The tip's OK (or cancel) button as its prefab wires it: the button sends OnBtnClick with itself.
     public static void ClickTip(bool ok)
     {
-        Assert.True(GameRun.Until(() => Tip() != null));
-        TipUI tip = Tip();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        TipUI tip = PlayerSteps.Tip();
         tip.gameObject.SendMessage("OnBtnClick", ok ? tip.m_BtnOK : tip.m_BtnCancel);
         GameRun.Frames(2);
     }
@@ -226,7 +220,7 @@ public class ShopTests
         cells.First(c => c.mData != null && c.mData.sId == "20200040").OnClickItem();
         ClickTip(true);
         GameRun.Frames(5);
-        Assert.Null(Tip());
+        Assert.Null(PlayerSteps.Tip());
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20200040"));
         from = GameRun.Log.Length;
         bag.OnClickClose(null);

@@ -21,23 +21,6 @@ internal static class Social
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
     }
 
-    public static TipUI Tip()
-    {
-        TipUI tip = UIParent.GetUI<TipUI>();
-        return tip != null && tip.IsAct ? tip : null;
-    }
-
-    // Waits for the tip, reads its text and closes it with its OK button.
-    public static string TakeTip()
-    {
-        Assert.True(GameRun.Until(() => Tip() != null));
-        TipUI tip = Tip();
-        string text = tip.m_lblText.text;
-        tip.gameObject.SendMessage("OnBtnClick", tip.m_BtnOK);
-        GameRun.Frames(2);
-        return text;
-    }
-
     // The task and achievement notices that the test's doings popped up, closed with their button
     // until none is left, so the next test starts at MainUI alone.
     public static void CloseNotices()
@@ -189,7 +172,7 @@ public class SocialTests
         Assert.True(GameRun.Until(() => Listed().Contains(ann.userId)));
         Assert.True(FrdMgr.i.ContainsBlacked(cal.userId));
         FrdMgr.i.SendAdd(cal.userId);
-        Assert.Equal(LocalLang.IN_BLACKED, Social.TakeTip());
+        Assert.Equal(LocalLang.IN_BLACKED, PlayerSteps.ClickTipOK());
         FrdMgr.i.SendAdd(bob.userId);
         Assert.True(GameRun.Until(() => Listed().Contains(bob.userId)));
         Assert.Equal(2, Social.Sent(mark, "frd", "2"));
@@ -227,7 +210,7 @@ public class SocialTests
         InputDialogUI input = UIParent.GetUI<InputDialogUI>();
         input.input.value = string.Empty;
         input.OnPublish();
-        Assert.Equal(LocalLang.LACK_INPUT_HINT, Social.TakeTip());
+        Assert.Equal(LocalLang.LACK_INPUT_HINT, PlayerSteps.ClickTipOK());
         input.input.value = "my own note";
         input.OnPublish();
         Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 2));
@@ -285,7 +268,7 @@ public class SocialTests
         int before = ui.uiWrapContent.ItemList.Count;
 
         ui.OnClickPublish();
-        Assert.Equal(string.Format(LocalLang.PUBLISH_NOTICE_CONFIRM, 5), Social.TakeTip());
+        Assert.Equal(string.Format(LocalLang.PUBLISH_NOTICE_CONFIRM, 5), PlayerSteps.ClickTipOK());
         GameRun.Frames(2);
         InputDialogUI input = UIParent.GetUI<InputDialogUI>();
         input.input.value = "Lost ball, blue";
