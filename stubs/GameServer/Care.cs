@@ -324,14 +324,11 @@ namespace GameServer
                 {
                     // One-key clean: bound bones first, then bones; the pet clean to its maximum and
                     // exp for the dirt washed away.
-                    if (me.bindMoney + me.rmbMoney < OneKeyCleanBones)
+                    if (!Spend(me, 1, OneKeyCleanBones))
                     {
                         Fail(ret, "3");
                         return;
                     }
-                    int fromBind = Math.Min(me.bindMoney, OneKeyCleanBones);
-                    me.bindMoney -= fromBind;
-                    me.rmbMoney -= OneKeyCleanBones - fromBind;
                     int dirt = CareMax(pet, "clean") - Int(DataJson(pet), "clean");
                     SetCare(pet, "clean", CareMax(pet, "clean"));
                     ret["exp"] = Math.Max(1, dirt / 10);
@@ -495,27 +492,7 @@ namespace GameServer
         private bool Pay(Account me, string itemId)
         {
             int[] price;
-            if (!prices.TryGetValue(itemId, out price))
-            {
-                return false;
-            }
-            if (price[1] == 0)
-            {
-                if (me.gameMoney < price[0])
-                {
-                    return false;
-                }
-                me.gameMoney -= price[0];
-                return true;
-            }
-            if (me.bindMoney + me.rmbMoney < price[0])
-            {
-                return false;
-            }
-            int fromBind = Math.Min(me.bindMoney, price[0]);
-            me.bindMoney -= fromBind;
-            me.rmbMoney -= price[0] - fromBind;
-            return true;
+            return prices.TryGetValue(itemId, out price) && Spend(me, price[1], price[0]);
         }
 
         #endregion

@@ -349,20 +349,7 @@ namespace GameServer
             }
             me.treasureCaseCnt++;
             me.gameMoney += TreasureGold;
-            JsonObject item = me.bag.Values.FirstOrDefault(i => Str(i, "item_id") == TreasureItemId);
-            if (item == null)
-            {
-                item = new JsonObject();
-                item["item_id"] = TreasureItemId;
-                item["idx"] = nextIdx++;
-                item["user_id"] = me.userId.ToString(CultureInfo.InvariantCulture);
-                item["num"] = 0;
-                item["pets_id"] = 0;
-                item["bind"] = 0;
-                item["gmt_create"] = Now();
-                me.bag[TreasureItemId + "_" + Str(item, "idx")] = item;
-            }
-            item["num"] = Int(item, "num") + 1;
+            JsonObject item = GiveItem(me, TreasureItemId, 1);
             JsonObject bag = new JsonObject();
             bag[TreasureItemId + "_" + Str(item, "idx")] = item.DeepClone();
             ret["user_data"] = UserTable(me);

@@ -116,25 +116,13 @@ namespace GameServer
             }
             // currency_type 0 is gold, 1 bones (bound bones are spent first, as the client does).
             int cost = price[0] * count;
-            if (price[1] == 0)
+            if (!Spend(me, price[1], cost))
             {
-                if (me.gameMoney < cost)
-                {
-                    Fail(ret, "2");
-                    return;
-                }
-                me.gameMoney -= cost;
+                Fail(ret, price[1] == 0 ? "2" : "3");
+                return;
             }
-            else
+            if (price[1] != 0)
             {
-                if (me.bindMoney + me.rmbMoney < cost)
-                {
-                    Fail(ret, "3");
-                    return;
-                }
-                int fromBind = Math.Min(me.bindMoney, cost);
-                me.bindMoney -= fromBind;
-                me.rmbMoney -= cost - fromBind;
                 ActivityPoints(me, cost);
             }
             int add;

@@ -375,14 +375,11 @@ namespace GameServer
                         Fail(ret, "1");
                         return;
                     }
-                    if (me.bindMoney + me.rmbMoney < NoticeBone)
+                    if (!Spend(me, 1, NoticeBone))
                     {
                         Fail(ret, "3");
                         return;
                     }
-                    int fromBind = Math.Min(me.bindMoney, NoticeBone);
-                    me.bindMoney -= fromBind;
-                    me.rmbMoney -= NoticeBone - fromBind;
                     JsonObject n = PosterRow(me);
                     n["id"] = nextNoticeId++;
                     n["type"] = type;
