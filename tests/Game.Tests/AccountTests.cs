@@ -64,6 +64,27 @@ public class AccountTests
         return true;
     }
 
+    // A guest switching account from the settings binds a name and password first, and the game
+    // starts again at LoginUI.
+    public static void BindOnSwitch(string name, string pwd)
+    {
+        MainUI.i.OnClickSetting();
+        Assert.True(GameRun.Until(() => SettingUI.i != null));
+        SettingUI.i.OnClickSwitchAccount();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+        GameRun.Frames(2);
+        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+        bind.inputBindAccount.value = name;
+        bind.inputBindPsw.value = pwd;
+        bind.inputBindPswRepeat.value = pwd;
+        bind.inputBindEmail.value = name + "@example.com";
+        bind.OnClickBtnBindOk();
+        ClickTipOK();
+        Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
+        GameRun.Frames(5);
+    }
+
     // Switches the bound account from the settings: its saved name goes and the game starts again
     // at LoginUI.
     public static LoginUI SwitchAccount()

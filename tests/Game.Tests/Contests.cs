@@ -19,7 +19,8 @@ public static class Contests
         GameRun.Frames(5);
     }
 
-    private static GameObject GotoElement(string sprite)
+    // MainUI's go-to element showing the sprite, as OnClickGoTo opens them.
+    public static GameObject GotoElement(string sprite)
     {
         FieldInfo f = typeof(MainUI).GetField("gotoElementsAttrs", BindingFlags.Instance | BindingFlags.NonPublic);
         foreach (GotoElementAttr attr in (GotoElementAttr[])f.GetValue(MainUI.i))

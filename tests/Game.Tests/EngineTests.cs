@@ -30,33 +30,19 @@ public class EngineTests
         Assert.True(MainUI.i.gameObject.activeInHierarchy);
     }
 
-    // MainUI's go-to element showing the sprite, as OnClickGoTo opens them.
-    private static GameObject GotoElement(string sprite)
-    {
-        FieldInfo f = typeof(MainUI).GetField("gotoElementsAttrs", BindingFlags.Instance | BindingFlags.NonPublic);
-        foreach (GotoElementAttr attr in (GotoElementAttr[])f.GetValue(MainUI.i))
-        {
-            if (!attr.IsNoneAttr && attr.GetComponent<UISprite>().spriteName == sprite)
-            {
-                return attr.gameObject;
-            }
-        }
-        return null;
-    }
-
     [Fact]
     public void EnteringTheStreetFromMainUIBringsUpStreetSceneAndStreetMainUI()
     {
         GameRun.Player();
         MainUI.i.OnClickGoTo();
-        UICamera.Notify(GotoElement("gotoStreet"), "OnClick", null);
+        UICamera.Notify(Contests.GotoElement("gotoStreet"), "OnClick", null);
         Assert.True(GameRun.Until(() => StreetScene.i != null && UIParent.GetUI<StreetUI>() != null));
         Assert.Equal("Street", Application.loadedLevelName);
         Assert.True(StreetUI.i.mStreetMainUI.gameObject.activeInHierarchy);
         Assert.Same(StreetScene.i.mainCamera.transform, GlobalParameters.Instance.ActCamera);
 
         MainUI.i.OnClickGoTo();
-        UICamera.Notify(GotoElement("gotoLobby"), "OnClick", null);
+        UICamera.Notify(Contests.GotoElement("gotoLobby"), "OnClick", null);
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
         Assert.Null(UIParent.GetUI<StreetUI>());
     }

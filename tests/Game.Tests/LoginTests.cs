@@ -40,19 +40,7 @@ public class LoginTests
         {
             name = "tester01";
             pwd = "secret1";
-            MainUI.i.OnClickSetting();
-            Assert.True(GameRun.Until(() => SettingUI.i != null));
-            SettingUI.i.OnClickSwitchAccount();
-            PlayerSteps.ClickTipOK();
-            Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-            GameRun.Frames(2);
-            BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-            bind.inputBindAccount.value = name;
-            bind.inputBindPsw.value = pwd;
-            bind.inputBindPswRepeat.value = pwd;
-            bind.inputBindEmail.value = "tester01@example.com";
-            bind.OnClickBtnBindOk();
-            PlayerSteps.ClickTipOK();
+            AccountTests.BindOnSwitch(name, pwd);
         }
         else
         {

@@ -93,21 +93,7 @@ public static class PlayerSteps
     // That player, a guest, binds a name on switching account; the shared player signs in again.
     public static void BackToTheSharedPlayer(string name, string pwd)
     {
-        MainUI.i.OnClickSetting();
-        Assert.True(GameRun.Until(() => SettingUI.i != null));
-        SettingUI.i.OnClickSwitchAccount();
-        AccountTests.ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-        GameRun.Frames(2);
-        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-        bind.inputBindAccount.value = "lvl" + UserMgr.i.MyUserId;
-        bind.inputBindPsw.value = "pass16";
-        bind.inputBindPswRepeat.value = "pass16";
-        bind.inputBindEmail.value = "lvl" + UserMgr.i.MyUserId + "@example.com";
-        bind.OnClickBtnBindOk();
-        AccountTests.ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
-        GameRun.Frames(5);
+        AccountTests.BindOnSwitch("lvl" + UserMgr.i.MyUserId, "pass16");
         AccountTests.SignInToMainUI(UIParent.GetUI<LoginUI>(), name, pwd);
     }
 }

@@ -37,21 +37,7 @@ public class PluginPathTests
     // starts over at LoginUI.
     private static void SignOut()
     {
-        MainUI.i.OnClickSetting();
-        Assert.True(GameRun.Until(() => SettingUI.i != null));
-        SettingUI.i.OnClickSwitchAccount();
-        PlayerSteps.ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-        GameRun.Frames(2);
-        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-        bind.inputBindAccount.value = "plugger0" + players;
-        bind.inputBindPsw.value = "secret1";
-        bind.inputBindPswRepeat.value = "secret1";
-        bind.inputBindEmail.value = "plugger0" + players + "@example.com";
-        bind.OnClickBtnBindOk();
-        PlayerSteps.ClickTipOK();
-        Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
-        GameRun.Frames(5);
+        AccountTests.BindOnSwitch("plugger0" + players, "secret1");
     }
 
     [Fact]
