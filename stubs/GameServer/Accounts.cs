@@ -268,7 +268,7 @@ namespace GameServer
             u["main_pets_type"] = acc.pets.TryGetValue(acc.mainPetId, out main) ? Int(main, "type") : 0;
             u["pos_x"] = acc.posX;
             u["pos_y"] = acc.posY;
-            u["user_care"] = 0;
+            u["user_care"] = acc.care;
             u["user_popu"] = 0;
             u["vip"] = 0;
             u["head_img"] = acc.headImg;

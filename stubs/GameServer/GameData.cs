@@ -41,6 +41,10 @@ namespace GameServer
         public int gameMoney;
         public int rmbMoney;
         public int bindMoney;
+        /// <summary>
+        /// The care that the player picked (user 17), which the care board ranks.
+        /// </summary>
+        public int care;
         public int mainPetId;
         public Dictionary<int, JsonObject> pets = new Dictionary<int, JsonObject>();
         /// <summary>
