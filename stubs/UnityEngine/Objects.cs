@@ -170,6 +170,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool placeholder;
+        // The placeholder that Instantiate copied this one from.
+        internal GameObject copyOf;
         internal bool isAsset;
         internal bool keepOnLoad;
         private bool mActive = true;

@@ -281,10 +281,11 @@ namespace UnityEngine
         }
 
         // The placeholder part for the field of c, under the containers that engine/views places it
-        // in, or the part that it names as the same ("View.field as part"), with the values that it
-        // sets on the part ("View.part set Component.field value"; a delegate's value is the method
-        // of c that it calls) and the children that it holds ("View.part holds N Component"); a
-        // line for an array's field holds for each entry.
+        // in, or the part that it names as the same ("View.field as part"), hidden when the prefab
+        // kept it so ("View.field hidden"), with the values that it sets on the part ("View.part set
+        // Component.field value"; a delegate's value is the method of c that it calls) and the
+        // children that it holds ("View.part holds N Component", each's values given as
+        // "View.part/Component[n] set ..."); a line for an array's field holds for each entry.
         private static GameObject FieldChild(Component c, FieldInfo f, string name)
         {
             GameObject go = c.gameObject;
@@ -297,25 +298,41 @@ namespace UnityEngine
                 }
             }
             GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);
+            if (ViewData(f, "hidden") != null)
+            {
+                child.SetActive(false);
+            }
+            string key = f.DeclaringType.Name + "." + name, all = f.DeclaringType.Name + "." + f.Name;
             foreach (string[] w in Data("views"))
             {
-                int dot = w.Length == 4 && w[1] == "set" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name) ? w[2].LastIndexOf('.') : -1;
-                Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
-                FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (member != null)
-                {
-                    member.SetValue(child.GetComponent(t), member.FieldType.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
-                        ? Activator.CreateInstance(member.FieldType, c, w[3])
-                        : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-                }
-                Type held = w.Length == 4 && w[1] == "holds" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name)
-                    ? FindType(w[3], typeof(Component)) : null;
+                Set(c, child, w, key, all);
+                Type held = w.Length == 4 && w[1] == "holds" && (w[0] == key || w[0] == all) ? FindType(w[3], typeof(Component)) : null;
                 for (int n = 0; held != null && n < int.Parse(w[2]); n++)
                 {
-                    Under(child, w[3] + "[" + n + "]").GetComponent(held);
+                    GameObject row = Under(child, w[3] + "[" + n + "]");
+                    row.GetComponent(held);
+                    foreach (string[] v in Data("views"))
+                    {
+                        Set(c, row, v, key + "/" + row.name, all + "/" + row.name);
+                    }
                 }
             }
             return child;
+        }
+
+        // The value that the line of engine/views ("part set Component.field value", the part being
+        // key or all) gives the part's component; a delegate's value is the method of c that it calls.
+        private static void Set(Component c, GameObject part, string[] w, string key, string all)
+        {
+            int dot = w.Length == 4 && w[1] == "set" && (w[0] == key || w[0] == all) ? w[2].LastIndexOf('.') : -1;
+            Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
+            FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (member != null)
+            {
+                member.SetValue(part.GetComponent(t), member.FieldType.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
+                    ? Activator.CreateInstance(member.FieldType, c, w[3])
+                    : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         // The component type that a placeholder adds when asked for type.
@@ -364,14 +381,16 @@ namespace UnityEngine
             return m;
         }
 
+        // How many placeholders hold the object; a copy's count is its original's, so that it answers
+        // as its original does wherever it is placed.
         private static int Depth(GameObject go)
         {
-            int n = 0;
-            for (Transform t = go.transform.parent; (object)t != null && t.gameObject.placeholder; t = t.parent)
+            if ((object)go.copyOf != null)
             {
-                n++;
+                return Depth(go.copyOf);
             }
-            return n;
+            Transform p = go.transform.parent;
+            return (object)p != null && p.gameObject.placeholder ? 1 + Depth(p.gameObject) : 0;
         }
 
         // Fills the component's empty serialized Component and GameObject fields with placeholder
@@ -698,6 +717,7 @@ namespace UnityEngine
         {
             GameObject dst = new GameObject(src.name, false);
             dst.placeholder = src.placeholder;
+            dst.copyOf = src.placeholder ? src : null;
             dst.layer = src.layer;
             dst.tag = src.tag;
             if (!src.activeSelf)

@@ -1,10 +1,16 @@
+using System.Linq;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
+using Random = UnityEngine.Random;
 
-// Practice from the pet's panel: a gesture drawn while training raises the practice's gesture count
-// (pets cmd 102, one power a step), a treat bought in the training panel raises it without power
-// and is caught by the pet; with no power left, training is refused before any request.
+// Practice from the pet's panel: the list shows the lessons of the first tab, the second tab's
+// after a click on it (a locked lesson there only tells how to open it); a gesture drawn while
+// training raises the practice's gesture count (pets cmd 102, one power a step), a treat bought in
+// the training panel raises it without power and is caught by the pet; with no power left,
+// training is refused before any request.
 public class PracticeTests
 {
     private static PointCloudGesture Drawn(string name)
@@ -14,6 +20,30 @@ public class PracticeTests
         return new PointCloudGesture { RecognizedTemplate = template, MatchScore = 0.9f };
     }
 
+    // Training opened from the pet's panel, as a user taps the pet and its train button.
+    private static void OpenTraining(NNPetAI pet)
+    {
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
+        MainUI.i.petsUI.SendMessage("OnClickTrain");
+        Assert.True(GameRun.Until(() => PracticeUI.i != null && PracticeUI.i.selectUI.gameObject.activeInHierarchy));
+        GameRun.Frames(3);
+    }
+
+    private static GameObject Tab(int n)
+    {
+        return PracticeUI.i.selectUI.tabButtons.transform.GetChild(n).gameObject;
+    }
+
+    private static PracticeItem[] Rows()
+    {
+        return PracticeUI.i.selectUI.list.GetComponentsInChildren<PracticeItem>();
+    }
+
+    private static PracticeItem Row(string name)
+    {
+        return Rows().Single(r => r.labName.text == name);
+    }
+
     [Fact]
     public void GestureAndTreatTrainThePetUntilThePowerRunsOut()
     {
@@ -21,17 +51,25 @@ public class PracticeTests
         Random.seed = 14;
         NNPetAI pet = Home.Pet;
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
-        MainUI.i.petsUI.SendMessage("OnClickTrain");
-        Assert.True(GameRun.Until(() => PracticeUI.i != null));
-        GameRun.Frames(3);
+        OpenTraining(pet);
+        Assert.Equal(new[] { "Sit" }, Rows().Select(r => r.labName.text));
+        Social.Tab(Tab(1));
+        Assert.Equal(new[] { "Shake hands" }, Rows().Select(r => r.labName.text));
+        // Shake hands waits for Sit: its button only tells so.
+        PracticeItem locked = Row("Shake hands");
+        locked.SendMessage("OnclickBtns", locked.btnGesture);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Home.CloseTip();
+        Assert.False(GlobalParameters.IsTrainMode);
 
         // The "Sit" practice's gesture button: training opens on it.
-        PracticeData sit = pet.mPetData.GetPracticeData("1")[0];
-        int steps = sit.gestureTrain;
-        sit.curTrainType = TrainType.GESTURE;
-        PracticeUI.i.OpenTrainUI(sit);
+        Social.Tab(Tab(0));
+        PracticeItem row = Row("Sit");
+        row.SendMessage("OnclickBtns", row.btnGesture);
         Assert.True(GlobalParameters.IsTrainMode);
+        PracticeData sit = PracticeUI.i.trainUI.GetTrainPracticeData();
+        Assert.Equal("1", sit.cfgData.id);
+        int steps = sit.gestureTrain;
 
         // The circle drawn until the pet gets it (half the tries at first).
         int mark = GameRun.Log.Length;
@@ -71,10 +109,13 @@ public class PracticeTests
         Home.CloseTip();
         Assert.Equal(0, Home.Sent(mark, "pets", "102"));
 
+        // The power given back, as the game reads the player's info.
         lock (GameRun.server.data.sync)
         {
             acc.power = GameServer.GameData.MaxPower;
         }
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.Power == GameServer.GameData.MaxPower));
         PracticeUI.i.trainUI.OnClickBtns(PracticeUI.i.trainUI.btnBack);
         Assert.False(GlobalParameters.IsTrainMode);
         GameRun.Frames(10);
