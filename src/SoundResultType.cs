@@ -3,4 +3,6 @@
 /// </summary>
 public enum SoundResultType
 {
+    // A word heard by the listener (the voice plug-in's "speek" reply).
+    SPEEK
 }

@@ -211,15 +211,15 @@ public class EngineTests
         }
     }
 
-    // A 440 Hz tone at half volume, 8000 samples a second, as 16-bit mono PCM.
-    private static string ToneWav()
+    // A 440 Hz tone at these volumes, half a second each, 8000 samples a second, as 16-bit mono PCM.
+    internal static string ToneWav(params float[] levels)
     {
         string path = Path.Combine(Path.GetTempPath(), "tone-" + Guid.NewGuid().ToString("N") + ".wav");
         MemoryStream data = new MemoryStream();
         BinaryWriter w = new BinaryWriter(data);
-        for (int n = 0; n < 8000; n++)
+        for (int n = 0; n < 4000 * levels.Length; n++)
         {
-            w.Write((short)(16384 * Math.Sin(2 * Math.PI * 440 * n / 8000)));
+            w.Write((short)(32767 * levels[n / 4000] * Math.Sin(2 * Math.PI * 440 * n / 8000)));
         }
         MemoryStream file = new MemoryStream();
         BinaryWriter f = new BinaryWriter(file);
@@ -247,7 +247,7 @@ public class EngineTests
     public void ARecordingHoldsTheMicrophonesPieces()
     {
         GameRun.Player();
-        string wav = ToneWav();
+        string wav = ToneWav(0.5f, 0.5f);
         ChatUI chat = null;
         UIParent.AddUIToLayer<ChatUI>(UILayerDef.FullScreenLayer, true, (path, name, obj, param) => chat = ((GameObject)obj).GetComponent<ChatUI>());
         Assert.True(GameRun.Until(() => chat != null));

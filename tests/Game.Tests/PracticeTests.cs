@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
@@ -10,7 +13,8 @@ using Random = UnityEngine.Random;
 // after a click on it (a locked lesson there only tells how to open it); a gesture drawn while
 // training raises the practice's gesture count (pets cmd 102, one power a step), a treat bought in
 // the training panel raises it without power and is caught by the pet; with no power left,
-// training is refused before any request.
+// training is refused before any request. The voice: the speech plug-in hears the microphone's
+// recording (GAME_MIC_WAV) as the word that GAME_MIC_WORD names.
 public class PracticeTests
 {
     private static PointCloudGesture Drawn(string name)
@@ -52,7 +56,7 @@ public class PracticeTests
         NNPetAI pet = Home.Pet;
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
         OpenTraining(pet);
-        Assert.Equal(new[] { "Sit" }, Rows().Select(r => r.labName.text));
+        Assert.Equal(new[] { "Come here", "Sit" }, Rows().Select(r => r.labName.text));
         Social.Tab(Tab(1));
         Assert.Equal(new[] { "Shake hands" }, Rows().Select(r => r.labName.text));
         // Shake hands waits for Sit: its button only tells so.
@@ -118,6 +122,86 @@ public class PracticeTests
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.Power == GameServer.GameData.MaxPower));
         PracticeUI.i.trainUI.OnClickBtns(PracticeUI.i.trainUI.btnBack);
         Assert.False(GlobalParameters.IsTrainMode);
+        GameRun.Frames(10);
+    }
+
+    // The training panel's sound button held for a third of a second, then released.
+    private static void Say()
+    {
+        PracticeUI.i.trainUI.OnClickBtns(PracticeUI.i.trainUI.soundOpen);
+        GameRun.Frames(10);
+        PracticeUI.i.trainUI.OnReleaseSoundOpen();
+        GameRun.Frames(2);
+    }
+
+    // The speak bars follow the recording's volume; the call lesson takes the word said twice as
+    // its key (pets cmd 100), the same word adds to its count (pets cmd 101), another word fails;
+    // then MainUI's voice button with the word calls the pet.
+    [Fact]
+    public void TheVoiceTrainsTheCallAndCallsThePet()
+    {
+        Home.AtHome();
+        Random.seed = 5;
+        NNPetAI pet = Home.Pet;
+        string wav = EngineTests.ToneWav(0.8f, 0.2f);
+        Environment.SetEnvironmentVariable("GAME_MIC_WAV", wav);
+        Environment.SetEnvironmentVariable("GAME_MIC_WORD", "Rex");
+        try
+        {
+            MainUI.i.OnClickAudio();
+            GameRun.Frames(5);
+            Assert.Equal(0.8f, SoundSpeakUI.i.sprLeftPercent.fillAmount, 0.05f);
+            GameRun.Frames(15);
+            Assert.Equal(0.2f, SoundSpeakUI.i.sprLeftPercent.fillAmount, 0.05f);
+            MainUI.i.OnReleaseSoundOpen();
+            GameRun.Frames(2);
+            // No pet knows the word yet.
+            Assert.NotEqual(ThinkType.Know, ThinkUI.type);
+
+            OpenTraining(pet);
+            PracticeItem row = Row("Come here");
+            row.SendMessage("OnclickBtns", row.btnSound);
+            PracticeData call = PracticeUI.i.trainUI.GetTrainPracticeData();
+            Assert.Equal("10001", call.cfgData.id);
+            int mark = GameRun.Log.Length;
+            Say();
+            Assert.True(Contests.Noted(LocalLang.FIRST_RECORD_SOUND));
+            Say();
+            Assert.True(GameRun.Until(() => call.soundKey == "Rex"));
+            Assert.Equal(1, Home.Sent(mark, "pets", "100"));
+            // The recording kept as the lesson's voice.
+            Assert.True(File.Exists(PrisaLin.rwPath + call.FilePath));
+
+            for (int n = 0; n < 20 && Home.Sent(mark, "pets", "101") == 0; n++)
+            {
+                Say();
+            }
+            Assert.True(GameRun.Until(() => call.soundTrain == 2));
+
+            Environment.SetEnvironmentVariable("GAME_MIC_WORD", "Max");
+            Say();
+            Assert.True(Contests.Noted(LocalLang.SOUND_TRAIN_FAIL));
+            Assert.Equal(2, call.soundTrain);
+            PracticeUI.i.trainUI.OnClickBtns(PracticeUI.i.trainUI.btnBack);
+
+            // The call word from MainUI: the pet knows it (as often as its training allows).
+            Environment.SetEnvironmentVariable("GAME_MIC_WORD", "Rex");
+            for (int n = 0; n < 20 && ThinkUI.type != ThinkType.Know; n++)
+            {
+                MainUI.i.OnClickAudio();
+                GameRun.Frames(10);
+                MainUI.i.OnReleaseSoundOpen();
+                GameRun.Frames(2);
+            }
+            Assert.Equal(ThinkType.Know, ThinkUI.type);
+            Assert.Same(pet, PetAICtrl.i.CurrPetAI);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_MIC_WAV", null);
+            Environment.SetEnvironmentVariable("GAME_MIC_WORD", null);
+            File.Delete(wav);
+        }
         GameRun.Frames(10);
     }
 }
