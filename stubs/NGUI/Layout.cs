@@ -67,8 +67,8 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>
-    /// Scrolls along the movement, as the mouse wheel would: a positive delta shows the earlier
-    /// content.
+    /// Scrolls along the movement, as the mouse wheel would: a positive delta shows the later
+    /// content of a horizontal list and the earlier content of a vertical one.
     /// </summary>
     public void Scroll(float delta)
     {
@@ -79,7 +79,7 @@ public class UIScrollView : MonoBehaviour
         DisableSpring();
         if (movement == Movement.Horizontal)
         {
-            MoveRelative(new Vector3(delta * scrollStep, 0f, 0f));
+            MoveRelative(new Vector3(-delta * scrollStep, 0f, 0f));
         }
         else
         {

@@ -111,6 +111,12 @@ public class ShopTests
         return BagUI.i;
     }
 
+    // The goods that the rows show, in the list's order.
+    private static string[] Shown(ShopUIWrapItemAttr[] rows)
+    {
+        return rows.Where(r => r.gameObject.activeSelf).OrderBy(r => r.realIdx).SelectMany(r => r.mData.mShopItems.Select(i => i.sId)).ToArray();
+    }
+
     public static ShopUIWrapItemAttr[] ShopRows()
     {
         return Cells<ShopUIWrapItemAttr>(Part<YxUIWrapContent>(ShopUI.i, "itemWrap"));
@@ -152,6 +158,22 @@ public class ShopTests
             Assert.True(rows[0].mData.mShopItems.Count >= 2, "goods of type " + type.mData.shopType);
         }
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, types.Select(t => t.mData.shopType).ToArray());
+
+        // The arrows: the right one shows the food tab's next page of goods, then its last; on a
+        // sub that fits one page it moves nothing.
+        types[0].OnClick();
+        YxUIWrapContent items = Part<YxUIWrapContent>(ShopUI.i, "itemWrap");
+        string[] firstPage = Shown(rows);
+        foreach (ShopUIItemWrapData next in new[] { items.ItemList[3], items.ItemList.Last() })
+        {
+            Assert.DoesNotContain(next.mShopItems[0].sId, firstPage);
+            PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
+            Assert.Contains(next.mShopItems[0].sId, Shown(rows));
+        }
+        subs.First(s => s.mData.subIndex == 1).OnClick();
+        firstPage = Shown(rows);
+        PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
+        Assert.Equal(firstPage, Shown(rows));
 
         // A sofa for gold, a lamp for bones.
         int gold = Gold;
