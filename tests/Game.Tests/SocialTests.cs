@@ -144,10 +144,10 @@ internal static class Social
 // other players as the server stand-in sees them.
 public class SocialTests
 {
-    // The friends shown in the street's friend list, FrdListUI's first tab.
-    private static int[] Listed()
+    // The rows of the street's friend list (FrdListUI's first tab) that show these players.
+    private static FrdItemAttr[] Rows(params GameRun.Other[] players)
     {
-        return FrdListUI.i.m_list.Select(d => (FrdItemData)d).Where(d => !d.bIsLast && d.userId != UserMgr.i.MyUserId).Select(d => d.mUserData.userId).ToArray();
+        return ShopTests.Cells<FrdItemAttr>(FrdListUI.i.mWrap).Where(r => r.gameObject.activeSelf && !r.mData.bIsLast && players.Any(p => p.userId == r.mData.userId)).ToArray();
     }
 
     [Fact]
@@ -166,23 +166,33 @@ public class SocialTests
         GameRun.Frames(5);
         int mark = GameRun.Log.Length;
 
-        // A row's add, as FrdItemAttr confirms it: the answer's lists make Ann a friend and show
-        // that Cal blocked the player.
+        // An add, as the street's house card confirms it (HomeInfoAttr.DoAddFrd): the answer's
+        // lists make Ann a friend and show that Cal blocked the player.
         FrdMgr.i.SendAdd(ann.userId);
-        Assert.True(GameRun.Until(() => Listed().Contains(ann.userId)));
+        Assert.True(GameRun.Until(() => Rows(ann).Length == 1));
         Assert.True(FrdMgr.i.ContainsBlacked(cal.userId));
         FrdMgr.i.SendAdd(cal.userId);
         Assert.Equal(LocalLang.IN_BLACKED, PlayerSteps.ClickTipOK());
         FrdMgr.i.SendAdd(bob.userId);
-        Assert.True(GameRun.Until(() => Listed().Contains(bob.userId)));
+        Assert.True(GameRun.Until(() => Rows(ann, bob).Length == 2));
+        Assert.Equal(new[] { "Ann", "Bob" }, Rows(ann, bob).Select(r => r.mlblName.text).OrderBy(n => n));
         Assert.Equal(2, Social.Sent(mark, "frd", "2"));
 
-        // A row's delete, as FrdItemAttr confirms it; the list shows the lists as they are now.
-        FrdMgr.i.SendDel(ann.userId);
-        Assert.True(GameRun.Until(() => !FrdMgr.i.ContainsFrd(ann.userId)));
-        FrdListUI.i.UpdateCurrTab("3");
-        Assert.Contains(bob.userId, Listed());
-        Assert.DoesNotContain(ann.userId, Listed());
+        // The player's own row offers no delete; Ann's row deletes her after a confirm, and the
+        // list shows Bob alone.
+        FrdItemAttr own = ShopTests.Cells<FrdItemAttr>(FrdListUI.i.mWrap).First(r => r.mData.userId == me);
+        PlayerSteps.Click(own, "OnClickSelf");
+        Assert.True(own.gMenu.activeSelf);
+        Assert.False(own.mBtnDel.gameObject.activeSelf);
+        FrdItemAttr row = Rows(ann)[0];
+        PlayerSteps.Click(row, "OnClickSelf");
+        Assert.False(own.gMenu.activeSelf);
+        Assert.True(row.mBtnDel.gameObject.activeSelf);
+        PlayerSteps.Click(row, "OnClickDelete");
+        Assert.Equal(LocalLang.IF_DELETE_UR_FRD, PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => Rows(ann).Length == 0));
+        Assert.Single(Rows(bob));
+        Assert.False(FrdMgr.i.ContainsFrd(ann.userId));
         // The others see it: Bob has the player as a friend, Ann no longer.
         Assert.True(bob.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
         Assert.False(ann.Send("frd", "1")["frd_data"]["frd_data_json"]["frd_list"].AsObject().ContainsKey(me.ToString()));
