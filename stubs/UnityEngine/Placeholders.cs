@@ -284,7 +284,8 @@ namespace UnityEngine
         // in, or the part that it names as the same ("View.field as part"), with the values that it
         // sets on the part ("View.part set Component.field value"; a delegate's value is the method
         // of c that it calls) and the children that it holds ("View.part holds N Component"); a
-        // line for an array's field holds for each entry.
+        // line for an array's field holds for each entry. A part that the prefab kept hidden
+        // ("View.field hidden") starts inactive.
         private static GameObject FieldChild(Component c, FieldInfo f, string name)
         {
             GameObject go = c.gameObject;
@@ -297,6 +298,10 @@ namespace UnityEngine
                 }
             }
             GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);
+            if (ViewData(f, "hidden") != null)
+            {
+                child.SetActive(false);
+            }
             foreach (string[] w in Data("views"))
             {
                 int dot = w.Length == 4 && w[1] == "set" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name) ? w[2].LastIndexOf('.') : -1;

@@ -6,7 +6,7 @@ using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
-// Chat and voice in a park room, entered as the park lobby's list does (ParkLobbyUI.EnterPark),
+// Chat, faces and voice in a park room, entered as the park lobby's list does (ParkLobbyUI.EnterPark),
 // with another player in the room on the socket.
 public class ChatTests
 {
@@ -54,6 +54,23 @@ public class ChatTests
         Assert.Equal(UserMgr.i.MyUserId, got["chat_data"]["user_id"].GetValue<int>());
         Assert.True(GameRun.Until(() => chat.html.html.Contains("hello Dee")));
         Assert.Single(GameRun.Log.Substring(mark).Split('\n').Where(l => l.Contains("[ChatAction.ParseChat]")));
+
+        // Faces: the face button opens the window of the faces' rows; a face clicked reaches Dee
+        // and closes the window.
+        GameObject window = ShopTests.Part<Transform>(chat, "faceWindow").gameObject;
+        Assert.False(window.activeSelf);
+        foreach (int face in new[] { 1, 2 })
+        {
+            PlayerSteps.Click(chat, "OnClickFace");
+            Assert.True(window.activeSelf);
+            FaceItemAttr row = window.GetComponentsInChildren<FaceItemAttr>()[face - 1];
+            Assert.Equal("face_" + face, row.GetComponent<UISprite>().spriteName);
+            UICamera.Notify(row.gameObject, "OnClick", null);
+            GameRun.Frames(2);
+            Assert.False(window.activeSelf);
+            JsonObject used = peer.Got("\"face_id\":" + face);
+            Assert.Equal(UserMgr.i.MyUserId, used["chat_data"]["user_id"].GetValue<int>());
+        }
         LeavePark(peer);
     }
 
