@@ -1,10 +1,11 @@
 using System.Linq;
+using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
 // The park from the street's go-to button against the server stand-in: the lobby lists the rooms
-// of its table with their players, the quick enter joins the fullest, two players in a room see
+// of its table with their players, a room's row enters it, the quick enter joins the fullest, two players in a room see
 // each other's pets, a facility and a firework reach the other, and leaving is seen too.
 public class ParkTests
 {
@@ -27,10 +28,14 @@ public class ParkTests
         PlayerSteps.SetLevel(10);
         StreetTests.GoTo("gotoPark");
         Assert.True(GameRun.Until(() => ParkLobbyUI.ins != null && ParkLobbyUI.ins.houseDataList.Count == 2));
-        Assert.Equal(new[] { 0, 1 }, ParkLobbyUI.ins.houseDataList.Select(h => h.curNumber));
+        ParkLobbyHouseAttr[] rows = ShopTests.Cells<ParkLobbyHouseAttr>(ShopTests.Part<YxUIWrapContent>(ParkLobbyUI.ins, "wrapContent")).Where(r => r.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { "Park 1 0/20", "Park 2 1/20" }, rows.Select(r => r.mData.name + " " + ShopTests.Part<UILabel>(r, "houseNumber").text));
 
-        // The quick enter joins the room with the most players.
-        ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
+        // A room number that the lobby doesn't list is not found; room 2's row enters room 2.
+        ShopTests.Part<UIInput>(ParkLobbyUI.ins, "parkNumberInput").value = "7";
+        PlayerSteps.Click(ParkLobbyUI.ins, "SubmitParkNum");
+        Assert.Equal(LocalLang.HOUSE_NOT_FOUND, PlayerSteps.ClickTipOK());
+        UICamera.Notify(rows[1].gameObject, "OnClick", null);
         Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.parkUi != null));
         peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
         Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
@@ -56,6 +61,14 @@ public class ParkTests
         StreetTests.GoTo("gotoStreet");
         Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
         Assert.NotNull(peer.Got("\"cmd\":\"5\""));
+
+        // The quick enter joins the room with the most players, room 2 again.
+        StreetTests.GoTo("gotoPark");
+        Assert.True(GameRun.Until(() => ParkLobbyUI.ins != null && ParkLobbyUI.ins.houseDataList.Count == 2));
+        ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
+        Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.userDogsDic.ContainsKey(other.userId.ToString())));
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
         peer.sfs.Disconnect();
         PlayerSteps.SetLevel(level);
         StreetTests.GoTo("gotoLobby");
