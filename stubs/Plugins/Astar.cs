@@ -1,4 +1,4 @@
-// Stand-in for the A* Pathfinding plug-in: the scene holds no graph, so the nearest point is the point asked for.
+// Stand-in for the A* Pathfinding plug-in: a scene's graphs are flat grids at the heights that its data gives.
 using UnityEngine;
 using Pathfinding;
 
@@ -50,14 +50,33 @@ namespace Pathfinding
 }
 
 /// <summary>
-/// The pathfinding system of the scene. It has no graph: a scan finds nothing, updates have
-/// nothing to change, and the nearest point of a query is the point itself.
+/// The pathfinding system of a scene, the component that holds its graphs: flat grids at the heights
+/// that the scene gave it (engine data), spanning the scene. A scan finds nothing new, updates have
+/// nothing to change, and the nearest point of a query is the point on the nearest grid; a scene
+/// without one has no graph, and the nearest point is the point itself.
 /// </summary>
-public class AstarPath
+public class AstarPath : MonoBehaviour
 {
-    public static AstarPath active = new AstarPath();
+    private static readonly AstarPath none = new AstarPath();
+    public static AstarPath active = none;
 
     public bool fullGetNearestSearch;
+
+    // The heights of the scene's grids, "h,h...".
+    public string graphHeights;
+
+    private void Awake()
+    {
+        active = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (ReferenceEquals(active, this))
+        {
+            active = none;
+        }
+    }
 
     public void Scan()
     {
@@ -65,6 +84,19 @@ public class AstarPath
 
     public NNInfo GetNearest(Vector3 position, NNConstraint constraint)
     {
+        float best = float.MaxValue;
+        foreach (string h in (graphHeights ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            float y = float.Parse(h, System.Globalization.CultureInfo.InvariantCulture);
+            if (Mathf.Abs(y - position.y) < Mathf.Abs(best - position.y))
+            {
+                best = y;
+            }
+        }
+        if (best != float.MaxValue)
+        {
+            position.y = best;
+        }
         return new NNInfo(position);
     }
 

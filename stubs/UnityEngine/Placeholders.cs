@@ -200,24 +200,27 @@ namespace UnityEngine
                 : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        // The game's component of that name on go, its fields filled as the prefab or scene had them.
-        private static void Place(GameObject go, string owner, string component)
+        // The component of that name (the game's, else the engine's) on go, its fields filled as the
+        // prefab or scene had them.
+        private static Component Place(GameObject go, string owner, string component)
         {
-            Type t = GameBehaviour(component);
+            Type t = GameBehaviour(component) ?? FindType(component, typeof(Component));
             if (t == null)
             {
                 Debug.LogError(owner + ": no component named " + component);
-                return;
+                return null;
             }
-            EngineLoop.Add(go, t, true);
+            return EngineLoop.Add(go, t, true);
         }
 
         // The objects of the scene being loaded, whose parts its other objects' fields point to.
         private static readonly List<GameObject> sceneObjects = new List<GameObject>();
 
-        // Places the scene's own objects that engine/scenes lists ("Scene Component [path]", the
-        // path in the scene defaulting to the component's name) as placeholders, their fields filled
-        // before any Awake; a scene not listed has one root named after it, as Make gives.
+        // Places the scene's own objects that engine/scenes lists ("Scene Component [path]
+        // [field=value...]", the path in the scene defaulting to the component's name) as
+        // placeholders, their fields filled (and the values that the scene gave them, a GameObject's
+        // its path below the component's object) before any Awake; a scene not listed has one root
+        // named after it, as Make gives.
         internal static void LoadScene(string name)
         {
             List<string[]> lines = Data("scenes").FindAll(w => w[0] == name && w.Length >= 2);
@@ -233,7 +236,8 @@ namespace UnityEngine
                 foreach (string[] w in lines)
                 {
                     GameObject go = null;
-                    foreach (string part in (w.Length > 2 ? w[2] : w[1]).Split('/'))
+                    int at = w.Length > 2 && w[2].IndexOf('=') < 0 ? 3 : 2;
+                    foreach (string part in (at == 3 ? w[2] : w[1]).Split('/'))
                     {
                         go = (object)go != null ? Under(go, part) : roots.Find(r => r.name == part);
                         if ((object)go == null)
@@ -244,7 +248,11 @@ namespace UnityEngine
                         }
                     }
                     sceneObjects.Add(go);
-                    Place(go, "Scene " + name, w[1]);
+                    Component c = Place(go, "Scene " + name, w[1]);
+                    for (; (object)c != null && at < w.Length; at++)
+                    {
+                        Given(c, go, w[at]);
+                    }
                 }
             }
             finally

@@ -186,6 +186,43 @@ public class HomeTests
         Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
     }
 
+    // The doors from the lobby, swiped as the room hands a drag to the door's part: the bedroom's
+    // opens into the bedroom and back, where the pet comes again to stand on the floor; the
+    // bathroom's only says that it is not open.
+    [Fact]
+    public void BedroomThroughItsDoorAndBack()
+    {
+        // On a player of its own, past the guide, during which the doors stay shut.
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Sleeper", out name, out pwd);
+        Home.AtHome();
+        Swipe(House.i.BathDoor, -120);
+        Assert.Equal(LocalLang.DONT_OPEN, PlayerSteps.ClickTipOK());
+        Assert.Equal(Location.Lobby, GlobalParameters.CurLocation);
+
+        Swipe(House.i.BedDoor, 120);
+        Assert.True(GameRun.Until(() => GlobalParameters.CurLocation == Location.BedRoom));
+        NNPetAI pet = Home.Pet;
+        // The door swings shut (a second) before it opens again.
+        GameRun.Frames(45);
+        Swipe(House.i.BedDoor, -120);
+        Assert.True(GameRun.Until(() => GlobalParameters.CurLocation == Location.Lobby && Home.Pet != pet));
+        Assert.Equal(House.FLOOR_Y_1, Home.Pet.transform.localPosition.y);
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // A sideways drag across the door's part (doorA).
+    private static void Swipe(Transform door, float x)
+    {
+        GameObject part = door.Find("doorA").gameObject;
+        DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
+        drag.Raise(Home.Drag(part, ContinuousGesturePhase.Started, Vector2.zero));
+        drag.Raise(Home.Drag(part, ContinuousGesturePhase.Updated, new Vector2(x, 0)));
+        drag.Raise(Home.Drag(part, ContinuousGesturePhase.Ended, new Vector2(x, 0)));
+    }
+
     // Each place's AI hands touches to its own handler; a pet left alone may move, loop, jump or
     // play, and swaps its screen idles (a random act) only while in one.
     [Fact]
