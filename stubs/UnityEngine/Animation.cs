@@ -67,11 +67,13 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                // The missing model had its clips: a placeholder has any clip asked for.
+                // The missing model had its clips: a placeholder has any clip asked for, a second
+                // long, as a model's clip has a length.
                 AnimationState added = new AnimationState();
                 added.name = name;
                 added.clip = new AnimationClip();
                 added.clip.name = name;
+                added.clip.length = 1f;
                 states.Add(added);
                 return added;
             }

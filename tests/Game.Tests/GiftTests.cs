@@ -9,9 +9,10 @@ using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Xunit;
 
-// Gifts between players: GiftUI sends one that the other player opens into its bag; a gift from the
-// other comes with a ping, is opened as the messenger's arrival opens it (GiftReceiveUI and cmd 4),
-// and is thanked from GiftReceiveDialog; then the rules of the server's gifts.
+// Gifts between players: GiftUI sends one that the other player opens into its bag; a thanks and a
+// gift from the other come with a ping, wait at the house's door, and each, tapped, is brought by
+// the other's pet, which opens it (GiftReceiveUI, and cmd 7 or 4); the gift is thanked from
+// GiftReceiveDialog; then the rules of the server's gifts.
 public class GiftTests
 {
     private static JsonObject GiftsOf(GameRun.Other other)
@@ -23,6 +24,9 @@ public class GiftTests
     public void GiftSentOpenedAndThanked()
     {
         GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Giftee", out name, out pwd);
         GameRun.Other friend = new GameRun.Other("Friend", 1);
         UserData friendData = UserMgr.i.ParseUserData(JSONObject.Parse(friend.Send("user", "3", "\"t_user_id\":" + friend.userId).ToJsonString()).GetRecd<Hashtable>("user_data"), false);
 
@@ -52,37 +56,53 @@ public class GiftTests
         JsonObject opened = friend.Send("gift", "4", "\"id\":" + rose.Key);
         Assert.Equal(1, opened["bag_data"].AsObject().Single().Value["num"].GetValue<int>());
 
-        // A teddy bear back: it comes with the next ping and shows at the house's door once the
-        // sender's pet is known (the new player's guide, which hides it, set aside meanwhile).
+        // The friend thanks for the rose, then sends a teddy bear: both come with the next ping,
+        // and the first shows at the house's door once the sender's pet is known.
+        Assert.Equal("0", friend.Send("gift", "6", "\"id\":" + rose.Key + ",\"content\":\"" + CommonUtilsBase64("Lovely") + "\"")["ret_val"].GetValue<string>());
         Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100041\",\"content\":\"" + CommonUtilsBase64("Thanks") + "\"")["ret_val"].GetValue<string>());
-        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
-        UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
         CallFunctions.PingPongData();
         Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
-        UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
-        Assert.True(GameRun.Until(() => GiftMgr.i.GetFirstData() != null && GiftMgr.i.GetFirstData().itemId == "61100041"));
-        GiftData teddy = GiftMgr.i.GetFirstData();
-        Assert.Equal(friend.userId, teddy.userData.userId);
-        Assert.Equal("Thanks", teddy.sendWord);
+        GiftData thanks = GiftMgr.i.GetFirstData();
+        Assert.Equal(GiftState.BACK_TO_SEND, thanks.state);
+        Assert.Equal("Lovely", thanks.sendWord);
 
-        // Opened as the messenger's arrival opens it: the screen, and cmd 4 that brings the bear.
-        int bears = BagMgr.i.GetItemNumByItemId("61100041");
-        GiftReceiveUI.OpenUI(teddy);
-        GiftDto open = GameTool.GetDto<GiftDto>();
-        open.id = teddy.id;
-        open.tUserId = teddy.userData.userId;
-        open.cmd = "4";
-        GameBridge.logicMgr.GetLogic<GiftLogic>().OpenGift(open);
-        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("61100041") == bears + 1));
-
-        // Thanked from the dialog: the friend gets the thanks.
-        Assert.True(GameRun.Until(() => GiftReceiveUI.i != null));
+        // A tap on the gift at the door: the friend's pet brings the thanks to the screen and opens
+        // it (cmd 7), which gives nothing.
+        int from2 = GameRun.Log.Length;
+        TapDoorGift();
+        Assert.True(GameRun.Until(() => GiftReceiveUI.i != null && ShopTests.Answered("gift", "7", from2) == 1));
         GameRun.Frames(2);
-        GiftReceiveUI.i.receiveDialog.OnClickThksBack();
-        GiftReceiveUI.i.thksBackedDialog.OnClickSendThksBack();
-        Assert.True(GameRun.Until(() => GiftsOf(friend).Any(kv => kv.Value["state"].GetValue<int>() == GiftState.BACK_TO_SEND)));
+        Assert.Equal(thanks.GetContent(), GiftReceiveUI.i.receiveDialog.labSendWord.text);
         GiftReceiveUI.i.OnClose();
         GameRun.Frames(2);
+
+        // The bear is next at the door; its messenger opens it (cmd 4) into the bag, and it is
+        // thanked from the dialog: the friend gets the thanks.
+        Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
+        GiftData teddy = GiftMgr.i.GetFirstData();
+        Assert.Equal("61100041", teddy.itemId);
+        Assert.Equal(friend.userId, teddy.userData.userId);
+        int bears = BagMgr.i.GetItemNumByItemId("61100041");
+        TapDoorGift();
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("61100041") == bears + 1));
+        Assert.True(GameRun.Until(() => GiftReceiveUI.i != null));
+        GameRun.Frames(2);
+        Assert.Equal(teddy.GetContent(), GiftReceiveUI.i.receiveDialog.labSendWord.text);
+        GiftReceiveUI.i.receiveDialog.OnClickThksBack();
+        GiftReceiveUI.i.thksBackedDialog.OnClickSendThksBack();
+        Assert.True(GameRun.Until(() => GiftsOf(friend).Any(kv => kv.Value["item_id"].GetValue<string>() == "61100041" && kv.Value["state"].GetValue<int>() == GiftState.BACK_TO_SEND)));
+        GiftReceiveUI.i.OnClose();
+        GameRun.Frames(2);
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // A tap on the gift at the house's door, as FingerGestures reports it to the room: the door
+    // opens, and the sender's pet comes in as the messenger.
+    private static void TapDoorGift()
+    {
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = House.i.doorGift });
+        Assert.False(House.i.doorGift.activeSelf);
+        Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<NNPetAI>().Any(p => p.GiftDog)));
     }
 
     private static string CommonUtilsBase64(string text)
