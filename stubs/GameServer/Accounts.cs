@@ -215,8 +215,8 @@ namespace GameServer
                     Growth(req, cmd, me, ret);
                     break;
                 case "18":
-                    // The magic wardrobe's play (MagicalMirrorUI), the magical chest's cmd 2.
-                    MagicalChest("2", me, ret);
+                    // The magic wardrobe's play (MagicalMirrorUI).
+                    MagicalChest(me, ret);
                     break;
                 case "7":
                     if (me == null)
@@ -269,7 +269,7 @@ namespace GameServer
             u["pos_x"] = acc.posX;
             u["pos_y"] = acc.posY;
             u["user_care"] = acc.care;
-            u["user_popu"] = 0;
+            u["user_popu"] = Popularity(acc);
             u["vip"] = 0;
             u["head_img"] = acc.headImg;
             u["head_img_ver"] = acc.headImgVer;

@@ -100,6 +100,29 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A test's own call: the care of the account (user_care), as the care it picked sets it.
+        /// </summary>
+        public void SetCare(int userId, int care)
+        {
+            lock (sync)
+            {
+                Get(userId).care = care;
+            }
+        }
+
+        /// <summary>
+        /// The popularity (user_popu): what other players did for this one, a point each: the
+        /// beauty votes that its pets got, the gifts sent to it (thanks not counted) and its
+        /// friends.
+        /// </summary>
+        private int Popularity(Account acc)
+        {
+            return beautyVotes.Count(v => v.target == acc.userId && v.voter != acc.userId)
+                + gifts.Count(g => g.to == acc.userId && g.from != acc.userId && g.state != GiftThanks)
+                + acc.friends.Count;
+        }
+
+        /// <summary>
         /// The week of the contests: from Thursday 00:00, numbered from the first such week of
         /// 2000; its voting ends on Sunday at 22:00 (BeautyInfoAttr.InVoteTime).
         /// </summary>

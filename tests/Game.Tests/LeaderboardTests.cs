@@ -1,18 +1,39 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
 // The leaderboard (StreetMainUI's rank button -> PhbUI): a tab's board ranked from the accounts
 // by the server with the player's rank, the next page asked for when the list is scrolled to its
-// end, and the day's board kept for the next opening.
+// end, and the day's board kept for the next opening; the popularity and care boards.
 public class LeaderboardTests
 {
     private static List<PhbData> Board(PhbUI ui)
     {
         return ui.wrapContent.ItemList.Cast<PhbData>().ToList();
+    }
+
+    // The player's popularity, as the game reads the player's info.
+    private static int Popularity()
+    {
+        int mark = GameRun.Log.Length;
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
+        Assert.True(GameRun.Until(() => Contests.Answer(mark, "user", "6") != null));
+        GameRun.Frames(1);
+        return UserMgr.i.MyUserData.m_nPopu;
+    }
+
+    // Gifts of 10 gold that another player sends, as its gift list sends them.
+    private static void Gifts(GameRun.Other from, int to, int count)
+    {
+        for (int n = 0; n < count; n++)
+        {
+            Assert.Equal("0", from.Send("gift", "2", "\"t_user_id\":" + to + ",\"item_id\":\"61100001\",\"content\":\"\"")["ret_val"].ToString());
+        }
     }
 
     private static PhbUI Open()
@@ -83,6 +104,53 @@ public class LeaderboardTests
         Assert.Empty(Contests.Sent(mark, "phb"));
         ui.OnClose();
         PlayerSteps.SetLevel(1);
+        Contests.Home();
+    }
+
+    // The popularity board ranks what other players did for each (the gifts sent to each here),
+    // the care board the care that each picked (the test's own call, as user 17 sets it). The
+    // popularity tab left for the care tab before its answer shows the care board, and comes back
+    // from the day's record without asking.
+    [Fact]
+    public void PopularityAndCareBoardsRankTwoOthersAndThePlayer()
+    {
+        GameRun.Player();
+        GameRun.Other ann = new GameRun.Other("Ann", 1);
+        GameRun.Other bob = new GameRun.Other("Bob", 1);
+        int me = UserMgr.i.MyUserId;
+        int popu = Popularity();
+        Gifts(ann, bob.userId, popu + 3);
+        Gifts(bob, ann.userId, popu + 1);
+        Gifts(bob, me, 2);
+        GameRun.server.data.SetCare(ann.userId, 50);
+        GameRun.server.data.SetCare(me, 30);
+        GameRun.server.data.SetCare(bob.userId, 10);
+        int[] three = { ann.userId, me, bob.userId };
+        Contests.ToStreet();
+        PhbUI ui = Open();
+
+        int mark = GameRun.Log.Length;
+        Social.Tab(ui.btnTabs[2], "3", ui, "FreshTab");
+        Social.Tab(ui.btnTabs[3], "4", ui, "FreshTab");
+        Assert.True(GameRun.Until(() => PhbMgr.i.GetRecord(3).Count > 0 && Board(ui).Count > 2));
+        Assert.Equal(LocalLang.CARE, ui.titles[3].text);
+        List<PhbData> care = Board(ui);
+        Assert.All(care, d => Assert.Equal(4, d.type));
+        Assert.Equal(care.Select(d => d.care).OrderByDescending(c => c), care.Select(d => d.care));
+        Assert.Equal(new[] { ann.userId, me, bob.userId }, care.Where(d => three.Contains(d.userId)).Select(d => d.userId));
+        Assert.Equal(new[] { 50, 30, 10 }, care.Where(d => three.Contains(d.userId)).Select(d => d.care));
+        Assert.Equal(string.Format(LocalLang.MY_RANK, care.Single(d => d.userId == me).rank), ui.myBank.text);
+
+        mark = GameRun.Log.Length;
+        Social.Tab(ui.btnTabs[2], "3", ui, "FreshTab");
+        Assert.Empty(Contests.Sent(mark, "phb"));
+        Assert.Equal(LocalLang.POPULARITY, ui.titles[3].text);
+        List<PhbData> popular = Board(ui);
+        Assert.Equal(popular.Select(d => d.poup).OrderByDescending(c => c), popular.Select(d => d.poup));
+        Assert.Equal(new[] { bob.userId, me, ann.userId }, popular.Where(d => three.Contains(d.userId)).Select(d => d.userId));
+        Assert.Equal(new[] { popu + 3, popu + 2, popu + 1 }, popular.Where(d => three.Contains(d.userId)).Select(d => d.poup));
+        Assert.Equal(string.Format(LocalLang.MY_RANK, popular.Single(d => d.userId == me).rank), ui.myBank.text);
+        ui.OnClose();
         Contests.Home();
     }
 }
