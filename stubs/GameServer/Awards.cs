@@ -1,4 +1,4 @@
-// Stand-in for the game's server: login awards, sign-in and invites (msg "login_reward"), the activity (msg "activity") and the magical chest (msg "magical_chest").
+// Stand-in for the game's server: login awards, sign-in and invites (msg "login_reward"), the activity (msg "activity") and the magic wardrobe's plays (user cmd 18).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -340,10 +340,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// msg "magical_chest" (the magic wardrobe, whose plays user cmd 18 sends too): 1 the day's
-        /// plays, 2 a play, free the first FreeChestPlays times a day and a bone after.
+        /// A play of the magic wardrobe (user cmd 18): free the first FreeChestPlays times a day
+        /// and a bone after; the day's plays.
         /// </summary>
-        private void MagicalChest(string cmd, Account me, JsonObject ret)
+        private void MagicalChest(Account me, JsonObject ret)
         {
             if (me == null)
             {
@@ -351,17 +351,14 @@ namespace GameServer
                 return;
             }
             AwardDay(me);
-            if (cmd == "2")
+            if (me.chestPlays >= FreeChestPlays && !Spend(me, 1, 1))
             {
-                if (me.chestPlays >= FreeChestPlays && !Spend(me, 1, 1))
-                {
-                    Fail(ret, "10003");
-                    return;
-                }
-                me.chestPlays++;
-                ret["money_data"] = MoneyTable(me);
-                ret["user_data"] = UserTable(me);
+                Fail(ret, "10003");
+                return;
             }
+            me.chestPlays++;
+            ret["money_data"] = MoneyTable(me);
+            ret["user_data"] = UserTable(me);
             JsonObject j = new JsonObject();
             j["mlyc_play_count"] = me.chestPlays;
             JsonObject d = new JsonObject();

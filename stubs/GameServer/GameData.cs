@@ -244,7 +244,6 @@ namespace GameServer
                     case "gift": Gifts(req, cmd, me, ret); break;
                     case "login_reward": LoginReward(req, cmd, me, ret); break;
                     case "activity": Activity(req, cmd, me, ret); break;
-                    case "magical_chest": MagicalChest(cmd, me, ret); break;
                     case "frd": Frd(req, cmd, me, ret); break;
                     case "msg_board": MsgBoard(req, cmd, me, ret); break;
                     case "msg": News(req, cmd, me, ret); break;

@@ -5,7 +5,7 @@ using Xunit;
 
 // Login awards (LoginAwardsUI, which the game opens at entry while the day's draw is there), the
 // activity (MainUI.OnClickActivity -> ActivityUI) and VIP (MainUI.OnClickVip -> VipUI); then the
-// rules of the server's awards, invites, activity and magical chest.
+// rules of the server's awards, invites and activity.
 public class AwardsTests
 {
     private static string Send(GameRun.Other who, string msg, string cmd, string fields, string key)
@@ -116,7 +116,7 @@ public class AwardsTests
     }
 
     [Fact]
-    public void AwardRulesOnceADayStepsInvitesActivityAndChest()
+    public void AwardRulesOnceADayStepsInvitesAndActivity()
     {
         GameRun.Boot();
         GameRun.Other a = new GameRun.Other("AwardA", 1);
@@ -153,16 +153,5 @@ public class AwardsTests
         // The activity: no recharge award unpaid; an exchange needs the points.
         Assert.Equal("1", Send(a, "activity", "2", "\"id\":1", "ret_type"));
         Assert.Equal("1", Send(a, "activity", "3", "\"id\":1", "ret_type"));
-
-        // The magical chest (its play also user cmd 18, the magic wardrobe's): free twice a day,
-        // then a bone a play while the bones last.
-        for (int n = 1; n <= GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney; n++)
-        {
-            JsonObject play = a.Send("magical_chest", "2", null);
-            Assert.Equal(n, play["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
-            Assert.Equal(GameServer.GameData.NewBindMoney - System.Math.Max(0, n - GameServer.GameData.FreeChestPlays), play["money_data"]["bind_money"].GetValue<int>());
-        }
-        Assert.Equal("10003", Send(a, "user", "18", null, "ret_type"));
-        Assert.Equal(GameServer.GameData.FreeChestPlays + GameServer.GameData.NewBindMoney, a.Send("magical_chest", "1", null)["mlyc_data"]["mlyc_data_json"]["mlyc_play_count"].GetValue<int>());
     }
 }
