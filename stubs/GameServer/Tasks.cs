@@ -69,8 +69,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A reward "2_100,3_10,1_itemId_num": gold (2) is added, goods (1) go to the bag;
-        /// experience (3) is the level's part and not kept here. The bag rows changed are returned.
+        /// A reward "2_100,3_10,1_itemId_num": gold (2) and experience (3) are added, goods (1) go
+        /// to the bag. The bag rows changed are returned.
         /// </summary>
         private JsonObject GiveReward(Account me, string reward)
         {
@@ -82,6 +82,10 @@ namespace GameServer
                 if (f.Length >= 2 && f[0] == "2" && int.TryParse(f[1], out n))
                 {
                     me.gameMoney += n;
+                }
+                else if (f.Length >= 2 && f[0] == "3" && int.TryParse(f[1], out n))
+                {
+                    me.userExp += n;
                 }
                 else if (f.Length >= 3 && f[0] == "1" && int.TryParse(f[2], out n))
                 {

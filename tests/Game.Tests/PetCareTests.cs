@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // Pet care from the menu's feed bag: a bowl set down in the room, which the pet runs to and eats
-// from (pets cmd 3 keeps what it ate), and a meal used on the pet (bag cmd 5); the treats are
-// refused outside training.
+// from (pets cmd 3 keeps what it ate, the daily feeding task pays its exp), and a meal used on the
+// pet (bag cmd 5); the treats are refused outside training.
 public class PetCareTests
 {
     [Fact]
@@ -21,6 +21,7 @@ public class PetCareTests
         BagItem treat = BagMgr.i.GetDataByItemId("20301001") ?? Home.Buy("20301001");
         int treats = BagMgr.i.GetItemNumByItemId("20301001");
         int eat = pet.mPetData.m_eat.mValue;
+        int exp = UserMgr.i.MyUserData.UserExp;
         int mark = GameRun.Log.Length;
 
         MenuUI.i.OnClickMainButton();
@@ -45,13 +46,18 @@ public class PetCareTests
         Assert.Equal(eat + 30, Home.ServerCare("eat"));
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20100101"));
 
-        // The meal, used on the pet, fills it up.
+        // The meal, used on the pet, fills it up to the maxima of its states.
         Home.ClickCell(meal);
         Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "5") == 1 && Home.ServerCare("eat") == 100));
         Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == 100));
         Assert.Equal(100, pet.mPetData.m_drink.mValue);
+        Assert.Equal(pet.mPetData.m_clean.mMax, pet.mPetData.m_clean.mValue);
+        Assert.Equal(pet.mPetData.m_emotion.mMax, pet.mPetData.m_emotion.mValue);
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20400101"));
+        // The day's first bowl finished the daily task "Feed your pet" (task 3): its 10 exp.
+        Assert.True(GameRun.Until(() => TaskMgr.i.IsComplete(1) && UserMgr.i.MyUserData.UserExp == exp + 10));
         Home.CloseBag();
+        Social.CloseNotices();
     }
 
     // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing is
@@ -78,10 +84,9 @@ public class PetCareTests
         Assert.True(GameRun.Until(() => BatheUI.i != null));
         GameRun.Frames(5);
 
-        // Rinsing comes after washing.
+        // Rinsing comes after washing, as the tip says.
         BatheUI.i.Water();
-        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
-        Home.CloseTip();
+        Assert.Contains("shampoo", PlayerSteps.ClickTipOK());
         Assert.False(BatheUI.i.isWater);
 
         // Washing with the shampoo from the bag, rubbed in for three seconds.
