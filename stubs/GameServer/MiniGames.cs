@@ -285,7 +285,7 @@ namespace GameServer
 
         /// <summary>
         /// A story's consume or award (its gold, a price below 0 a cost); the end of a story
-        /// (wzyx_game_id) is kept in the record with its processes.
+        /// (wzyx_game_id) is kept in the record with its processes. pets_data: the pet that plays.
         /// </summary>
         private void StoryConsume(JsonObject req, Account me, JsonObject ret)
         {
@@ -302,7 +302,11 @@ namespace GameServer
                 me.miniStories[story] = Str(req, "wzyx_result_id");
             }
             ret["user_data"] = UserTable(me);
-            ret["pets_data"] = PetsTable(me);
+            JsonObject pet;
+            if (me.pets.TryGetValue(Int(req, "pets_id"), out pet))
+            {
+                ret["pets_data"] = Cared(pet).DeepClone();
+            }
             ret["money_data"] = MoneyTable(me);
         }
 

@@ -21,6 +21,8 @@ namespace GameServer
         public List<int> travelDone = new List<int>();
         public JsonObject travelShop = new JsonObject();
         public int travelPassed;
+        // The events that the pet's emotion was raised for.
+        public int travelFelt;
         public int travelExit = 1;
         public bool travelScored;
     }
@@ -31,8 +33,9 @@ namespace GameServer
         public const int RollPower = 2;
         public const int EnergyBones = 4;
         public const int EnergyBought = 5;
-        // A board passed gives this gold once.
+        // A board passed gives this gold once; the pet's emotion rises by TravelEmotion an event.
         public const int TravelPassGold = 50;
+        public const int TravelEmotion = 2;
 
         // Event kinds of E_MAP_EVENT_TYPE that the board deals: item 4, energy 7, exp 8, shop 9,
         // photo 10, color seal 11, gold 14, lucky number 18.
@@ -58,23 +61,7 @@ namespace GameServer
                 case "1": TravelEvent(req, me, ret); return;
                 case "2": TravelEnter(req, me, ret); break;
                 case "3": TravelCombine(req, me, ret); return;
-                case "4":
-                {
-                    // The credit is the board's events triggered; a passed board pays its gold once.
-                    ret["credit"] = me.travelDone.Count;
-                    ret["energy"] = 0;
-                    ret["emotion"] = 0;
-                    ret["game_money"] = 0;
-                    if (me.travelPassed == 1 && !me.travelScored)
-                    {
-                        me.travelScored = true;
-                        me.travelExp += me.travelDone.Count;
-                        me.gameMoney += TravelPassGold;
-                        ret["game_money"] = TravelPassGold;
-                    }
-                    ret["money_data"] = MoneyTable(me);
-                    return;
-                }
+                case "4": TravelScore(req, me, ret); return;
                 case "5": TravelBuy(req, me, ret); return;
                 case "6":
                     if (!Spend(me, 1, EnergyBones))
@@ -87,11 +74,17 @@ namespace GameServer
                     ret["money_data"] = MoneyTable(me);
                     return;
                 case "7":
+                {
                     me.travelExit = 1;
                     ret["user_data"] = UserTable(me);
                     ret["money_data"] = MoneyTable(me);
-                    ret["pets_data"] = PetsTable(me);
+                    JsonObject pet;
+                    if (me.pets.TryGetValue(Int(req, "pets_id"), out pet))
+                    {
+                        ret["pets_data"] = Cared(pet).DeepClone();
+                    }
                     return;
+                }
                 case "8":
                     me.travelSkipIntro = 1;
                     break;
@@ -180,6 +173,7 @@ namespace GameServer
             me.travelDone.Clear();
             me.travelShop = new JsonObject();
             me.travelPassed = 0;
+            me.travelFelt = 0;
             me.travelExit = 0;
             me.travelScored = false;
             for (int idx = 0; idx < places; idx++)
@@ -250,6 +244,40 @@ namespace GameServer
             }
             ret["power"] = me.power;
             ret["user_data"] = UserTable(me);
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// cmd 4, the board's score: the credit (its events triggered), the energy that its energy
+        /// events gave and the souvenir that its item events gave ("item_count", the first item);
+        /// the pet of pets_id gains TravelEmotion for each event not counted before, up to its
+        /// maximum (emotion: what it gained); a passed board pays its gold once.
+        /// </summary>
+        private void TravelScore(JsonObject req, Account me, JsonObject ret)
+        {
+            List<JsonObject> done = me.travelDone.Select(idx => me.travelBoard[idx]).ToList();
+            ret["credit"] = done.Count;
+            ret["energy"] = done.Where(e => Int(e, "type") == 7).Sum(e => Int(e, "num"));
+            IGrouping<string, JsonObject> item = done.Where(e => Int(e, "type") == 4).GroupBy(e => Str(e, "item_id")).FirstOrDefault();
+            ret["item_id"] = item == null ? string.Empty : item.Key + "_" + item.Sum(e => Int(e, "num"));
+            int emotion = 0;
+            JsonObject pet;
+            if (me.pets.TryGetValue(Int(req, "pets_id"), out pet))
+            {
+                emotion = Int(DataJson(Cared(pet)), "emotion");
+                AddCare(pet, "emotion", TravelEmotion * (done.Count - me.travelFelt));
+                emotion = Int(DataJson(pet), "emotion") - emotion;
+            }
+            me.travelFelt = done.Count;
+            ret["emotion"] = emotion;
+            ret["game_money"] = 0;
+            if (me.travelPassed == 1 && !me.travelScored)
+            {
+                me.travelScored = true;
+                me.travelExp += done.Count;
+                me.gameMoney += TravelPassGold;
+                ret["game_money"] = TravelPassGold;
+            }
             ret["money_data"] = MoneyTable(me);
         }
 

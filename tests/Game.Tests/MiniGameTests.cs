@@ -30,6 +30,7 @@ public class MiniGameTests
     {
         GameRun.Player();
         int gold = Me().gameMoney;
+        int mark = GameRun.Log.Length;
         MiniGameMgr.i.SendWZYXInitMsg();
         Assert.True(GameRun.Until(() => MiniStoryUI.i != null));
         GameRun.Frames(2);
@@ -49,6 +50,10 @@ public class MiniGameTests
         Assert.True(GameRun.Until(() => Me().miniStories.ContainsKey(story.ToString())));
         Assert.Equal(story == 1 ? "1" : "2_3", Me().miniStories[story.ToString()]);
         Assert.True(GameRun.Until(() => Me().gameMoney == gold + (story == 1 ? 10 : 20)));
+        // The answers carried the pet that plays, as the game reads one pet: no pet of id 0.
+        Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "61", mark) == 2));
+        GameRun.Frames(2);
+        Assert.Null(PetDataMgr.i.GetPetData(0));
 
         ui.OnBtnClick(ui.btnOk);
         GameRun.Frames(2);

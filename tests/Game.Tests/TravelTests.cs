@@ -63,6 +63,9 @@ public class TravelTests
         GameRun.Player();
         int level = UserMgr.i.MyUserData.m_nLv;
         PlayerSteps.SetLevel(1);
+        int pet = UserMgr.i.MyUserData.CurSelPetData.m_PetId;
+        GameRun.server.data.SetPetCare(UserMgr.i.MyUserId, pet, "emotion", 50);
+        int mark = GameRun.Log.Length;
         OpenMapList();
 
         // Snow Land opens at level 5.
@@ -93,9 +96,19 @@ public class TravelTests
         Assert.Equal(gold + won + GameServer.GameData.TravelPassGold, Me().gameMoney);
         Assert.Equal(Me().travelDone.Count, Me().travelExp);
 
-        // The trip's end offers to leave: back on the street with the map list.
+        // The trip's end tells what the board gave: the energy and the souvenir of the events
+        // landed on, and the pet's mood raised for each; then it offers to leave: back on the
+        // street with the map list. The exit's answer carries the pet that travelled.
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null && PlayerSteps.Tip().m_lblText.text.Contains(LocalLang.IF_EXIT_TRAVEL_MAP)));
-        PlayerSteps.ClickTipOK();
+        System.Collections.Generic.List<JsonNode> landed = Me().travelDone.Select(idx => (JsonNode)Me().travelBoard[idx]).ToList();
+        int energy = landed.Where(e => (int)e["type"] == 7).Sum(e => (int)e["num"]);
+        JsonNode item = landed.FirstOrDefault(e => (int)e["type"] == 4);
+        string text = PlayerSteps.ClickTipOK();
+        Assert.Equal(energy > 0, text.Contains(LocalLang.ENERGY + "x" + energy + "\n"));
+        Assert.True(item == null || text.Contains(ItemMgr.i.GetStdItem(item["item_id"].ToString()).name + "x" + landed.Where(e => e["item_id"].ToString() == item["item_id"].ToString()).Sum(e => (int)e["num"]) + "\n"));
+        Assert.Contains(LocalLang.PET_TRAVEL_END_ADD_EMOTION, text);
+        Assert.Equal(50 + GameServer.GameData.TravelEmotion * landed.Count, (int)Me().pets[pet]["pets_data_json"]["emotion"]);
+        Assert.Equal(pet, (int)Contests.Answer(mark, "travel", "7")["pets_data"]["pets_id"]);
         Assert.True(GameRun.Until(() => TravelMapScene.i == null && StreetScene.i != null && TravelUI.i != null));
         Home(level);
     }
