@@ -124,7 +124,7 @@ namespace GameServer
                 Fail(ret, "2");
                 return;
             }
-            DateTime now = DateTime.Now;
+            DateTime now = Clock;
             switch (cmd)
             {
                 case "1":

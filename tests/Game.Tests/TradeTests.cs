@@ -74,13 +74,32 @@ public class TradeTests
         JsonObject listed = seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject();
         Assert.Contains(listed, kv => kv.Value["price"].GetValue<int>() == 7 && kv.Value["trade_data_json"]["user_data"]["user_id"].GetValue<int>() == UserMgr.i.MyUserId);
 
-        // Withdrawn from the player's own stall: the cookie comes back.
-        trade.OnBtnClick(trade.tabMyItems);
-        Assert.True(GameRun.Until(() => mine[0].gameObject.activeSelf && !mine[0].myItemUp.IsEmpty));
-        mine[0].myItemUp.AddItem();
-        trade.OnBtnClick(trade.btnChoosePet);
-        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
-        Assert.Empty(seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject().Where(kv => kv.Value["price"].GetValue<int>() == 7));
+        // The next day (the server's clock moved by the test's own call): withdrawn from the
+        // player's own stall, the cookie comes back; put on sale again, the gold fee is the day's
+        // first again, for the server as for the game.
+        GameServer.GameData.SetClock(System.DateTime.Now.AddDays(1).DayOfWeek);
+        try
+        {
+            trade.OnBtnClick(trade.tabMyItems);
+            Assert.True(GameRun.Until(() => mine[0].gameObject.activeSelf && !mine[0].myItemUp.IsEmpty));
+            mine[0].myItemUp.AddItem();
+            trade.OnBtnClick(trade.btnChoosePet);
+            Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
+            Assert.Empty(seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject().Where(kv => kv.Value["price"].GetValue<int>() == 7));
+            trade.OnBtnClick(trade.btnAddItem);
+            Assert.True(GameRun.Until(() => BagUI.IsOpen));
+            BagUI.FreshBagUI();
+            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+            trade.priceInput.value = "8";
+            from = GameRun.Log.Length;
+            trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+            Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
+            Assert.Equal(gold - 30 - 10 - 10, ShopTests.Gold);
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+        }
 
         trade.OnBtnClick(trade.btnClose);
         GameRun.Frames(5);
