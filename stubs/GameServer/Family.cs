@@ -18,6 +18,10 @@ namespace GameServer
         public int familyPosition;
         public int familyDonate;
         public int familyLiveness;
+        /// <summary>
+        /// Until when this member's rent of the family storage runs (none: MinValue).
+        /// </summary>
+        public DateTime familyStorageDue = DateTime.MinValue;
     }
 
     /// <summary>
@@ -42,7 +46,8 @@ namespace GameServer
         public List<JsonObject> notices = new List<JsonObject>();
         public List<JsonObject> board = new List<JsonObject>();
         public List<JsonObject> dynamics = new List<JsonObject>();
-        public string storagePets = string.Empty;
+        public string headImg = string.Empty;
+        public int headImgVer;
     }
 
     public partial class GameData
@@ -55,6 +60,13 @@ namespace GameServer
         public const int FamilyMember = 1;
         // A page of the family list.
         public const int FamilyPage = 20;
+        // The storage's rent (FamilyStorageUI: 20 bones, bound first, for 20 days) and its power;
+        // the power to change the badge; a pet in the family storage (PetConst.STORE_FAMILY_STORE).
+        public const int FamilyStorageBones = 20;
+        public const int FamilyStorageDays = 20;
+        public const int FamilyStoragePower = 23;
+        public const int FamilyBadgePower = 25;
+        public const int FamilyStore = 200;
 
         private readonly Dictionary<int, Family> families = new Dictionary<int, Family>();
         private int nextFamilyId = 1;
@@ -353,19 +365,55 @@ namespace GameServer
                     break;
                 }
                 case "29":
-                    if (!FamilyPower(ret, mine, me, 23))
+                    // The rent, by a member who gave the family's storage limit (109), for
+                    // FamilyStorageDays more from now or from the rent's end.
+                    if (!FamilyPower(ret, mine, me, FamilyStoragePower))
                     {
                         return;
                     }
+                    if (me.familyDonate < mine.contributionLimit)
+                    {
+                        Fail(ret, "109");
+                        return;
+                    }
+                    if (!Spend(me, 1, FamilyStorageBones))
+                    {
+                        Fail(ret, "10003");
+                        return;
+                    }
+                    me.familyStorageDue = (me.familyStorageDue > Clock ? me.familyStorageDue : Clock).AddDays(FamilyStorageDays);
+                    ret["money_data"] = MoneyTable(me);
                     break;
                 case "30":
+                {
+                    // "id_store" pairs: the player's pets put into the family storage (while the
+                    // rent runs) or taken out to a floor.
                     if (mine == null)
                     {
                         Fail(ret, "101");
                         return;
                     }
-                    mine.storagePets = Str(req, "pets_id");
+                    Dictionary<JsonObject, int> moves = new Dictionary<JsonObject, int>();
+                    foreach (string pair in Str(req, "pets_id").Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        string[] f = pair.Split('_');
+                        int petId;
+                        int store;
+                        JsonObject pet;
+                        if (f.Length != 2 || !int.TryParse(f[0], out petId) || !int.TryParse(f[1], out store) || !me.pets.TryGetValue(petId, out pet)
+                            || (store == FamilyStore && me.familyStorageDue <= Clock))
+                        {
+                            Fail(ret, "1");
+                            return;
+                        }
+                        moves[pet] = store;
+                    }
+                    foreach (KeyValuePair<JsonObject, int> move in moves)
+                    {
+                        move.Key["store"] = move.Value;
+                    }
                     break;
+                }
                 default:
                     return;
             }
@@ -463,8 +511,8 @@ namespace GameServer
             o["gmt_create"] = f.created;
             o["user_id"] = f.leaderId;
             JsonObject j = new JsonObject();
-            j["head_img_ver"] = 0;
-            j["head_img"] = string.Empty;
+            j["head_img_ver"] = f.headImgVer;
+            j["head_img"] = f.headImg;
             j["mem_data_cnt"] = f.members.Count;
             j["nick_name"] = leader == null ? string.Empty : leader.nickName;
             j["declaration"] = f.declaration;
@@ -487,7 +535,7 @@ namespace GameServer
                     m["donate_money"] = a.familyDonate;
                     m["liveness"] = a.familyLiveness;
                     m["position"] = a.familyPosition;
-                    m["storage_due_time"] = string.Empty;
+                    m["storage_due_time"] = a.familyStorageDue == DateTime.MinValue ? string.Empty : Time(a.familyStorageDue);
                     mems[id.ToString(CultureInfo.InvariantCulture)] = m;
                 }
                 j["mem_data"] = mems;

@@ -1,6 +1,12 @@
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.Plat;
+using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using Xunit;
 
 // Families through the street's family button (FamilyListUI) and another player who leads one; the server's rules of joining and of the leader's powers (cfg_family_power).
@@ -62,8 +68,111 @@ public class FamilyTests
         GameRun.Frames(3);
         ui = FamilyListUI.i;
         Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats" && ((FamilyInfoData)f).memNub == 2)));
-        ui.OnClose();
+
+        // The player leaves the family from its page.
+        FamilyProfileUI page = Page(ui);
+        page.OnClickBtn(page.btnExitFamily);
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        Assert.False(UserMgr.i.MyUserData.HasFamily);
         Social.GoHome();
+    }
+
+    // The family's page, as the list's "enter family" button opens it.
+    private static FamilyProfileUI Page(FamilyListUI list)
+    {
+        list.OnClickEnterFamily();
+        Assert.True(GameRun.Until(() => FamilyProfileUI.i != null && UIParent.GetUI<FamilyListUI>() == null));
+        GameRun.Frames(3);
+        return FamilyProfileUI.i;
+    }
+
+    // The phone's photo picker, as the native bridge answers the game's getPhoto: a picture
+    // written where the game asked for it, its path handed back.
+    public static void PickPhoto(string path)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllBytes(path, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+        Global.i.SendMessage("NativeCallBack", "{\"method\":\"getPhoto\",\"param\":\"" + path.Replace('\\', '/') + "\"}");
+    }
+
+    // A pet's row in one of the storage's lists, clicked as the row's button calls the view.
+    private static void ClickPet(FamilyStorageUI storage, YxUIWrapContent list, PetData pet)
+    {
+        storage.OnClickItem(ShopTests.Cells<FamilyPetItem>(list).First(r => r.gameObject.activeSelf && r.GetData() == pet));
+    }
+
+    // The player founds a family (level 35, and its gold and bones by the test's own grant). On its
+    // page: the badge, a photo from the phone (file cmd 4); the storage rented for 20 bones (family
+    // cmd 29) with its countdown; saving with nothing moved is refused; the second pet put into the
+    // storage and taken out again (cmd 30), the pet's store kept. Entered again, the page shows the
+    // badge and the rent that the server kept; then the family is dismissed.
+    [Fact]
+    public void BadgeChangedStorageRentedAndAPetStoredAndTakenOut()
+    {
+        GameRun.Player();
+        Assert.False(UserMgr.i.MyUserData.HasFamily);
+        int level = UserMgr.i.MyUserData.m_nLv;
+        PetData second = PetsTests.SecondPet();
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        PlayerSteps.SetLevel(35);
+        Home.Grant(true, GameServer.GameData.FamilyCreateGold);
+        GameRun.server.data.Recharge(acc.userId, GameServer.GameData.FamilyCreateBone + GameServer.GameData.FamilyStorageBones);
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.Bone == acc.rmbMoney && UserMgr.i.MyUserData.moneyData.Gold == acc.gameMoney));
+
+        StreetMainUI street = Social.ToStreet();
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null));
+        FamilyListUI.i.OnClickCreateFamily();
+        FamilyListUI.i.createFamilyUI.inputName.value = "Dogs";
+        FamilyListUI.i.createFamilyUI.OnClickCreateConfirm();
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => FamilyProfileUI.i != null));
+        GameRun.Frames(3);
+        FamilyProfileUI page = FamilyProfileUI.i;
+        FamilyInfoData dogs = FamilyMgr.i.GetMyFamilyInfoData();
+
+        page.ClickHead();
+        PickPhoto(PrisaLin.rwPath + dogs.DftHeadImgPathNextVer);
+        Assert.True(GameRun.Until(() => dogs.headVer == 1));
+
+        int bones = acc.bindMoney + acc.rmbMoney;
+        page.OnClickBtn(page.btnStorage);
+        Assert.Equal(string.Format(LocalLang.CONFIRM_OPEN_FAMILY_STORAGE, 20), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        FamilyStorageUI storage = page.storageUI;
+        Assert.True(storage.gameObject.activeSelf);
+        Assert.Equal(bones - GameServer.GameData.FamilyStorageBones, acc.bindMoney + acc.rmbMoney);
+        Assert.Contains(storage.lbLeaveTime.text, new[] { string.Format(LocalLang.REMAIN_TIME, 19, 23, 59), string.Format(LocalLang.REMAIN_TIME, 20, 0, 0) });
+
+        storage.OnClickSave();
+        Assert.Equal(LocalLang.NO_MODIFY, PlayerSteps.ClickTipOK());
+        ClickPet(storage, storage.carryWrapContent, second);
+        storage.OnClickSave();
+        Assert.Equal(LocalLang.SAVE_INFO_CONFIRM, PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.SAVE_SUCC, PlayerSteps.ClickTipOK());
+        Assert.Equal(GameServer.GameData.FamilyStore, (int)acc.pets[second.m_PetId]["store"]);
+        ClickPet(storage, storage.storageWrapContent, second);
+        storage.OnClickSave();
+        Assert.Equal(LocalLang.SAVE_INFO_CONFIRM, PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.SAVE_SUCC, PlayerSteps.ClickTipOK());
+        Assert.Equal(1, (int)acc.pets[second.m_PetId]["store"]);
+
+        page.OnClickBtn(page.btnClose);
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null));
+        page = Page(FamilyListUI.i);
+        Assert.Equal(1, FamilyMgr.i.GetMyFamilyInfoData().headVer);
+        Assert.Equal(acc.familyStorageDue.ToString("yyyy-MM-dd HH:mm:ss"), FamilyMgr.i.GetMyFamilyMem().StorageDueTime.ToString("yyyy-MM-dd HH:mm:ss"));
+
+        page.OnClickBtn(page.btnDismissFamily);
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        Assert.False(UserMgr.i.MyUserData.HasFamily);
+        Social.GoHome();
+        PlayerSteps.SetLevel(level);
+        PetsTests.GiveUp(second);
     }
 
     // Joining: one family at a time; a request to a missing family fails; only a position with

@@ -98,7 +98,7 @@ public class PetsTests
     }
 
     // A pet besides the main one, at home with its AI: the baby of the player's and another's pet.
-    private static PetData SecondPet()
+    public static PetData SecondPet()
     {
         GameRun.Player();
         PetData pet = My.GetAllVisablePetDatas().FirstOrDefault(p => p.m_PetId != My.m_nMainPetID && PetAICtrl.i.GetBind(p.PetKey) != null
@@ -129,7 +129,7 @@ public class PetsTests
 
     // A test gives up the pets it added: more pets than places would greet the next sign-in with
     // a hint.
-    private static void GiveUp(PetData pet)
+    public static void GiveUp(PetData pet)
     {
         Assert.Equal("0", Recycle(OpenRecycle(), pet)["ret_val"].ToString());
     }
