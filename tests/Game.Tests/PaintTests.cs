@@ -1,12 +1,14 @@
 using System.Linq;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
 // Painting the house from the menu's furniture bag: a sofa is placed, moved into place and committed
 // in PaintUI, and closing the bag saves it (bag cmd 6), which the server keeps with its place; a
-// yard gnome is refused in the lobby.
+// yard gnome is refused in the lobby; a photo album keeps the photo put in it.
 public class PaintTests
 {
     [Fact]
@@ -41,6 +43,39 @@ public class PaintTests
         Assert.Equal("0", ServerItem(gnome.key)?["location"]?.ToString() ?? "0");
         MenuUI.i.MenuClose();
         GameRun.Frames(10);
+    }
+
+    // A photo album placed as the sofa is and tapped by its owner: the phone's picker gives a
+    // photo, uploaded (file cmd 3) and kept on the album's bag entry (album_img_path, _ver), so the
+    // album holds it again after the game loads the player's data again.
+    [Fact]
+    public void AlbumPhotoKeptAfterReloading()
+    {
+        Home.AtHome();
+        BagItem album = BagMgr.i.GetDataByItemId("41000101") ?? Home.Buy("41000101");
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickPaint();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(album);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
+        GameRun.Frames(5);
+        UIParent.GetUI<PaintUI>().SendMessage("OnClickCommit");
+        GameRun.Frames(5);
+        int mark = GameRun.Log.Length;
+        BagUI.i.OnClickClose(null);
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "6") == 1));
+        MenuUI.i.MenuClose();
+        GameRun.Frames(10);
+
+        GameHelper.GetPaintMgr().GetPaintItemTransform(album).GetComponent<PaintItemSrc>().CallOnTap();
+        FamilyTests.PickPhoto(PrisaLin.rwPath + album.NextVerPaintConcatPath);
+        Assert.True(GameRun.Until(() => album.photoVer == 1));
+        string photo = album.photoAlbumImgPath;
+
+        Contests.Reload();
+        album = BagMgr.i.GetDataByItemId("41000101");
+        Assert.Equal(photo, album.photoAlbumImgPath);
+        Assert.Equal(1, album.photoVer);
     }
 
     private static JsonNode ServerItem(string key)
