@@ -134,6 +134,8 @@ public class BeautyTests
             BeautyData[] ranked = BeautyUI.i.wrapContent.ItemList.Cast<BeautyData>().ToArray();
             Assert.Equal(new[] { UserMgr.i.strMyUserId, bea.userId.ToString() }, ranked.Take(2).Select(d => d.m_data.m_strUserId));
             Assert.Equal(new[] { 2, 1 }, ranked.Take(2).Select(d => d.m_nVote));
+            // Bea's row carries her popularity: the player's vote.
+            Assert.Equal(1, ranked[1].m_data.m_nPopular);
             BeautyUI.i.OnBtnClick(BeautyUI.i.btnCloseRank);
 
             BeautyUI.i.OnBtnClick(BeautyUI.i.m_BtnVoteInfo);
