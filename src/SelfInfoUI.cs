@@ -434,7 +434,10 @@ private void OnTextureGeted(string path, string name, object obj, object param)
     
     icon.mainTexture = obj as Texture;
     // The user panel's head image is also refreshed, so both screens show the new avatar.
-    UIParent.GetUI<UserUI>().FreshHeadImg(obj as Texture);
+    if (null != MainUI.i)
+    {
+        MainUI.i.userUI.FreshHeadImg(obj as Texture);
+    }
 }
 #endregion
 

@@ -31,7 +31,8 @@ namespace GameServer
             Account acc = Get(Int(req, "user_id"));
             if (cmd == "2" && acc != null)
             {
-                acc.headImg = name;
+                // Kept as the client reads it back: below the image folder that the handshake names.
+                acc.headImg = name.StartsWith("img/", StringComparison.Ordinal) ? name.Substring("img/".Length) : name;
                 acc.headImgVer++;
             }
         }

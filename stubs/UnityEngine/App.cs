@@ -130,10 +130,11 @@ namespace UnityEngine
             Debug.Log("Application.OpenURL: " + url);
         }
 
-        // Nothing is drawn here, so there is no picture to write.
+        // Nothing is drawn here: a blank picture of the screen's size is written where the engine
+        // writes the capture, a relative name in the folder above dataPath.
         public static void CaptureScreenshot(string filename)
         {
-            Debug.LogWarning("Application.CaptureScreenshot: no screen, " + filename + " not written");
+            File.WriteAllBytes(Path.Combine(DataDir, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
         }
 
         // No camera or microphone here: the request finishes unanswered.

@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
 // The account jobs through the game's own screens: switching a bound account and signing in again
-// (a wrong password, find-password, the right password), and the profile's nick on the main screen.
+// (a wrong password, find-password, the right password), the profile's nick on the main screen,
+// photos kept in the phone's album and a head image from the phone's picker.
 public class AccountTests
 {
     public static string Label(object ui, string field)
@@ -175,5 +177,73 @@ public class AccountTests
         }
         info.Close();
         Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
+    }
+
+    [Fact]
+    public void PhotosAreKeptInTheAlbum()
+    {
+        GameRun.Player();
+        string album = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "Album");
+        int had = Directory.Exists(album) ? Directory.GetFiles(album).Length : 0;
+        for (int n = 1; n <= 2; n++)
+        {
+            PlayerSteps.Click(MainUI.i.userUI, "OnClickTakePhoto");
+            // A click while the photo is being taken takes none.
+            PlayerSteps.Click(MainUI.i.userUI, "OnClickTakePhoto");
+            Assert.Equal(LocalLang.CAPTURE_SUC, PlayerSteps.ClickTipOK());
+            GameRun.Frames(60);
+            Assert.Null(PlayerSteps.Tip());
+            Assert.Equal(had + n, Directory.GetFiles(album).Length);
+        }
+    }
+
+    [Fact]
+    public void AHeadImageFromThePickerIsKept()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        bool guest = BindIfGuest(out name, out pwd);
+        UserData me = UserMgr.i.MyUserData;
+        int ver = me.m_nHeadImgVer;
+        MainUI.i.userUI.OnClickUserPhoto();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i != null));
+        GameRun.Frames(2);
+
+        // No picture chosen in the picker: nothing is uploaded.
+        int from = GameRun.Log.Length;
+        SelfInfoUI.i.OnClickModifyHead();
+        GameRun.Frames(30);
+        Assert.Equal(0, ShopTests.Sent("file", "2", from));
+
+        // Two pictures one after the other: each uploaded (file cmd 2), the head's version up.
+        string photo = Path.Combine(Application.temporaryCachePath, "picked.png");
+        try
+        {
+            for (int n = 1; n <= 2; n++)
+            {
+                Texture2D picture = new Texture2D(n * 40, 40);
+                File.WriteAllBytes(photo, picture.EncodeToPNG());
+                Environment.SetEnvironmentVariable("GAME_PHOTO", photo);
+                SelfInfoUI.i.OnClickModifyHead();
+                Assert.True(GameRun.Until(() => me.m_nHeadImgVer == ver + n));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_PHOTO", null);
+        }
+        SelfInfoUI.i.Close();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
+
+        // Signed in again: the head of the second picture is downloaded and shown.
+        SignInToMainUI(SwitchAccount(), name, pwd);
+        Assert.Equal(ver + 2, UserMgr.i.MyUserData.m_nHeadImgVer);
+        UITexture head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
+        Assert.True(GameRun.Until(() => head.mainTexture != null && head.mainTexture == UserMgr.i.MyUserData.headIcon));
+        if (guest)
+        {
+            LoadMgr.i.ClearAccount();
+        }
     }
 }
