@@ -1,4 +1,4 @@
-// Stand-in for the game's server: levels and exp, the day's exp and coin pools, the robots, a pet's play and the street's treasure cases (user cmds 10, 11, 14, 16; pets cmd 18).
+// Stand-in for the game's server: levels and exp, the day's exp and coin pools, the robots, energy items and double-exp cards, a pet's play and the street's treasure cases (user cmds 10, 11, 14, 16; pets cmd 18; bag cmd 5).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,6 +27,10 @@ namespace GameServer
         /// "feed_robot" and "defend_robot": {expire, type}, as user_data_json holds them.
         /// </summary>
         public Dictionary<string, JsonObject> robots = new Dictionary<string, JsonObject>();
+        /// <summary>
+        /// When the double-exp cards used run out (user_data_json db_exp_end_tm).
+        /// </summary>
+        public DateTime doubleExpEnd = DateTime.MinValue;
     }
 
     public partial class GameData
@@ -44,10 +48,12 @@ namespace GameServer
         /// <summary>
         /// The exp that each level takes to the next (tables/cfg_level.xml), level 1 first; the
         /// battery hours (cfg_item special_attr of type 2 sub 17 items); the care maximum for each
-        /// pet level (cfg_petgrow).
+        /// pet level (cfg_petgrow); the power of an energy item (type 2 sub 5) and the hours of a
+        /// double-exp card (type 6 sub 34), their special_attr.
         /// </summary>
         private List<int> levelExp;
         private Dictionary<string, int> batteryHours;
+        private Dictionary<string, int> useOnUser;
         private List<int[]> careMax;
 
         private void ReadGrowthTables()
@@ -58,6 +64,7 @@ namespace GameServer
             }
             levelExp = new List<int>();
             batteryHours = new Dictionary<string, int>();
+            useOnUser = new Dictionary<string, int>();
             careMax = new List<int[]>();
             foreach (XmlNode node in TableRows("cfg_level.xml"))
             {
@@ -69,6 +76,10 @@ namespace GameServer
                 if (id.StartsWith("211", StringComparison.Ordinal))
                 {
                     batteryHours[id] = AttrInt(node, "special_attr");
+                }
+                if (id.StartsWith("205", StringComparison.Ordinal) || id.StartsWith("622", StringComparison.Ordinal))
+                {
+                    useOnUser[id] = AttrInt(node, "special_attr");
                 }
             }
             foreach (XmlNode node in TableRows("cfg_petgrow.xml"))
@@ -157,6 +168,30 @@ namespace GameServer
             {
                 j[kv.Key] = kv.Value.DeepClone();
             }
+            j["db_exp_end_tm"] = acc.doubleExpEnd.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// bag cmd 5 with an item used on the player: an energy item adds its power (up to the
+        /// maximum), a double-exp card its hours from now or from the running cards' end.
+        /// </summary>
+        private void UsedOnUser(Account me, string itemId, JsonObject ret)
+        {
+            ReadGrowthTables();
+            int val;
+            if (!useOnUser.TryGetValue(itemId, out val))
+            {
+                return;
+            }
+            if (itemId.StartsWith("205", StringComparison.Ordinal))
+            {
+                me.power = Math.Min(MaxPower, Power(me) + val);
+            }
+            else
+            {
+                me.doubleExpEnd = (me.doubleExpEnd > Clock ? me.doubleExpEnd : Clock).AddHours(val);
+            }
+            ret["user_data"] = UserTable(me);
         }
 
         private void Growth(JsonObject req, string cmd, Account me, JsonObject ret)
@@ -184,7 +219,8 @@ namespace GameServer
         {
             int userGain = Math.Min(Math.Max(Int(req, "user_exp"), 0), me.userExpPool);
             me.userExpPool -= userGain;
-            me.userExp += userGain;
+            // Doubled while a double-exp card runs.
+            me.userExp += me.doubleExpEnd > Clock ? 2 * userGain : userGain;
             string[] ids = Str(req, "pets_id").Split('_', StringSplitOptions.RemoveEmptyEntries);
             string[] exps = Str(req, "exp").Split('_', StringSplitOptions.RemoveEmptyEntries);
             JsonObject pets = new JsonObject();

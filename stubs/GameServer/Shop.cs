@@ -94,6 +94,7 @@ namespace GameServer
                         changed[key] = item.DeepClone();
                     }
                     Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
+                    UsedOnUser(me, Str(req, "item_id"), ret);
                     ret["bag_data"] = changed;
                     break;
                 }
@@ -102,6 +103,11 @@ namespace GameServer
 
         private void Shop(JsonObject req, string cmd, Account me, JsonObject ret)
         {
+            if (cmd == "4")
+            {
+                Exchange(req, me, ret);
+                return;
+            }
             if (cmd != "2")
             {
                 return;
@@ -147,6 +153,34 @@ namespace GameServer
             item["num"] = Int(item, "num") + add * count;
             items[itemId + "_" + Str(item, "idx")] = item.DeepClone();
             ret["bag_data"] = items;
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// shop cmd 4, an exchange (a shop row of type 6 sub 255): its price in bones (the bound
+        /// ones first, as the client takes them) for its buy_add_num of gold, count times.
+        /// </summary>
+        private void Exchange(JsonObject req, Account me, JsonObject ret)
+        {
+            string itemId = Str(req, "item_id");
+            int count = Math.Max(1, Int(req, "count"));
+            int[] price;
+            int gold;
+            if (me == null || !itemId.StartsWith("6ff", StringComparison.Ordinal) || !prices.TryGetValue(itemId, out price) || !buyAddNum.TryGetValue(itemId, out gold))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (!Spend(me, price[1], price[0] * count))
+            {
+                Fail(ret, price[1] == 0 ? "2" : "3");
+                return;
+            }
+            if (price[1] != 0)
+            {
+                ActivityPoints(me, price[0] * count);
+            }
+            me.gameMoney += gold * count;
             ret["money_data"] = MoneyTable(me);
         }
     }

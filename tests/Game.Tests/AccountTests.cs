@@ -120,6 +120,20 @@ public class AccountTests
         Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
     }
 
+    // The shared player signs in again, bound first when a guest (which it goes on as), and reads
+    // what the server keeps.
+    public static void SignInAgain()
+    {
+        string name;
+        string pwd;
+        bool guest = BindIfGuest(out name, out pwd);
+        SignInToMainUI(SwitchAccount(), name, pwd);
+        if (guest)
+        {
+            LoadMgr.i.ClearAccount();
+        }
+    }
+
     [Fact]
     public void SwitchBoundAccountThenSignInAgain()
     {
@@ -201,9 +215,6 @@ public class AccountTests
     public void AHeadImageFromThePickerIsKept()
     {
         GameRun.Player();
-        string name;
-        string pwd;
-        bool guest = BindIfGuest(out name, out pwd);
         UserData me = UserMgr.i.MyUserData;
         int ver = me.m_nHeadImgVer;
         MainUI.i.userUI.OnClickUserPhoto();
@@ -237,13 +248,9 @@ public class AccountTests
         Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
 
         // Signed in again: the head of the second picture is downloaded and shown.
-        SignInToMainUI(SwitchAccount(), name, pwd);
+        SignInAgain();
         Assert.Equal(ver + 2, UserMgr.i.MyUserData.m_nHeadImgVer);
         UITexture head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
         Assert.True(GameRun.Until(() => head.mainTexture != null && head.mainTexture == UserMgr.i.MyUserData.headIcon));
-        if (guest)
-        {
-            LoadMgr.i.ClearAccount();
-        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.UI;
@@ -9,7 +10,8 @@ using Xunit;
 // The pay job: the recharge tab (UserUI's add-bone button, shop type 4) lists the cash goods; a
 // good goes to the platform's store (IOSPlatform.DoPay, the native "pay"), whose stand-in answers
 // through the game's native callback with the receipt of a purchase nobody paid; the pay server
-// refuses it, no money comes, and the player reads the failure text.
+// refuses it, no money comes, and the player reads the failure text. The gold button opens the same
+// tab, whose exchanges (shop cmd 4) give gold for bones.
 public class PayTests
 {
     private static YxUIWrapContent Wrap(string field)
@@ -55,6 +57,41 @@ public class PayTests
             // The refused receipt is not kept for a later check.
             Assert.Empty((ArrayList)FileMgr.i.GetVal<Hashtable>("pay_ios", "pay_data")["pay_data"]);
         }
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(ShopUI.i);
+    }
+
+    [Fact]
+    public void GoldTabExchangesBonesForGold()
+    {
+        GameRun.Player();
+        // Three bones paid for by the test's own call, read when the player signs in again.
+        GameRun.server.data.Recharge(UserMgr.i.MyUserId, 3);
+        AccountTests.SignInAgain();
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int bones = ShopTests.Bones;
+        Assert.Equal(acc.rmbMoney + acc.bindMoney, bones);
+        int gold = acc.gameMoney;
+
+        MainUI.i.userUI.OnClickAddGold();
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 4));
+        GameRun.Frames(2);
+        ShopUIWrapItemAttr[] rows = ShopTests.ShopRows();
+        Assert.Equal(new[] { "6ff00001", "6ff00002" }, rows[1].mData.mShopItems.Select(i => i.sId).ToArray());
+        ShopTests.Buy(rows, "6ff00001", 1);
+        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 100));
+        ShopTests.Buy(rows, "6ff00002", 1);
+        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 350));
+        Assert.Equal(bones - 3, ShopTests.Bones);
+        Assert.Equal(bones - 3, acc.rmbMoney + acc.bindMoney);
+
+        // More than the bones left: refused before any request.
+        int from = GameRun.Log.Length;
+        ShopTests.Buy(rows, "6ff00001", bones - 2);
+        GameRun.Frames(10);
+        Assert.Equal(0, ShopTests.Sent("shop", "4", from));
+        Assert.Equal(gold + 350, acc.gameMoney);
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(ShopUI.i);

@@ -9,7 +9,8 @@ using UnityEngine;
 using Xunit;
 
 // The shop and the bag through their views: ShopUI lists the goods of each type and buys them with
-// gold and bones; BagUI lists what was bought, uses a food, refuses a training food and sells.
+// gold and bones; BagUI lists what was bought, uses a food, refuses a training food and sells;
+// UserUI's power button opens the energy tab, whose goods are used as soon as they are bought.
 public class ShopTests
 {
     // The cells of a list, as its wrap took them from the prefab's children in its Awake.
@@ -252,5 +253,51 @@ public class ShopTests
         Assert.Equal(GameServer.GameData.BaseCells + 2 * GameServer.GameData.CardCells, card["cell_cnt"]["1_0"].GetValue<int>());
         Assert.Equal(gold + GameServer.GameData.SalePrice - 100, card["money_data"]["game_money"].GetValue<int>());
         Assert.Equal(card["cell_cnt"].ToJsonString(), seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["cell_cnt"].ToJsonString());
+    }
+
+    [Fact]
+    public void PowerButtonBuysEnergyThatIsUsedAtOnce()
+    {
+        GameRun.Player();
+        // Power down to 2 and two bones paid for, by the test's own calls, read on signing in again.
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        lock (GameRun.server.data.sync)
+        {
+            acc.power = 2;
+            acc.powerTime = DateTime.Now;
+        }
+        GameRun.server.data.Recharge(UserMgr.i.MyUserId, 2);
+        AccountTests.SignInAgain();
+        UserData me = UserMgr.i.MyUserData;
+        Assert.Equal(2, me.Power);
+        int gold = Gold;
+        int bones = Bones;
+
+        MainUI.i.userUI.OnClickAddPower();
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 0 && ShopUI.CurSelectSubIndex == 4));
+        GameRun.Frames(2);
+        ShopUIWrapItemAttr[] rows = ShopRows();
+        Assert.Equal(new[] { "20501001", "20501002" }, rows[0].mData.mShopItems.Select(i => i.sId).ToArray());
+        Buy(rows, "20501001", 1);
+        Assert.True(GameRun.Until(() => me.Power == 7 && acc.power == 7));
+        Assert.Equal(gold - 30, Gold);
+        Buy(rows, "20501002", 1);
+        Assert.True(GameRun.Until(() => me.Power == 17 && acc.power == 17));
+        Assert.Equal(bones - 2, Bones);
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20501001") + BagMgr.i.GetItemNumByItemId("20501002"));
+        Assert.Equal("17/" + me.MaxPower, Part<UILabel>(MainUI.i.userUI, "userPower").text);
+
+        // More than the bones left: refused before any request.
+        int from = GameRun.Log.Length;
+        Buy(rows, "20501002", (bones - 2) / 2 + 1);
+        GameRun.Frames(10);
+        Assert.Equal(0, Sent("shop", "2", from));
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(ShopUI.i);
+        lock (GameRun.server.data.sync)
+        {
+            acc.power = GameServer.GameData.MaxPower;
+        }
     }
 }
