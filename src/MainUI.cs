@@ -298,13 +298,17 @@ public class MainUI : YxBaseUI
             DoubleExp(true);
 
             System.TimeSpan ts = UserMgr.i.MyUserData.doubleExpEndTime.Subtract(BaseData.nowServerDateTime);
-            System.Timers.Timer tm = new System.Timers.Timer(ts.TotalSeconds);
+            // The timer counts milliseconds, runs once started and calls back on another thread;
+            // a card used again meanwhile (a later end) keeps the badge.
+            System.DateTime end = UserMgr.i.MyUserData.doubleExpEndTime;
+            System.Timers.Timer tm = new System.Timers.Timer(System.Math.Min(ts.TotalMilliseconds, int.MaxValue));
             tm.Elapsed += (object sender, System.Timers.ElapsedEventArgs e) =>
                 {
                     tm.Close();
 
-                    DoubleExp(false);
+                    GameBridge.yxClient.DispatchToMainThread(delegate(object a) { DoubleExp(UserMgr.i.MyUserData.doubleExpEndTime > end); });
                 };
+            tm.Start();
         }
         else
         {

@@ -8,7 +8,8 @@ using Xunit;
 // user from the day's pools and coins from the touch pool (PropManager, as the care calls it); a
 // finger down picks each (RoomFG), it flies to the user panel, and the server settles the picked
 // exp (user cmd 10) and coins (cmd 11); a new level opens the level-up popup. The street's
-// treasure cases give their prizes (cmd 16).
+// treasure cases give their prizes (cmd 16). A double-exp card used from the bag shows MainUI's
+// badge until its end and doubles the picked exp.
 public class ExpTests
 {
     private static void FingerDown(Component pickup)
@@ -118,6 +119,71 @@ public class ExpTests
         TreasureCase box = null;
         Assert.True(GameRun.Until(() => (box = Object.FindObjectsOfType<TreasureCase>().FirstOrDefault()) != null));
         return box;
+    }
+
+    [Fact]
+    public void ADoubleExpCardShowsItsBadgeAndDoublesPickedExp()
+    {
+        Home.AtHome();
+        UserData me = UserMgr.i.MyUserData;
+        ShopTests.BuyGoods("62200001", 1, "62200002", 1);
+        Assert.False(MainUI.i.mBtnDoubleExp.activeSelf);
+        ShopTests.OpenBag();
+
+        // The use's confirm cancelled: nothing is sent.
+        int from = GameRun.Log.Length;
+        Home.ClickCell(BagMgr.i.GetDataByItemId("62200001"));
+        ShopTests.ClickTip(false);
+        GameRun.Frames(5);
+        Assert.Equal(0, Home.Sent(from, "bag", "5"));
+
+        // An hour's card, then one of two hours more: the badge shows, the end is the server's.
+        double hours = 0;
+        foreach (string card in new[] { "62200001", "62200002" })
+        {
+            hours += card == "62200001" ? 1 : 2;
+            if (!BagUI.IsOpen)
+            {
+                ShopTests.OpenBag();
+            }
+            Home.ClickCell(BagMgr.i.GetDataByItemId(card));
+            ShopTests.ClickTip(true);
+            Assert.True(GameRun.Until(() => System.Math.Abs((me.doubleExpEndTime - Com.Zalsafen.Common.Data.BaseData.nowServerDateTime).TotalHours - hours) < 0.01));
+            Assert.True(MainUI.i.mBtnDoubleExp.activeSelf);
+            Assert.Equal(0, PlayerSteps.Count(card));
+        }
+        Home.CloseBag();
+
+        // Exp picked while it runs counts twice.
+        int exp = me.UserExp;
+        PickedExp[] before = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedExp>();
+        GameHelper.GetPropManager().CreatPickedExp(10, Home.Pet.transform, me.m_MainPetData.m_PetId);
+        GameRun.Frames(60);
+        PickedExp[] balls = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedExp>().Where(b => !b.IsPetExp && !before.Contains(b)).ToArray();
+        Assert.Equal(10, balls.Sum(b => b.ExpValue));
+        foreach (PickedExp ball in balls)
+        {
+            FingerDown(ball);
+        }
+        Assert.True(GameRun.Until(() => me.UserExp == exp + 20));
+        while (UserUpgradeUI.i != null)
+        {
+            UserUpgradeUI.i.OnConfirmBtnClick();
+            GameRun.Frames(2);
+        }
+
+        // Fifteen seconds before its end, signed in again: the badge shows until the end.
+        GameServer.GameData.clockOffset = me.doubleExpEndTime - System.DateTime.Now - System.TimeSpan.FromSeconds(15);
+        try
+        {
+            AccountTests.SignInAgain();
+            Assert.True(MainUI.i.mBtnDoubleExp.activeSelf);
+            Assert.True(GameRun.Until(() => !MainUI.i.mBtnDoubleExp.activeSelf));
+        }
+        finally
+        {
+            GameServer.GameData.clockOffset = System.TimeSpan.Zero;
+        }
     }
 
     private static int ServerGold(int userId)

@@ -1106,7 +1106,8 @@ namespace Com.Zalsafen.Game.Manager
             if (item.Type == (int)ItemTypes.GIFT && (item.Sub == (int)GiftSubs.BAOPING_CARD
                                                     || item.Sub == (int)GiftSubs.ZHAOCAI_CARD ||
                                                     item.Sub == (int)GiftSubs.HOTBLOOD_CARD || item.Sub == (int)GiftSubs.ADOPT_CARD)
-                                                    || item.Sub == (int)GiftSubs.XIAONIU_CARD)
+                                                    || item.Sub == (int)GiftSubs.XIAONIU_CARD
+                                                    || item.Sub == (int)OtherSubs.Common_Prop_Use_Double_Jingyandan)
             {
                 GameBridge.logicMgr.GetLogic<Game.Logic.BagLogic>().UseDisposableBagItem(item, GlobalParameters.CurSelectedPetData);
                 DecreaseItemNum(item);
