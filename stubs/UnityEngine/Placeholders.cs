@@ -308,6 +308,12 @@ namespace UnityEngine
                         ? Activator.CreateInstance(member.FieldType, c, w[3])
                         : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
+                // A property the prefab saved (a component left disabled: Behaviour.enabled).
+                PropertyInfo prop = member == null && t != null ? t.GetProperty(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public) : null;
+                if (prop != null && prop.CanWrite)
+                {
+                    prop.SetValue(child.GetComponent(t), Convert.ChangeType(w[3], prop.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+                }
                 Type held = w.Length == 4 && w[1] == "holds" && (w[0] == f.DeclaringType.Name + "." + name || w[0] == f.DeclaringType.Name + "." + f.Name)
                     ? FindType(w[3], typeof(Component)) : null;
                 for (int n = 0; held != null && n < int.Parse(w[2]); n++)

@@ -158,6 +158,24 @@ public class EngineTests
         Assert.True(GameRun.Until(() => !BagUI.IsOpen));
     }
 
+    // The buff panel's tween waits at its start, as the prefab left it: the first click slides the
+    // panel out to the width of its badges, the second back.
+    [Fact]
+    public void TheBuffPanelSlidesOutAndBackOnItsClicks()
+    {
+        GameRun.Player();
+        TweenPosition tween = ShopTests.Part<TweenPosition>(MainUI.i, "buffsTweenPos");
+        GameRun.Frames(45);
+        Assert.Equal(tween.from, tween.transform.localPosition);
+        PlayerSteps.Click(MainUI.i, "OnClickBuffBg");
+        GameRun.Frames(45);
+        Assert.Equal(MainUI.i.buffsBg.width - 35, tween.to.x);
+        Assert.Equal(tween.to, tween.transform.localPosition);
+        PlayerSteps.Click(MainUI.i, "OnClickBuffBg");
+        GameRun.Frames(45);
+        Assert.Equal(tween.from, tween.transform.localPosition);
+    }
+
     // LoginAwardsUI's four cumulative slots follow the four steps of the month's login days; a new
     // player has reached none of them.
     [Fact]
