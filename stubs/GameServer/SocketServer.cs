@@ -376,6 +376,17 @@ namespace GameServer
                         fields["cloth"] = c.cloth;
                         break;
                     }
+                    case "3":
+                        // An item (the water) costs the sender its price; with too little, only the
+                        // sender hears.
+                        if (!data.ParkInterItem(c.userId, GameData.Int(p, "item_id"), own))
+                        {
+                            JsonObject f = Reply(msg, cmd, reqId, null, null);
+                            f["ret_val"] = "1";
+                            Send(c, ExtMessage(extCmd, f, r));
+                            return;
+                        }
+                        break;
                     case "10":
                         // A firework costs the sender its bones; with too few, only the sender hears.
                         if (!data.ParkFirework(c.userId, GameData.Int(p, "firework_id"), own))

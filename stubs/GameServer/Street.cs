@@ -66,6 +66,25 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A park item used (park cmd 3): its cost in its currency (park_cfg's inter items: 0 gold,
+        /// 1 bones) taken from the sender; false, nothing taken, with too little.
+        /// </summary>
+        public bool ParkInterItem(int userId, int itemId, JsonObject reply)
+        {
+            lock (sync)
+            {
+                Account acc = Get(userId);
+                XmlNode row = TableRows("park_cfg.xml").SelectMany(n => n.ChildNodes.OfType<XmlNode>()).FirstOrDefault(r => r.Attributes != null && AttrInt(r, "id") == itemId);
+                if (acc == null || row == null || !Spend(acc, AttrInt(row, "currencyType"), AttrInt(row, "cost")))
+                {
+                    return false;
+                }
+                reply["money_data"] = MoneyTable(acc);
+                return true;
+            }
+        }
+
+        /// <summary>
         /// cmd 1: one record of the street, the players whose plates it holds (start_plate and
         /// the 20 plates from it) with the street's highest and lowest plate; the sender's main pet
         /// clothes are kept for the others to see. cmd 2: the other players of the street, those

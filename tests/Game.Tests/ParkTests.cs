@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using System.Linq;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
@@ -5,7 +6,8 @@ using Xunit;
 
 // The park from the street's go-to button against the server stand-in: the lobby lists the rooms
 // of its table with their players, the quick enter joins the fullest, two players in a room see
-// each other's pets, a facility and a firework reach the other, and leaving is seen too.
+// each other's pets, a facility and a firework reach the other, and leaving is seen too. MainUI's
+// water, paid in gold, reaches the other too.
 public class ParkTests
 {
     [Fact]
@@ -60,5 +62,63 @@ public class ParkTests
         PlayerSteps.SetLevel(level);
         StreetTests.GoTo("gotoLobby");
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+    }
+
+    [Fact]
+    public void WaterFromMainUIReachesTheOtherAndCostsGold()
+    {
+        GameRun.Player();
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        ParkInterProp water = ParkMgr.i.GetParkInterProp(ParkInterProp.ID_WATER);
+        int gold = acc.gameMoney;
+        int level = UserMgr.i.MyUserData.m_nLv;
+        // Gold for two waterings and a half, set by the test's own call, read on signing in again.
+        lock (GameRun.server.data.sync)
+        {
+            acc.gameMoney = 2 * water.cost + water.cost / 2;
+        }
+        AccountTests.SignInAgain();
+        GameRun.Other other = new GameRun.Other("Gardener", 1);
+        Social.Peer peer = new Social.Peer(other, "2");
+        PlayerSteps.SetLevel(10);
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => StreetScene.i != null && StreetUI.i != null));
+        StreetTests.GoTo("gotoPark");
+        Assert.True(GameRun.Until(() => ParkLobbyUI.ins != null && ParkLobbyUI.ins.houseDataList.Count > 0));
+        ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
+        Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.parkUi != null && MainUI.i.btnWater.activeSelf));
+        peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
+        Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
+
+        // Two waterings of the player's pet, each paid, the first seen by the other.
+        for (int n = 1; n <= 2; n++)
+        {
+            MainUI.i.OnClickWater();
+            Assert.Equal(string.Format(LocalLang.WASH_BOME_STATE_HINT, water.cost), PlayerSteps.ClickTipOK());
+            Assert.True(GameRun.Until(() => acc.gameMoney == (2 - n) * water.cost + water.cost / 2));
+            Assert.Equal(acc.gameMoney, UserMgr.i.MyUserData.moneyData.Gold);
+        }
+        JsonObject seen = peer.Got("\"item_id\"");
+        Assert.Equal(ParkInterProp.ID_WATER, (int)seen["park_data"]["item_id"]);
+        Assert.Equal(UserMgr.i.MyUserId, (int)seen["park_data"]["t_user_id"]);
+
+        // A third is more gold than is left: refused before it is sent.
+        MainUI.i.OnClickWater();
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(string.Format(LocalLang.BUY_USE_GLOD_LACK, water.cost / 2, water.cost), PlayerSteps.ClickTipOK());
+        GameRun.Frames(10);
+        Assert.Equal(water.cost / 2, acc.gameMoney);
+
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
+        peer.sfs.Disconnect();
+        PlayerSteps.SetLevel(level);
+        StreetTests.GoTo("gotoLobby");
+        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        lock (GameRun.server.data.sync)
+        {
+            acc.gameMoney = gold;
+        }
+        AccountTests.SignInAgain();
     }
 }
