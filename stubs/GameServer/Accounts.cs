@@ -12,6 +12,11 @@ namespace GameServer
 {
     public partial class GameData
     {
+        /// <summary>
+        /// The setting GAME_SERVER_STAR_5: the rating button offered (the handshake's star_5), unless "0".
+        /// </summary>
+        public bool star5 = Environment.GetEnvironmentVariable("GAME_SERVER_STAR_5") != "0";
+
         private void HandShake(JsonObject req, JsonObject ret)
         {
             // The client keeps plat, game_id and miei of its own request as cookies.
@@ -25,7 +30,7 @@ namespace GameServer
             hs["img_folder"] = "img/";
             hs["first_pay_double"] = 1;
             hs["bone_n_day"] = 0;
-            hs["star_5"] = 0;
+            hs["star_5"] = star5 ? 1 : 0;
             hs["gift_package_view"] = 0;
             hs["ignore_online"] = "2";
             ret["handshake_data"] = hs;

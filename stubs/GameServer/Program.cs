@@ -1,7 +1,8 @@
 // Stand-in for the game's server: a small program on 127.0.0.1 that answers the client's HTTP requests and its socket (park, street, chat).
 // Settings: the HTTP port and the socket port, as command-line arguments `--http-port N --socket-port N`
 // or the environment variables GAME_SERVER_HTTP_PORT and GAME_SERVER_SOCKET_PORT (arguments win);
-// defaults 18080 and 18081, the addresses that the game's settings (xml/lan/cn/cfg) name.
+// defaults 18080 and 18081, the addresses that the game's settings (xml/lan/cn/cfg) name; the
+// environment variable GAME_SERVER_STAR_5 "0" offers no rating button (the handshake's star_5).
 // Start: `dotnet run --project stubs/GameServer` (stops on Ctrl+C or SIGTERM).
 using System;
 using System.Collections.Generic;

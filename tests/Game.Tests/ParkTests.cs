@@ -1,5 +1,5 @@
-using System.Text.Json.Nodes;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;

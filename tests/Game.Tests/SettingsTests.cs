@@ -2,9 +2,11 @@ using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.Tool;
+using Com.Zalsafen.Game.Manager;
 using Xunit;
 
-// The settings table of the language picked on this machine, read by YxCfgMgr: how a run reaches the server stand-in.
+// The settings table of the language picked on this machine, read by YxCfgMgr: how a run reaches the server stand-in,
+// and the help, about and rating addresses that MainUI and SettingUI open.
 public class SettingsTests
 {
     [Fact]
@@ -26,5 +28,42 @@ public class SettingsTests
         Assert.True(cfg.socketPort > 0);
         Assert.Equal(PrisaLin.GetLang(), cfg.lang);
         Assert.False(string.IsNullOrEmpty(cfg.strVer));
+    }
+
+    [Fact]
+    public void HelpAboutAndRatingOpenTheirAddresses()
+    {
+        GameRun.Player();
+        // The help cancelled opens nothing; confirmed, the help's address.
+        int from = GameRun.Log.Length;
+        PlayerSteps.Click(MainUI.i, "OnClickHelp");
+        ShopTests.ClickTip(false);
+        Assert.DoesNotContain("Application.OpenURL", GameRun.Log.Substring(from));
+        PlayerSteps.Click(MainUI.i, "OnClickHelp");
+        ShopTests.ClickTip(true);
+        Assert.Contains("Application.OpenURL: http://127.0.0.1:18080/faq\n", GameRun.Log.Substring(from));
+
+        MainUI.i.OnClickSetting();
+        Assert.True(GameRun.Until(() => SettingUI.i != null));
+        SettingUI.i.OnClickAboutUs();
+        Assert.Contains("Application.OpenURL: http://127.0.0.1:18080/about\n", GameRun.Log.Substring(from));
+        SettingUI.i.CloseUI();
+        Assert.True(GameRun.Until(() => SettingUI.i == null));
+
+        // Signed in again on the third day in a row (the day before set by the test's own call):
+        // the rating button shows, and its OK opens the store's address.
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        lock (GameRun.server.data.sync)
+        {
+            acc.lastLogin = System.DateTime.Today.AddDays(-1);
+            acc.continueLoginDays = 2;
+        }
+        AccountTests.SignInAgain();
+        Assert.True(MainUI.i.mBtnStar5.activeSelf);
+        from = GameRun.Log.Length;
+        MainUI.i.OnClickStar5();
+        ShopTests.ClickTip(true);
+        Assert.Contains("Application.OpenURL: http://127.0.0.1:18080/market_iphone\n", GameRun.Log.Substring(from));
+        Assert.False(MainUI.i.mBtnStar5.activeSelf);
     }
 }
