@@ -127,7 +127,7 @@ public class ExpTests
         Home.AtHome();
         UserData me = UserMgr.i.MyUserData;
         ShopTests.BuyGoods("62200001", 1, "62200002", 1);
-        Assert.False(MainUI.i.mBtnDoubleExp.activeSelf);
+        Assert.False(MainUI.i.mBtnDoubleExp.activeInHierarchy);
         ShopTests.OpenBag();
 
         // The use's confirm cancelled: nothing is sent.
@@ -149,7 +149,7 @@ public class ExpTests
             Home.ClickCell(BagMgr.i.GetDataByItemId(card));
             ShopTests.ClickTip(true);
             Assert.True(GameRun.Until(() => System.Math.Abs((me.doubleExpEndTime - Com.Zalsafen.Common.Data.BaseData.nowServerDateTime).TotalHours - hours) < 0.01));
-            Assert.True(MainUI.i.mBtnDoubleExp.activeSelf);
+            Assert.True(MainUI.i.mBtnDoubleExp.activeInHierarchy);
             Assert.Equal(0, PlayerSteps.Count(card));
         }
         Home.CloseBag();
@@ -177,8 +177,8 @@ public class ExpTests
         try
         {
             AccountTests.SignInAgain();
-            Assert.True(MainUI.i.mBtnDoubleExp.activeSelf);
-            Assert.True(GameRun.Until(() => !MainUI.i.mBtnDoubleExp.activeSelf));
+            Assert.True(MainUI.i.mBtnDoubleExp.activeInHierarchy);
+            Assert.True(GameRun.Until(() => !MainUI.i.mBtnDoubleExp.activeInHierarchy));
         }
         finally
         {
