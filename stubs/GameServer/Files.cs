@@ -41,7 +41,8 @@ namespace GameServer
             System.IO.File.WriteAllBytes(full, Convert.FromBase64String(b64));
             if (cmd == "2" && acc != null)
             {
-                acc.headImg = name;
+                // Kept as the client reads it back: below the image folder that the handshake names.
+                acc.headImg = name.StartsWith("img/", StringComparison.Ordinal) ? name.Substring("img/".Length) : name;
                 acc.headImgVer++;
             }
             if (paint != null)

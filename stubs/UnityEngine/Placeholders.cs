@@ -341,6 +341,12 @@ namespace UnityEngine
                     ? Activator.CreateInstance(member.FieldType, c, w[3])
                     : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
+            // A property the prefab saved (a component left disabled: Behaviour.enabled).
+            PropertyInfo prop = member == null && t != null ? t.GetProperty(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public) : null;
+            if (prop != null && prop.CanWrite)
+            {
+                prop.SetValue(part.GetComponent(t), Convert.ChangeType(w[3], prop.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         // The component type that a placeholder adds when asked for type.

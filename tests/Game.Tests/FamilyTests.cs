@@ -87,13 +87,20 @@ public class FamilyTests
         return FamilyProfileUI.i;
     }
 
-    // The phone's photo picker, as the native bridge answers the game's getPhoto: a picture
-    // written where the game asked for it, its path handed back.
-    public static void PickPhoto(string path)
+    // The click that asks the phone's photo picker for a picture, with GAME_PHOTO naming one.
+    public static void PickPhoto(System.Action click)
     {
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-        Global.i.SendMessage("NativeCallBack", "{\"method\":\"getPhoto\",\"param\":\"" + path.Replace('\\', '/') + "\"}");
+        string photo = Path.Combine(UnityEngine.Application.temporaryCachePath, "picked.png");
+        File.WriteAllBytes(photo, new UnityEngine.Texture2D(40, 40).EncodeToPNG());
+        System.Environment.SetEnvironmentVariable("GAME_PHOTO", photo);
+        try
+        {
+            click();
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_PHOTO", null);
+        }
     }
 
     // A pet's row in one of the storage's lists, clicked as the row's button calls the view.
@@ -133,8 +140,7 @@ public class FamilyTests
         FamilyProfileUI page = FamilyProfileUI.i;
         FamilyInfoData dogs = FamilyMgr.i.GetMyFamilyInfoData();
 
-        page.ClickHead();
-        PickPhoto(PrisaLin.rwPath + dogs.DftHeadImgPathNextVer);
+        PickPhoto(page.ClickHead);
         Assert.True(GameRun.Until(() => dogs.headVer == 1));
 
         int bones = acc.bindMoney + acc.rmbMoney;

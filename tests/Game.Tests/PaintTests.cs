@@ -67,8 +67,7 @@ public class PaintTests
         MenuUI.i.MenuClose();
         GameRun.Frames(10);
 
-        GameHelper.GetPaintMgr().GetPaintItemTransform(album).GetComponent<PaintItemSrc>().CallOnTap();
-        FamilyTests.PickPhoto(PrisaLin.rwPath + album.NextVerPaintConcatPath);
+        FamilyTests.PickPhoto(() => GameHelper.GetPaintMgr().GetPaintItemTransform(album).GetComponent<PaintItemSrc>().CallOnTap());
         Assert.True(GameRun.Until(() => album.photoVer == 1));
         string photo = album.photoAlbumImgPath;
 
