@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the handshake, login, register, binding, find-password and the user's own tables.
+// Stand-in for the game's server: the handshake, login, register, binding, find-password, the user's own tables, VIP (user cmds 12, 13, 19) and the rating (user cmd 20).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,8 +10,29 @@ using System.Xml;
 
 namespace GameServer
 {
+    public partial class Account
+    {
+        /// <summary>
+        /// The bones that the account paid for (a test's own Recharge): its VIP.
+        /// </summary>
+        public int paid;
+        public DateTime extremeCardExpire = DateTime.MinValue;
+        // The days the VIP's daily package and daily power were taken.
+        public DateTime vipPackageDay = DateTime.MinValue;
+        public DateTime vipPowerDay = DateTime.MinValue;
+        public bool starFive;
+    }
+
     public partial class GameData
     {
+        // The bones paid that make the first VIP level (UserData.vipArr); the extreme card (VipUI
+        // NormalUdp buys it for its shop price) lasts a month and opens the daily package (one
+        // of the item) and the daily power.
+        public const int VipBones = 300;
+        public const string ExtremeCardId = "60e00101";
+        public const string VipPackageItem = "60700001";
+        public const int VipDailyPower = 18;
+
         private void HandShake(JsonObject req, JsonObject ret)
         {
             // The client keeps plat, game_id and miei of its own request as cookies.
@@ -26,8 +47,10 @@ namespace GameServer
             hs["first_pay_double"] = 1;
             hs["bone_n_day"] = 0;
             hs["star_5"] = 0;
-            hs["gift_package_view"] = 0;
+            hs["gift_package_view"] = 1;
             hs["ignore_online"] = "2";
+            hs["act_start_time"] = SpringStart.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            hs["act_end_time"] = SpringEnd.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             ret["handshake_data"] = hs;
         }
 
@@ -196,10 +219,6 @@ namespace GameServer
                 }
                 case "4":
                 case "6":
-                case "12":
-                case "13":
-                case "15":
-                case "19":
                 {
                     Account t = Get(Int(req, "t_user_id")) ?? Get(Int(req, "user_id")) ?? me;
                     if (t != null)
@@ -217,6 +236,33 @@ namespace GameServer
                 case "18":
                     // The magic wardrobe's play (MagicalMirrorUI), the magical chest's cmd 2.
                     MagicalChest("2", me, ret);
+                    break;
+                case "17":
+                    Growth(req, cmd, me, ret);
+                    break;
+                case "12":
+                case "13":
+                case "19":
+                    Vip(cmd, me, ret);
+                    break;
+                case "20":
+                    // The rating button clicked: hidden from then on.
+                    if (me == null)
+                    {
+                        Fail(ret, "2");
+                        return;
+                    }
+                    me.starFive = true;
+                    ret["user_data"] = UserTable(me);
+                    break;
+                case "15":
+                    QuestionMark(me, ret);
+                    break;
+                case "21":
+                    Greeting(me, ret);
+                    break;
+                case "22":
+                    GiftCode(req, me, ret);
                     break;
                 case "7":
                     if (me == null)
@@ -270,7 +316,7 @@ namespace GameServer
             u["pos_y"] = acc.posY;
             u["user_care"] = acc.care;
             u["user_popu"] = 0;
-            u["vip"] = 0;
+            u["vip"] = acc.paid;
             u["head_img"] = acc.headImg;
             u["head_img_ver"] = acc.headImgVer;
             // Online: signed in since this server started.
@@ -284,6 +330,7 @@ namespace GameServer
             j["continue_login_days"] = acc.continueLoginDays;
             GrowthTable(acc, u, j);
             AwardFields(acc, j);
+            AccountFields(acc, u, j);
             FamilyUserFields(acc, j);
             ContestUserFields(acc, j);
             j["power"] = Power(acc);
@@ -291,6 +338,80 @@ namespace GameServer
             TravelFields(acc, j);
             u["user_data_json"] = j;
             return u;
+        }
+
+        /// <summary>
+        /// The extreme card's expiry, the day's VIP gifts taken, the rating clicked, a gift code
+        /// used and the day's question marks, as UserMgr.ParseUserData reads them.
+        /// </summary>
+        private void AccountFields(Account acc, JsonObject u, JsonObject j)
+        {
+            u["extreme_card_expire"] = acc.extremeCardExpire == DateTime.MinValue ? string.Empty : acc.extremeCardExpire.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            j["vip_daily_package"] = acc.vipPackageDay == Clock.Date ? 1 : 0;
+            j["daily_power"] = acc.vipPowerDay == Clock.Date ? 1 : 0;
+            j["star_five"] = acc.starFive ? 1 : 0;
+            j["gift_package"] = acc.giftCodes > 0 ? 1 : 0;
+            j["question_mark_cnt"] = QuestionMarks(acc);
+        }
+
+        /// <summary>
+        /// cmd 12 the daily package, 13 the daily power: once a day while the extreme card lasts;
+        /// 19 the extreme card bought by a VIP for its shop price, a month from now or from its
+        /// expiry. ret_type 1 refused, 3 too few bones.
+        /// </summary>
+        private void Vip(string cmd, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            DateTime today = Clock.Date;
+            bool card = me.extremeCardExpire > Clock;
+            switch (cmd)
+            {
+                case "12":
+                {
+                    if (!card || me.vipPackageDay == today)
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    me.vipPackageDay = today;
+                    JsonObject item = GiveItem(me, VipPackageItem, 1);
+                    JsonObject bag = new JsonObject();
+                    bag[VipPackageItem + "_" + Str(item, "idx")] = item.DeepClone();
+                    ret["bag_data"] = bag;
+                    break;
+                }
+                case "13":
+                    if (!card || me.vipPowerDay == today)
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    me.vipPowerDay = today;
+                    me.power = Math.Min(MaxPower, Power(me) + VipDailyPower);
+                    break;
+                case "19":
+                {
+                    int[] price;
+                    if (me.paid < VipBones || !prices.TryGetValue(ExtremeCardId, out price))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    if (!Spend(me, price[1], price[0]))
+                    {
+                        Fail(ret, "3");
+                        return;
+                    }
+                    me.extremeCardExpire = (card ? me.extremeCardExpire : Clock).AddMonths(1);
+                    ret["money_data"] = MoneyTable(me);
+                    break;
+                }
+            }
+            ret["user_data"] = UserTable(me);
         }
 
         private static JsonObject MoneyTable(Account acc)

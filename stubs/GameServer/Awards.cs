@@ -1,4 +1,4 @@
-// Stand-in for the game's server: login awards, sign-in and invites (msg "login_reward"), the activity (msg "activity") and the magical chest (msg "magical_chest").
+// Stand-in for the game's server: login awards, sign-in, first-charge packages and invites (msg "login_reward"), the activity (msg "activity") with the spring greeting (user cmd 21), gift codes (user cmd 22) and the magical chest (msg "magical_chest").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,6 +25,20 @@ namespace GameServer
         public int actPointToday;
         public SortedSet<int> actClaimed = new SortedSet<int>();
         public int chestPlays;
+        // The first-charge packages taken (cfg_charge_awards ids) and the gift codes used.
+        public SortedSet<int> chargePacks = new SortedSet<int>();
+        public int giftCodes;
+    }
+
+    /// <summary>
+    /// A gift package's code: what it gives, and whether it was used.
+    /// </summary>
+    public class GiftCode
+    {
+        public int gold;
+        public int bones;
+        public string[] items;
+        public bool used;
     }
 
     public partial class GameData
@@ -36,6 +50,22 @@ namespace GameServer
         private static readonly int[] signSteps = { 3, 7, 18, 28 };
         // The make-up cost by make-ups done (LoginAwardsMgr.resignCost).
         private static readonly int[] resignCost = { 0, 5, 10, 20, 35, 55, 70 };
+        // The spring event's window (the handshake's act_start_time, act_end_time), and what a
+        // greeting in it costs (UserConst.BAINIAN_ENERGY) and gives.
+        public static readonly DateTime SpringStart = new DateTime(2027, 2, 1);
+        public static readonly DateTime SpringEnd = new DateTime(2027, 2, 21, 23, 59, 59);
+        public const int GreetingPower = 4;
+        public const int GreetingPoints = 2;
+
+        private readonly Dictionary<string, GiftCode> giftCodes = new Dictionary<string, GiftCode>();
+
+        /// <summary>
+        /// A test's own call: the server's clock moved to a time (SetClock(null) moves it back).
+        /// </summary>
+        public static void SetClock(DateTime at)
+        {
+            clockOffset = at - DateTime.Now;
+        }
 
         /// <summary>
         /// Starts the account's day and month: the day's draws and chest plays, the month's signs.
@@ -73,7 +103,7 @@ namespace GameServer
             j["daily_resign_times"] = acc.resignTimes;
             j["month_login_days_reward"] = string.Join("_", acc.monthRewards);
             j["first_pay_reward_get"] = 0;
-            j["first_charge_pack_ids"] = string.Empty;
+            j["first_charge_pack_ids"] = string.Join("_", acc.chargePacks);
             j["mlyc_play_count"] = acc.chestPlays;
             if (acc.lastFirstTrade != DateTime.MinValue)
             {
@@ -151,9 +181,21 @@ namespace GameServer
                     break;
                 }
                 case "3":
-                    // The first-charge gifts want a payment, and pay answers unpaid.
-                    Fail(ret, "1");
-                    return;
+                {
+                    // A first-charge package once, when the bones paid reach its credit.
+                    int id = Int(req, "first_charge_pack_ids");
+                    XmlNode row = Table("cfg_charge_awards").FirstOrDefault(r => AttrInt(r, "id") == id);
+                    if (row == null || me.paid < AttrInt(row, "credit") || !me.chargePacks.Add(id))
+                    {
+                        Fail(ret, "1");
+                        return;
+                    }
+                    foreach (string[] award in row.Attributes["awards"].Value.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(a => a.Split('_')))
+                    {
+                        AwardItem(me, award[0], int.Parse(award[1], CultureInfo.InvariantCulture), bag);
+                    }
+                    break;
+                }
                 case "4":
                     Invite(req, me, ret);
                     return;
@@ -253,8 +295,11 @@ namespace GameServer
         /// </summary>
         private void Award(Account acc, XmlNode row, JsonObject bag)
         {
-            string itemId = row.Attributes["item_id"].Value.Split(',')[0];
-            int num = Math.Max(1, AttrInt(row, "num"));
+            AwardItem(acc, row.Attributes["item_id"].Value.Split(',')[0], Math.Max(1, AttrInt(row, "num")), bag);
+        }
+
+        private void AwardItem(Account acc, string itemId, int num, JsonObject bag)
+        {
             switch (itemId)
             {
                 case "60a00101":
@@ -274,7 +319,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Activity points: the bones an account spends in the shop.
+        /// Activity points: the bones an account spends in the shop, and a spring greeting's.
         /// </summary>
         private static void ActivityPoints(Account acc, int bones)
         {
@@ -324,6 +369,11 @@ namespace GameServer
                 bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
                 ret["bag_data"] = bag;
             }
+            ret["activity_data"] = ActivityTable(me);
+        }
+
+        private static JsonObject ActivityTable(Account me)
+        {
             JsonObject exchanged = new JsonObject();
             foreach (int id in me.actClaimed)
             {
@@ -336,7 +386,90 @@ namespace GameServer
             j["exchanged"] = exchanged;
             JsonObject d = new JsonObject();
             d["activity_data_json"] = j;
-            ret["activity_data"] = d;
+            return d;
+        }
+
+        /// <summary>
+        /// user cmd 21: the spring greeting to another player's pet, in the event's window, for
+        /// its power (ret_type 10005 too little); act_point is what it gave.
+        /// </summary>
+        private void Greeting(Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            if (Clock < SpringStart || Clock > SpringEnd)
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (Power(me) < GreetingPower)
+            {
+                Fail(ret, "10005");
+                return;
+            }
+            if (me.power >= MaxPower)
+            {
+                me.powerTime = DateTime.Now;
+            }
+            me.power -= GreetingPower;
+            ActivityPoints(me, GreetingPoints);
+            ret["act_point"] = GreetingPoints;
+            ret["user_data"] = UserTable(me);
+            ret["activity_data"] = ActivityTable(me);
+        }
+
+        /// <summary>
+        /// A test's own call: a gift package's code that the server knows, with its gold, bound
+        /// bones and items ("itemId_num").
+        /// </summary>
+        public void AddGiftCode(string code, int gold, int bones, params string[] items)
+        {
+            lock (sync)
+            {
+                giftCodes[code] = new GiftCode { gold = gold, bones = bones, items = items };
+            }
+        }
+
+        /// <summary>
+        /// user cmd 22: a gift package's code gives its gold, bones and items once; ret_type 4 no
+        /// such code, 6 used.
+        /// </summary>
+        private void GiftCode(JsonObject req, Account me, JsonObject ret)
+        {
+            GiftCode code;
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            if (!giftCodes.TryGetValue(Str(req, "gift_package"), out code))
+            {
+                Fail(ret, "4");
+                return;
+            }
+            if (code.used)
+            {
+                Fail(ret, "6");
+                return;
+            }
+            code.used = true;
+            me.giftCodes++;
+            me.gameMoney += code.gold;
+            me.bindMoney += code.bones;
+            JsonObject bag = new JsonObject();
+            foreach (string[] item in code.items.Select(i => i.Split('_')))
+            {
+                AwardItem(me, item[0], int.Parse(item[1], CultureInfo.InvariantCulture), bag);
+            }
+            JsonObject money = MoneyTable(me);
+            money["add_game_money"] = code.gold;
+            money["add_bind_money"] = code.bones;
+            ret["money_data"] = money;
+            ret["user_data"] = UserTable(me);
+            ret["bag_data"] = bag;
         }
 
         /// <summary>

@@ -89,13 +89,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A test's own call: a recharge of bones paid (pay itself answers unpaid).
+        /// A test's own call: a recharge of bones paid (pay itself answers unpaid), which counts
+        /// to the account's VIP.
         /// </summary>
         public void Recharge(int userId, int bones)
         {
             lock (sync)
             {
                 Get(userId).rmbMoney += bones;
+                Get(userId).paid += bones;
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: levels and exp, the day's exp and coin pools, the robots, a pet's play and the street's treasure cases (user cmds 10, 11, 14, 16; pets cmd 18).
+// Stand-in for the game's server: levels and exp, the day's exp, coin and care pools, the robots, a pet's play and the street's treasure cases (user cmds 10, 11, 14, 16, 17; pets cmd 18).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,13 +14,15 @@ namespace GameServer
         public int userExp;
         /// <summary>
         /// What is left of the day's pools (user_data_json user_exp_pool, pets_exp_pool, stroke_coins,
-        /// settle_coins) and the street's treasure cases opened that day; filled again on a new day.
+        /// settle_coins, user_care_pool) and the street's treasure cases opened that day; filled
+        /// again on a new day.
         /// </summary>
         public DateTime poolDay = DateTime.MinValue;
         public int userExpPool;
         public int petsExpPool;
         public int strokeCoins;
         public int settleCoins;
+        public int carePool;
         public int treasureCaseCnt;
         public int maxBallPlayCount;
         /// <summary>
@@ -36,6 +38,7 @@ namespace GameServer
         public const int DayExpPool = 1000;
         public const int DayStrokeCoins = 400;
         public const int DaySettleCoins = 400;
+        public const int DayCarePool = 20;
         public const int MaxTreasureCases = 3;
         // The street's treasure case gives its item and some gold.
         public const string TreasureItemId = "60700001";
@@ -136,6 +139,7 @@ namespace GameServer
             acc.petsExpPool = DayExpPool;
             acc.strokeCoins = DayStrokeCoins;
             acc.settleCoins = DaySettleCoins;
+            acc.carePool = DayCarePool;
             acc.treasureCaseCnt = 0;
         }
 
@@ -151,6 +155,7 @@ namespace GameServer
             j["pets_exp_pool"] = acc.petsExpPool;
             j["stroke_coins"] = acc.strokeCoins;
             j["settle_coins"] = acc.settleCoins;
+            j["user_care_pool"] = acc.carePool;
             j["street_treasure_cnt"] = acc.treasureCaseCnt;
             j["max_ball_play_count"] = acc.maxBallPlayCount;
             foreach (KeyValuePair<string, JsonObject> kv in acc.robots)
@@ -173,7 +178,20 @@ namespace GameServer
                 case "11": PickedCoins(req, me, ret); break;
                 case "14": Robot(req, me, ret); break;
                 case "16": TreasureCase(me, ret); break;
+                case "17": PickedCare(req, me, ret); break;
             }
+        }
+
+        /// <summary>
+        /// Care hearts picked up: user_care from the day's pool to the account's care.
+        /// </summary>
+        private void PickedCare(JsonObject req, Account me, JsonObject ret)
+        {
+            int gain = Math.Min(Math.Max(Int(req, "user_care"), 0), me.carePool);
+            me.carePool -= gain;
+            me.care += gain;
+            ret["user_care"] = me.care;
+            ret["user_care_pool"] = me.carePool;
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the street and the park lobby (msgs "street", "park"; the park's rooms are the socket's).
+// Stand-in for the game's server: the street, its question marks (user cmd 15) and the park lobby (msgs "street", "park"; the park's rooms are the socket's).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +16,9 @@ namespace GameServer
         /// The main pet's clothes as the street request last sent them ("id_expire" pairs).
         /// </summary>
         public string streetClothes = string.Empty;
+        // The street's question marks opened on markDay.
+        public DateTime markDay = DateTime.MinValue;
+        public int markCnt;
     }
 
     public partial class GameData
@@ -23,6 +26,8 @@ namespace GameServer
         // A street record holds the plates from its number on, this many.
         public const int StreetRecordPlates = 20;
         public const int FirstPlate = 10000;
+        // The question marks that a day opens (QuestionMark.MAX_CNT).
+        public const int MaxQuestionMarks = 5;
 
         /// <summary>
         /// cmd 1: the players in each park room of the lobby's table (tables/parkLobbyHouseCfg.xml),
@@ -111,6 +116,40 @@ namespace GameServer
                 near[acc.userId.ToString(CultureInfo.InvariantCulture)] = one;
             }
             ret["near"] = near;
+        }
+
+        /// <summary>
+        /// The question marks that the account opened today.
+        /// </summary>
+        private static int QuestionMarks(Account acc)
+        {
+            if (acc.markDay != Clock.Date)
+            {
+                acc.markDay = Clock.Date;
+                acc.markCnt = 0;
+            }
+            return acc.markCnt;
+        }
+
+        /// <summary>
+        /// user cmd 15: a question mark of the street opened, MaxQuestionMarks a day; the count
+        /// and the event, the day's n-th.
+        /// </summary>
+        private void QuestionMark(Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                Fail(ret, "2");
+                return;
+            }
+            if (QuestionMarks(me) >= MaxQuestionMarks)
+            {
+                Fail(ret, "1");
+                return;
+            }
+            me.markCnt++;
+            ret["question_mark_cnt"] = me.markCnt;
+            ret["question_event_id"] = me.markCnt;
         }
 
         private JsonObject StreetUser(Account acc)
