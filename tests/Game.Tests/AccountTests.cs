@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // The account jobs through the game's own screens: switching a bound account and signing in again
-// (a wrong password, find-password, the right password), and the profile's nick on the main screen.
+// (a wrong password, find-password, the right password), the profile's nick on the main screen and
+// the rating button.
 public class AccountTests
 {
     public static string Label(object ui, string field)
@@ -118,6 +119,20 @@ public class AccountTests
         Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
     }
 
+    // The shared player signs in again through the settings' switch account (bound first if a
+    // guest, and a guest again after).
+    public static void SignInAgain()
+    {
+        string name;
+        string pwd;
+        bool guest = BindIfGuest(out name, out pwd);
+        SignInToMainUI(SwitchAccount(), name, pwd);
+        if (guest)
+        {
+            LoadMgr.i.ClearAccount();
+        }
+    }
+
     [Fact]
     public void SwitchBoundAccountThenSignInAgain()
     {
@@ -175,5 +190,27 @@ public class AccountTests
         }
         info.Close();
         Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
+    }
+
+    [Fact]
+    public void RatingButtonStaysHiddenAfterItsClickAndSigningInAgain()
+    {
+        GameRun.Player();
+        // Cancelled: nothing sent.
+        int from = GameRun.Log.Length;
+        MainUI.i.OnClickStar5();
+        ShopTests.ClickTip(false);
+        Assert.Equal(0, ShopTests.Sent("user", "20", from));
+        Assert.False(UserMgr.i.MyUserData.isStar5);
+
+        // Rated: the store opens, the server keeps it and the button hides.
+        MainUI.i.OnClickStar5();
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("user", "20", from) == 1));
+        Assert.False(MainUI.i.mBtnStar5.activeSelf);
+
+        SignInAgain();
+        Assert.True(UserMgr.i.MyUserData.isStar5);
+        Assert.False(MainUI.i.mBtnStar5.activeSelf);
     }
 }

@@ -4,8 +4,9 @@ using Com.Zalsafen.Game.Manager;
 using Xunit;
 
 // Login awards (LoginAwardsUI, which the game opens at entry while the day's draw is there), the
-// activity (MainUI.OnClickActivity -> ActivityUI) and VIP (MainUI.OnClickVip -> VipUI); then the
-// rules of the server's awards, invites, activity and magical chest.
+// activity (MainUI.OnClickActivity -> ActivityUI), VIP (MainUI.OnClickVip -> VipUI) and a gift
+// package's code (MainUI's package button -> GiftPackageUI); then the rules of the server's awards,
+// invites, activity and magical chest.
 public class AwardsTests
 {
     private static string Send(GameRun.Other who, string msg, string cmd, string fields, string key)
@@ -91,13 +92,10 @@ public class AwardsTests
     }
 
     [Fact]
-    public void VipListsThePrivilegesAndAsksANonVipToUpgrade()
+    public void VipListsThePrivilegesAsksANonVipToUpgradeAndGivesThePaidCardsDailyGifts()
     {
         GameRun.Player();
-        MainUI.i.OnClickVip();
-        Assert.True(GameRun.Until(() => VipUI.i != null));
-        GameRun.Frames(2);
-        VipUI vip = VipUI.i;
+        VipUI vip = OpenVip();
         Assert.Equal(2, vip.itemContent.ItemList.Count);
         vip.OpenNextPrivilege();
         Assert.True(vip.normalPanel.activeSelf);
@@ -110,9 +108,158 @@ public class AwardsTests
         Assert.True(vip.updSvipPanel.gameObject.activeSelf);
         Assert.Equal(0, ShopTests.Sent("user", "13", from));
 
+        // VIP paid for (the test's own Recharge, as no pay is): the card bought for its bones.
         vip.CloseUI();
+        System.Action asFound = PaidStateAsFound();
+        try
+        {
+            PaidAndRead(GameServer.GameData.VipBones);
+            Assert.Equal(1, UserMgr.i.MyUserData.VipLevel);
+            vip = OpenVip();
+            int bones = ShopTests.Bones;
+            vip.NormalUdp();
+            ShopTests.ClickTip(true);
+            string text = PlayerSteps.ClickTipOK();
+            Assert.Equal(string.Format(LocalLang.SUPER_VIP_USE_SUCCESS, UserMgr.i.MyUserData.VipExtremeCardExpire), text);
+            Assert.Equal(1, UserMgr.i.MyUserData.ExtremeVIP);
+            Assert.Equal(bones - 30, ShopTests.Bones);
+
+            // The day's package (one of the item) and power, each once: a second tap sends
+            // nothing, and the server keeps them taken.
+            int packages = PlayerSteps.Count(GameServer.GameData.VipPackageItem);
+            int power = UserMgr.i.MyUserData.Power;
+            from = GameRun.Log.Length;
+            vip.OpenGiftBag();
+            Assert.True(GameRun.Until(() => PlayerSteps.Count(GameServer.GameData.VipPackageItem) == packages + 1));
+            vip.AddEnergy();
+            Assert.True(GameRun.Until(() => ShopTests.Answered("user", "13", from) == 1));
+            Assert.Equal(System.Math.Min(GameServer.GameData.MaxPower, power + GameServer.GameData.VipDailyPower), UserMgr.i.MyUserData.Power);
+            vip.OpenGiftBag();
+            vip.AddEnergy();
+            GameRun.Frames(5);
+            Assert.Equal(1, ShopTests.Sent("user", "12", from));
+            Assert.Equal(1, ShopTests.Sent("user", "13", from));
+            vip.CloseUI();
+            PaidAndRead(0);
+            Assert.True(UserMgr.i.MyUserData.IsOpenedVipPackage && UserMgr.i.MyUserData.IsGotVipEnergy);
+            Assert.Null(UIParent.GetUI<VipUI>());
+        }
+        finally
+        {
+            asFound();
+        }
+    }
+
+    // What the shared player paid for (its bones, VIP and card), put back on the server as the
+    // test found it, as BeautyTests puts back its bones, and loaded again.
+    private static System.Action PaidStateAsFound()
+    {
+        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int[] found = { me.rmbMoney, me.bindMoney, me.paid };
+        System.DateTime card = me.extremeCardExpire;
+        return () =>
+        {
+            me.rmbMoney = found[0];
+            me.bindMoney = found[1];
+            me.paid = found[2];
+            me.extremeCardExpire = card;
+            Contests.Reload();
+        };
+    }
+
+    // Bones paid for by the test's own call, and the player's data loaded again as at sign-in.
+    private static void PaidAndRead(int bones)
+    {
+        GameRun.server.data.Recharge(UserMgr.i.MyUserId, bones);
+        Contests.Reload();
+    }
+
+    private static VipUI OpenVip()
+    {
+        MainUI.i.OnClickVip();
+        Assert.True(GameRun.Until(() => VipUI.i != null));
         GameRun.Frames(2);
-        Assert.Null(UIParent.GetUI<VipUI>());
+        return VipUI.i;
+    }
+
+    [Fact]
+    public void FirstChargePackagesOnceEach()
+    {
+        GameRun.Player();
+        System.Action asFound = PaidStateAsFound();
+        try
+        {
+            // Paid for (the test's own Recharge): both packages' credits are reached.
+            PaidAndRead(30);
+            UIParent.GetUI<MainUI>().userUI.OnClickGift();
+            Assert.True(GameRun.Until(() => LoginAwardsUI.i != null));
+            GameRun.Frames(2);
+            LoginAwardsUI awards = LoginAwardsUI.i;
+            awards.OnClickRecharge();
+
+            // Each package claimed: its items in the bag.
+            int from = GameRun.Log.Length;
+            string[] items = { "20301002", "20400040" };
+            int[] nums = { 1, 2 };
+            for (int n = 0; n < 2; n++)
+            {
+                int before = PlayerSteps.Count(items[n]);
+                awards.chargeAwardsItem[n].OnClickBtn();
+                ShopTests.ClickTip(true);
+                Assert.True(GameRun.Until(() => PlayerSteps.Count(items[n]) == before + nums[n]));
+                Assert.True(LoginAwardsMgr.i.data.haveGotChargeGift[n + 1]);
+            }
+            // The first again: claimed, nothing sent.
+            awards.chargeAwardsItem[0].OnClickBtn();
+            GameRun.Frames(5);
+            Assert.Null(PlayerSteps.Tip());
+            Assert.Equal(2, ShopTests.Sent("login_reward", "3", from));
+
+            awards.OnClickClose();
+            GameRun.Frames(2);
+            Assert.Null(UIParent.GetUI<LoginAwardsUI>());
+        }
+        finally
+        {
+            asFound();
+        }
+    }
+
+    [Fact]
+    public void GiftPackageCodeGivesItsGiftOnce()
+    {
+        GameRun.Player();
+        GameRun.server.data.AddGiftCode("GIFT7Q2", 100, 5, "20301001_2", "20400040_1");
+        Assert.True(MainUI.i.btnPackage.activeSelf);
+        PlayerSteps.Click(MainUI.i, "OnClickPackage");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<GiftPackageUI>() != null));
+        GameRun.Frames(2);
+        GiftPackageUI package = UIParent.GetUI<GiftPackageUI>();
+
+        // A code that the server doesn't know.
+        package.input.value = "NOSUCH1";
+        package.OnClickConfirm();
+        Assert.Equal(LocalLang.INPUT_PACKAGE_CODE, PlayerSteps.ClickTipOK());
+
+        // The code: its gold, bound bones and two items, once; the button goes.
+        int gold = ShopTests.Gold;
+        int bound = UserMgr.i.MyUserData.moneyData.BindBone;
+        int cookies = PlayerSteps.Count("20301001");
+        int meals = PlayerSteps.Count("20400040");
+        package.input.value = "GIFT7Q2";
+        package.OnClickConfirm();
+        string text = PlayerSteps.ClickTipOK();
+        Assert.Contains("100" + LocalLang.GOLD, text);
+        Assert.Contains(ItemMgr.i.GetStdItem("20400040").name, text);
+        Assert.True(GameRun.Until(() => ShopTests.Gold == gold + 100 && UserMgr.i.MyUserData.moneyData.BindBone == bound + 5));
+        Assert.Equal(cookies + 2, PlayerSteps.Count("20301001"));
+        Assert.Equal(meals + 1, PlayerSteps.Count("20400040"));
+        Assert.Null(UIParent.GetUI<GiftPackageUI>());
+        Assert.False(MainUI.i.btnPackage.activeSelf);
+
+        // Used: another player's try is refused.
+        GameRun.Other other = new GameRun.Other("LateGift", 1);
+        Assert.Equal("6", Send(other, "user", "22", "\"gift_package\":\"GIFT7Q2\"", "ret_type"));
     }
 
     [Fact]
@@ -122,13 +269,13 @@ public class AwardsTests
         GameRun.Other a = new GameRun.Other("AwardA", 1);
 
         // The wheel and the sign-in, once a day; a make-up only for a past day; no first-charge
-        // gift while pay answers unpaid; a month award only at its step.
+        // package unpaid; a month award only at its step.
         Assert.Equal("0", Send(a, "login_reward", "1", null, "ret_val"));
         Assert.Equal("1", Send(a, "login_reward", "1", null, "ret_type"));
         Assert.Equal("0", Send(a, "login_reward", "8", null, "ret_val"));
         Assert.Equal("1", Send(a, "login_reward", "8", null, "ret_type"));
         Assert.Equal("1", Send(a, "login_reward", "9", "\"daily_sign_days\":" + System.DateTime.Now.Day, "ret_type"));
-        Assert.Equal("1", Send(a, "login_reward", "3", "\"first_charge_pack_ids\":0", "ret_type"));
+        Assert.Equal("1", Send(a, "login_reward", "3", "\"first_charge_pack_ids\":1", "ret_type"));
         Assert.Equal("1", Send(a, "login_reward", "10", "\"mon_reward_idx\":0,\"month_awards_id\":1", "ret_type"));
 
         // Invites: a new account once, not an older one nor one unknown; its awards by its level.

@@ -8,7 +8,7 @@ using Xunit;
 // user from the day's pools and coins from the touch pool (PropManager, as the care calls it); a
 // finger down picks each (RoomFG), it flies to the user panel, and the server settles the picked
 // exp (user cmd 10) and coins (cmd 11); a new level opens the level-up popup. The street's
-// treasure cases give their prizes (cmd 16).
+// treasure cases give their prizes (cmd 16). Care hearts, picked, raise the player's care (cmd 17).
 public class ExpTests
 {
     private static void FingerDown(Component pickup)
@@ -105,6 +105,38 @@ public class ExpTests
         Assert.True(GameRun.Until(() => House.i != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
 
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    [Fact]
+    public void PickedCareHeartsRaiseTheCareKeptAfterSigningInAgain()
+    {
+        GameRun.Player();
+        Contests.Home();
+        UserData me = UserMgr.i.MyUserData;
+        int care = me.m_nCare;
+        int pool = me.UserCarePool;
+        Assert.True(pool >= 2);
+
+        // Two hearts of care from the day's pool (PropManager, as the care calls it); each picked
+        // once, a second finger on a flying heart counts nothing more.
+        GameHelper.GetPropManager().CreatPickedCare(2, PetAICtrl.i.CurrPetAI.transform);
+        GameRun.Frames(2);
+        PickedCare[] hearts = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCare>();
+        Assert.Equal(2, hearts.Length);
+        Assert.Equal(pool - 2, me.UserCarePool);
+        foreach (PickedCare heart in hearts)
+        {
+            FingerDown(heart);
+            FingerDown(heart);
+        }
+        Assert.True(GameRun.Until(() => AccountTests.Label(MainUI.i.userUI, "userCare") == (care + 2).ToString()));
+        GameRun.Frames(30);
+        Assert.Equal(care + 2, me.m_nCare);
+        Assert.Equal(pool - 2, me.UserCarePool);
+
+        AccountTests.SignInAgain();
+        Assert.Equal(care + 2, UserMgr.i.MyUserData.m_nCare);
+        Assert.Equal((care + 2).ToString(), AccountTests.Label(MainUI.i.userUI, "userCare"));
     }
 
     // The case that the street places next door: the street's roll of the case plates around the

@@ -11,7 +11,8 @@ using Xunit;
 
 // The interactions of the player's pet with another player's pet, met in that player's home: two
 // interactions through InterUI, the love steps to lovers, a baby asked for and agreed, the birth
-// and the baby taken; then the rules of the server's relations that they rest on.
+// and the baby taken, the spring greeting; then the rules of the server's relations that they rest
+// on.
 public class PetInterTests
 {
     private static UserData My
@@ -447,6 +448,63 @@ public class PetInterTests
         Part(other);
         Leave(level);
         GiveUp(baby);
+    }
+
+    [Fact]
+    public void SpringGreetingTakesPowerAndGivesPointsInTheEventOnly()
+    {
+        GameRun.Player();
+        int level = My.m_MainPetData.level;
+        // The power that the greetings take, put back on the server by the test's own call.
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int power0;
+        System.DateTime powerTime;
+        lock (GameRun.server.data.sync)
+        {
+            power0 = GameServer.GameData.Power(acc);
+            powerTime = acc.powerTime;
+        }
+        System.Action powerBack = () =>
+        {
+            lock (GameRun.server.data.sync)
+            {
+                acc.power = power0;
+                acc.powerTime = powerTime;
+            }
+        };
+        try
+        {
+            // Inside the event's window (the server's clock moved by the test's own call): two
+            // greetings, each for its power, each with its activity points.
+            GameServer.GameData.SetClock(GameServer.GameData.SpringStart.AddDays(5).AddHours(12));
+            InterUI ui = Visit(Zoe);
+            Assert.True(ui.objBaiNian.activeSelf);
+            int[] points = new int[2];
+            for (int n = 0; n < 2; n++)
+            {
+                int power = My.Power;
+                int mark = GameRun.Log.Length;
+                ui.OnClickBaiNian();
+                Assert.Equal(string.Format(LocalLang.BAINIAN_TIPS, 4, PetAICtrl.i.OtherPetAI.mPetData.m_NickName), PlayerSteps.ClickTipOK());
+                Assert.True(GameRun.Until(() => Social.Sent(mark, "user", "21") == 1 && My.Power == power - GameServer.GameData.GreetingPower));
+                points[n] = ActivityMgr.i.GetMyActPoint();
+                Assert.True(GameRun.Until(() => !GlobalParameters.IsInterActionMode && ui.IsShowInter()));
+            }
+            Assert.Equal(points[0] + GameServer.GameData.GreetingPoints, points[1]);
+            powerBack();
+            Leave(level);
+
+            // Outside it the greeting's button is hidden.
+            GameServer.GameData.SetClock(null);
+            ui = Visit(Zoe);
+            Assert.False(ui.objBaiNian.activeSelf);
+            Leave(level);
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            powerBack();
+        }
     }
 
     // The love steps on the server: of the other sex, at their bands, one ask at a time, answered

@@ -6,7 +6,7 @@ using Xunit;
 
 // The street from MainUI's go-to button against the server stand-in: its records hold the players'
 // plates, another player's pet walks in it, the find box jumps to a plate, and the player walks
-// and goes back home.
+// and goes back home; its question marks count, five a day.
 public class StreetTests
 {
     // MainUI's go-to element showing the sprite, as OnClickGoTo opens them, clicked.
@@ -66,6 +66,50 @@ public class StreetTests
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnBackHome);
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
         Assert.Null(UIParent.GetUI<StreetUI>());
+    }
+
+    // The question marks that the street places around the plate that the open find box goes to
+    // (its Random seeded so that two are in sight).
+    private static QuestionMark[] Marks(StreetMainUI main, int plate)
+    {
+        Random.seed = 629;
+        Find(main, plate.ToString());
+        GameRun.Frames(2);
+        ZoneUnit zones = StreetScene.i.m_ZoneUnit;
+        return zones.house1.Concat(zones.house2).SelectMany(z => z.GetComponentsInChildren<QuestionMark>()).ToArray();
+    }
+
+    [Fact]
+    public void QuestionMarksCountEachTapFiveADay()
+    {
+        GameRun.Player();
+        GoTo("gotoStreet");
+        int myPlate = UserMgr.i.MyUserData.nPlate;
+        Assert.True(GameRun.Until(() => StreetScene.i != null && StreetUI.i != null && StreetMgr.i.GetHomeInfoData(myPlate) != null));
+        StreetMainUI main = StreetUI.i.mStreetMainUI;
+        // The find box opened on the player's plate, with the records around it loaded.
+        Find(main, myPlate.ToString());
+        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
+
+        // Each tap counts on the server, one mark at a time.
+        int from = GameRun.Log.Length;
+        QuestionMark[] marks = null;
+        for (int n = 1; n <= QuestionMark.MAX_CNT; n++)
+        {
+            marks = Marks(main, myPlate);
+            Assert.Equal(2, marks.Length);
+            marks[0].OnTap();
+            Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.QuestionMarkCnt == n));
+        }
+        // The day's fifth was the last: the other mark in sight goes without a request, and the
+        // street places no more.
+        marks[1].OnTap();
+        GameRun.Frames(5);
+        Assert.Equal(QuestionMark.MAX_CNT, ShopTests.Sent("user", "15", from));
+        Assert.Empty(Marks(main, myPlate));
+
+        main.gameObject.SendMessage("OnBtnClick", main.m_BtnBackHome);
+        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
     }
 
     // A record holds its 20 plates from its number; the clothes that a player's request sent are
