@@ -8,7 +8,7 @@ using Xunit;
 
 // The account jobs through the game's own screens: switching a bound account and signing in again
 // (a wrong password, find-password, the right password), the profile's nick on the main screen,
-// photos kept in the phone's album and a head image from the phone's picker.
+// photos kept in the phone's album, a head image from the phone's picker and the rating button.
 public class AccountTests
 {
     public static string Label(object ui, string field)
@@ -252,5 +252,27 @@ public class AccountTests
         Assert.Equal(ver + 2, UserMgr.i.MyUserData.m_nHeadImgVer);
         UITexture head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
         Assert.True(GameRun.Until(() => head.mainTexture != null && head.mainTexture == UserMgr.i.MyUserData.headIcon));
+    }
+
+    [Fact]
+    public void RatingButtonStaysHiddenAfterItsClickAndSigningInAgain()
+    {
+        GameRun.Player();
+        // Cancelled: nothing sent.
+        int from = GameRun.Log.Length;
+        MainUI.i.OnClickStar5();
+        ShopTests.ClickTip(false);
+        Assert.Equal(0, ShopTests.Sent("user", "20", from));
+        Assert.False(UserMgr.i.MyUserData.isStar5);
+
+        // Rated: the store opens, the server keeps it and the button hides.
+        MainUI.i.OnClickStar5();
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("user", "20", from) == 1));
+        Assert.False(MainUI.i.mBtnStar5.activeSelf);
+
+        SignInAgain();
+        Assert.True(UserMgr.i.MyUserData.isStar5);
+        Assert.False(MainUI.i.mBtnStar5.activeSelf);
     }
 }
