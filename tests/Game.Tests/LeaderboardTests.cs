@@ -36,6 +36,8 @@ public class LeaderboardTests
         }
     }
 
+    private const int Rich = 1000000;
+
     private static PhbUI Open()
     {
         Contests.StreetButton("m_BtnRank");
@@ -50,6 +52,9 @@ public class LeaderboardTests
         GameRun.Player();
         GameRun.Other ivy = new GameRun.Other("Ivy", 2);
         GameRun.server.data.SetLevel(ivy.userId, 60);
+        // The player among the richest, on the gold board's first page (the test's own grant, which
+        // the game reads with the board).
+        Home.Grant(true, Rich);
         PlayerSteps.SetLevel(59);
         Contests.ToStreet();
         PhbUI ui = Open();
@@ -79,7 +84,7 @@ public class LeaderboardTests
         List<PhbData> gold = Board(ui);
         Assert.Equal(gold.Select(d => d.coin).OrderByDescending(c => c), gold.Select(d => d.coin));
         PhbData me = gold.Single(d => d.userId == UserMgr.i.MyUserId);
-        Assert.Equal(UserMgr.i.MyUserData.moneyData.Gold, me.coin);
+        Assert.Equal(GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney, me.coin);
         Assert.Equal(string.Format(LocalLang.MY_RANK, me.rank), ui.myBank.text);
 
         // Scrolled to its end the list asks for the rows after those it holds (none more when the
@@ -103,6 +108,7 @@ public class LeaderboardTests
         Assert.Equal("Ivy", Board(ui)[0].nickName);
         Assert.Empty(Contests.Sent(mark, "phb"));
         ui.OnClose();
+        Home.Grant(true, -Rich);
         PlayerSteps.SetLevel(1);
         Contests.Home();
     }
