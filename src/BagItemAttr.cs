@@ -324,6 +324,7 @@ public class BagItemAttr : YxWrapItemAttr
     private void ExtendBagOK(object param)
     {
         GameTool.GetLogic<BagLogic>().UseDisposableBagItem(extensionBagItem);
+        BagMgr.i.DecreaseItemNum(extensionBagItem);
     }
     //点击背包格子长按事件
     private void OnPressFunc()

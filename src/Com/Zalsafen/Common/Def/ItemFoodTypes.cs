@@ -20,6 +20,7 @@ namespace Com.Zalsafen.Common.Def
         FoodTypeIncrease = 26,
         FoodTypeBeauty = 27,
         FoodTypeRejuvenate = 28,
-        FoodBirth = 29,
+        // the blessings, e.g. "21201001" (PetDonateMgr.GetBlessingItemId)
+        FoodBirth = 18,
     }
 }

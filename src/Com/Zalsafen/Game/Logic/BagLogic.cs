@@ -163,7 +163,7 @@ namespace Com.Zalsafen.Game.Logic
                         pet.sickSleepTime = CommonUtils.GetFormatDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss");
 
                         SickUI.Open(PetAICtrl.i.CurrPetAI);
-                        GameBridge.logicMgr.GetLogic<PetLogic>().SendSickSleep(dto);
+                        GameBridge.logicMgr.GetLogic<PetLogic>().SendSickSleep(sendDto);
 
                         // Coins and experience come only when the reply includes "pets_data";
                         // before they are shown, the menu and the bag are closed.
