@@ -279,7 +279,7 @@ namespace GameServer
             j["sign"] = acc.sign;
             j["address"] = acc.address;
             j["birthday"] = acc.birthday;
-            j["max_adopt_num"] = MaxAdoptNum;
+            AdoptFields(acc, j);
             j["max_depot_num"] = MaxDepotNum;
             j["continue_login_days"] = acc.continueLoginDays;
             GrowthTable(acc, u, j);

@@ -341,14 +341,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// bag cmd 5 with a full meal (type 2, sub 4): the pet's needs to the top and full health.
+        /// bag cmd 5 with a full meal (type 2, sub 4) or the amulet (sub 36): the pet's needs to the
+        /// top and full health; the amulet also drops its coins and exp (special_attr
+        /// "gold_exp"), which the player picks up (user cmds 10 and 11).
         /// </summary>
         private void Eaten(string itemId, int petId, JsonObject ret)
         {
-            long id;
-            JsonObject pet;
-            if (!long.TryParse(itemId, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out id) || ((id >> 28) & 7) != 2
-                || ((id >> 20) & 0xFF) != 4 || (pet = AnyPet(petId)) == null)
+            JsonObject pet = AnyPet(petId);
+            if (pet == null)
             {
                 return;
             }
@@ -358,6 +358,12 @@ namespace GameServer
             }
             DataJson(pet)["health"] = 100;
             ret["pets_data"] = pet.DeepClone();
+            if (Kind(itemId) == "2_36")
+            {
+                string[] drop = ItemRow(itemId).Attributes["special_attr"].Value.Split('_');
+                ret["game_money"] = int.Parse(drop[0], CultureInfo.InvariantCulture);
+                ret["user_exp"] = int.Parse(drop[1], CultureInfo.InvariantCulture);
+            }
         }
 
         private static JsonObject PetMap(List<JsonObject> pets)
@@ -593,8 +599,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// msg "bag_idx" cmd 1: for each item anyone holds, how many there are among all the
-        /// accounts (all_cnt, which lowers a cloth's rarity), how many were sold and since when.
+        /// msg "bag_idx" cmd 1: a row for each item anyone holds or the shop sells.
         /// </summary>
         private void BagIdx(string cmd, JsonObject ret)
         {
@@ -603,20 +608,36 @@ namespace GameServer
                 return;
             }
             JsonObject all = new JsonObject();
-            int idx = 0;
-            foreach (IGrouping<string, JsonObject> g in accounts.Values.SelectMany(a => a.bag.Values).GroupBy(i => Str(i, "item_id")).OrderBy(g => g.Key))
+            foreach (string itemId in IndexedItems())
             {
-                int cnt = g.Sum(i => Int(i, "num"));
-                all[g.Key] = new JsonObject
-                {
-                    ["item_id"] = g.Key,
-                    ["idx"] = ++idx,
-                    ["all_cnt"] = cnt,
-                    ["now_sale_cnt"] = cnt,
-                    ["sale_start_time"] = g.Min(i => Str(i, "gmt_create")),
-                };
+                all[itemId] = BagIdxRow(itemId);
             }
             ret["bag_idx_data"] = all;
+        }
+
+        private List<string> IndexedItems()
+        {
+            return accounts.Values.SelectMany(a => a.bag.Values).Select(i => Str(i, "item_id")).Concat(prices.Keys).Distinct().OrderBy(i => i).ToList();
+        }
+
+        /// <summary>
+        /// An item's bag index row: how many there are among all the accounts (all_cnt, which
+        /// lowers a cloth's rarity), how many the shop sold (now_sale_cnt, which a sale_limit caps)
+        /// and since when.
+        /// </summary>
+        private JsonObject BagIdxRow(string itemId)
+        {
+            List<JsonObject> held = accounts.Values.SelectMany(a => a.bag.Values).Where(i => Str(i, "item_id") == itemId).ToList();
+            int soldCnt;
+            sold.TryGetValue(itemId, out soldCnt);
+            return new JsonObject
+            {
+                ["item_id"] = itemId,
+                ["idx"] = IndexedItems().IndexOf(itemId) + 1,
+                ["all_cnt"] = held.Sum(i => Int(i, "num")),
+                ["now_sale_cnt"] = soldCnt,
+                ["sale_start_time"] = held.Count == 0 ? Now() : held.Min(i => Str(i, "gmt_create")),
+            };
         }
 
         #endregion

@@ -310,7 +310,8 @@ namespace GameServer
         /// bag cmd 7: a paint of t_user_id's house (paint_key) found at find_level
         /// (tables/cfg_paint_find.xml): its price in gold and a power, the paint keeping its finder
         /// until its minutes are over; one find at a time. bag cmd 8: a find that is over
-        /// harvested, its gold to the harvester, once. ret_type 1 no such paint or find, 2 gold.
+        /// harvested, its coins dropped for the harvester, once. ret_type 1 no such paint or find,
+        /// 2 gold.
         /// </summary>
         private void FindPaint(JsonObject req, string cmd, Account me, JsonObject ret)
         {
@@ -344,8 +345,18 @@ namespace GameServer
             }
             else
             {
-                me.gameMoney += AttrInt(row, "harvest");
-                ret["game_money"] = AttrInt(row, "harvest");
+                // The coins drop for the harvester to pick up, which pays them (user cmd 11, the
+                // day's settle_coins); a visitor's interaction level from 3 (lovers and up) adds
+                // its share (BagConst.EXTEND_MONEY).
+                int level = req.ContainsKey("inter_level") ? Int(req, "inter_level") : -1;
+                int extend = level >= 3 && level <= 7 ? AttrInt(row, "harvest") * new[] { 10, 15, 20, 25, 40 }[level - 3] / 100 : 0;
+                ret["game_money"] = AttrInt(row, "harvest") + extend;
+                if (extend > 0)
+                {
+                    ret["inter_level"] = level;
+                    ret["extend_money"] = extend;
+                }
+                ret["user_data"] = UserTable(me);
                 foreach (string key in new[] { "find_id", "find_end_time", "find_user_id", "find_nick_name" })
                 {
                     paint.Remove(key);

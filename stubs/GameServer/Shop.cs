@@ -72,44 +72,170 @@ namespace GameServer
                     PlacePaints(req, me, ret);
                     break;
                 case "5":
+                    UseItem(req, me, ret);
+                    break;
+                case "9":
+                    Renew(req, me, ret);
+                    break;
+                case "11":
+                    Compound(req, me, ret);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// bag cmd 5: one use of an item (item_id, idx), answered by its kind, "type_sub" of its id:
+        /// a meal or the amulet fill the pet's care (pets_id); the bag-space card gives the page
+        /// (bag_type, bag_sub) CardCells more; an adopt card a pet place for good, up to ten (twelve
+        /// from level 45, GlobalParameters.ADOPT_CARD_MAX); an activity item its prize
+        /// (special_attr "itemId_num").
+        /// </summary>
+        private void UseItem(JsonObject req, Account me, JsonObject ret)
+        {
+            string itemId = Str(req, "item_id");
+            string key = itemId + "_" + Str(req, "idx");
+            JsonObject item;
+            if (me == null || !me.bag.TryGetValue(key, out item) || Int(item, "num") <= 0
+                || (Kind(itemId) == "6_2" && MaxAdoptNum + me.adoptCards >= (Level(me) >= 45 ? 12 : 10)))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            // The last one used leaves the bag: the client has taken it out (BagAction adds back
+            // what the answer lists).
+            UseDown(me, key, Int(item, "num") - 1);
+            JsonObject changed = new JsonObject();
+            if (me.bag.ContainsKey(key))
+            {
+                changed[key] = item.DeepClone();
+            }
+            ret["bag_data"] = changed;
+            switch (Kind(itemId))
+            {
+                case "2_4":
+                case "2_36":
+                    Eaten(itemId, Int(req, "pets_id"), ret);
+                    break;
+                case "6_5":
                 {
-                    // One use of a disposable item.
-                    string key = Str(req, "item_id") + "_" + Str(req, "idx");
-                    JsonObject item;
-                    if (me == null || !me.bag.TryGetValue(key, out item) || Int(item, "num") <= 0)
-                    {
-                        Fail(ret, "1");
-                        return;
-                    }
-                    item["num"] = Int(item, "num") - 1;
-                    JsonObject changed = new JsonObject();
-                    // The last one used leaves the bag: the client has taken it out (BagAction adds
-                    // back what the answer lists).
-                    if (Int(item, "num") <= 0)
-                    {
-                        me.bag.Remove(key);
-                    }
-                    else
-                    {
-                        changed[key] = item.DeepClone();
-                    }
-                    Eaten(Str(req, "item_id"), Int(req, "pets_id"), ret);
-                    ret["bag_data"] = changed;
+                    string page = Int(req, "bag_type") + "_" + Int(req, "bag_sub");
+                    int cells;
+                    me.cells.TryGetValue(page, out cells);
+                    me.cells[page] = (cells == 0 ? BaseCells : cells) + CardCells;
+                    ret["cell_cnt"] = CellTable(me);
+                    break;
+                }
+                case "6_2":
+                    me.adoptCards++;
+                    ret["user_data"] = UserTable(me);
+                    break;
+                case "2_13":
+                {
+                    string[] prize = ItemRow(itemId).Attributes["special_attr"].Value.Split('_');
+                    JsonObject entry = GiveItem(me, prize[0], int.Parse(prize[1], CultureInfo.InvariantCulture));
+                    changed[prize[0] + "_" + Str(entry, "idx")] = entry.DeepClone();
+                    ret["item_id"] = prize[0];
+                    ret["num"] = int.Parse(prize[1], CultureInfo.InvariantCulture);
+                    Activity(req, "1", me, ret);
                     break;
                 }
             }
         }
 
+        /// <summary>
+        /// An item's kind: "type_sub" of its hex id (BaseItem.Type and Sub).
+        /// </summary>
+        private static string Kind(string itemId)
+        {
+            long id;
+            long.TryParse(itemId, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out id);
+            return ((id >> 28) & 7) + "_" + ((id >> 20) & 0xFF);
+        }
+
+        /// <summary>
+        /// bag cmd 9: an item whose expire is past (cfg_item's expire, in days) renewed for four
+        /// fifths of its shop price, at least 1 (BagLogic.ItemExpire), its days counted from now.
+        /// </summary>
+        private void Renew(JsonObject req, Account me, JsonObject ret)
+        {
+            JsonObject item = null;
+            int[] price = null;
+            XmlNode row = ItemRow(Str(req, "item_id"));
+            if (me == null || row == null || AttrInt(row, "expire") <= 0 || !prices.TryGetValue(Str(req, "item_id"), out price)
+                || !me.bag.TryGetValue(Str(req, "item_id") + "_" + Str(req, "idx"), out item) || ParseTime(Str(item, "expire"), DateTime.MinValue) > Clock)
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (!Spend(me, price[1] == 0 ? 0 : 1, Math.Max(1, (int)Math.Floor(price[0] * 0.8))))
+            {
+                Fail(ret, price[1] == 0 ? "10004" : "10003");
+                return;
+            }
+            item["expire"] = Stamp(Clock.AddDays(AttrInt(row, "expire")));
+            ret["bag_data"] = item.DeepClone();
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// bag cmd 11: two blessings of the entry (item_id, idx) become one of the next stage
+        /// (PetDonateMgr.GetUpperStageBlessingItemId) for the fee of that stage, 2 to 6
+        /// (xml/donate_fee: feeType 0 gold, 1 bones).
+        /// </summary>
+        private void Compound(JsonObject req, Account me, JsonObject ret)
+        {
+            string key = Str(req, "item_id") + "_" + Str(req, "idx");
+            long id;
+            JsonObject item;
+            if (me == null || !me.bag.TryGetValue(key, out item) || Int(item, "num") < 2
+                || !long.TryParse(Str(req, "item_id"), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out id))
+            {
+                Fail(ret, "1");
+                return;
+            }
+            long stage = ((id >> 12) & 0xFF) + 1;
+            string upper = Convert.ToString(0x21200000 + (stage << 12) + (id & 0xFFF), 16);
+            XmlNode fee = Table("donate_fee").FirstOrDefault(r => AttrInt(r, "id") == Math.Min(Math.Max(stage, 2), 6));
+            if (fee == null || ItemRow(upper) == null)
+            {
+                Fail(ret, "1");
+                return;
+            }
+            if (!Spend(me, AttrInt(fee, "feeType"), AttrInt(fee, "num")))
+            {
+                Fail(ret, AttrInt(fee, "feeType") == 0 ? "10004" : "10003");
+                return;
+            }
+            UseDown(me, key, Int(item, "num") - 2);
+            JsonObject entry = GiveItem(me, upper, 1);
+            ret["bag_data"] = new JsonObject { [upper + "_" + Str(entry, "idx")] = entry.DeepClone() };
+            ret["money_data"] = MoneyTable(me);
+        }
+
+        /// <summary>
+        /// The counts of the items sold in the shop, which a shop row's sale_limit ("n|...") caps.
+        /// </summary>
+        private readonly Dictionary<string, int> sold = new Dictionary<string, int>();
+
+        /// <summary>
+        /// shop cmd 2: a good bought (item_id, count) at its price, with its bag index row
+        /// (bag_idx_data); cmd 3: a pet's item bought, which comes as a gift from the buyer with
+        /// the next ping (GoodsItemAttr.BuyPetCallBack) and becomes the pet as it is received.
+        /// </summary>
         private void Shop(JsonObject req, string cmd, Account me, JsonObject ret)
         {
-            if (cmd != "2")
+            if (cmd != "2" && cmd != "3")
             {
                 return;
             }
             string itemId = Str(req, "item_id");
             int count = Math.Max(1, Int(req, "count"));
             int[] price;
-            if (me == null || !prices.TryGetValue(itemId, out price))
+            int limit, had;
+            XmlNode row = Table("cfg_shop").FirstOrDefault(r => r.Attributes["item_id"] != null && r.Attributes["item_id"].Value == itemId);
+            int.TryParse(row == null || row.Attributes["sale_limit"] == null ? "" : row.Attributes["sale_limit"].Value.Split('|')[0], out limit);
+            sold.TryGetValue(itemId, out had);
+            if (me == null || !prices.TryGetValue(itemId, out price) || (cmd == "3") != (Kind(itemId) == "6_1") || (limit > 0 && had + count > limit))
             {
                 Fail(ret, "1");
                 return;
@@ -124,6 +250,16 @@ namespace GameServer
             if (price[1] != 0)
             {
                 ActivityPoints(me, cost);
+            }
+            sold[itemId] = had + count;
+            ret["money_data"] = MoneyTable(me);
+            if (cmd == "3")
+            {
+                for (int n = 0; n < count; n++)
+                {
+                    AddGift(me.userId, me.userId, itemId, string.Empty, GiftSent);
+                }
+                return;
             }
             int add;
             if (!buyAddNum.TryGetValue(itemId, out add))
@@ -145,9 +281,14 @@ namespace GameServer
                 me.bag[itemId + "_" + Str(item, "idx")] = item;
             }
             item["num"] = Int(item, "num") + add * count;
+            XmlNode itemRow = ItemRow(itemId);
+            if (itemRow != null && AttrInt(itemRow, "expire") > 0)
+            {
+                item["expire"] = Stamp(Clock.AddDays(AttrInt(itemRow, "expire")));
+            }
             items[itemId + "_" + Str(item, "idx")] = item.DeepClone();
             ret["bag_data"] = items;
-            ret["money_data"] = MoneyTable(me);
+            ret["bag_idx_data"] = BagIdxRow(itemId);
         }
     }
 }

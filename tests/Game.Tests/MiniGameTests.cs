@@ -225,7 +225,8 @@ public class MiniGameTests
     }
 
     // The coins of a paint (bag cmds 7, 8; FindPaintUI's find and the paint's harvest): one find
-    // at a time for its price, the harvest only once its minutes are over, and only once.
+    // at a time for its price, the harvest only once its minutes are over, and only once, paid as
+    // its coins are picked up.
     [Fact]
     public void PaintFoundForItsPriceIsHarvestedOnceItsMinutesAreOver()
     {
@@ -244,10 +245,16 @@ public class MiniGameTests
         Assert.Equal("1", host.Send("bag", "7", find + ",\"find_level\":2")["ret_type"].ToString());
         Assert.Equal("1", finder.Send("bag", "8", find)["ret_type"].ToString());
 
-        // The test's own call: the find's minutes are over.
+        // The test's own call: the find's minutes are over. The harvest drops its coins, which pay
+        // once picked up (user cmd 11, from the day's settle_coins that the answer's user data holds).
         GameRun.server.data.AccountOf(host.userId).bag[key]["find_end_time"] = "2000-01-01 00:00:00";
-        Assert.Equal(150, (int)finder.Send("bag", "8", find)["game_money"]);
+        System.Text.Json.Nodes.JsonObject harvest = finder.Send("bag", "8", find);
+        Assert.Equal(150, (int)harvest["game_money"]);
+        Assert.Equal(gold - 100, acc.gameMoney);
+        int pool = (int)harvest["user_data"]["user_data_json"]["settle_coins"];
+        finder.Send("user", "11", "\"user_coin\":\"1_150\"");
         Assert.Equal(gold + 50, acc.gameMoney);
+        Assert.Equal(pool - 150, acc.settleCoins);
         Assert.Equal("1", finder.Send("bag", "8", find)["ret_type"].ToString());
     }
 }

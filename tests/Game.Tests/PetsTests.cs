@@ -23,7 +23,7 @@ public class PetsTests
     }
 
     // The notice shows the text, or has it waiting its turn.
-    private static bool Noted(string text)
+    public static bool Noted(string text)
     {
         NoticeUI notice = UIParent.GetUI<NoticeUI>();
         FieldInfo queue = typeof(NoticeUI).GetField("noticeQue", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
@@ -132,6 +134,12 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
+    // The food bag's cell that holds the item.
+    public static BagItemAttr Cell(BagUI bag, string itemId)
+    {
+        return Cells<BagItemAttr>(bag.wrapContent).First(c => c.mData != null && c.mData.sId == itemId);
+    }
+
     [Fact]
     public void ShopListsEachTypeAndBuysWithGoldAndBones()
     {
@@ -252,5 +260,67 @@ public class ShopTests
         Assert.Equal(GameServer.GameData.BaseCells + 2 * GameServer.GameData.CardCells, card["cell_cnt"]["1_0"].GetValue<int>());
         Assert.Equal(gold + GameServer.GameData.SalePrice - 100, card["money_data"]["game_money"].GetValue<int>());
         Assert.Equal(card["cell_cnt"].ToJsonString(), seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["cell_cnt"].ToJsonString());
+    }
+    // Each kind of bag item used from the food bag (bag cmd 5, answered by its kind): the bag card
+    // gives the page five cells, the adopt card a pet place for good, the activity box its meals
+    // (refused in the bathroom, away from where it is played), and the amulet fills the pet and
+    // drops coins that pay as they are picked up.
+    [Fact]
+    public void EachKindOfBagItemIsUsed()
+    {
+        GameRun.Player();
+        BuyGoods("60500001", 1, "60200001", 1, "20d00001", 1, "22400001", 1);
+        BagUI bag = OpenBag();
+        BagUI.FreshBagUI();
+        // The "+" cell, at the page's end, with a bag card held: the card is used on the page.
+        int grid = BagMgr.i.GetBagGrid(0, 0);
+        bag.wrapContent.MoveRelative(grid);
+        Cells<BagItemAttr>(bag.wrapContent).First(c => c.gameObject.activeSelf && c.wrapData != null && c.wrapData.isLast).OnClickItem();
+        ClickTip(true);
+        Assert.Equal(LocalLang.BAG_EXT_CARD_USE_SUCESS, PlayerSteps.ClickTipOK());
+        Assert.Equal(grid + 5, BagMgr.i.GetBagGrid(0, 0));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("60500001"));
+
+        // The adopt card, confirmed: a place more, as the user data read again still has it.
+        int places = UserMgr.i.MyUserData.maxAdoptNumber;
+        Cell(bag, "60200001").OnClickItem();
+        ClickTip(true);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.maxAdoptNumber == places + 1));
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
+        GameRun.Frames(30);
+        Assert.Equal(places + 1, UserMgr.i.MyUserData.maxAdoptNumber);
+
+        // The activity box is refused in the bathroom, where nothing is played; in the lobby it
+        // gives its two meals.
+        bag.OnClickClose(null);
+        House.i.EnterFloor1BathRoom();
+        GameRun.Frames(10);
+        bag = OpenBag();
+        int from = GameRun.Log.Length;
+        Cell(bag, "20d00001").OnClickItem();
+        GameRun.Frames(5);
+        Assert.True(PetsTests.Noted(LocalLang.ENTER_LOBBY_PLAY_BALL));
+        Assert.Equal(0, Sent("bag", "5", from));
+        bag.OnClickClose(null);
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
+        bag = OpenBag();
+        int meals = BagMgr.i.GetItemNumByItemId("20400040");
+        Cell(bag, "20d00001").OnClickItem();
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20400040") == meals + 2));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20d00001"));
+
+        // The amulet on the chosen pet: the bag closes on its coins, which pay once picked up.
+        PetData pet = GlobalParameters.CurSelectedPetData;
+        int gold = Gold;
+        Cell(bag, "22400001").OnClickItem();
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen && PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>().Length > 0));
+        Assert.Equal(PetGrowMgr.i.GetDataByLv(pet.level).m_nEatMax, pet.m_eat.mValue);
+        foreach (PickedCoin coin in PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>())
+        {
+            House.i.roomFg.OnFingerDownImpl(new FingerDownEvent { Selection = coin.gameObject });
+        }
+        Assert.True(GameRun.Until(() => Gold == gold + 20));
+        Assert.Equal(0, ServerNum("22400001"));
     }
 }
