@@ -323,4 +323,32 @@ public class ShopTests
         Assert.True(GameRun.Until(() => Gold == gold + 20));
         Assert.Equal(0, ServerNum("22400001"));
     }
+
+    // A good sold in a limited count (its purchase answered with its bag index row): its tile
+    // counts down with each one bought; sold out, a third is refused before any request.
+    [Fact]
+    public void LimitedGoodCountsDownToSoldOut()
+    {
+        GameRun.Player();
+        // The bag index, which the game asks for a while after entering.
+        Assert.True(GameRun.Until(() => BagIdxMgr.i.GetBagIdxData("20400041") != null));
+        OpenShop();
+        ShopUIWrapItemAttr[] rows = ShopRows();
+        Assert.Equal(string.Format(LocalLang.GOODS_COUNT_LEFT, 2), Part<UILabel>(Tile(rows, "20400041"), "leftLable").text);
+        for (int left = 1; left >= 0; left--)
+        {
+            Buy(rows, "20400041", 1);
+            Assert.True(GameRun.Until(() => BagIdxMgr.i.GetBagIdxData("20400041").nowSaleCnt == 2 - left));
+            GameRun.Frames(2);
+            Assert.Equal(left > 0 ? string.Format(LocalLang.GOODS_COUNT_LEFT, left) : LocalLang.SALED_OUT, Part<UILabel>(Tile(rows, "20400041"), "leftLable").text);
+        }
+        int from = GameRun.Log.Length;
+        Buy(rows, "20400041", 1);
+        GameRun.Frames(5);
+        Assert.True(PetsTests.Noted(string.Format(LocalLang.GOOD_IS_SOLD_OUT, ItemMgr.i.GetStdItem("20400041").name)));
+        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.Equal(2, ServerNum("20400041"));
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+    }
 }
