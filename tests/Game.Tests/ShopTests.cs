@@ -351,4 +351,60 @@ public class ShopTests
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
     }
+
+    // The gold as the server holds it, changed by the test's own call and read again as the game
+    // loads its home.
+    private static void GoldSetTo(int gold)
+    {
+        Home.Grant(true, gold - Gold);
+        int asked = GameRun.Log.Length;
+        GameBridge.logicMgr.GetLogic<LoadLogic>().GetUserData(null);
+        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("EnterMyHouse", asked) >= 0 && Gold == gold));
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
+    }
+
+    // The expired scarf clicked in the dress bag, its renewal's price confirmed; the bag closed.
+    private static BagItem Renew()
+    {
+        BagItem scarf = BagMgr.i.GetDataByItemId("10100042");
+        Assert.True(scarf.isExpire);
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickDress();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(scarf);
+        Assert.Equal(string.Format(LocalLang.REPARE_TIPS, scarf.std.name, 16, LocalLang.GOLD), PlayerSteps.ClickTipOK());
+        GameRun.Frames(5);
+        BagUI.i.OnClickClose(null);
+        MenuUI.i.MenuClose();
+        GameRun.Frames(10);
+        return scarf;
+    }
+
+    // A scarf whose days are over (the server's clock moved on by the test's own call) is renewed
+    // from the dress bag for four fifths of its price, its days counted again; with too little
+    // gold the game refuses it first.
+    [Fact]
+    public void ExpiredScarfIsRenewedForItsPrice()
+    {
+        Home.AtHome();
+        Home.Buy("10100042");
+        int gold = Gold;
+        try
+        {
+            GameServer.GameData.clockOffset = TimeSpan.FromDays(8);
+            GoldSetTo(15);
+            Assert.True(Renew().isExpire);
+            Assert.True(PetsTests.Noted(LocalLang.POOR_GOLD));
+
+            GoldSetTo(gold);
+            BagItem renewed = Renew();
+            Assert.True(GameRun.Until(() => !renewed.isExpire && Gold == gold - 16));
+            Assert.Equal(GameServer.GameData.Clock.AddDays(7).Date, renewed.expireDay.Date);
+        }
+        finally
+        {
+            GameServer.GameData.clockOffset = TimeSpan.Zero;
+        }
+    }
 }
