@@ -129,7 +129,7 @@ public class PetsTests
 
     // A test gives up the pets it added: more pets than places would greet the next sign-in with
     // a hint.
-    private static void GiveUp(PetData pet)
+    public static void GiveUp(PetData pet)
     {
         Assert.Equal("0", Recycle(OpenRecycle(), pet)["ret_val"].ToString());
     }

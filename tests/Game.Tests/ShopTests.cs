@@ -407,4 +407,42 @@ public class ShopTests
             GameServer.GameData.clockOffset = TimeSpan.Zero;
         }
     }
+
+    // A pet bought in the shop (shop cmd 3), its price taken on the server too: the game buys one
+    // at a time (a second added to the count is not); it comes as the buyer's gift with the next
+    // ping and is named as it is received (ReceivePetFromGiftUI, as the messenger's arrival opens
+    // it and hands on the next gift).
+    [Fact]
+    public void PetBoughtInTheShopComesWithThePing()
+    {
+        GameRun.Player();
+        OpenShop();
+        int gold = Gold;
+        // The new player's guide, which hides the gift at the door, set aside meanwhile.
+        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
+        UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+        Buy(ShopRows(), "60100120", 2);
+        Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
+        UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+        Assert.Equal("60100120", GiftMgr.i.GetFirstData().itemId);
+        Assert.Equal(gold - 50, Gold);
+        Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+
+        GiftData gift = GiftMgr.i.GetFirstData();
+        Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
+        ReceivePetFromGiftUI.OpenUI(gift);
+        House.i.DealNextGift();
+        Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+        GameRun.Frames(2);
+        ReceivePetFromGiftUI.i.inputPetsName.value = "Candy";
+        ReceivePetFromGiftUI.i.OnClickOK();
+        PetData pet = null;
+        Assert.True(GameRun.Until(() => (pet = UserMgr.i.MyUserData.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Candy")) != null
+            && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
+        Assert.Equal(2, pet.m_PetType);
+        Assert.Null(GiftMgr.i.GetFirstData());
+        PetsTests.GiveUp(pet);
+    }
 }
