@@ -65,9 +65,11 @@ public class GiftTests
         Assert.Equal(friend.userId, teddy.userData.userId);
         Assert.Equal("Thanks", teddy.sendWord);
 
-        // Opened as the messenger's arrival opens it: the screen, and cmd 4 that brings the bear.
+        // Opened as the messenger's arrival opens it: the screen, and cmd 4 that brings the bear;
+        // the door hands on to the next gift.
         int bears = BagMgr.i.GetItemNumByItemId("61100041");
         GiftReceiveUI.OpenUI(teddy);
+        House.i.DealNextGift();
         GiftDto open = GameTool.GetDto<GiftDto>();
         open.id = teddy.id;
         open.tUserId = teddy.userData.userId;
