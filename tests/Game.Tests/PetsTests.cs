@@ -414,4 +414,64 @@ public class PetsTests
         Assert.Null(PetAICtrl.i.GetBind(pet.PetKey));
         Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
     }
+
+    // A friend's gift of a pet (its item), opened as the messenger's arrival opens it and hands
+    // on to the next: ReceivePetFromGiftUI names it and sets its sex (pets cmd 19), and it comes
+    // home; with every place taken, the next is refused before any request.
+    [Fact]
+    public void PetsGivenByAFriendAreReceivedUntilThePlacesAreFull()
+    {
+        GameRun.Player();
+        GameRun.Other friend = new GameRun.Other("Breeder", 1);
+        int places = My.maxAdoptNumber - My.GetAllVisablePetDatas(true).Count;
+        for (int n = 0; n <= places; n++)
+        {
+            Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + My.userId + ",\"item_id\":\"60100121\",\"content\":\"\"")["ret_val"].ToString());
+        }
+        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
+        List<PetData> received = new List<PetData>();
+        try
+        {
+            // The new player's guide, which hides the gifts at the door, set aside meanwhile.
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+            CallFunctions.PingPongData();
+            for (int n = 0; n <= places; n++)
+            {
+                Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf && GiftMgr.i.GetFirstData() != null));
+                ReceivePetFromGiftUI.OpenUI(GiftMgr.i.GetFirstData());
+                House.i.DealNextGift();
+                Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+                GameRun.Frames(2);
+                ReceivePetFromGiftUI ui = ReceivePetFromGiftUI.i;
+                ui.inputPetsName.value = "Given" + n;
+                ui.toggleGirl.value = true;
+                ui.OnToggleGirl();
+                int asked = GameRun.Log.Length;
+                ui.OnClickOK();
+                if (n == places)
+                {
+                    GameRun.Frames(5);
+                    Assert.True(Noted(LocalLang.BUP_PET_NOT_SPACE));
+                    Assert.Equal(0, ShopTests.Sent("pets", "19", asked));
+                    ui.CloseUI();
+                    break;
+                }
+                PetData pet = null;
+                Assert.True(GameRun.Until(() => (pet = My.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Given" + n)) != null
+                    && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
+                Assert.Equal(3, pet.m_PetType);
+                Assert.Equal(SexDef.Female, pet.Sex);
+                received.Add(pet);
+            }
+        }
+        finally
+        {
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+        }
+        GameRun.Frames(2);
+        foreach (PetData pet in received)
+        {
+            GiveUp(pet);
+        }
+    }
 }
