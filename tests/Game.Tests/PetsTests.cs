@@ -474,4 +474,29 @@ public class PetsTests
             GiveUp(pet);
         }
     }
+
+    // The care type of the player's pet changed in PetInfoUI (pets cmd 14): forbidden, then for
+    // friends only, each kept by the server, which refuses another player (no friend) who would
+    // bring the pet home.
+    [Fact]
+    public void CareTypeIsKeptAndRefusesStrangers()
+    {
+        PetData pet = SecondPet();
+        GameRun.Other stranger = new GameRun.Other("Stranger", 2);
+        string[] texts = { LocalLang.NO_LIMIT, LocalLang.FORBID_CARE, LocalLang.LIMIT_FRD };
+        for (int type = 1; type <= 2; type++)
+        {
+            PetInfoUI.Open(pet);
+            Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+            GameRun.Frames(2);
+            PetInfoUI.i.OnClickCare();
+            JsonObject changed = Answered("pets", "14", () => Assert.Equal(string.Format(LocalLang.CHANGE_CARE_STATE_HINT, texts[type - 1], texts[type]), PlayerSteps.ClickTipOK()));
+            Assert.Equal("0", changed["ret_val"].ToString());
+            Assert.Equal(type, pet.careType);
+            PetInfoUI.i.Close();
+            GameRun.Frames(2);
+            Assert.Equal("3", stranger.Send("pets", "6", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + pet.m_PetId)["ret_type"].ToString());
+        }
+        GiveUp(pet);
+    }
 }
