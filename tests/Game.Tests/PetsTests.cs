@@ -499,4 +499,79 @@ public class PetsTests
         }
         GiveUp(pet);
     }
+
+    // A pet of another player's besides its main one, bought in the shop and received from its
+    // gift (shop cmd 3, pets cmd 19).
+    private static int BoughtPet(GameRun.Other other, string name)
+    {
+        other.Send("shop", "3", "\"item_id\":\"60100120\",\"count\":1");
+        string gift = other.Send("gift", "1", "\"max_id\":0")["gift_data"]["gift_data_json"].AsObject().Last().Key;
+        return (int)other.Send("pets", "19", "\"id\":" + gift + ",\"pets_name\":\"" + Social.B64(name) + "\",\"pets_sex\":1")["pets_data"]["pets_id"];
+    }
+
+    // The player visits the other's home, as a friend's row does (a visit closer than two seconds
+    // to the last is dropped by the game), and the other's pets are known.
+    private static void Visit(GameRun.Other other)
+    {
+        int mark = GameRun.Log.Length;
+        Assert.True(GameRun.Until(() =>
+        {
+            UserMgr.i.VisitByUserId(other.userId);
+            return Social.Sent(mark, "user", "3") > 0;
+        }));
+        Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == other.userId && UserMgr.i.VisitData != null
+            && UserMgr.i.VisitData.GetPetData(UserMgr.i.VisitData.m_nMainPetID) != null));
+        GameRun.Frames(10);
+    }
+
+    private static int Bones()
+    {
+        GameServer.Account acc = GameRun.server.data.AccountOf(My.userId);
+        return acc.bindMoney + acc.rmbMoney;
+    }
+
+    // Another player's pets brought home for their bones from PetInfoUI at that player's home
+    // (pets cmd 6), paid on the server too: they stay with the player until the owner takes them
+    // back. The owner's main pet the game refuses first.
+    [Fact]
+    public void AnotherPlayersPetsAreBroughtHomeForTheirBones()
+    {
+        GameRun.Player();
+        GameRun.Other owner = new GameRun.Other("Lender", 2);
+        int[] lent = { BoughtPet(owner, "Lent1"), BoughtPet(owner, "Lent2") };
+        GameRun.server.data.Recharge(My.userId, 2 * PetInfoUI.GET_TO_HOME_BONE);
+        int bones = Bones();
+        Visit(owner);
+        PetInfoUI.Open(UserMgr.i.VisitData.GetPetData(UserMgr.i.VisitData.m_nMainPetID));
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickGetToHome();
+        Assert.Equal(LocalLang.CANNT_GET_MAIN_PET, PlayerSteps.ClickTipOK());
+        PetInfoUI.i.Close();
+        foreach (int id in lent)
+        {
+            PetData pet = UserMgr.i.VisitData.GetPetData(id);
+            PetInfoUI.Open(pet);
+            Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+            GameRun.Frames(2);
+            PetInfoUI.i.OnClickGetToHome();
+            Assert.Equal(string.Format(LocalLang.GET_TO_HOME_HINT, PetInfoUI.GET_TO_HOME_BONE, pet.m_NickName), PlayerSteps.ClickTipOK());
+            Assert.Equal(LocalLang.ADOPT_SUCESS, PlayerSteps.ClickTipOK());
+            PetInfoUI.i.Close();
+            GameRun.Frames(2);
+        }
+        Assert.Equal(bones - 2 * PetInfoUI.GET_TO_HOME_BONE, Bones());
+        Assert.True(GameRun.Until(() => ShopTests.Bones == Bones()));
+
+        Social.GoHome();
+        foreach (int id in lent)
+        {
+            Assert.True(GameRun.Until(() => My.GetAllVisablePetDatas().Any(p => p.m_PetId == id) && PetAICtrl.i.GetBind(My.GetPetData(id).PetKey) != null));
+            Assert.Equal("0", owner.Send("pets", "7", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + id)["ret_val"].ToString());
+        }
+        // Taken back, as the game sees at the owner's home.
+        Visit(owner);
+        Social.GoHome();
+        Assert.DoesNotContain(My.GetAllVisablePetDatas(), p => lent.Contains(p.m_PetId));
+    }
 }
