@@ -574,4 +574,36 @@ public class PetsTests
         Social.GoHome();
         Assert.DoesNotContain(My.GetAllVisablePetDatas(), p => lent.Contains(p.m_PetId));
     }
+
+    // The player's pet that another player brought home (pets cmd 6), taken back (pets cmd 7):
+    // entering the home, the game offers to fetch it and takes the player to that home; leaving
+    // there for the street, the player takes it back, and it is at home again.
+    [Fact]
+    public void PetBroughtHomeByAnotherIsTakenBack()
+    {
+        PetData pet = SecondPet();
+        GameRun.Other keeper = new GameRun.Other("Keeper", 4);
+        Assert.Equal("0", keeper.Send("pets", "6", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + pet.m_PetId)["ret_val"].ToString());
+        ReloadHome();
+        Assert.True(pet.IsAdopted);
+        Contests.ToStreet();
+        Social.GoHome();
+        // The fetch is a visit, which the game drops when closer than two seconds to the last.
+        FieldInfo visited = typeof(UserLogic).GetField("visitTime", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.True(GameRun.Until(() => (System.DateTime.Now - (System.DateTime)visited.GetValue(GameBridge.logicMgr.GetLogic<UserLogic>())).TotalSeconds > 2));
+        Assert.Equal(string.Format(LocalLang.PET_IS_ADOPTED, pet.m_NickName, "Keeper"), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == keeper.userId && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        GameRun.Frames(10);
+
+        MainUI.i.OnClickGoTo();
+        UICamera.Notify(Contests.GotoElement("gotoStreet"), "OnClick", null);
+        Assert.Equal(string.Format(LocalLang.ADOPT_YOUR_PET, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.GET_TO_HOME_SUCC, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => StreetScene.i != null && UIParent.GetUI<StreetUI>() != null));
+        Assert.False(pet.IsAdopted);
+        Assert.Null(keeper.Send("pets", "1", "\"t_user_id\":" + keeper.userId)["pets_data"][pet.m_PetId.ToString()]);
+        Social.GoHome();
+        Assert.True(GameRun.Until(() => PetAICtrl.i.GetBind(pet.PetKey) != null));
+        GiveUp(pet);
+    }
 }
