@@ -606,4 +606,39 @@ public class PetsTests
         Assert.True(GameRun.Until(() => PetAICtrl.i.GetBind(pet.PetKey) != null));
         GiveUp(pet);
     }
+
+    // The bones as the server holds them (bound ones), set by the test's own call and read again
+    // as the game loads its home.
+    private static void BonesSetTo(int bones)
+    {
+        Home.Grant(false, bones - Bones());
+        ReloadHome();
+        Assert.True(GameRun.Until(() => ShopTests.Bones == bones));
+    }
+
+    // The recycle screen's respite for its bones (pets cmd 22), paid on the server too: a deferred
+    // card, a pet place more for its days. Short of the bones, the game offers the bone shop.
+    [Fact]
+    public void RespiteForItsBonesGivesAPlaceForItsDays()
+    {
+        GameRun.Player();
+        BonesSetTo(99);
+        RecyclePetUI recycle = OpenRecycle();
+        recycle.OnClickRespite();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(string.Format(LocalLang.BUY_USE_BONE_LACK, 99, 100), PlayerSteps.Tip().m_lblText.text);
+        ShopTests.ClickTip(false);
+        recycle.OnClose();
+        GameRun.Frames(2);
+
+        BonesSetTo(100);
+        int places = My.maxAdoptNumber;
+        recycle = OpenRecycle();
+        recycle.OnClickRespite();
+        Assert.Equal("0", Answered("pets", "22", () => Assert.Equal(string.Format(LocalLang.RESPITE_CONFIRM, 100), PlayerSteps.ClickTipOK()))["ret_val"].ToString());
+        Assert.True(GameRun.Until(() => My.maxAdoptNumber == places + 1 && UIParent.GetUI<RecyclePetUI>() == null));
+        Assert.Equal(0, Bones());
+        Assert.Equal(0, ShopTests.Bones);
+        Assert.Equal(GameServer.GameData.Clock.AddDays(7).Date, My.deferredCards.Single().expireDay.Date);
+    }
 }
