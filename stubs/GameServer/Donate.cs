@@ -86,18 +86,9 @@ namespace GameServer
                 }
             }
             GiveUp(me, new int[] { petId });
-            JsonObject item = new JsonObject();
-            item["item_id"] = itemId;
-            item["idx"] = nextIdx++;
-            item["user_id"] = me.userId.ToString(CultureInfo.InvariantCulture);
-            item["num"] = 1;
-            item["pets_id"] = 0;
-            item["bind"] = 0;
-            item["gmt_create"] = Now();
-            string key = itemId + "_" + Str(item, "idx");
-            me.bag[key] = item;
+            JsonObject item = GiveItem(me, itemId, 1);
             JsonObject bag = new JsonObject();
-            bag[key] = item.DeepClone();
+            bag[itemId + "_" + Str(item, "idx")] = item.DeepClone();
             ret["bag_data"] = bag;
             Console.WriteLine("[GameData.Donate] user " + me.userId + " donates pet " + petId + " to job " + job + ": " + itemId);
         }

@@ -268,6 +268,27 @@ public class PetsTests
         Assert.Null(GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + My.userId + "}")["pets_data"][second.m_PetId.ToString()]);
     }
 
+    // The pet, grown to the donate level when the game next loads its home, donated from PetInfoUI
+    // to the second of its jobs: PetDonateUI showing the blessing.
+    private static PetDonateUI Donate(PetData pet)
+    {
+        GameRun.server.data.SetPetLevel(pet.m_PetId, PetConst.PET_DONATE_LEVEL);
+        ReloadHome();
+        PetInfoUI.Open(pet);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickDonate();
+        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
+        GameRun.Frames(2);
+        PetDonateUI donate = PetDonateUI.i;
+        donate.jobs[1].OnSelectJob();
+        donate.DoDonate();
+        Assert.Equal("0", Answered("pets", "23", () => PlayerSteps.ClickTipOK())["ret_val"].ToString());
+        GameRun.Frames(2);
+        return donate;
+    }
+
     [Fact]
     public void DonateGivesThePetToAJobForABlessing()
     {
@@ -280,23 +301,9 @@ public class PetsTests
         Assert.Equal(string.Format(LocalLang.DONATE.CANNOT_DONATE_PET, PetConst.PET_DONATE_LEVEL), PlayerSteps.ClickTipOK());
         PetInfoUI.i.Close();
 
-        // The pet has grown to the donate level when the game next loads its home.
-        GameRun.server.data.SetPetLevel(second.m_PetId, PetConst.PET_DONATE_LEVEL);
-        ReloadHome();
-        PetInfoUI.Open(second);
-        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
-        GameRun.Frames(2);
-        PetInfoUI.i.OnClickDonate();
-        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, second.m_NickName), PlayerSteps.ClickTipOK());
-        Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
-        GameRun.Frames(2);
-        PetDonateUI donate = PetDonateUI.i;
+        PetDonateUI donate = Donate(second);
         // The jobs that the pet's type may take (donate_job), each with its blessing.
         Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData()).Where(d => d != null).Select(d => d.jobName));
-        donate.jobs[1].OnSelectJob();
-        donate.DoDonate();
-        Assert.Equal("0", Answered("pets", "23", () => PlayerSteps.ClickTipOK())["ret_val"].ToString());
-        GameRun.Frames(2);
         Assert.True(donate.tipsPanel.activeSelf);
         Assert.Null(My.GetPetData(second.m_PetId));
         Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
@@ -622,6 +629,7 @@ public class PetsTests
     public void RespiteForItsBonesGivesAPlaceForItsDays()
     {
         GameRun.Player();
+        int bones = Bones();
         BonesSetTo(99);
         RecyclePetUI recycle = OpenRecycle();
         recycle.OnClickRespite();
@@ -640,5 +648,55 @@ public class PetsTests
         Assert.Equal(0, Bones());
         Assert.Equal(0, ShopTests.Bones);
         Assert.Equal(GameServer.GameData.Clock.AddDays(7).Date, My.deferredCards.Single().expireDay.Date);
+        BonesSetTo(bones);
+    }
+
+    // Two blessings of a kind, from the blessings' cell in the food bag, compounded into one of
+    // the next stage for the stage's fee (bag cmd 11); short of the fee, the game refuses first.
+    [Fact]
+    public void TwoBlessingsAreCompoundedIntoTheNextStage()
+    {
+        while (BagMgr.i.GetItemNumByItemId("21201001") < 2)
+        {
+            Donate(SecondPet()).CloseUI();
+        }
+        int gold = ShopTests.Gold;
+        ShopTests.GoldSetTo(199);
+        BlessingCompoundCtrl compound = OpenCompound();
+        compound.DoCompound();
+        Assert.Equal(LocalLang.POOR_GOLD, PlayerSteps.ClickTipOK());
+        compound.CloseUI();
+        BagUI.i.OnClickClose(null);
+        GameRun.Frames(2);
+
+        ShopTests.GoldSetTo(gold + 200);
+        int blessings = BagMgr.i.GetItemNumByItemId("21201001");
+        int pearls = BagMgr.i.GetItemNumByItemId("21202001");
+        compound = OpenCompound();
+        compound.DoCompound();
+        Assert.Equal(string.Format(LocalLang.DONATE.COMPOUND_CONFIRM_TIPS, 200, LocalLang.GOLD, "Blessing pearl"), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.DONATE.BLESSING_SUCC_COMPOUND, PlayerSteps.ClickTipOK());
+        Assert.Equal(blessings - 2, BagMgr.i.GetItemNumByItemId("21201001"));
+        Assert.Equal(pearls + 1, BagMgr.i.GetItemNumByItemId("21202001"));
+        Assert.True(GameRun.Until(() => ShopTests.Gold == gold));
+        Assert.Equal(pearls + 1, ShopTests.ServerNum("21202001"));
+        // Its button is OK now, which closes the screen.
+        compound.DoCompound();
+        GameRun.Frames(2);
+        Assert.Null(PetDonateUI.i);
+        BagUI.i.OnClickClose(null);
+        GameRun.Frames(2);
+    }
+
+    // The blessings' cell of the food bag clicked: their screen, whose compound is confirmed.
+    private static BlessingCompoundCtrl OpenCompound()
+    {
+        BagUI bag = ShopTests.OpenBag();
+        bag.SelectSub(BagUITypeDef.FEED, 1);
+        ShopTests.Cell(bag, "21201001").OnClickItem();
+        Assert.True(GameRun.Until(() => PetDonateUI.i != null));
+        GameRun.Frames(2);
+        PetDonateUI.i.ConfirmPreCompound();
+        return PetDonateUI.i.compoundCtrl;
     }
 }

@@ -282,13 +282,13 @@ public class ShopTests
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId("60500001"));
 
         // The adopt card, confirmed: a place more, as the user data read again still has it.
-        int places = UserMgr.i.MyUserData.maxAdoptNumber;
+        int places = UserMgr.i.MyUserData.maxAdoptNumberForever;
         Cell(bag, "60200001").OnClickItem();
         ClickTip(true);
-        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.maxAdoptNumber == places + 1));
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.maxAdoptNumberForever == places + 1));
         GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
         GameRun.Frames(30);
-        Assert.Equal(places + 1, UserMgr.i.MyUserData.maxAdoptNumber);
+        Assert.Equal(places + 1, UserMgr.i.MyUserData.maxAdoptNumberForever);
 
         // The activity box is refused in the bathroom, where nothing is played; in the lobby it
         // gives its two meals.
@@ -354,7 +354,7 @@ public class ShopTests
 
     // The gold as the server holds it, changed by the test's own call and read again as the game
     // loads its home.
-    private static void GoldSetTo(int gold)
+    public static void GoldSetTo(int gold)
     {
         Home.Grant(true, gold - Gold);
         int asked = GameRun.Log.Length;
