@@ -422,6 +422,22 @@ public class PetsTests
         Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
     }
 
+    // The gift of the item at the house's door: gifts before it handed on as the messenger hands on
+    // (the new player's guide, which hides them, set aside by the caller).
+    public static GiftData DoorGift(string itemId)
+    {
+        Assert.True(GameRun.Until(() =>
+        {
+            GiftData first = GiftMgr.i.GetFirstData();
+            if (first != null && first.itemId != itemId && House.i.doorGift.activeSelf)
+            {
+                House.i.DealNextGift();
+            }
+            return first != null && first.itemId == itemId && House.i.doorGift.activeSelf;
+        }));
+        return GiftMgr.i.GetFirstData();
+    }
+
     // A friend's gift of a pet (its item), opened as the messenger's arrival opens it and hands
     // on to the next: ReceivePetFromGiftUI names it and sets its sex (pets cmd 19), and it comes
     // home; with every place taken, the next is refused before any request.
@@ -444,8 +460,7 @@ public class PetsTests
             CallFunctions.PingPongData();
             for (int n = 0; n <= places; n++)
             {
-                Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf && GiftMgr.i.GetFirstData() != null));
-                ReceivePetFromGiftUI.OpenUI(GiftMgr.i.GetFirstData());
+                ReceivePetFromGiftUI.OpenUI(DoorGift("60100121"));
                 House.i.DealNextGift();
                 Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
                 GameRun.Frames(2);

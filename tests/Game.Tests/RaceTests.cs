@@ -229,11 +229,15 @@ public class RaceTests
 
     // The challenge race's rivals from the street's friend list, which its option opens: a friend's
     // row tapped brings that friend's pet as a racer (pets cmd 16, the main pets by user id); two
-    // friends, two racers. The player's own row brings nothing.
+    // friends, two racers. The player's own row brings nothing. A player of the test's own, whose
+    // adds leave the shared player's daily friend task as it was.
     [Fact]
     public void ChallengeRaceTakesTheTappedFriendsAsRacers()
     {
         GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Racer", out name, out pwd);
         GameRun.Other[] friends = { new GameRun.Other("Ivy", 4), new GameRun.Other("Jon", 10) };
         foreach (GameRun.Other f in friends)
         {
@@ -241,42 +245,30 @@ public class RaceTests
             Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(f.userId)));
         }
         PetData pet = GlobalParameters.CurSelectedMyPetData;
-        int level = pet.level;
-        int[] care = null;
-        try
-        {
-            Server.SetPetLevel(pet.m_PetId, 15);
-            care = Care(pet, 1000);
-            Contests.Reload();
-            RaceUI ui = Open();
-            ui.OnBtnClick(ui.opt1);
-            // The rows of the friend list that the option opened.
-            System.Func<int, FrdItemAttr> row = id => ShopTests.Cells<FrdItemAttr>(FrdListUI.i.mWrap)
-                .FirstOrDefault(r => r.gameObject.activeSelf && r.mData != null && r.mData.mUserData != null && r.mData.mUserData.userId == id);
-            Assert.True(GameRun.Until(() => friends.All(f => row(f.userId) != null)));
+        Server.SetPetLevel(pet.m_PetId, 15);
+        Care(pet, 1000);
+        Contests.Reload();
+        RaceUI ui = Open();
+        ui.OnBtnClick(ui.opt1);
+        // The rows of the friend list that the option opened.
+        System.Func<int, FrdItemAttr> row = id => ShopTests.Cells<FrdItemAttr>(FrdListUI.i.mWrap)
+            .FirstOrDefault(r => r.gameObject.activeSelf && r.mData != null && r.mData.mUserData != null && r.mData.mUserData.userId == id);
+        Assert.True(GameRun.Until(() => friends.All(f => row(f.userId) != null)));
 
-            int mark = GameRun.Log.Length;
-            row(UserMgr.i.MyUserId).OnClickSelf();
-            GameRun.Frames(5);
-            Assert.Empty(Contests.Sent(mark, "pets", "16"));
-            foreach (GameRun.Other f in friends)
-            {
-                row(f.userId).OnClickSelf();
-                Assert.True(GameRun.Until(() => ui.racers.Any(r => r.mUserData != null && r.mUserData.userId == f.userId)));
-            }
-            Assert.Equal(new[] { 4, 10 }, ui.racers.Where(r => r.mUserData != null && r.mUserData.userId != UserMgr.i.MyUserId).Select(r => r.mPetData.m_PetType));
-            ui.OnBtnClick(ui.btnRacersClose);
-            AccountTests.InFrame(() => ui.OnBtnClick(ui.btnBack));
-            Assert.True(GameRun.Until(() => RaceScene.i == null && StreetScene.i != null));
-        }
-        finally
+        int mark = GameRun.Log.Length;
+        row(UserMgr.i.MyUserId).OnClickSelf();
+        GameRun.Frames(5);
+        Assert.Empty(Contests.Sent(mark, "pets", "16"));
+        foreach (GameRun.Other f in friends)
         {
-            Server.SetPetLevel(pet.m_PetId, level);
-            if (care != null)
-            {
-                Care(pet, care);
-            }
-            Contests.Reload();
+            row(f.userId).OnClickSelf();
+            Assert.True(GameRun.Until(() => ui.racers.Any(r => r.mUserData != null && r.mUserData.userId == f.userId)));
         }
+        Assert.Equal(new[] { 4, 10 }, ui.racers.Where(r => r.mUserData != null && r.mUserData.userId != UserMgr.i.MyUserId).Select(r => r.mPetData.m_PetType));
+        ui.OnBtnClick(ui.btnRacersClose);
+        AccountTests.InFrame(() => ui.OnBtnClick(ui.btnBack));
+        Assert.True(GameRun.Until(() => RaceScene.i == null && StreetScene.i != null));
+        Contests.Home();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }
 }

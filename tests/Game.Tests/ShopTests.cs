@@ -418,20 +418,25 @@ public class ShopTests
         GameRun.Player();
         OpenShop();
         int gold = Gold;
-        // The new player's guide, which hides the gift at the door, set aside meanwhile.
+        GiftData gift;
         int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
-        UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
-        Buy(ShopRows(), "60100120", 2);
-        Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
-        UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
-        Assert.Equal("60100120", GiftMgr.i.GetFirstData().itemId);
+        try
+        {
+            // The new player's guide, which hides the gifts at the door, set aside meanwhile.
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+            Buy(ShopRows(), "60100120", 2);
+            gift = PetsTests.DoorGift("60100120");
+        }
+        finally
+        {
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+        }
         Assert.Equal(gold - 50, Gold);
         Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
+        Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
 
-        GiftData gift = GiftMgr.i.GetFirstData();
-        Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
         ReceivePetFromGiftUI.OpenUI(gift);
         House.i.DealNextGift();
         Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
@@ -442,7 +447,7 @@ public class ShopTests
         Assert.True(GameRun.Until(() => (pet = UserMgr.i.MyUserData.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Candy")) != null
             && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
         Assert.Equal(2, pet.m_PetType);
-        Assert.Null(GiftMgr.i.GetFirstData());
+        Assert.NotSame(gift, GiftMgr.i.GetFirstData());
         PetsTests.GiveUp(pet);
     }
 }
