@@ -422,20 +422,24 @@ public class PetsTests
         Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
     }
 
-    // The gift of the item at the house's door: gifts before it handed on as the messenger hands on
-    // (the new player's guide, which hides them, set aside by the caller).
+    // The gift of the item at the house's door (the house's current gift, which its messenger
+    // brings): gifts before it handed on as the messenger hands on (the new player's guide, which
+    // hides them, set aside by the caller).
     public static GiftData DoorGift(string itemId)
     {
+        FieldInfo shown = typeof(House).GetField("curGiftData", BindingFlags.Instance | BindingFlags.NonPublic);
+        GiftData gift = null;
         Assert.True(GameRun.Until(() =>
         {
-            GiftData first = GiftMgr.i.GetFirstData();
-            if (first != null && first.itemId != itemId && House.i.doorGift.activeSelf)
+            gift = House.i.doorGift.activeSelf ? (GiftData)shown.GetValue(House.i) : null;
+            if (gift != null && gift.itemId != itemId)
             {
                 House.i.DealNextGift();
+                gift = null;
             }
-            return first != null && first.itemId == itemId && House.i.doorGift.activeSelf;
+            return gift != null;
         }));
-        return GiftMgr.i.GetFirstData();
+        return gift;
     }
 
     // A friend's gift of a pet (its item), opened as the messenger's arrival opens it and hands
