@@ -23,7 +23,7 @@ public class PetsTests
     }
 
     // The notice shows the text, or has it waiting its turn.
-    private static bool Noted(string text)
+    public static bool Noted(string text)
     {
         NoticeUI notice = UIParent.GetUI<NoticeUI>();
         FieldInfo queue = typeof(NoticeUI).GetField("noticeQue", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -268,6 +268,27 @@ public class PetsTests
         Assert.Null(GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + My.userId + "}")["pets_data"][second.m_PetId.ToString()]);
     }
 
+    // The pet, grown to the donate level when the game next loads its home, donated from PetInfoUI
+    // to the second of its jobs: PetDonateUI showing the blessing.
+    private static PetDonateUI Donate(PetData pet)
+    {
+        GameRun.server.data.SetPetLevel(pet.m_PetId, PetConst.PET_DONATE_LEVEL);
+        ReloadHome();
+        PetInfoUI.Open(pet);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickDonate();
+        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
+        GameRun.Frames(2);
+        PetDonateUI donate = PetDonateUI.i;
+        donate.jobs[1].OnSelectJob();
+        donate.DoDonate();
+        Assert.Equal("0", Answered("pets", "23", () => PlayerSteps.ClickTipOK())["ret_val"].ToString());
+        GameRun.Frames(2);
+        return donate;
+    }
+
     [Fact]
     public void DonateGivesThePetToAJobForABlessing()
     {
@@ -280,23 +301,9 @@ public class PetsTests
         Assert.Equal(string.Format(LocalLang.DONATE.CANNOT_DONATE_PET, PetConst.PET_DONATE_LEVEL), PlayerSteps.ClickTipOK());
         PetInfoUI.i.Close();
 
-        // The pet has grown to the donate level when the game next loads its home.
-        GameRun.server.data.SetPetLevel(second.m_PetId, PetConst.PET_DONATE_LEVEL);
-        ReloadHome();
-        PetInfoUI.Open(second);
-        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
-        GameRun.Frames(2);
-        PetInfoUI.i.OnClickDonate();
-        Assert.Equal(string.Format(LocalLang.DONATE.DONATE_PET, second.m_NickName), PlayerSteps.ClickTipOK());
-        Assert.True(GameRun.Until(() => PetDonateUI.i != null && PetInfoUI.i == null));
-        GameRun.Frames(2);
-        PetDonateUI donate = PetDonateUI.i;
+        PetDonateUI donate = Donate(second);
         // The jobs that the pet's type may take (donate_job), each with its blessing.
         Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData()).Where(d => d != null).Select(d => d.jobName));
-        donate.jobs[1].OnSelectJob();
-        donate.DoDonate();
-        Assert.Equal("0", Answered("pets", "23", () => PlayerSteps.ClickTipOK())["ret_val"].ToString());
-        GameRun.Frames(2);
         Assert.True(donate.tipsPanel.activeSelf);
         Assert.Null(My.GetPetData(second.m_PetId));
         Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
@@ -413,5 +420,302 @@ public class PetsTests
         Assert.Null(My.GetPetData(pet.m_PetId));
         Assert.Null(PetAICtrl.i.GetBind(pet.PetKey));
         Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
+    }
+
+    // The gift of the item at the house's door (the house's current gift, which its messenger
+    // brings): gifts before it handed on as the messenger hands on (the new player's guide, which
+    // hides them, set aside by the caller).
+    public static GiftData DoorGift(string itemId)
+    {
+        FieldInfo shown = typeof(House).GetField("curGiftData", BindingFlags.Instance | BindingFlags.NonPublic);
+        GiftData gift = null;
+        Assert.True(GameRun.Until(() =>
+        {
+            gift = House.i.doorGift.activeSelf ? (GiftData)shown.GetValue(House.i) : null;
+            if (gift != null && gift.itemId != itemId)
+            {
+                House.i.DealNextGift();
+                gift = null;
+            }
+            return gift != null;
+        }));
+        return gift;
+    }
+
+    // A friend's gift of a pet (its item), opened as the messenger's arrival opens it and hands
+    // on to the next: ReceivePetFromGiftUI names it and sets its sex (pets cmd 19), and it comes
+    // home; with every place taken, the next is refused before any request.
+    [Fact]
+    public void PetsGivenByAFriendAreReceivedUntilThePlacesAreFull()
+    {
+        GameRun.Player();
+        GameRun.Other friend = new GameRun.Other("Breeder", 1);
+        int places = My.maxAdoptNumber - My.GetAllVisablePetDatas(true).Count;
+        for (int n = 0; n <= places; n++)
+        {
+            Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + My.userId + ",\"item_id\":\"60100121\",\"content\":\"\"")["ret_val"].ToString());
+        }
+        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
+        List<PetData> received = new List<PetData>();
+        try
+        {
+            // The new player's guide, which hides the gifts at the door, set aside meanwhile.
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+            CallFunctions.PingPongData();
+            for (int n = 0; n <= places; n++)
+            {
+                ReceivePetFromGiftUI.OpenUI(DoorGift("60100121"));
+                House.i.DealNextGift();
+                Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+                GameRun.Frames(2);
+                ReceivePetFromGiftUI ui = ReceivePetFromGiftUI.i;
+                ui.inputPetsName.value = "Given" + n;
+                ui.toggleGirl.value = true;
+                ui.OnToggleGirl();
+                int asked = GameRun.Log.Length;
+                ui.OnClickOK();
+                if (n == places)
+                {
+                    GameRun.Frames(5);
+                    Assert.True(Noted(LocalLang.BUP_PET_NOT_SPACE));
+                    Assert.Equal(0, ShopTests.Sent("pets", "19", asked));
+                    ui.CloseUI();
+                    break;
+                }
+                PetData pet = null;
+                Assert.True(GameRun.Until(() => (pet = My.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Given" + n)) != null
+                    && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
+                Assert.Equal(3, pet.m_PetType);
+                Assert.Equal(SexDef.Female, pet.Sex);
+                received.Add(pet);
+            }
+        }
+        finally
+        {
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+        }
+        GameRun.Frames(2);
+        foreach (PetData pet in received)
+        {
+            GiveUp(pet);
+        }
+    }
+
+    // The care type of the player's pet changed in PetInfoUI (pets cmd 14): forbidden, then for
+    // friends only, each kept by the server, which refuses another player (no friend) who would
+    // bring the pet home.
+    [Fact]
+    public void CareTypeIsKeptAndRefusesStrangers()
+    {
+        PetData pet = SecondPet();
+        GameRun.Other stranger = new GameRun.Other("Stranger", 2);
+        string[] texts = { LocalLang.NO_LIMIT, LocalLang.FORBID_CARE, LocalLang.LIMIT_FRD };
+        for (int type = 1; type <= 2; type++)
+        {
+            PetInfoUI.Open(pet);
+            Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+            GameRun.Frames(2);
+            PetInfoUI.i.OnClickCare();
+            JsonObject changed = Answered("pets", "14", () => Assert.Equal(string.Format(LocalLang.CHANGE_CARE_STATE_HINT, texts[type - 1], texts[type]), PlayerSteps.ClickTipOK()));
+            Assert.Equal("0", changed["ret_val"].ToString());
+            Assert.Equal(type, pet.careType);
+            PetInfoUI.i.Close();
+            GameRun.Frames(2);
+            Assert.Equal("3", stranger.Send("pets", "6", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + pet.m_PetId)["ret_type"].ToString());
+        }
+        GiveUp(pet);
+    }
+
+    // A pet of another player's besides its main one, bought in the shop and received from its
+    // gift (shop cmd 3, pets cmd 19).
+    private static int BoughtPet(GameRun.Other other, string name)
+    {
+        other.Send("shop", "3", "\"item_id\":\"60100120\",\"count\":1");
+        string gift = other.Send("gift", "1", "\"max_id\":0")["gift_data"]["gift_data_json"].AsObject().Last().Key;
+        return (int)other.Send("pets", "19", "\"id\":" + gift + ",\"pets_name\":\"" + Social.B64(name) + "\",\"pets_sex\":1")["pets_data"]["pets_id"];
+    }
+
+    // The player visits the other's home, as a friend's row does (a visit closer than two seconds
+    // to the last is dropped by the game), and the other's pets are known.
+    private static void Visit(GameRun.Other other)
+    {
+        int mark = GameRun.Log.Length;
+        Assert.True(GameRun.Until(() =>
+        {
+            UserMgr.i.VisitByUserId(other.userId);
+            return Social.Sent(mark, "user", "3") > 0;
+        }));
+        Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == other.userId && UserMgr.i.VisitData != null
+            && UserMgr.i.VisitData.GetPetData(UserMgr.i.VisitData.m_nMainPetID) != null));
+        GameRun.Frames(10);
+    }
+
+    private static int Bones()
+    {
+        GameServer.Account acc = GameRun.server.data.AccountOf(My.userId);
+        return acc.bindMoney + acc.rmbMoney;
+    }
+
+    // Another player's pets brought home for their bones from PetInfoUI at that player's home
+    // (pets cmd 6), paid on the server too: they stay with the player until the owner takes them
+    // back. The owner's main pet the game refuses first.
+    [Fact]
+    public void AnotherPlayersPetsAreBroughtHomeForTheirBones()
+    {
+        GameRun.Player();
+        GameRun.Other owner = new GameRun.Other("Lender", 2);
+        int[] lent = { BoughtPet(owner, "Lent1"), BoughtPet(owner, "Lent2") };
+        GameRun.server.data.Recharge(My.userId, 2 * PetInfoUI.GET_TO_HOME_BONE);
+        int bones = Bones();
+        Visit(owner);
+        PetInfoUI.Open(UserMgr.i.VisitData.GetPetData(UserMgr.i.VisitData.m_nMainPetID));
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickGetToHome();
+        Assert.Equal(LocalLang.CANNT_GET_MAIN_PET, PlayerSteps.ClickTipOK());
+        PetInfoUI.i.Close();
+        foreach (int id in lent)
+        {
+            PetData pet = UserMgr.i.VisitData.GetPetData(id);
+            PetInfoUI.Open(pet);
+            Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+            GameRun.Frames(2);
+            PetInfoUI.i.OnClickGetToHome();
+            Assert.Equal(string.Format(LocalLang.GET_TO_HOME_HINT, PetInfoUI.GET_TO_HOME_BONE, pet.m_NickName), PlayerSteps.ClickTipOK());
+            Assert.Equal(LocalLang.ADOPT_SUCESS, PlayerSteps.ClickTipOK());
+            PetInfoUI.i.Close();
+            GameRun.Frames(2);
+        }
+        Assert.Equal(bones - 2 * PetInfoUI.GET_TO_HOME_BONE, Bones());
+        Assert.True(GameRun.Until(() => ShopTests.Bones == Bones()));
+
+        Social.GoHome();
+        foreach (int id in lent)
+        {
+            Assert.True(GameRun.Until(() => My.GetAllVisablePetDatas().Any(p => p.m_PetId == id) && PetAICtrl.i.GetBind(My.GetPetData(id).PetKey) != null));
+            Assert.Equal("0", owner.Send("pets", "7", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + id)["ret_val"].ToString());
+        }
+        // Taken back, as the game sees at the owner's home.
+        Visit(owner);
+        Social.GoHome();
+        Assert.DoesNotContain(My.GetAllVisablePetDatas(), p => lent.Contains(p.m_PetId));
+    }
+
+    // The player's pet that another player brought home (pets cmd 6), taken back (pets cmd 7):
+    // entering the home, the game offers to fetch it and takes the player to that home; leaving
+    // there for the street, the player takes it back, and it is at home again.
+    [Fact]
+    public void PetBroughtHomeByAnotherIsTakenBack()
+    {
+        PetData pet = SecondPet();
+        GameRun.Other keeper = new GameRun.Other("Keeper", 4);
+        Assert.Equal("0", keeper.Send("pets", "6", "\"t_user_id\":" + My.userId + ",\"t_pets_id\":" + pet.m_PetId)["ret_val"].ToString());
+        ReloadHome();
+        Assert.True(pet.IsAdopted);
+        Contests.ToStreet();
+        Social.GoHome();
+        // The fetch is a visit, which the game drops when closer than two seconds to the last.
+        FieldInfo visited = typeof(UserLogic).GetField("visitTime", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.True(GameRun.Until(() => (System.DateTime.Now - (System.DateTime)visited.GetValue(GameBridge.logicMgr.GetLogic<UserLogic>())).TotalSeconds > 2));
+        Assert.Equal(string.Format(LocalLang.PET_IS_ADOPTED, pet.m_NickName, "Keeper"), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == keeper.userId && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        GameRun.Frames(10);
+
+        MainUI.i.OnClickGoTo();
+        UICamera.Notify(Contests.GotoElement("gotoStreet"), "OnClick", null);
+        Assert.Equal(string.Format(LocalLang.ADOPT_YOUR_PET, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.GET_TO_HOME_SUCC, pet.m_NickName), PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => StreetScene.i != null && UIParent.GetUI<StreetUI>() != null));
+        Assert.False(pet.IsAdopted);
+        Assert.Null(keeper.Send("pets", "1", "\"t_user_id\":" + keeper.userId)["pets_data"][pet.m_PetId.ToString()]);
+        Social.GoHome();
+        Assert.True(GameRun.Until(() => PetAICtrl.i.GetBind(pet.PetKey) != null));
+        GiveUp(pet);
+    }
+
+    // The bones as the server holds them (bound ones), set by the test's own call and read again
+    // as the game loads its home.
+    private static void BonesSetTo(int bones)
+    {
+        Home.Grant(false, bones - Bones());
+        ReloadHome();
+        Assert.True(GameRun.Until(() => ShopTests.Bones == bones));
+    }
+
+    // The recycle screen's respite for its bones (pets cmd 22), paid on the server too: a deferred
+    // card, a pet place more for its days. Short of the bones, the game offers the bone shop.
+    [Fact]
+    public void RespiteForItsBonesGivesAPlaceForItsDays()
+    {
+        GameRun.Player();
+        int bones = Bones();
+        BonesSetTo(99);
+        RecyclePetUI recycle = OpenRecycle();
+        recycle.OnClickRespite();
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(string.Format(LocalLang.BUY_USE_BONE_LACK, 99, 100), PlayerSteps.Tip().m_lblText.text);
+        ShopTests.ClickTip(false);
+        recycle.OnClose();
+        GameRun.Frames(2);
+
+        BonesSetTo(100);
+        int places = My.maxAdoptNumber;
+        recycle = OpenRecycle();
+        recycle.OnClickRespite();
+        Assert.Equal("0", Answered("pets", "22", () => Assert.Equal(string.Format(LocalLang.RESPITE_CONFIRM, 100), PlayerSteps.ClickTipOK()))["ret_val"].ToString());
+        Assert.True(GameRun.Until(() => My.maxAdoptNumber == places + 1 && UIParent.GetUI<RecyclePetUI>() == null));
+        Assert.Equal(0, Bones());
+        Assert.Equal(0, ShopTests.Bones);
+        Assert.Equal(GameServer.GameData.Clock.AddDays(7).Date, My.deferredCards.Single().expireDay.Date);
+        BonesSetTo(bones);
+    }
+
+    // Two blessings of a kind, from the blessings' cell in the food bag, compounded into one of
+    // the next stage for the stage's fee (bag cmd 11); short of the fee, the game refuses first.
+    [Fact]
+    public void TwoBlessingsAreCompoundedIntoTheNextStage()
+    {
+        while (BagMgr.i.GetItemNumByItemId("21201001") < 2)
+        {
+            Donate(SecondPet()).CloseUI();
+        }
+        int gold = ShopTests.Gold;
+        ShopTests.GoldSetTo(199);
+        BlessingCompoundCtrl compound = OpenCompound();
+        compound.DoCompound();
+        Assert.Equal(LocalLang.POOR_GOLD, PlayerSteps.ClickTipOK());
+        compound.CloseUI();
+        BagUI.i.OnClickClose(null);
+        GameRun.Frames(2);
+
+        ShopTests.GoldSetTo(gold + 200);
+        int blessings = BagMgr.i.GetItemNumByItemId("21201001");
+        int pearls = BagMgr.i.GetItemNumByItemId("21202001");
+        compound = OpenCompound();
+        compound.DoCompound();
+        Assert.Equal(string.Format(LocalLang.DONATE.COMPOUND_CONFIRM_TIPS, 200, LocalLang.GOLD, "Blessing pearl"), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.DONATE.BLESSING_SUCC_COMPOUND, PlayerSteps.ClickTipOK());
+        Assert.Equal(blessings - 2, BagMgr.i.GetItemNumByItemId("21201001"));
+        Assert.Equal(pearls + 1, BagMgr.i.GetItemNumByItemId("21202001"));
+        Assert.True(GameRun.Until(() => ShopTests.Gold == gold));
+        Assert.Equal(pearls + 1, ShopTests.ServerNum("21202001"));
+        // Its button is OK now, which closes the screen.
+        compound.DoCompound();
+        GameRun.Frames(2);
+        Assert.Null(PetDonateUI.i);
+        BagUI.i.OnClickClose(null);
+        GameRun.Frames(2);
+    }
+
+    // The blessings' cell of the food bag clicked: their screen, whose compound is confirmed.
+    private static BlessingCompoundCtrl OpenCompound()
+    {
+        BagUI bag = ShopTests.OpenBag();
+        bag.SelectSub(BagUITypeDef.FEED, 1);
+        ShopTests.Cell(bag, "21201001").OnClickItem();
+        Assert.True(GameRun.Until(() => PetDonateUI.i != null));
+        GameRun.Frames(2);
+        PetDonateUI.i.ConfirmPreCompound();
+        return PetDonateUI.i.compoundCtrl;
     }
 }

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Common.JSON;
 using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
@@ -137,6 +139,12 @@ public class ShopTests
         }
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
+    }
+
+    // The food bag's cell that holds the item.
+    public static BagItemAttr Cell(BagUI bag, string itemId)
+    {
+        return Cells<BagItemAttr>(bag.wrapContent).First(c => c.mData != null && c.mData.sId == itemId);
     }
 
     [Fact]
@@ -321,5 +329,195 @@ public class ShopTests
         {
             acc.power = GameServer.GameData.MaxPower;
         }
+    }
+
+    // Each kind of bag item used from the food bag (bag cmd 5, answered by its kind): the bag card
+    // gives the page five cells, the adopt card a pet place for good, the activity box its meals
+    // (refused in the bathroom, away from where it is played), and the amulet fills the pet and
+    // drops coins that pay as they are picked up.
+    [Fact]
+    public void EachKindOfBagItemIsUsed()
+    {
+        GameRun.Player();
+        BuyGoods("60500001", 1, "60200001", 1, "20d00001", 1, "22400001", 1);
+        BagUI bag = OpenBag();
+        BagUI.FreshBagUI();
+        // The "+" cell, at the page's end, with a bag card held: the card is used on the page.
+        int grid = BagMgr.i.GetBagGrid(0, 0);
+        bag.wrapContent.MoveRelative(grid);
+        Cells<BagItemAttr>(bag.wrapContent).First(c => c.gameObject.activeSelf && c.wrapData != null && c.wrapData.isLast).OnClickItem();
+        ClickTip(true);
+        Assert.Equal(LocalLang.BAG_EXT_CARD_USE_SUCESS, PlayerSteps.ClickTipOK());
+        Assert.Equal(grid + 5, BagMgr.i.GetBagGrid(0, 0));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("60500001"));
+
+        // The adopt card, confirmed: a place more, as the user data read again still has it.
+        int places = UserMgr.i.MyUserData.maxAdoptNumberForever;
+        Cell(bag, "60200001").OnClickItem();
+        ClickTip(true);
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.maxAdoptNumberForever == places + 1));
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserInfo(UserMgr.i.MyUserId, false);
+        GameRun.Frames(30);
+        Assert.Equal(places + 1, UserMgr.i.MyUserData.maxAdoptNumberForever);
+
+        // The activity box is refused in the bathroom, where nothing is played; in the lobby it
+        // gives its two meals.
+        bag.OnClickClose(null);
+        House.i.EnterFloor1BathRoom();
+        GameRun.Frames(10);
+        bag = OpenBag();
+        int from = GameRun.Log.Length;
+        Cell(bag, "20d00001").OnClickItem();
+        GameRun.Frames(5);
+        Assert.True(PetsTests.Noted(LocalLang.ENTER_LOBBY_PLAY_BALL));
+        Assert.Equal(0, Sent("bag", "5", from));
+        bag.OnClickClose(null);
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
+        bag = OpenBag();
+        int meals = BagMgr.i.GetItemNumByItemId("20400040");
+        Cell(bag, "20d00001").OnClickItem();
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20400040") == meals + 2));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20d00001"));
+
+        // The amulet on the chosen pet: the bag closes on its coins, which pay once picked up.
+        PetData pet = GlobalParameters.CurSelectedPetData;
+        int gold = Gold;
+        Cell(bag, "22400001").OnClickItem();
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen && PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>().Length > 0));
+        Assert.Equal(PetGrowMgr.i.GetDataByLv(pet.level).m_nEatMax, pet.m_eat.mValue);
+        foreach (PickedCoin coin in PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>())
+        {
+            House.i.roomFg.OnFingerDownImpl(new FingerDownEvent { Selection = coin.gameObject });
+        }
+        Assert.True(GameRun.Until(() => Gold == gold + 20));
+        Assert.Equal(0, ServerNum("22400001"));
+    }
+
+    // A good sold in a limited count (its purchase answered with its bag index row): its tile
+    // counts down with each one bought; sold out, a third is refused before any request.
+    [Fact]
+    public void LimitedGoodCountsDownToSoldOut()
+    {
+        GameRun.Player();
+        // The bag index, which the game asks for a while after entering.
+        Assert.True(GameRun.Until(() => BagIdxMgr.i.GetBagIdxData("20400041") != null));
+        OpenShop();
+        ShopUIWrapItemAttr[] rows = ShopRows();
+        Assert.Equal(string.Format(LocalLang.GOODS_COUNT_LEFT, 2), Part<UILabel>(Tile(rows, "20400041"), "leftLable").text);
+        for (int left = 1; left >= 0; left--)
+        {
+            Buy(rows, "20400041", 1);
+            Assert.True(GameRun.Until(() => BagIdxMgr.i.GetBagIdxData("20400041").nowSaleCnt == 2 - left));
+            GameRun.Frames(2);
+            Assert.Equal(left > 0 ? string.Format(LocalLang.GOODS_COUNT_LEFT, left) : LocalLang.SALED_OUT, Part<UILabel>(Tile(rows, "20400041"), "leftLable").text);
+        }
+        int from = GameRun.Log.Length;
+        Buy(rows, "20400041", 1);
+        GameRun.Frames(5);
+        Assert.True(PetsTests.Noted(string.Format(LocalLang.GOOD_IS_SOLD_OUT, ItemMgr.i.GetStdItem("20400041").name)));
+        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.Equal(2, ServerNum("20400041"));
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+    }
+
+    // The gold as the server holds it, changed by the test's own call and read again as the game
+    // loads its home.
+    public static void GoldSetTo(int gold)
+    {
+        Home.Grant(true, gold - Gold);
+        int asked = GameRun.Log.Length;
+        GameBridge.logicMgr.GetLogic<LoadLogic>().GetUserData(null);
+        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("EnterMyHouse", asked) >= 0 && Gold == gold));
+        House.i.EnterFloor1Lobby();
+        GameRun.Frames(10);
+    }
+
+    // The expired scarf clicked in the dress bag, its renewal's price confirmed; the bag closed.
+    private static BagItem Renew()
+    {
+        BagItem scarf = BagMgr.i.GetDataByItemId("10100042");
+        Assert.True(scarf.isExpire);
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickDress();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(scarf);
+        Assert.Equal(string.Format(LocalLang.REPARE_TIPS, scarf.std.name, 16, LocalLang.GOLD), PlayerSteps.ClickTipOK());
+        GameRun.Frames(5);
+        BagUI.i.OnClickClose(null);
+        MenuUI.i.MenuClose();
+        GameRun.Frames(10);
+        return scarf;
+    }
+
+    // A scarf whose days are over (the server's clock moved on by the test's own call) is renewed
+    // from the dress bag for four fifths of its price, its days counted again; with too little
+    // gold the game refuses it first.
+    [Fact]
+    public void ExpiredScarfIsRenewedForItsPrice()
+    {
+        Home.AtHome();
+        Home.Buy("10100042");
+        int gold = Gold;
+        try
+        {
+            GameServer.GameData.clockOffset = TimeSpan.FromDays(8);
+            GoldSetTo(15);
+            Assert.True(Renew().isExpire);
+            Assert.True(PetsTests.Noted(LocalLang.POOR_GOLD));
+
+            GoldSetTo(gold);
+            BagItem renewed = Renew();
+            Assert.True(GameRun.Until(() => !renewed.isExpire && Gold == gold - 16));
+            Assert.Equal(GameServer.GameData.Clock.AddDays(7).Date, renewed.expireDay.Date);
+        }
+        finally
+        {
+            GameServer.GameData.clockOffset = TimeSpan.Zero;
+        }
+    }
+
+    // A pet bought in the shop (shop cmd 3), its price taken on the server too: the game buys one
+    // at a time (a second added to the count is not); it comes as the buyer's gift with the next
+    // ping and is named as it is received (ReceivePetFromGiftUI, as the messenger's arrival opens
+    // it and hands on the next gift).
+    [Fact]
+    public void PetBoughtInTheShopComesWithThePing()
+    {
+        GameRun.Player();
+        OpenShop();
+        int gold = Gold;
+        GiftData gift;
+        int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
+        try
+        {
+            // The new player's guide, which hides the gifts at the door, set aside meanwhile.
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+            Buy(ShopRows(), "60100120", 2);
+            gift = PetsTests.DoorGift("60100120");
+        }
+        finally
+        {
+            UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+        }
+        Assert.Equal(gold - 50, Gold);
+        Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
+        Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+
+        ReceivePetFromGiftUI.OpenUI(gift);
+        House.i.DealNextGift();
+        Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+        GameRun.Frames(2);
+        ReceivePetFromGiftUI.i.inputPetsName.value = "Candy";
+        ReceivePetFromGiftUI.i.OnClickOK();
+        PetData pet = null;
+        Assert.True(GameRun.Until(() => (pet = UserMgr.i.MyUserData.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Candy")) != null
+            && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
+        Assert.Equal(2, pet.m_PetType);
+        Assert.NotSame(gift, GiftMgr.i.GetFirstData());
+        PetsTests.GiveUp(pet);
     }
 }
