@@ -50,8 +50,9 @@ public class MiniGameTests
         Assert.True(GameRun.Until(() => Me().miniStories.ContainsKey(story.ToString())));
         Assert.Equal(story == 1 ? "1" : "2_3", Me().miniStories[story.ToString()]);
         Assert.True(GameRun.Until(() => Me().gameMoney == gold + (story == 1 ? 10 : 20)));
-        // The answers carried the pet that plays, as the game reads one pet: no pet of id 0.
-        Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "61", mark) == 2));
+        // The answers (story 1's box and its end, story 2's end) carried the pet that plays, as the
+        // game reads one pet: no pet of id 0.
+        Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "61", mark) == (story == 1 ? 2 : 1)));
         GameRun.Frames(2);
         Assert.Null(PetDataMgr.i.GetPetData(0));
 
