@@ -77,6 +77,12 @@ public class ParkTests
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
     }
 
+    // The answers to the player's waterings that the game got since the log held from characters.
+    private static int Watered(int from)
+    {
+        return GameRun.Log.Substring(from).Split('\n').Count(l => l.StartsWith("{\"send\":") && l.Contains("\"msg\":\"park\"") && l.Contains("\"cmd\":\"3\""));
+    }
+
     [Fact]
     public void WaterFromMainUIReachesTheOtherAndCostsGold()
     {
@@ -103,12 +109,14 @@ public class ParkTests
         peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
         Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
 
-        // Two waterings of the player's pet, each paid, the first seen by the other.
+        // Two waterings of the player's pet, each paid, the first seen by the other; the game's
+        // money is read once the socket's answer (which ParkAction logs) has come.
+        int mark = GameRun.Log.Length;
         for (int n = 1; n <= 2; n++)
         {
             MainUI.i.OnClickWater();
             Assert.Equal(string.Format(LocalLang.WASH_BOME_STATE_HINT, water.cost), PlayerSteps.ClickTipOK());
-            Assert.True(GameRun.Until(() => acc.gameMoney == (2 - n) * water.cost + water.cost / 2));
+            Assert.True(GameRun.Until(() => acc.gameMoney == (2 - n) * water.cost + water.cost / 2 && Watered(mark) == n));
             Assert.Equal(acc.gameMoney, UserMgr.i.MyUserData.moneyData.Gold);
         }
         JsonObject seen = peer.Got("\"item_id\"");
