@@ -3,7 +3,10 @@ using System.Linq;
 using System.Reflection;
 using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.UI;
+using Com.Zalsafen.Game.Dto;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
@@ -66,10 +69,19 @@ public class PayTests
     public void GoldTabExchangesBonesForGold()
     {
         GameRun.Player();
-        // Three bones paid for by the test's own call, read when the player signs in again.
+        // Three bones paid for by the test's own call, read when the player signs in again; the
+        // bones that earlier tests left are put aside until the end, as each exchange asked for
+        // takes a cell of the bag while the count is raised.
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int[] left;
+        lock (GameRun.server.data.sync)
+        {
+            left = new[] { acc.rmbMoney, acc.bindMoney };
+            acc.rmbMoney = 0;
+            acc.bindMoney = 0;
+        }
         GameRun.server.data.Recharge(UserMgr.i.MyUserId, 3);
         AccountTests.SignInAgain();
-        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
         int bones = ShopTests.Bones;
         Assert.Equal(acc.rmbMoney + acc.bindMoney, bones);
         int gold = acc.gameMoney;
@@ -79,10 +91,12 @@ public class PayTests
         GameRun.Frames(2);
         ShopUIWrapItemAttr[] rows = ShopTests.ShopRows();
         Assert.Equal(new[] { "6ff00001", "6ff00002" }, rows[1].mData.mShopItems.Select(i => i.sId).ToArray());
+        // Each answer is awaited before the game's bones are read.
+        int sent = GameRun.Log.Length;
         ShopTests.Buy(rows, "6ff00001", 1);
-        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 100));
+        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 100 && ShopTests.Answered("shop", "4", sent) == 1));
         ShopTests.Buy(rows, "6ff00002", 1);
-        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 350));
+        Assert.True(GameRun.Until(() => acc.gameMoney == gold + 350 && ShopTests.Answered("shop", "4", sent) == 2));
         Assert.Equal(bones - 3, ShopTests.Bones);
         Assert.Equal(bones - 3, acc.rmbMoney + acc.bindMoney);
 
@@ -95,5 +109,13 @@ public class PayTests
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(ShopUI.i);
+
+        lock (GameRun.server.data.sync)
+        {
+            acc.rmbMoney += left[0];
+            acc.bindMoney += left[1];
+        }
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
+        Assert.True(GameRun.Until(() => ShopTests.Bones == acc.rmbMoney + acc.bindMoney));
     }
 }
