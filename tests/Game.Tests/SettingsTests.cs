@@ -50,13 +50,15 @@ public class SettingsTests
         SettingUI.i.CloseUI();
         Assert.True(GameRun.Until(() => SettingUI.i == null));
 
-        // Signed in again on the third day in a row (the day before set by the test's own call):
-        // the rating button shows, and its OK opens the store's address.
+        // Signed in again on the third day in a row, not yet rated (the day before and the rating
+        // that AccountTests kept set by the test's own call): the rating button shows, and its OK
+        // opens the store's address.
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
         lock (GameRun.server.data.sync)
         {
             acc.lastLogin = System.DateTime.Today.AddDays(-1);
             acc.continueLoginDays = 2;
+            acc.starFive = false;
         }
         AccountTests.SignInAgain();
         Assert.True(MainUI.i.mBtnStar5.activeSelf);
