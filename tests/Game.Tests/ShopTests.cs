@@ -74,19 +74,24 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
-    // The shop's tile of a good, on the page of its type and sub.
+    // The shop's tile of a good, on the page of its type and sub, the right arrow pressed until the
+    // tile shows (a page shows six).
     public static GoodsItemAttr Tile(ShopUIWrapItemAttr[] rows, string itemId)
     {
         StdItem std = ItemMgr.i.GetStdItem(itemId);
         ShopUI.SelectType(std.shopTypeSub.type);
         ShopUI.SelectSub(std.shopTypeSub.sub);
-        foreach (ShopUIWrapItemAttr row in rows.Where(r => r.gameObject.activeSelf && r.mData != null))
+        for (int page = 0; page < 4; page++)
         {
-            int n = row.mData.mShopItems.FindIndex(i => i.sId == itemId);
-            if (n >= 0)
+            foreach (ShopUIWrapItemAttr row in rows.Where(r => r.gameObject.activeSelf && r.mData != null))
             {
-                return row.goodsItems[n];
+                int n = row.mData.mShopItems.FindIndex(i => i.sId == itemId);
+                if (n >= 0)
+                {
+                    return row.goodsItems[n];
+                }
             }
+            PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
         }
         return null;
     }
