@@ -98,7 +98,7 @@ public class GiftTests
 
     // A tap on the gift at the house's door, as FingerGestures reports it to the room: the door
     // opens, and the sender's pet comes in as the messenger.
-    private static void TapDoorGift()
+    public static void TapDoorGift()
     {
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = House.i.doorGift });
         Assert.False(House.i.doorGift.activeSelf);

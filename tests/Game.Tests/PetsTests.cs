@@ -422,29 +422,38 @@ public class PetsTests
         Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
     }
 
-    // The gift of the item at the house's door (the house's current gift, which its messenger
-    // brings): gifts before it handed on as the messenger hands on (the new player's guide, which
-    // hides them, set aside by the caller).
+    // The gift of the item tapped at the house's door (the house's current gift), which brings its
+    // messenger; gifts before it are tapped too, and what their messenger opens is closed (the new
+    // player's guide, which hides them, set aside by the caller).
     public static GiftData DoorGift(string itemId)
     {
         FieldInfo shown = typeof(House).GetField("curGiftData", BindingFlags.Instance | BindingFlags.NonPublic);
-        GiftData gift = null;
-        Assert.True(GameRun.Until(() =>
+        while (true)
         {
-            gift = House.i.doorGift.activeSelf ? (GiftData)shown.GetValue(House.i) : null;
-            if (gift != null && gift.itemId != itemId)
+            Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
+            GiftData gift = (GiftData)shown.GetValue(House.i);
+            GiftTests.TapDoorGift();
+            if (gift.itemId == itemId)
             {
-                House.i.DealNextGift();
-                gift = null;
+                return gift;
             }
-            return gift != null;
-        }));
-        return gift;
+            Assert.True(GameRun.Until(() => GiftReceiveUI.i != null || ReceivePetFromGiftUI.i != null));
+            GameRun.Frames(2);
+            if (GiftReceiveUI.i != null)
+            {
+                GiftReceiveUI.i.OnClose();
+            }
+            else
+            {
+                ReceivePetFromGiftUI.i.CloseUI();
+            }
+            GameRun.Frames(2);
+        }
     }
 
-    // A friend's gift of a pet (its item), opened as the messenger's arrival opens it and hands
-    // on to the next: ReceivePetFromGiftUI names it and sets its sex (pets cmd 19), and it comes
-    // home; with every place taken, the next is refused before any request.
+    // A friend's gift of a pet (its item), tapped at the door and opened by its messenger:
+    // ReceivePetFromGiftUI names it and sets its sex (pets cmd 19), and it comes home; with every
+    // place taken, the next is refused before any request.
     [Fact]
     public void PetsGivenByAFriendAreReceivedUntilThePlacesAreFull()
     {
@@ -464,8 +473,7 @@ public class PetsTests
             CallFunctions.PingPongData();
             for (int n = 0; n <= places; n++)
             {
-                ReceivePetFromGiftUI.OpenUI(DoorGift("60100121"));
-                House.i.DealNextGift();
+                DoorGift("60100121");
                 Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
                 GameRun.Frames(2);
                 ReceivePetFromGiftUI ui = ReceivePetFromGiftUI.i;

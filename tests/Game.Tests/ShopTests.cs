@@ -485,8 +485,8 @@ public class ShopTests
 
     // A pet bought in the shop (shop cmd 3), its price taken on the server too: the game buys one
     // at a time (a second added to the count is not); it comes as the buyer's gift with the next
-    // ping and is named as it is received (ReceivePetFromGiftUI, as the messenger's arrival opens
-    // it and hands on the next gift).
+    // ping and is named as it is received (ReceivePetFromGiftUI, which the gift's messenger opens
+    // when the gift is tapped at the door).
     [Fact]
     public void PetBoughtInTheShopComesWithThePing()
     {
@@ -499,8 +499,13 @@ public class ShopTests
         {
             // The new player's guide, which hides the gifts at the door, set aside meanwhile.
             UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+            int from = GameRun.Log.Length;
             Buy(ShopRows(), "60100120", 2);
+            Assert.True(GameRun.Until(() => Answered("shop", "3", from) == 1));
+            ShopUI.i.OnClickClose();
+            GameRun.Frames(2);
             gift = PetsTests.DoorGift("60100120");
+            Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
         }
         finally
         {
@@ -509,12 +514,6 @@ public class ShopTests
         Assert.Equal(gold - 50, Gold);
         Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
         Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
-        ShopUI.i.OnClickClose();
-        GameRun.Frames(2);
-
-        ReceivePetFromGiftUI.OpenUI(gift);
-        House.i.DealNextGift();
-        Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
         GameRun.Frames(2);
         ReceivePetFromGiftUI.i.inputPetsName.value = "Candy";
         ReceivePetFromGiftUI.i.OnClickOK();
