@@ -102,17 +102,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A test's own call: the care of the account (user_care), as the care it picked sets it.
-        /// </summary>
-        public void SetCare(int userId, int care)
-        {
-            lock (sync)
-            {
-                Get(userId).care = care;
-            }
-        }
-
-        /// <summary>
         /// The popularity (user_popu): what other players did for this one, a point each: the
         /// beauty votes that its pets got, the gifts sent to it (thanks not counted) and its
         /// friends.

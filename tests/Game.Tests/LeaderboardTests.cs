@@ -114,9 +114,9 @@ public class LeaderboardTests
     }
 
     // The popularity board ranks what other players did for each (the gifts sent to each here),
-    // the care board the care that each picked (the test's own call, as user 17 sets it). The
-    // popularity tab left for the care tab before its answer shows the care board, and comes back
-    // from the day's record without asking.
+    // the care board the care that each picked (user 17): the player two hearts at home, the
+    // others around the player's care. The popularity tab left for the care tab before its answer
+    // shows the care board, and comes back from the day's record without asking.
     [Fact]
     public void PopularityAndCareBoardsRankTwoOthersAndThePlayer()
     {
@@ -128,9 +128,17 @@ public class LeaderboardTests
         Gifts(ann, bob.userId, popu + 3);
         Gifts(bob, ann.userId, popu + 1);
         Gifts(bob, me, 2);
-        GameRun.server.data.SetCare(ann.userId, 50);
-        GameRun.server.data.SetCare(me, 30);
-        GameRun.server.data.SetCare(bob.userId, 10);
+        Contests.Home();
+        int care = UserMgr.i.MyUserData.m_nCare + 2;
+        GameHelper.GetPropManager().CreatPickedCare(2, PetAICtrl.i.CurrPetAI.transform);
+        GameRun.Frames(2);
+        foreach (PickedCare heart in PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCare>())
+        {
+            House.i.roomFg.OnFingerDownImpl(new FingerDownEvent { Selection = heart.gameObject });
+        }
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.m_nCare == care));
+        Assert.Equal("0", ann.Send("user", "17", "\"user_care\":" + (care + 1))["ret_val"].ToString());
+        Assert.Equal("0", bob.Send("user", "17", "\"user_care\":" + (care - 1))["ret_val"].ToString());
         int[] three = { ann.userId, me, bob.userId };
         Contests.ToStreet();
         PhbUI ui = Open();
@@ -140,12 +148,12 @@ public class LeaderboardTests
         Social.Tab(ui.btnTabs[3], "4", ui, "FreshTab");
         Assert.True(GameRun.Until(() => PhbMgr.i.GetRecord(3).Count > 0 && Board(ui).Count > 2));
         Assert.Equal(LocalLang.CARE, ui.titles[3].text);
-        List<PhbData> care = Board(ui);
-        Assert.All(care, d => Assert.Equal(4, d.type));
-        Assert.Equal(care.Select(d => d.care).OrderByDescending(c => c), care.Select(d => d.care));
-        Assert.Equal(new[] { ann.userId, me, bob.userId }, care.Where(d => three.Contains(d.userId)).Select(d => d.userId));
-        Assert.Equal(new[] { 50, 30, 10 }, care.Where(d => three.Contains(d.userId)).Select(d => d.care));
-        Assert.Equal(string.Format(LocalLang.MY_RANK, care.Single(d => d.userId == me).rank), ui.myBank.text);
+        List<PhbData> board = Board(ui);
+        Assert.All(board, d => Assert.Equal(4, d.type));
+        Assert.Equal(board.Select(d => d.care).OrderByDescending(c => c), board.Select(d => d.care));
+        Assert.Equal(new[] { ann.userId, me, bob.userId }, board.Where(d => three.Contains(d.userId)).Select(d => d.userId));
+        Assert.Equal(new[] { care + 1, care, care - 1 }, board.Where(d => three.Contains(d.userId)).Select(d => d.care));
+        Assert.Equal(string.Format(LocalLang.MY_RANK, board.Single(d => d.userId == me).rank), ui.myBank.text);
 
         mark = GameRun.Log.Length;
         Social.Tab(ui.btnTabs[2], "3", ui, "FreshTab");
