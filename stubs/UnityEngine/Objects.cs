@@ -170,6 +170,9 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool placeholder;
+        // An object that engine/prefabs names: of the game's components it holds only those that it
+        // lists, so a probe for another answers null; the engine's parts come as asked.
+        internal bool listed;
         // The placeholder that Instantiate copied this one from.
         internal GameObject copyOf;
         internal bool isAsset;
@@ -284,7 +287,7 @@ namespace UnityEngine
                     return c;
                 }
             }
-            if (placeholder && !destroyed)
+            if (placeholder && !destroyed && (!listed || Cloner.IsStandIn(type)))
             {
                 Type concrete = Placeholders.Concrete(type);
                 if (concrete != null)
@@ -307,7 +310,7 @@ namespace UnityEngine
             if (placeholder && !destroyed)
             {
                 Type t = Placeholders.FindType(type, typeof(Component));
-                if (t != null && !t.IsAbstract)
+                if (t != null && !t.IsAbstract && (!listed || Cloner.IsStandIn(t)))
                 {
                     return AddComponent(t);
                 }

@@ -146,8 +146,8 @@ namespace UnityEngine
         }
 
         // A missing prefab at the resource path: the components that engine/prefabs lists for it
-        // or for its folder ("Prefab Component [path below its root] [field=value...]"), else the
-        // placeholder that Make gives.
+        // or for its folder ("Prefab Component [path below its root] [field=value...]"), each object
+        // that a line names holding only those of the game's, else the placeholder that Make gives.
         internal static GameObject Prefab(string path)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -159,6 +159,7 @@ namespace UnityEngine
             }
             GameObject root = new GameObject(name, true);
             root.placeholder = true;
+            List<GameObject> listed = new List<GameObject>();
             foreach (string[] w in lines)
             {
                 GameObject go = root;
@@ -167,6 +168,7 @@ namespace UnityEngine
                 {
                     go = Under(go, part);
                 }
+                listed.Add(go);
                 Type t = GameBehaviour(w[1]) ?? FindType(w[1], typeof(Component));
                 if (t == null)
                 {
@@ -181,6 +183,7 @@ namespace UnityEngine
                 }
                 Fill(c);
             }
+            listed.ForEach(go => go.listed = true);
             return root;
         }
 
@@ -686,7 +689,7 @@ namespace UnityEngine
         }
 #pragma warning restore SYSLIB0050
 
-        private static bool IsStandIn(Type t)
+        internal static bool IsStandIn(Type t)
         {
             string n = t.Assembly.GetName().Name;
             return n == "UnityEngine" || n == "NGUI" || n == "FingerGestures" || n == "Plugins";
@@ -732,6 +735,7 @@ namespace UnityEngine
             GameObject dst = new GameObject(src.name, false);
             dst.placeholder = src.placeholder;
             dst.copyOf = src.placeholder ? src : null;
+            dst.listed = src.listed;
             dst.layer = src.layer;
             dst.tag = src.tag;
             if (!src.activeSelf)
