@@ -188,12 +188,24 @@ namespace UnityEngine
         }
 
         // A value that the prefab gave the component's field (field=value): for a GameObject, the
-        // object at that path below the prefab's root ("." the root), else the value as read.
+        // object at that path below the prefab's root ("." the root), else the value as read; a
+        // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
             FieldInfo f = c.GetType().GetField(value.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             string v = value.Substring(eq + 1);
+            if (c is Renderer && value.Substring(0, eq) == "sharedMaterials")
+            {
+                Material[] blank = new Material[int.Parse(v)];
+                for (int n = 0; n < blank.Length; n++)
+                {
+                    blank[n] = new Material(Shader.Find("Diffuse"));
+                    blank[n].name = c.gameObject.name;
+                }
+                ((Renderer)c).sharedMaterials = blank;
+                return;
+            }
             GameObject go = root;
             foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
             {

@@ -47,7 +47,7 @@ public class PaintTests
 
     // A photo album placed as the sofa is and tapped by its owner: the phone's picker gives a
     // photo, uploaded (file cmd 3) and kept on the album's bag entry (album_img_path, _ver), so the
-    // album holds it again after the game loads the player's data again.
+    // album holds it again after the game loads the player's data again, and a tap shows it.
     [Fact]
     public void AlbumPhotoKeptAfterReloading()
     {
@@ -75,6 +75,14 @@ public class PaintTests
         album = BagMgr.i.GetDataByItemId("41000101");
         Assert.Equal(photo, album.photoAlbumImgPath);
         Assert.Equal(1, album.photoVer);
+
+        // Tapped again, the album shows the kept photo in the viewer.
+        GameHelper.GetPaintMgr().GetPaintItemTransform(album).GetComponent<PaintItemSrc>().CallOnTap();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<PictureViewUI>() != null));
+        PictureViewUI view = UIParent.GetUI<PictureViewUI>();
+        Assert.Equal(System.IO.Path.GetFileName(photo), view.mTexture.mainTexture.name);
+        view.OnClickClose();
+        GameRun.Frames(2);
     }
 
     private static JsonNode ServerItem(string key)
