@@ -146,8 +146,8 @@ namespace UnityEngine
         }
 
         // A missing prefab at the resource path: the components that engine/prefabs lists for it
-        // or for its folder ("Prefab Component [path below its root] [field=value...]"), else the
-        // placeholder that Make gives.
+        // or for its folder ("Prefab Component [path below its root] [field=value...]"), each object
+        // that a line names holding only those of the game's, else the placeholder that Make gives.
         internal static GameObject Prefab(string path)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -159,6 +159,7 @@ namespace UnityEngine
             }
             GameObject root = new GameObject(name, true);
             root.placeholder = true;
+            List<GameObject> listed = new List<GameObject>();
             foreach (string[] w in lines)
             {
                 GameObject go = root;
@@ -167,6 +168,7 @@ namespace UnityEngine
                 {
                     go = Under(go, part);
                 }
+                listed.Add(go);
                 Type t = GameBehaviour(w[1]) ?? FindType(w[1], typeof(Component));
                 if (t == null)
                 {
@@ -181,16 +183,29 @@ namespace UnityEngine
                 }
                 Fill(c);
             }
+            listed.ForEach(go => go.listed = true);
             return root;
         }
 
         // A value that the prefab gave the component's field (field=value): for a GameObject, the
-        // object at that path below the prefab's root ("." the root), else the value as read.
+        // object at that path below the prefab's root ("." the root), else the value as read; a
+        // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
             FieldInfo f = c.GetType().GetField(value.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             string v = value.Substring(eq + 1);
+            if (c is Renderer && value.Substring(0, eq) == "sharedMaterials")
+            {
+                Material[] blank = new Material[int.Parse(v)];
+                for (int n = 0; n < blank.Length; n++)
+                {
+                    blank[n] = new Material(Shader.Find("Diffuse"));
+                    blank[n].name = c.gameObject.name;
+                }
+                ((Renderer)c).sharedMaterials = blank;
+                return;
+            }
             GameObject go = root;
             foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
             {
@@ -686,7 +701,7 @@ namespace UnityEngine
         }
 #pragma warning restore SYSLIB0050
 
-        private static bool IsStandIn(Type t)
+        internal static bool IsStandIn(Type t)
         {
             string n = t.Assembly.GetName().Name;
             return n == "UnityEngine" || n == "NGUI" || n == "FingerGestures" || n == "Plugins";
@@ -732,6 +747,7 @@ namespace UnityEngine
             GameObject dst = new GameObject(src.name, false);
             dst.placeholder = src.placeholder;
             dst.copyOf = src.placeholder ? src : null;
+            dst.listed = src.listed;
             dst.layer = src.layer;
             dst.tag = src.tag;
             if (!src.activeSelf)
