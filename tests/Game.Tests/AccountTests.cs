@@ -41,6 +41,20 @@ public class AccountTests
         return text;
     }
 
+    // The bind view, once open, filled with the name and password and confirmed.
+    private static void Bind(string name, string pwd)
+    {
+        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
+        GameRun.Frames(2);
+        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
+        bind.inputBindAccount.value = name;
+        bind.inputBindPsw.value = pwd;
+        bind.inputBindPswRepeat.value = pwd;
+        bind.inputBindEmail.value = name + "@example.com";
+        bind.OnClickBtnBindOk();
+        ClickTipOK();
+    }
+
     // The shared player's name and password; a guest binds them first from the main screen's
     // bind button. True when it was a guest.
     public static bool BindIfGuest(out string name, out string pwd)
@@ -53,15 +67,7 @@ public class AccountTests
         name = "acct" + GameRun.plate;
         pwd = "pass16";
         MainUI.i.OnClickBind();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-        GameRun.Frames(2);
-        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-        bind.inputBindAccount.value = name;
-        bind.inputBindPsw.value = pwd;
-        bind.inputBindPswRepeat.value = pwd;
-        bind.inputBindEmail.value = name + "@example.com";
-        bind.OnClickBtnBindOk();
-        ClickTipOK();
+        Bind(name, pwd);
         Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() == null));
         return true;
     }
@@ -74,15 +80,7 @@ public class AccountTests
         Assert.True(GameRun.Until(() => SettingUI.i != null));
         SettingUI.i.OnClickSwitchAccount();
         ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
-        GameRun.Frames(2);
-        BindAccountUI bind = UIParent.GetUI<BindAccountUI>();
-        bind.inputBindAccount.value = name;
-        bind.inputBindPsw.value = pwd;
-        bind.inputBindPswRepeat.value = pwd;
-        bind.inputBindEmail.value = name + "@example.com";
-        bind.OnClickBtnBindOk();
-        ClickTipOK();
+        Bind(name, pwd);
         Assert.True(GameRun.Until(() => Global.i != null && UIParent.GetUI<LoginUI>() != null && UIParent.GetUI<MainUI>() == null));
         GameRun.Frames(5);
     }

@@ -69,6 +69,12 @@ public class ParkTests
         Assert.True(GameRun.Until(() => ParkLobbyUI.ins != null && ParkLobbyUI.ins.houseDataList.Count == 2));
         ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
         Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.userDogsDic.ContainsKey(other.userId.ToString())));
+        LeaveForHome(peer, level);
+    }
+
+    // Out of the park to the street, the other player gone, the player's level given back, and home.
+    private static void LeaveForHome(Social.Peer peer, int level)
+    {
         StreetTests.GoTo("gotoStreet");
         Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
         peer.sfs.Disconnect();
@@ -130,12 +136,7 @@ public class ParkTests
         GameRun.Frames(10);
         Assert.Equal(water.cost / 2, acc.gameMoney);
 
-        StreetTests.GoTo("gotoStreet");
-        Assert.True(GameRun.Until(() => Park.ins == null && StreetScene.i != null));
-        peer.sfs.Disconnect();
-        PlayerSteps.SetLevel(level);
-        StreetTests.GoTo("gotoLobby");
-        Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        LeaveForHome(peer, level);
         lock (GameRun.server.data.sync)
         {
             acc.gameMoney = gold;
