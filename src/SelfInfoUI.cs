@@ -418,7 +418,7 @@ private void UploadOk(BaseDto dto)
     
     // Raising the head image version changes the path used to load the head image from then on.
     userData.m_nHeadImgVer++;
-    userData.m_strHeadImg = userData.DftHeadImgPath;
+    userData.m_strHeadImg = userData.DftHeadImgPath.Substring(GameBridge.yxClient.imgFolder.Length);
     if (File.Exists(PrisaLin.rwPath + UserMgr.i.MyUserData.HeadImgVerPath))
         File.Delete(PrisaLin.rwPath + UserMgr.i.MyUserData.HeadImgVerPath);
     // The default head file is copied over the versioned file, which was deleted first, and then

@@ -209,6 +209,12 @@ public class AccountTests
         }
     }
 
+    // A downloaded head, not the default one that the view draws first.
+    private static bool ShowsAHead(UITexture icon)
+    {
+        return icon.mainTexture != null && !icon.mainTexture.name.StartsWith("npc_photo");
+    }
+
     [Fact]
     public void AHeadImageFromThePickerIsKept()
     {
@@ -245,10 +251,22 @@ public class AccountTests
         SelfInfoUI.i.Close();
         Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
 
+        // In the same session the new head is downloaded and shown in the profile reopened, and
+        // in the top bar after a trip to the street.
+        MainUI.i.userUI.OnClickUserPhoto();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i != null && ShowsAHead(SelfInfoUI.i.icon)));
+        SelfInfoUI.i.Close();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i == null));
+        Contests.ToStreet();
+        Contests.StreetButton("m_BtnBackHome");
+        Assert.True(GameRun.Until(() => House.i != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
+        UITexture head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
+        Assert.True(GameRun.Until(() => ShowsAHead(head)));
+
         // Signed in again: the head of the second picture is downloaded and shown.
         SignInAgain();
         Assert.Equal(ver + 2, UserMgr.i.MyUserData.m_nHeadImgVer);
-        UITexture head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
+        head = (UITexture)typeof(UserUI).GetField("head", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MainUI.i.userUI);
         Assert.True(GameRun.Until(() => head.mainTexture != null && head.mainTexture == UserMgr.i.MyUserData.headIcon));
     }
 
