@@ -124,13 +124,18 @@ public class AwardsTests
             Assert.Equal(1, UserMgr.i.MyUserData.ExtremeVIP);
             Assert.Equal(bones - 30, ShopTests.Bones);
 
-            // The day's package (one of the item) and power, each once: a second tap sends
-            // nothing, and the server keeps them taken.
+            // The day's package (one of the item, shown in VipUI's package panel) and power, each
+            // once: a second tap sends nothing, and the server keeps them taken.
             int packages = PlayerSteps.Count(GameServer.GameData.VipPackageItem);
             int power = UserMgr.i.MyUserData.Power;
             from = GameRun.Log.Length;
             vip.OpenGiftBag();
             Assert.True(GameRun.Until(() => PlayerSteps.Count(GameServer.GameData.VipPackageItem) == packages + 1));
+            Assert.True(GameRun.Until(() => vip.openPackage.gameObject.activeSelf));
+            Assert.Equal(BagMgr.i.GetDataByItemId(GameServer.GameData.VipPackageItem).std.name + "x1", vip.openPkg_Award.text);
+            Assert.Null(UIParent.GetUI<UserUpgradeUI>());
+            vip.CloseNoticeUI();
+            Assert.False(vip.openPackage.gameObject.activeSelf);
             vip.AddEnergy();
             Assert.True(GameRun.Until(() => ShopTests.Answered("user", "13", from) == 1));
             Assert.Equal(System.Math.Min(GameServer.GameData.MaxPower, power + GameServer.GameData.VipDailyPower), UserMgr.i.MyUserData.Power);

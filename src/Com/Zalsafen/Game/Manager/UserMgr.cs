@@ -776,7 +776,7 @@ namespace Com.Zalsafen.Game.Manager
         public void ParseVipPackage(JSONObject json)
         {
             Hashtable table = json.GetRecd<Hashtable>("bag_data");
-            BagMgr.i.ParseDataAndAddItem(table, UserMgr.i.strMyUserId, false,false,true);
+            BagMgr.i.ParseDataAndAddItem(table, UserMgr.i.strMyUserId, false,true,false);
         }
 
         public void OnXmlLoaded(string path, string name, object obj, object param)
