@@ -1839,7 +1839,7 @@ public class PaintMgr
 		{
 			return;
 		}
-		if (bagItem.Sub == (int)PaintSubs.RoomFrame)
+		if (bagItem.Sub == (int)PaintSubs.RoomFrame || bagItem.Sub == (int)PaintSubs.PhotoAlbum)
 		{
 			gameObject.renderer.materials[0].mainTexture = (obj as Texture);
 			if (CommonUtils.IsEmpty(bagItem.photoAlbumImgPath))

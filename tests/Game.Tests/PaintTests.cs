@@ -47,9 +47,9 @@ public class PaintTests
 
     // A photo album placed as the sofa is and tapped by its owner: the phone's picker gives a
     // photo, uploaded (file cmd 3) and kept on the album's bag entry (album_img_path, _ver), so the
-    // album holds it again after the game loads the player's data again, and a tap shows it.
+    // album holds it again after switching account and signing in again, and a tap shows it.
     [Fact]
-    public void AlbumPhotoKeptAfterReloading()
+    public void AlbumPhotoKeptAfterSigningInAgain()
     {
         Home.AtHome();
         BagItem album = BagMgr.i.GetDataByItemId("41000101") ?? Home.Buy("41000101");
@@ -71,7 +71,8 @@ public class PaintTests
         Assert.True(GameRun.Until(() => album.photoVer == 1));
         string photo = album.photoAlbumImgPath;
 
-        Contests.Reload();
+        AccountTests.SignInAgain();
+        Home.AtHome();
         album = BagMgr.i.GetDataByItemId("41000101");
         Assert.Equal(photo, album.photoAlbumImgPath);
         Assert.Equal(1, album.photoVer);
