@@ -27,9 +27,10 @@ namespace GameServer
     public partial class GameData
     {
         // Practice power (user_data_json power, max_power): a step costs one, one comes back each
-        // PowerMinutes. PracticeAction reads "10005" as too little power.
+        // PowerMinutes, as the game counts it (Global.PingPong1Min, each fifth minute).
+        // PracticeAction reads "10005" as too little power.
         public const int MaxPower = 20;
-        public const int PowerMinutes = 10;
+        public const int PowerMinutes = 5;
         // One-key clean costs bones (BatheUI checks 3).
         public const int OneKeyCleanBones = 3;
         // Care lost each hour; health falls by HealthLoss an hour for each of eat, drink and clean

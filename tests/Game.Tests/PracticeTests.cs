@@ -13,8 +13,9 @@ using Random = UnityEngine.Random;
 // after a click on it (a locked lesson there only tells how to open it); a gesture drawn while
 // training raises the practice's gesture count (pets cmd 102, one power a step), a treat bought in
 // the training panel raises it without power and is caught by the pet; with no power left,
-// training is refused before any request. The voice: the speech plug-in hears the microphone's
-// recording (GAME_MIC_WAV) as the word that GAME_MIC_WORD names.
+// training is refused before any request, and the point that the game gives back trains again.
+// The voice: the speech plug-in hears the microphone's recording (GAME_MIC_WAV) as the word that
+// GAME_MIC_WORD names.
 public class PracticeTests
 {
     private static PointCloudGesture Drawn(string name)
@@ -112,6 +113,20 @@ public class PracticeTests
         Assert.NotNull(PlayerSteps.Tip());
         Home.CloseTip();
         Assert.Equal(0, Home.Sent(mark, "pets", "102"));
+
+        // The game gives a point back each fifth minute of its frames; the server's clock for the
+        // power moved by those minutes (the test's own call): the point trains the pet.
+        Assert.True(Home.RunUntil(() => UserMgr.i.MyUserData.Power == 1, 30 * 60 * 6));
+        lock (GameRun.server.data.sync)
+        {
+            acc.powerTime = acc.powerTime.AddMinutes(-5);
+        }
+        for (int n = 0; n < 10 && Home.Sent(mark, "pets", "102") == 0; n++)
+        {
+            PracticeUI.i.OnCustomGesture2(Drawn("circle"));
+            GameRun.Frames(30 * 3);
+        }
+        Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 5 && UserMgr.i.MyUserData.Power == 0));
 
         // The power given back, as the game reads the player's info.
         lock (GameRun.server.data.sync)

@@ -104,9 +104,9 @@ public class RulesOfTheHomeTests
         Assert.Equal("0", bo.Send("pets", "101", "\"pets_id\":" + Pet(bo) + ",\"practice_id\":\"1\",\"if_use_cookie\":\"0\",\"item_id\":\"20301001\",\"sound_percent\":1")["ret_val"].ToString());
         Assert.Equal(gold - 10, acc.gameMoney);
 
-        // Power comes back one a ten minutes.
+        // Power comes back one each five minutes, as the game counts it.
         acc.powerTime = System.DateTime.Now.AddMinutes(-35);
-        Assert.Equal(3, bo.Send("user", "4", "\"t_user_id\":" + bo.userId)["user_data"]["user_data_json"]["power"].GetValue<int>());
+        Assert.Equal(7, bo.Send("user", "4", "\"t_user_id\":" + bo.userId)["user_data"]["user_data_json"]["power"].GetValue<int>());
     }
 
     [Fact]
