@@ -163,13 +163,14 @@ namespace GameServer
 
         private void LoginData(Account acc, JsonObject ret)
         {
-            DateTime today = DateTime.Today;
+            // The days by the server's clock.
+            DateTime today = Clock.Date;
             if (acc.lastLogin.Date != today)
             {
                 acc.continueLoginDays = acc.lastLogin.Date == today.AddDays(-1) ? acc.continueLoginDays + 1 : 1;
                 acc.allLoginDays++;
             }
-            acc.lastLogin = DateTime.Now;
+            acc.lastLogin = Clock;
             acc.loginRand = random.Next(100000, 1000000);
             JsonObject ld = new JsonObject();
             ld["user_id"] = acc.userId.ToString(CultureInfo.InvariantCulture);

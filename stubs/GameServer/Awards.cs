@@ -68,11 +68,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Starts the account's day and month: the day's draws and chest plays, the month's signs.
+        /// Starts the account's day and month (by the server's clock): the day's draws and chest
+        /// plays, the month's signs.
         /// </summary>
         private static void AwardDay(Account acc)
         {
-            DateTime today = DateTime.Now.Date;
+            DateTime today = Clock.Date;
             if (acc.awardDay != today)
             {
                 acc.awardDay = today;
@@ -119,7 +120,7 @@ namespace GameServer
                 return;
             }
             AwardDay(me);
-            DateTime today = DateTime.Now.Date;
+            DateTime today = Clock.Date;
             JsonObject bag = new JsonObject();
             switch (cmd)
             {

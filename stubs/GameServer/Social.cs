@@ -204,7 +204,7 @@ namespace GameServer
             foreach (Account a in accounts.Values)
             {
                 JsonObject main;
-                if (a == me || a.lastLogin < DateTime.Now.AddDays(-3) || !a.pets.TryGetValue(a.mainPetId, out main))
+                if (a == me || a.lastLogin < Clock.AddDays(-3) || !a.pets.TryGetValue(a.mainPetId, out main))
                 {
                     continue;
                 }

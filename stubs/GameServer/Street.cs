@@ -124,7 +124,7 @@ namespace GameServer
             foreach (Account acc in accounts.Values)
             {
                 JsonObject main;
-                if (acc == me || acc.lastLogin < DateTime.Now.AddDays(-3) || !acc.pets.TryGetValue(acc.mainPetId, out main))
+                if (acc == me || acc.lastLogin < Clock.AddDays(-3) || !acc.pets.TryGetValue(acc.mainPetId, out main))
                 {
                     continue;
                 }

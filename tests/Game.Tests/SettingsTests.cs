@@ -50,17 +50,35 @@ public class SettingsTests
         SettingUI.i.CloseUI();
         Assert.True(GameRun.Until(() => SettingUI.i == null));
 
-        // Signed in again on the third day in a row, not yet rated (the day before and the rating
-        // that AccountTests kept set by the test's own call): the rating button shows, and its OK
-        // opens the store's address.
+        // Signed in again on the same day, then on the next two days by the server's clock (moved
+        // by the test's own call), not yet rated and the day's draw used (the rating that
+        // AccountTests kept and the draw set aside by the test's own call): the same day counts
+        // once; the next day brings the day's draw again, and on the third day in a row the rating
+        // button shows, and its OK opens the store's address.
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
         lock (GameRun.server.data.sync)
         {
-            acc.lastLogin = System.DateTime.Today.AddDays(-1);
-            acc.continueLoginDays = 2;
             acc.starFive = false;
+            acc.wheelLeft = 0;
         }
-        AccountTests.SignInAgain();
+        try
+        {
+            AccountTests.SignInAgain();
+            Assert.Equal(1, UserMgr.i.continueLoginDays);
+            Assert.Equal(0, LoginAwardsMgr.i.data.leftRandAwardTimes);
+            GameServer.GameData.clockOffset = System.TimeSpan.FromDays(1);
+            AccountTests.SignInAgain();
+            Assert.Equal(2, UserMgr.i.continueLoginDays);
+            Assert.Equal(GameServer.GameData.DailyDraws, LoginAwardsMgr.i.data.leftRandAwardTimes);
+            Assert.False(MainUI.i.mBtnStar5.activeSelf);
+            GameServer.GameData.clockOffset = System.TimeSpan.FromDays(2);
+            AccountTests.SignInAgain();
+            Assert.Equal(3, UserMgr.i.continueLoginDays);
+        }
+        finally
+        {
+            GameServer.GameData.clockOffset = System.TimeSpan.Zero;
+        }
         Assert.True(MainUI.i.mBtnStar5.activeSelf);
         from = GameRun.Log.Length;
         MainUI.i.OnClickStar5();
