@@ -43,7 +43,7 @@ public class TravelAction : AbstractBaseAction
                 UserMgr.i.ParseUserData(resp);
 
                 Hashtable petData = resp.GetRecd<Hashtable>("pets_data");
-                PetDataMgr.i.ParsePetData(petData, false);
+                PetDataMgr.i.ParsePetData(petData, true);
                 break;
             case "9":
                 TravelMgr.i.ParseData(resp);
