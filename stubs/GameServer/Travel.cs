@@ -21,8 +21,10 @@ namespace GameServer
         public List<int> travelDone = new List<int>();
         public JsonObject travelShop = new JsonObject();
         public int travelPassed;
-        // The events that the pet's emotion was raised for.
+        // The events that the pet's emotion was raised for, and what it gained that no score
+        // has told yet.
         public int travelFelt;
+        public int travelMood;
         public int travelExit = 1;
         public bool travelScored;
     }
@@ -75,13 +77,16 @@ namespace GameServer
                     return;
                 case "7":
                 {
+                    // At a board's end the game sends the exit before the score and reads the
+                    // pet only here: the board's mood is raised first.
                     me.travelExit = 1;
                     ret["user_data"] = UserTable(me);
                     ret["money_data"] = MoneyTable(me);
                     JsonObject pet;
                     if (me.pets.TryGetValue(Int(req, "pets_id"), out pet))
                     {
-                        ret["pets_data"] = Cared(pet).DeepClone();
+                        TravelFeel(me, pet);
+                        ret["pets_data"] = pet.DeepClone();
                     }
                     return;
                 }
@@ -174,6 +179,7 @@ namespace GameServer
             me.travelShop = new JsonObject();
             me.travelPassed = 0;
             me.travelFelt = 0;
+            me.travelMood = 0;
             me.travelExit = 0;
             me.travelScored = false;
             for (int idx = 0; idx < places; idx++)
@@ -248,10 +254,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The pet gains TravelEmotion for each event of the board not counted before, up to its
+        /// maximum (cmds 4 and 7, whichever comes first).
+        /// </summary>
+        private static void TravelFeel(Account me, JsonObject pet)
+        {
+            int emotion = Int(DataJson(Cared(pet)), "emotion");
+            AddCare(pet, "emotion", TravelEmotion * (me.travelDone.Count - me.travelFelt));
+            me.travelMood += Int(DataJson(pet), "emotion") - emotion;
+            me.travelFelt = me.travelDone.Count;
+        }
+
+        /// <summary>
         /// cmd 4, the board's score: the credit (its events triggered), the energy that its energy
         /// events gave and the souvenir that its item events gave ("item_count", the first item);
-        /// the pet of pets_id gains TravelEmotion for each event not counted before, up to its
-        /// maximum (emotion: what it gained); a passed board pays its gold once.
+        /// the pet of pets_id feels the board (emotion: what it gained since the last score); a
+        /// passed board pays its gold once.
         /// </summary>
         private void TravelScore(JsonObject req, Account me, JsonObject ret)
         {
@@ -260,16 +278,13 @@ namespace GameServer
             ret["energy"] = done.Where(e => Int(e, "type") == 7).Sum(e => Int(e, "num"));
             IGrouping<string, JsonObject> item = done.Where(e => Int(e, "type") == 4).GroupBy(e => Str(e, "item_id")).FirstOrDefault();
             ret["item_id"] = item == null ? string.Empty : item.Key + "_" + item.Sum(e => Int(e, "num"));
-            int emotion = 0;
             JsonObject pet;
             if (me.pets.TryGetValue(Int(req, "pets_id"), out pet))
             {
-                emotion = Int(DataJson(Cared(pet)), "emotion");
-                AddCare(pet, "emotion", TravelEmotion * (done.Count - me.travelFelt));
-                emotion = Int(DataJson(pet), "emotion") - emotion;
+                TravelFeel(me, pet);
             }
-            me.travelFelt = done.Count;
-            ret["emotion"] = emotion;
+            ret["emotion"] = me.travelMood;
+            me.travelMood = 0;
             ret["game_money"] = 0;
             if (me.travelPassed == 1 && !me.travelScored)
             {

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // The pet's travel from the street's travel button against the server stand-in: a locked map, a
-// map entered with bones, its board rolled to the end, the events and the pass paid once, and
-// the way back to the street.
+// map entered with bones, its board rolled to the end, the events and the pass paid once, the
+// pet's mood raised by the board in the game too, and the way back to the street.
 public class TravelTests
 {
     private static GameServer.Account Me()
@@ -109,8 +109,11 @@ public class TravelTests
         Assert.Contains(LocalLang.PET_TRAVEL_END_ADD_EMOTION, text);
         Assert.Equal(50 + GameServer.GameData.TravelEmotion * landed.Count, (int)Me().pets[pet]["pets_data_json"]["emotion"]);
         Assert.Equal(pet, (int)Contests.Answer(mark, "travel", "7")["pets_data"]["pets_id"]);
+        // The pet's mood raised by the board is the game's too, at home as well.
+        Assert.Equal(50 + GameServer.GameData.TravelEmotion * landed.Count, UserMgr.i.MyUserData.GetPetData(pet).m_emotion.mValue);
         Assert.True(GameRun.Until(() => TravelMapScene.i == null && StreetScene.i != null && TravelUI.i != null));
         Home(level);
+        Assert.Equal(50 + GameServer.GameData.TravelEmotion * landed.Count, UserMgr.i.MyUserData.GetPetData(pet).m_emotion.mValue);
     }
 
     // On the board: its shop sells the map's leaf and stamp, the lucky number pays its winning
