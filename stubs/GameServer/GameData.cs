@@ -305,7 +305,7 @@ namespace GameServer
         private Account Get(int userId)
         {
             Account acc;
-            return accounts.TryGetValue(userId, out acc) ? acc : null;
+            return accounts.TryGetValue(userId, out acc) ? acc : userId == PetShopId ? petShop : null;
         }
 
         #endregion

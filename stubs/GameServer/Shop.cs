@@ -222,9 +222,29 @@ namespace GameServer
         /// </summary>
         private readonly Dictionary<string, int> sold = new Dictionary<string, int>();
 
+        // The pet shop, which sends the pets bought: its own pet brings each to the buyer's door.
+        // The buyer's pet can't: the game keys a pet's actions by its owner and id (PetKey), so a
+        // copy of it at the door would share the queues of the pet at home.
+        public const int PetShopId = 10000;
+        private Account petShop;
+
+        private Account PetShop()
+        {
+            if (petShop == null)
+            {
+                petShop = new Account();
+                petShop.userId = PetShopId;
+                petShop.plate = PetShopId;
+                petShop.nickName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Pet Shop"));
+                petShop.gender = 1;
+                petShop.mainPetId = Int(NewPet(petShop, 1, 1, Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Shopkeeper"))), "pets_id");
+            }
+            return petShop;
+        }
+
         /// <summary>
         /// shop cmd 2: a good bought (item_id, count) at its price, with its bag index row
-        /// (bag_idx_data); cmd 3: a pet's item bought, which comes as a gift from the buyer with
+        /// (bag_idx_data); cmd 3: a pet's item bought, which comes as a gift from the pet shop with
         /// the next ping (GoodsItemAttr.BuyPetCallBack) and becomes the pet as it is received.
         /// </summary>
         private void Shop(JsonObject req, string cmd, Account me, JsonObject ret)
@@ -267,7 +287,7 @@ namespace GameServer
             {
                 for (int n = 0; n < count; n++)
                 {
-                    AddGift(me.userId, me.userId, itemId, string.Empty, GiftSent);
+                    AddGift(me.userId, PetShop().userId, itemId, string.Empty, GiftSent);
                 }
                 return;
             }

@@ -483,45 +483,50 @@ public class ShopTests
         }
     }
 
-    // A pet bought in the shop (shop cmd 3), its price taken on the server too: the game buys one
-    // at a time (a second added to the count is not); it comes as the buyer's gift with the next
-    // ping and is named as it is received (ReceivePetFromGiftUI, which the gift's messenger opens
-    // when the gift is tapped at the door).
+    // Two pets bought in the shop (shop cmd 3), one after the other, each price taken on the
+    // server too: the game buys one at a time (a second added to the count is not); each comes as
+    // the pet shop's gift with the next ping and is named as it is received (ReceivePetFromGiftUI,
+    // which the gift's messenger, the shop's pet, opens when the gift is tapped at the door), while
+    // the player's own pet walks.
     [Fact]
     public void PetBoughtInTheShopComesWithThePing()
     {
         GameRun.Player();
-        OpenShop();
-        int gold = Gold;
-        GiftData gift;
         int guide = UserGuideMgr.i.guideRecord.nCurrentGuideID;
-        try
+        foreach (string name in new[] { "Candy", "Toffee" })
         {
-            // The new player's guide, which hides the gifts at the door, set aside meanwhile.
-            UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
-            int from = GameRun.Log.Length;
-            Buy(ShopRows(), "60100120", 2);
-            Assert.True(GameRun.Until(() => Answered("shop", "3", from) == 1));
-            ShopUI.i.OnClickClose();
+            OpenShop();
+            int gold = Gold;
+            GiftData gift;
+            try
+            {
+                // The new player's guide, which hides the gifts at the door, set aside meanwhile.
+                UserGuideMgr.i.guideRecord.nCurrentGuideID = 0;
+                int from = GameRun.Log.Length;
+                Buy(ShopRows(), "60100120", 2);
+                Assert.True(GameRun.Until(() => Answered("shop", "3", from) == 1));
+                ShopUI.i.OnClickClose();
+                GameRun.Frames(2);
+                Assert.True(Home.RunUntil(() => Home.Pet.isMoving, 30 * 90));
+                gift = PetsTests.DoorGift("60100120");
+                Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+            }
+            finally
+            {
+                UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
+            }
+            Assert.Equal(gold - 50, Gold);
+            Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
+            Assert.Equal(GameServer.GameData.PetShopId, gift.userData.userId);
             GameRun.Frames(2);
-            gift = PetsTests.DoorGift("60100120");
-            Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
+            ReceivePetFromGiftUI.i.inputPetsName.value = name;
+            ReceivePetFromGiftUI.i.OnClickOK();
+            PetData pet = null;
+            Assert.True(GameRun.Until(() => (pet = UserMgr.i.MyUserData.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == name)) != null
+                && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
+            Assert.Equal(2, pet.m_PetType);
+            Assert.NotSame(gift, GiftMgr.i.GetFirstData());
+            PetsTests.GiveUp(pet);
         }
-        finally
-        {
-            UserGuideMgr.i.guideRecord.nCurrentGuideID = guide;
-        }
-        Assert.Equal(gold - 50, Gold);
-        Assert.Equal(gold - 50, GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney);
-        Assert.Equal(UserMgr.i.MyUserId, gift.userData.userId);
-        GameRun.Frames(2);
-        ReceivePetFromGiftUI.i.inputPetsName.value = "Candy";
-        ReceivePetFromGiftUI.i.OnClickOK();
-        PetData pet = null;
-        Assert.True(GameRun.Until(() => (pet = UserMgr.i.MyUserData.GetAllVisablePetDatas().FirstOrDefault(p => p.m_NickName == "Candy")) != null
-            && PetAICtrl.i.GetBind(pet.PetKey) != null && ReceivePetFromGiftUI.i == null));
-        Assert.Equal(2, pet.m_PetType);
-        Assert.NotSame(gift, GiftMgr.i.GetFirstData());
-        PetsTests.GiveUp(pet);
     }
 }
