@@ -60,18 +60,21 @@ public class PetCareTests
         Social.CloseNotices();
     }
 
-    // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing is
-    // refused; washing with a shampoo raises the pet's cleanliness, which pets cmd 17 keeps with the
-    // shampoo used; the one-key clean (pets cmd 20) costs three bones and makes it clean at once.
+    // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing and
+    // brushing before rinsing are refused, as the bath's tips say; washing with a shampoo, rinsing
+    // and brushing with a brush, each to its step's end, make the pet clean, which pets cmd 17
+    // keeps with the shampoo and the brush used; the one-key clean (pets cmd 20) costs three bones
+    // and makes it clean at once.
     [Fact]
     public void BathWashesThePetWithShampooAndOneKey()
     {
         Home.AtHome();
-        Home.Care("clean", 80);
+        Home.Care("clean", 160);
         NNPetAI pet = Home.Pet;
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
         BagItem shampoo = BagMgr.i.GetDataByItemId("21400101") ?? Home.Buy("21400101");
-        int clean = pet.mPetData.m_clean.mValue;
+        BagItem brush = BagMgr.i.GetDataByItemId("21500101") ?? Home.Buy("21500101");
+        int brushes = brush.num;
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
         int mark = GameRun.Log.Length;
 
@@ -84,22 +87,39 @@ public class PetCareTests
         Assert.True(GameRun.Until(() => BatheUI.i != null));
         GameRun.Frames(5);
 
-        // Rinsing comes after washing, as the tip says.
+        // Rinsing comes after washing, brushing after rinsing, as the tips say.
         BatheUI.i.Water();
-        Assert.Contains("shampoo", PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.BATH.BATH_TIPS_STEP2, PlayerSteps.ClickTipOK());
         Assert.False(BatheUI.i.isWater);
+        BatheUI.i.Brush();
+        Assert.Equal(LocalLang.BATH.BATH_TIPS_STEP3, PlayerSteps.ClickTipOK());
+        Assert.False(BatheUI.i.isBrush);
 
-        // Washing with the shampoo from the bag, rubbed in for three seconds.
+        // Washed with the shampoo from the bag, rinsed, then brushed with the brush, each rubbed
+        // in until its step ends.
         BatheUI.i.Wash();
         Assert.True(BatheUI.i.isWash);
         BatheUI.i.CallToBathe();
-        GameRun.Frames(30 * 3);
+        Assert.True(Home.RunUntil(() => BatheUI.i.IsWashDone, 30 * 10));
         BatheUI.i.StopBathe();
-        Assert.True(pet.mPetData.m_clean.mValue > clean);
+        Assert.True(pet.mPetData.m_clean.mValue > 160);
+        BatheUI.i.Water();
+        Assert.True(BatheUI.i.isWater);
+        BatheUI.i.CallToBathe();
+        Assert.True(Home.RunUntil(() => BatheUI.i.IsWaterDone, 30 * 10));
+        BatheUI.i.StopBathe();
+        BatheUI.i.Brush();
+        Assert.True(BatheUI.i.isBrush);
+        BatheUI.i.CallToBathe();
+        Assert.True(Home.RunUntil(() => pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax, 30 * 10));
+        BatheUI.i.StopBathe();
+        Assert.True(Contests.Noted(LocalLang.BATH.BATH_STEP3_END));
         BatheUI.i.CloseUI();
-        Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mValue));
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mMax));
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("21500101") < brushes));
 
         // One key: three bones (the test's own grant), clean at once.
+        Home.Care("clean", 80);
         Home.Grant(false, 3);
         BatheUI.OpenUI();
         Assert.True(GameRun.Until(() => BatheUI.i != null));
