@@ -651,7 +651,8 @@ public class PetsTests
     }
 
     // The recycle screen's respite for its bones (pets cmd 22), paid on the server too: a deferred
-    // card, a pet place more for its days. Short of the bones, the game offers the bone shop.
+    // card, a pet place more for its days. Short of the bones, the game offers the bone shop: its
+    // recharge tab opens, and later tips show as before.
     [Fact]
     public void RespiteForItsBonesGivesAPlaceForItsDays()
     {
@@ -663,6 +664,10 @@ public class PetsTests
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Assert.Equal(string.Format(LocalLang.BUY_USE_BONE_LACK, 99, 100), PlayerSteps.Tip().m_lblText.text);
         ShopTests.ClickTip(false);
+        recycle.OnClickRespite();
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 4));
+        ShopUI.i.OnClickClose();
         recycle.OnClose();
         GameRun.Frames(2);
 
