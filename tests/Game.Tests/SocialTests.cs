@@ -235,20 +235,31 @@ public class SocialTests
         Assert.Equal(new[] { Social.B64("my own note") }, board.Select(p => p.Value["content"].GetValue<string>()));
     }
 
+    // Two players add the player as a friend, one of them twice: the news rows show each once,
+    // with the news' text.
     [Fact]
     public void NewsShowsWhoAddedThePlayer()
     {
         GameRun.Player();
         GameRun.Other fay = new GameRun.Other("Fay", 1);
+        GameRun.Other gil = new GameRun.Other("Gil", 1);
+        fay.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
+        gil.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
         fay.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
 
         NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.FreshNews);
         GameRun.Frames(3);
         NewsAndBoradUI ui = NewsAndBoradUI.i;
-        Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Any(d => ((FreshNewsData)d).userData.userId == fay.userId)));
-        FreshNewsData news = (FreshNewsData)ui.uiWrapContentNews.ItemList.First(d => ((FreshNewsData)d).userData.userId == fay.userId);
-        Assert.Equal("10003", news.msgId);
-        Assert.Equal("Fay", news.userData.m_NickName);
+        Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Any(d => ((FreshNewsData)d).userData.userId == gil.userId)));
+        GameRun.Frames(3);
+        foreach (GameRun.Other other in new[] { fay, gil })
+        {
+            FreshNewsData news = (FreshNewsData)ui.uiWrapContentNews.ItemList.Single(d => ((FreshNewsData)d).userData.userId == other.userId);
+            Assert.Equal("10003", news.msgId);
+            FreshNewsItem row = ShopTests.Cells<FreshNewsItem>(ui.uiWrapContentNews).Single(r => r.realIdx == ui.uiWrapContentNews.ItemList.IndexOf(news));
+            Assert.Equal("Added you as a friend.", row.content.text);
+        }
+        Assert.Equal("Fay", ((FreshNewsData)ui.uiWrapContentNews.ItemList.Single(d => ((FreshNewsData)d).userData.userId == fay.userId)).userData.m_NickName);
         ui.OnClickClose();
         GameRun.Frames(2);
     }
