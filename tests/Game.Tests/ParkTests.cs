@@ -115,13 +115,16 @@ public class ParkTests
         peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
         Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
 
-        // Two waterings of the player's pet, each paid, the first seen by the other; the game's
-        // money is read once the socket's answer (which ParkAction logs) has come.
+        // Two waterings of the player's pet, each paid in coins as its prompt says, the first seen
+        // by the other; the game's money is read once the socket's answer (which ParkAction logs)
+        // has come.
         int mark = GameRun.Log.Length;
         for (int n = 1; n <= 2; n++)
         {
             MainUI.i.OnClickWater();
-            Assert.Equal(string.Format(LocalLang.WASH_BOME_STATE_HINT, water.cost), PlayerSteps.ClickTipOK());
+            string prompt = PlayerSteps.ClickTipOK();
+            Assert.Equal(string.Format(LocalLang.WASH_BOME_STATE_HINT, water.cost), prompt);
+            Assert.Contains(water.cost + " coins", prompt);
             Assert.True(GameRun.Until(() => acc.gameMoney == (2 - n) * water.cost + water.cost / 2 && Watered(mark) == n));
             Assert.Equal(acc.gameMoney, UserMgr.i.MyUserData.moneyData.Gold);
         }

@@ -85,6 +85,14 @@ public class PracticeTests
         }
         Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 2));
         Assert.Equal(GameServer.GameData.MaxPower - 1, UserMgr.i.MyUserData.Power);
+        // The notes of a training speak of a gesture as well as of a sound: the step trained, then
+        // another shape drawn, which the pet does not get (no request).
+        Assert.True(Contests.Noted(LocalLang.RECORD_SOUND_SUCC));
+        GameRun.Frames(30 * 3);
+        PracticeUI.i.OnCustomGesture2(Drawn("triangle"));
+        Assert.True(Contests.Noted(LocalLang.RECORD_SOUND_FAIL));
+        Assert.DoesNotContain("sound", LocalLang.RECORD_SOUND_SUCC + LocalLang.RECORD_SOUND_FAIL, StringComparison.OrdinalIgnoreCase);
+        Assert.Equal(1, Home.Sent(mark, "pets", "102"));
 
         // No power left: the treat still trains (its price instead, the test's own grant), the
         // gesture is refused.
