@@ -59,6 +59,8 @@ namespace GameServer
         // as its gift.
         public const int NewGameMoney = 1000;
         public const int NewBindMoney = 10;
+        // A new account's food bowl, which its user guide asks it to feed.
+        public const string FirstFood = "20100101";
         // Pet places and storage places of an account (user_data_json max_adopt_num, max_depot_num).
         public const int MaxAdoptNum = 3;
         public const int MaxDepotNum = 10;

@@ -50,14 +50,15 @@ public class RulesOfTheHomeTests
         // Eat, drink and clean all near nothing for five hours: 3 x 4 x 5 lost.
         Assert.Equal(40, Care(ann, "health"));
 
-        // A bowl: what it lost since it was set down goes to each pet that ate, in the attribute's
-        // bits (1 eat, 2 drink); never more than it held; an item not held is refused.
+        // A bowl (bought onto the account's first food: 60 in it): what it lost since it was set
+        // down goes to each pet that ate, in the attribute's bits (1 eat, 2 drink); never more than
+        // it held; an item not held is refused.
         JsonObject bowl = ann.Send("shop", "2", "\"item_id\":\"20100101\",\"count\":1");
         string[] key = Key(bowl).Split('_');
-        ann.Send("pets", "3", "\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":\"" + pet + "\",\"care_type\":\"3\",\"num\":\"20\"");
+        ann.Send("pets", "3", "\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":\"" + pet + "\",\"care_type\":\"3\",\"num\":\"50\"");
         Assert.Equal(10, Care(ann, "eat"));
         Assert.Equal(10, Care(ann, "drink"));
-        ann.Send("pets", "3", "\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":\"" + pet + "\",\"care_type\":\"1\",\"num\":\"25\"");
+        ann.Send("pets", "3", "\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":\"" + pet + "\",\"care_type\":\"1\",\"num\":\"55\"");
         Assert.Equal(10, Care(ann, "eat"));
         Assert.Equal("1", ann.Send("pets", "3", "\"item_id\":\"20100102\",\"idx\":\"1\",\"pets_id\":\"" + pet + "\",\"care_type\":\"1\",\"num\":\"0\"")["ret_type"].ToString());
 

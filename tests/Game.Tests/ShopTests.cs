@@ -278,7 +278,7 @@ public class ShopTests
         // The whole entry goes for the one price; a key the bag does not hold pays nothing.
         JsonObject sold = seller.Send("bag", "3", "\"item_id\":\"" + key + ",20200040_999999\"");
         Assert.Equal(gold + GameServer.GameData.SalePrice, sold["money_data"]["game_money"].GetValue<int>());
-        Assert.Empty(seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["bag_data_json"].AsObject());
+        Assert.DoesNotContain(key, seller.Send("bag", "1", "\"t_user_id\":" + seller.userId)["bag_data"]["bag_data_json"].AsObject().Select(kv => kv.Key));
         JsonObject again = seller.Send("bag", "3", "\"item_id\":\"" + key + "\"");
         Assert.Equal(gold + GameServer.GameData.SalePrice, again["money_data"]["game_money"].GetValue<int>());
 
