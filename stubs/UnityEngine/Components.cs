@@ -255,6 +255,11 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
+        public Collider()
+        {
+            Simulation.Add(this);
+        }
+
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -269,7 +274,7 @@ namespace UnityEngine
         }
     }
 
-    // Nothing is simulated: a force changes the velocity it keeps, and nothing moves by itself.
+    // A force changes its velocity; the fixed step (Simulation) moves it.
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -278,6 +283,11 @@ namespace UnityEngine
         public bool freezeRotation;
         public float mass = 1f;
         public float drag;
+
+        public Rigidbody()
+        {
+            Simulation.Add(this);
+        }
 
         public void AddForce(Vector3 force)
         {

@@ -39,7 +39,7 @@ namespace UnityEngine
             }
         }
 
-        // One frame: Start, FixedUpdate, Update, coroutines, Invoke timers, LateUpdate, end of frame, destruction.
+        // One frame: Start, FixedUpdate and the physics step, Update, coroutines, Invoke timers, LateUpdate, end of frame, destruction.
         public static void Step(float seconds)
         {
             Time.Advance(seconds);
@@ -69,6 +69,7 @@ namespace UnityEngine
                                 Message(mb, "FixedUpdate", null, false);
                             }
                         }
+                        Simulation.Step(Time.fixedDeltaTime);
                     }
                     finally
                     {

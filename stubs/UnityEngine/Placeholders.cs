@@ -188,8 +188,9 @@ namespace UnityEngine
         }
 
         // A value that the prefab gave the component's field (field=value): for a GameObject, the
-        // object at that path below the prefab's root ("." the root), else the value as read; a
-        // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
+        // object at that path below the prefab's root ("." the root), a vector as x,y,z, else the
+        // value as read; a renderer's materials given as their count (sharedMaterials=2), that many
+        // blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
@@ -206,13 +207,25 @@ namespace UnityEngine
                 ((Renderer)c).sharedMaterials = blank;
                 return;
             }
+            // A property of the component (its object's tag, a transform's localPosition) as a field.
+            PropertyInfo p = (object)f == null ? c.GetType().GetProperty(value.Substring(0, eq)) : null;
+            Type ft = (object)f != null ? f.FieldType : p.PropertyType;
             GameObject go = root;
-            foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
+            foreach (string part in ft == typeof(GameObject) ? v.Split('/') : new string[0])
             {
                 go = part == "." ? go : Under(go, part);
             }
-            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
-                : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            float[] xyz = ft == typeof(Vector3) ? Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)) : null;
+            object given = ft == typeof(GameObject) ? go : ft.IsEnum ? Enum.Parse(ft, v) : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2])
+                : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
+            if ((object)f != null)
+            {
+                f.SetValue(c, given);
+            }
+            else
+            {
+                p.SetValue(c, given);
+            }
         }
 
         // The component of that name (the game's, else the engine's) on go, its fields filled as the

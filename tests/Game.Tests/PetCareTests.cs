@@ -5,22 +5,44 @@ using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
-// Pet care from the menu's feed bag: a bowl set down in the room, which the pet runs to and eats
-// from (pets cmd 3 keeps what it ate, the daily feeding task pays its exp), and a meal used on the
-// pet (bag cmd 5); the treats are refused outside training.
+// Pet care from the menu's feed bag: a food bowl and a water bowl set down in the room fall to
+// the floor, and the pet runs to each and eats or drinks it empty (pets cmd 3 keeps what it took,
+// the daily feeding task pays its exp), and a meal used on the pet (bag cmd 5); the treats are
+// refused outside training.
 public class PetCareTests
 {
+    // A bowl's cell clicked: the bowl, set down above the floor, falls and lands on it (the engine's
+    // physics), and the pet comes to it; what the pet took at the answer.
+    private static void SetDown(BagItem item, string care, int mark, int sent)
+    {
+        NNPetAI pet = Home.Pet;
+        int had = Home.ServerCare(care);
+        int food = item.num;
+        Home.ClickCell(item);
+        GameRun.Frames(2);
+        Transform bowl = ItemManager.GetItemTf(item);
+        Assert.True(bowl.position.y > GlobalParameters.CurFloorPositionY + 40);
+        Assert.True(Home.RunUntil(() => bowl.rigidbody.isKinematic, 30 * 5));
+        Assert.Equal(GlobalParameters.CurFloorPositionY, bowl.position.y);
+        Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
+        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == sent, 30 * 30));
+        // What the bowl lost went into the pet; the answer brings the pet's values to the server's.
+        Assert.True(GameRun.Until(() => Home.ServerCare(care) == had + food));
+        Assert.Equal(0, BagMgr.i.GetItemNumByItemId(item.sId));
+    }
+
     [Fact]
-    public void BowlAndMealFeedThePetAndLeaveTheBag()
+    public void BowlsAndMealFeedThePetAndLeaveTheBag()
     {
         Home.AtHome();
-        Home.Care("eat", 40);
+        Home.Care("eat", 10);
+        Home.Care("drink", 10);
         NNPetAI pet = Home.Pet;
-        BagItem bowl = Home.Buy("20100101");
+        BagItem bowl = BagMgr.i.GetDataByItemId("20100101") ?? Home.Buy("20100101");
+        BagItem water = Home.Buy("20200101");
         BagItem meal = Home.Buy("20400101");
         BagItem treat = BagMgr.i.GetDataByItemId("20301001") ?? Home.Buy("20301001");
         int treats = BagMgr.i.GetItemNumByItemId("20301001");
-        int eat = pet.mPetData.m_eat.mValue;
         int exp = UserMgr.i.MyUserData.UserExp;
         int mark = GameRun.Log.Length;
 
@@ -34,17 +56,10 @@ public class PetCareTests
         Home.CloseTip();
         Assert.Equal(treats, BagMgr.i.GetItemNumByItemId("20301001"));
 
-        // The bowl is set down; once on the floor the pet runs to it and eats it empty.
-        Home.ClickCell(bowl);
-        GameRun.Frames(2);
-        FoodPot pot = ItemManager.GetItemTf(bowl).GetComponent<FoodPot>();
-        pot.SendMessage("OnTriggerEnter", House.i.CurrentTempFloor.GetComponent<Collider>());
-        Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
-        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30));
-        // What the bowl lost went into the pet; the answer brings the pet's values to the server's.
-        Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == eat + 30));
-        Assert.Equal(eat + 30, Home.ServerCare("eat"));
-        Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20100101"));
+        SetDown(bowl, "eat", mark, 1);
+        Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == Home.ServerCare("eat")));
+        SetDown(water, "drink", mark, 2);
+        Assert.True(GameRun.Until(() => pet.mPetData.m_drink.mValue == Home.ServerCare("drink")));
 
         // The meal, used on the pet, fills it up to the maxima of its states.
         Home.ClickCell(meal);
