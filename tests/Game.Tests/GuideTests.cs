@@ -5,7 +5,9 @@ using Xunit;
 
 // The user guide job: a player who has not done or skipped it gets the welcome notice at the
 // entry; the first main task's guide (cfg_task guide_step 5, cfg_userGuide) leads through the menu
-// into the food bag and its food tab; a skip is kept by the server (the task record's skip_guide).
+// into the food bag and its food tab to the food that a new account starts with, which, set down,
+// ends the guide and, eaten, the task with its award; a skip is kept by the server (the task
+// record's skip_guide).
 public class GuideTests
 {
     private static UserGuideUI Guide()
@@ -34,20 +36,9 @@ public class GuideTests
         GameRun.Frames(2);
     }
 
-    [Fact]
-    public void GuideLeadsIntoTheFoodBagAndStaysSkipped()
+    // The guide's steps from the entry's welcome notice into the food bag, at the tab of the sub.
+    private static BagUI ToTheFoodTab(int sub)
     {
-        GameRun.Player();
-        // A meal and a treat, for the food bag's tabs.
-        PlayerSteps.Buy("20400040");
-        PlayerSteps.Buy("20301001");
-        string name;
-        string pwd;
-        bool guest = AccountTests.BindIfGuest(out name, out pwd);
-        AccountTests.SignInToMainUI(AccountTests.SwitchAccount(), name, pwd);
-
-        // The entry: a player who finished no task yet gets the welcome notice first; then the
-        // steps.
         Assert.NotNull(Guide());
         if (UserGuideMgr.i.bIsFirstEnter)
         {
@@ -63,12 +54,42 @@ public class GuideTests
         BagUI bag = UIParent.GetUI<BagUI>();
         Assert.NotNull(bag);
         AtStep(3, "Pick the food tab.");
+        ClickTab(bag, sub);
+        AtStep(4, "Tap a food to feed your pet.");
+        return bag;
+    }
 
-        // The treats' tab lists the treat alone and moves the guide on.
-        ClickTab(bag, 1);
+    [Fact]
+    public void GuideLeadsToFeedingTheFirstFoodAndStaysSkipped()
+    {
+        GameRun.Player();
+        // A meal and a treat of the shared player, for the food bag's tabs.
+        PlayerSteps.Buy("20400040");
+        PlayerSteps.Buy("20301001");
+        string name;
+        string pwd;
+        bool guest = PlayerSteps.NewGuest("Newbie", out name, out pwd);
+
+        // A new player: the food tab lists the bowl that the account starts with; tapped, it ends
+        // the guide, falls to the floor, and the pet eats from it: the feed task (100030) is done
+        // and its award (100 gold) taken.
+        BagUI bag = ToTheFoodTab(0);
+        BagItem food = BagMgr.i.GetDataByItemId(GameServer.GameData.FirstFood);
+        Assert.Equal(new[] { food.sId }, Listed(bag));
+        int gold = UserMgr.i.MyUserData.moneyData.Gold;
+        int mark = GameRun.Log.Length;
+        Home.ClickCell(food);
+        Assert.True(GameRun.Until(() => Guide() == null && !UserGuideMgr.i.IsGuideGoing));
+        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30));
+        Assert.True(GameRun.Until(() => TaskMgr.i.IsComplete(100030) && UserMgr.i.MyUserData.moneyData.Gold == gold + 100));
+        Home.CloseBag();
+        Social.CloseNotices();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+
+        // The shared player: the treats' tab lists the treat alone and moves the guide on.
+        bag = ToTheFoodTab(1);
         Assert.Contains("20301001", Listed(bag));
         Assert.DoesNotContain("20400040", Listed(bag));
-        AtStep(4, "Tap a food to feed your pet.");
 
         // Closing the menu is no step of the guide.
         MenuUI.i.OnClickMainButton();

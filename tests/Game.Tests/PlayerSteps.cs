@@ -63,11 +63,11 @@ public static class PlayerSteps
     }
 
     // A player of the test's own, so that what it does stays off the shared player (bound first,
-    // so that it can sign in again): a new guest from LoginUI ("New account") with the first pet,
-    // past the guide (skipped), which holds the level-up popup back.
-    public static void NewGuestPastTheGuide(string nick, out string name, out string pwd)
+    // so that it can sign in again; true when it was a guest): a new guest from LoginUI ("New
+    // account") with the first pet, at the start of its guide.
+    public static bool NewGuest(string nick, out string name, out string pwd)
     {
-        AccountTests.BindIfGuest(out name, out pwd);
+        bool guest = AccountTests.BindIfGuest(out name, out pwd);
         LoginUI login = AccountTests.SwitchAccount();
         login.OnClickBtnNew();
         login.inputNewNickName.value = nick;
@@ -86,6 +86,13 @@ public static class PlayerSteps
         choose.OnClickPetsBtnOK();
         Assert.True(GameRun.Until(() => UIParent.GetUI<PetChooseUI>() == null && GameBridge.yxClient.IsEnterGame && PetAICtrl.i.CurrPetAI != null));
         GameRun.Frames(30);
+        return guest;
+    }
+
+    // Such a player past the guide (skipped), which holds the level-up popup back.
+    public static void NewGuestPastTheGuide(string nick, out string name, out string pwd)
+    {
+        NewGuest(nick, out name, out pwd);
         UIParent.GetUI<UserGuideUI>().SkipGuide();
         Assert.True(GameRun.Until(() => UIParent.GetUI<UserGuideUI>() == null && !UserGuideMgr.i.IsGuideGoing));
     }
