@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // Exp, coins and the level-up from the house: the pet's care drops exp balls for the pet and the
-// user from the day's pools and coins from the touch pool (PropManager, as the care calls it); a
-// finger down picks each (RoomFG), it flies to the user panel, and the server settles the picked
+// user from the day's pools and coins from the touch pool (PropManager, as the care calls it), which
+// hop once on the floor and rest there; a finger down picks each (RoomFG), it flies to the user
+// panel, and the server settles the picked
 // exp (user cmd 10) and coins (cmd 11); a new level opens the level-up popup. The street's
 // treasure cases give their prizes (cmd 16). A double-exp card used from the bag shows MainUI's
 // badge until its end and doubles the picked exp. Care hearts, picked, raise the player's care (cmd 17).
@@ -15,6 +16,13 @@ public class ExpTests
     private static void FingerDown(Component pickup)
     {
         House.i.roomFg.OnFingerDownImpl(new FingerDownEvent { Selection = pickup.gameObject });
+    }
+
+    // Each of the pickups fell, hopped once on the floor and rests there (still, a trigger).
+    private static void Rest(Component[] pickups)
+    {
+        Assert.True(Home.RunUntil(() => pickups.All(p => p.rigidbody.isKinematic && p.collider.isTrigger), 30 * 8));
+        Assert.All(pickups, p => Assert.InRange(p.collider.bounds.min.y, GlobalParameters.CurFloorPositionY - 10, GlobalParameters.CurFloorPositionY));
     }
 
     [Fact]
@@ -43,6 +51,7 @@ public class ExpTests
         Assert.Equal(120, balls.Where(b => b.IsPetExp).Sum(b => b.ExpValue));
         Assert.Equal(120, balls.Where(b => !b.IsPetExp).Sum(b => b.ExpValue));
         Assert.Equal(GameServer.GameData.DayExpPool - 120, me.UserExpPool);
+        Rest(balls);
 
         // Each picked once, a second finger on a flying ball counts nothing more: the user reaches
         // level 2 (100 exp) and the popup shows, the pet's exp counts within its new level.
@@ -69,7 +78,9 @@ public class ExpTests
         GameHelper.GetPropManager().CreatPickedCoin(14, petTf, CoinSource.TouchPet);
         GameRun.Frames(2);
         Assert.Equal(GameServer.GameData.DayStrokeCoins - 14, me.StrokeCoins);
-        foreach (PickedCoin coin in PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>())
+        PickedCoin[] coins = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCoin>();
+        Rest(coins);
+        foreach (PickedCoin coin in coins)
         {
             FingerDown(coin);
         }
@@ -125,6 +136,7 @@ public class ExpTests
         PickedCare[] hearts = PetAICtrl.i.ItemTier.GetComponentsInChildren<PickedCare>();
         Assert.Equal(2, hearts.Length);
         Assert.Equal(pool - 2, me.UserCarePool);
+        Rest(hearts);
         foreach (PickedCare heart in hearts)
         {
             FingerDown(heart);

@@ -129,8 +129,9 @@ public class PetCareTests
         GameRun.Frames(10);
     }
 
-    // Droppings: the pet relieves itself (shit cmd 3 keeps it in the house, and the pet's day);
-    // dragged onto the menu it is cleaned away (shit cmd 2); cleaning it twice is refused.
+    // Droppings: the pet relieves itself (shit cmd 3 keeps it in the house, and the pet's day), and
+    // the dropping falls to rest on the floor; dragged onto the menu it is cleaned away (shit cmd
+    // 2); cleaning it twice is refused.
     [Fact]
     public void DroppingMadeAndCleanedOnce()
     {
@@ -141,6 +142,7 @@ public class PetCareTests
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
         Assert.True(pet.mPetData.IsShitToday);
         ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
+        Assert.True(Home.RunUntil(() => shit.collider.bounds.min.y == GlobalParameters.CurFloorPositionY && shit.rigidbody.velocity == Vector3.zero, 30));
         JsonObject house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
         Assert.Single(house["shit_data"]["shit_data_json"].AsObject());
 
