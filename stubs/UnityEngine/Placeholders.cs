@@ -388,6 +388,12 @@ namespace UnityEngine
             {
                 return typeof(BoxCollider);
             }
+            // A character controller moves its object by itself: one is there only where the engine
+            // data gives it, never for a probe (the race's items probe a racer's part for one).
+            if (type == typeof(CharacterController))
+            {
+                return null;
+            }
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
                 || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
             {

@@ -7,7 +7,8 @@ using Xunit;
 
 // The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
 // RaceUI, RaceMgr): a primary promotion race against two players of the street run over frames
-// to its place and award, and a bet on one of three racers settled by the place it comes.
+// to its place and award, its items met by the racers, a bet on one of three racers settled by
+// the place it comes, and a hurdle race whose coins count.
 public class RaceTests
 {
     private static GameServer.GameData Server
@@ -131,10 +132,19 @@ public class RaceTests
             ui.OnBtnClick(ui.btnRacersOK);
             ui.OnBtnClick(ui.btnReady);
             // The player clicks once the GO shows (the stand-in has no mouse: the race starts as
-            // RaceUI.Update starts it on that click).
+            // RaceUI.Update starts it on that click). Each row of items lies across all the lanes;
+            // the bananas and hurdles that the pet runs into slow it.
             Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
             GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
-            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            float speed = 0f;
+            bool slowed = false;
+            Assert.True(GameRun.Until(() =>
+            {
+                slowed |= RaceScene.i.PetRunSpeed < speed;
+                speed = RaceScene.i.PetRunSpeed;
+                return ui.resultPanel.activeSelf;
+            }));
+            Assert.True(slowed);
             int place = (int)Contests.Sent(mark, "race", "2").Single()["race_place"];
             Assert.Equal("NO." + place, ui.lblRank.text);
             RaceAwardItem award = RaceMgr.i.GetRaceAward((int)RaceType.PROMOTIONPRIMARYRACE, place);
@@ -163,6 +173,24 @@ public class RaceTests
             string name = ui.racers[0].mPetData.m_NickName;
             Assert.Equal(betPlace == 1 ? gold + 10 : gold - 10, Gold());
             Assert.Equal(betPlace == 1 ? string.Format(LocalLang.RACE.RACE_RESULT_TIPS_9, name, LocalLang.RACE.RACE_GOLD, 10) : string.Format(LocalLang.RACE.RACE_RESULT_TIPS_10, name), ui.lblReusltDes.text);
+
+            // A hurdle race, its items drawn from the Random seeded here (the test's own call): the
+            // pet runs its lane until a hurdle stops it, and the gold coin that it meets on the way
+            // counts, paid at the end (race cmd 5).
+            mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnResultOK);
+            ui = WaitForOptions(mark);
+            ui.OnBtnClick(ui.opt3);
+            UnityEngine.Random.seed = 4;
+            ui.OnBtnClick(ui.btnLeft);
+            ui.OnBtnClick(ui.btnReady);
+            Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
+            gold = Gold();
+            mark = GameRun.Log.Length;
+            GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
+            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            Assert.Equal(10, (int)Contests.Sent(mark, "race", "5").Single()["collected_coin_num"]);
+            Assert.Equal(gold + 10, Gold());
 
             AccountTests.InFrame(() => ui.OnBtnClick(ui.btnBack));
             Assert.True(GameRun.Until(() => RaceScene.i == null && StreetScene.i != null));
