@@ -68,7 +68,7 @@ namespace UnityEngine
                 {
                     Rigidbody rb = Body(b);
                     long key = Key(a, b);
-                    if (a == b || now.ContainsKey(key) || ((object)ra != null && ra == rb) || a.destroyed || b.destroyed)
+                    if (a == b || now.ContainsKey(key) || ((object)ra != null && ra == rb) || !Live(a) || !Live(b))
                     {
                         continue;
                     }
