@@ -1,5 +1,6 @@
 // Stand-in for the FingerGestures touch library: the gesture recognizers, the finger event detectors and the screen raycaster.
-// Nothing reads touches here: a recognizer or detector fires when Raise is called with the gesture or event.
+// Nothing reads touches here: a recognizer or detector fires when Raise is called with the gesture or event,
+// whose finger is the engine's pointer (Input).
 using System;
 using UnityEngine;
 
@@ -17,23 +18,30 @@ public abstract class GestureRecognizer<T> : MonoBehaviour where T : Gesture
 
     /// <summary>
     /// Fires OnGesture, then sends the message with the gesture to this object and to the
-    /// gesture's selection. A disabled recognizer recognizes nothing.
+    /// gesture's selection. A disabled recognizer recognizes nothing. The finger is down at the
+    /// gesture's position meanwhile, and lifts after a tap, a swipe or a drag's end.
     /// </summary>
     public void Raise(T gesture)
     {
-        if (!isActiveAndEnabled)
+        Input.Point(gesture.Position);
+        Input.Press(true);
+        if (isActiveAndEnabled)
         {
-            return;
+            if (OnGesture != null)
+            {
+                OnGesture(gesture);
+            }
+            string msg = string.IsNullOrEmpty(EventMessageName) ? DefaultEventMessageName : EventMessageName;
+            gameObject.SendMessage(msg, gesture, SendMessageOptions.DontRequireReceiver);
+            if (gesture.Selection != null && gesture.Selection != gameObject)
+            {
+                gesture.Selection.SendMessage(msg, gesture, SendMessageOptions.DontRequireReceiver);
+            }
         }
-        if (OnGesture != null)
+        ContinuousGesture continuous = gesture as ContinuousGesture;
+        if (continuous == null || continuous.Phase == ContinuousGesturePhase.Ended)
         {
-            OnGesture(gesture);
-        }
-        string msg = string.IsNullOrEmpty(EventMessageName) ? DefaultEventMessageName : EventMessageName;
-        gameObject.SendMessage(msg, gesture, SendMessageOptions.DontRequireReceiver);
-        if (gesture.Selection != null && gesture.Selection != gameObject)
-        {
-            gesture.Selection.SendMessage(msg, gesture, SendMessageOptions.DontRequireReceiver);
+            Input.Press(false);
         }
     }
 }
@@ -61,22 +69,31 @@ public abstract class FingerEventDetector<T> : MonoBehaviour where T : FingerEve
 
     /// <summary>
     /// Fires OnFingerEvent, then sends the message with the event to this object and to the
-    /// event's selection.
+    /// event's selection. The finger is at the event's position: down from a finger-down or a
+    /// move, up after a finger-up.
     /// </summary>
     public void Raise(T e)
     {
-        if (!isActiveAndEnabled)
+        Input.Point(e.Position);
+        if (e is FingerDownEvent || e is FingerMotionEvent)
         {
-            return;
+            Input.Press(true);
         }
-        if (OnFingerEvent != null)
+        if (isActiveAndEnabled)
         {
-            OnFingerEvent(e);
+            if (OnFingerEvent != null)
+            {
+                OnFingerEvent(e);
+            }
+            gameObject.SendMessage(MessageName, e, SendMessageOptions.DontRequireReceiver);
+            if (e.Selection != null && e.Selection != gameObject)
+            {
+                e.Selection.SendMessage(MessageName, e, SendMessageOptions.DontRequireReceiver);
+            }
         }
-        gameObject.SendMessage(MessageName, e, SendMessageOptions.DontRequireReceiver);
-        if (e.Selection != null && e.Selection != gameObject)
+        if (e is FingerUpEvent)
         {
-            e.Selection.SendMessage(MessageName, e, SendMessageOptions.DontRequireReceiver);
+            Input.Press(false);
         }
     }
 }

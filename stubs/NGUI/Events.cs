@@ -131,7 +131,7 @@ public class EventDelegate
 
 /// <summary>
 /// Sends the interface events. Nothing touches the screen here: events are sent with Notify, and
-/// Raycast reports what the physics stand-in hits.
+/// Raycast reports the interface's colliders (those below an event camera) under a screen point.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -187,8 +187,8 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Casts a ray from the screen position through each event camera; the first hit is kept in
-    /// lastHit.
+    /// Casts a ray from the screen position through each event camera; the nearest of the
+    /// colliders below that camera is kept in lastHit, and the camera in currentCamera.
     /// </summary>
     public static bool Raycast(Vector3 inPos)
     {
@@ -204,13 +204,19 @@ public class UICamera : MonoBehaviour
             {
                 continue;
             }
-            Ray ray = cam.ScreenPointToRay(inPos);
-            RaycastHit hit;
-            if (Physics.Raycast(ray, out hit))
+            foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(inPos), float.PositiveInfinity, cam.cullingMask))
             {
-                lastHit = hit;
-                currentCamera = cam;
-                return true;
+                Transform t = hit.transform;
+                while (t != null && t != uc.transform)
+                {
+                    t = t.parent;
+                }
+                if (t != null)
+                {
+                    lastHit = hit;
+                    currentCamera = cam;
+                    return true;
+                }
             }
         }
         return false;

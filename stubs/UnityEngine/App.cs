@@ -493,18 +493,43 @@ namespace UnityEngine
         }
     }
 
-    // No keyboard, mouse or touch screen here: nothing is ever pressed.
+    // No keyboard or mouse here: the pointer is the finger of the gestures that the FingerGestures
+    // stand-in raises, its position and whether it is down; a press is seen as down in the frame
+    // that it falls in (the next one when raised between frames).
     public static class Input
     {
         private static readonly LocationService mLocation = new LocationService();
+        private static Vector3 mPosition;
+        private static bool mPressed;
+        private static int mPressFrame = -1;
 
         public static LocationService location { get { return mLocation; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
+        public static Vector3 mousePosition { get { return mPosition; } }
+        public static Touch[] touches { get { return mPressed ? new Touch[] { GetTouch(0) } : new Touch[0]; } }
+
+        // The finger moved to the position (a screen point in pixels).
+        internal static void Point(Vector2 position)
+        {
+            mPosition = new Vector3(position.x, position.y, 0f);
+        }
+
+        // The finger went down or up where it is.
+        internal static void Press(bool down)
+        {
+            if (down && !mPressed)
+            {
+                mPressFrame = Time.frameCount + (EngineLoop.inStep ? 0 : 1);
+            }
+            mPressed = down;
+        }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (!mPressed || index != 0)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return new Touch { position = new Vector2(mPosition.x, mPosition.y) };
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -519,7 +544,7 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && mPressFrame == Time.frameCount;
         }
     }
 }

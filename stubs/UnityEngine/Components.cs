@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras, renderers, colliders, rigid bodies, rays and physics queries (nothing is hit).
+// Stand-in for the Unity engine: cameras, renderers, colliders, rigid bodies, rays and physics queries (rays hit colliders' bounds).
 using System;
 using System.Collections.Generic;
 
@@ -34,42 +34,114 @@ namespace UnityEngine
         public Transform transform { get { return (object)collider == null ? null : collider.transform; } }
     }
 
-    // Nothing is simulated here, so a ray never hits anything.
+    // A ray hits the enabled colliders of active objects by their bounds (a box along the axes),
+    // nearest first, within the distance and the layer mask; one that starts inside a collider
+    // does not hit it. The overloads without a mask leave out the layer "Ignore Raycast" (2).
     public static class Physics
     {
+        private const int DefaultLayers = ~(1 << 2);
+
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(ray, out hitInfo, distance, DefaultLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
+            hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+            return hits.Length > 0;
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity, DefaultLayers);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultLayers);
         }
 
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (GameObject go in EngineLoop.objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+                {
+                    continue;
+                }
+                foreach (Component c in go.components.ToArray())
+                {
+                    Collider col = c as Collider;
+                    RaycastHit hit;
+                    if ((object)col != null && col.enabled && Hit(col, ray, out hit) && hit.distance <= distance)
+                    {
+                        hits.Add(hit);
+                    }
+                }
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+
+        // Where the ray enters the collider's bounds: the entry face's normal, the distance to it.
+        private static bool Hit(Collider col, Ray ray, out RaycastHit hit)
+        {
+            hit = new RaycastHit();
+            Bounds b = col.bounds;
+            float near = 0f;
+            float far = float.PositiveInfinity;
+            Vector3 normal = Vector3.zero;
+            bool enters = false;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float o = ray.origin[axis];
+                float d = ray.direction[axis];
+                if (Math.Abs(d) < 1e-9f)
+                {
+                    if (o < b.min[axis] || o > b.max[axis])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (b.min[axis] - o) / d;
+                float t2 = (b.max[axis] - o) / d;
+                if (t1 > t2)
+                {
+                    float swap = t1;
+                    t1 = t2;
+                    t2 = swap;
+                }
+                if (t1 > near)
+                {
+                    near = t1;
+                    enters = true;
+                    normal = Vector3.zero;
+                    normal[axis] = d > 0 ? -1f : 1f;
+                }
+                far = Math.Min(far, t2);
+                if (near > far)
+                {
+                    return false;
+                }
+            }
+            if (!enters)
+            {
+                return false;
+            }
+            hit.point = ray.GetPoint(near);
+            hit.normal = normal;
+            hit.distance = near;
+            hit.collider = col;
+            return true;
         }
     }
 

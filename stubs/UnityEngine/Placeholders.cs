@@ -187,8 +187,8 @@ namespace UnityEngine
             return root;
         }
 
-        // A value that the prefab gave the component's field (field=value): for a GameObject, the
-        // object at that path below the prefab's root ("." the root), else the value as read; a
+        // A value that the prefab gave the component's field (field=value): for a GameObject or a
+        // Transform, the object at that path below the prefab's root ("." the root), else the value; a
         // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
@@ -207,12 +207,24 @@ namespace UnityEngine
                 return;
             }
             GameObject go = root;
-            foreach (string part in f.FieldType == typeof(GameObject) ? v.Split('/') : new string[0])
+            bool part = f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform);
+            foreach (string name in part ? v.Split('/') : new string[0])
             {
-                go = part == "." ? go : Under(go, part);
+                go = name == "." ? go : Under(go, name);
             }
-            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
-                : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : Value(v, f.FieldType));
+        }
+
+        // A value as the engine's data writes it: an enum's name, a vector's "x,y,z", else as read.
+        private static object Value(string v, Type type)
+        {
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (type == typeof(Vector3))
+            {
+                string[] xyz = v.Split(',');
+                return new Vector3(float.Parse(xyz[0], inv), float.Parse(xyz[1], inv), float.Parse(xyz[2], inv));
+            }
+            return type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, inv);
         }
 
         // The component of that name (the game's, else the engine's) on go, its fields filled as the
