@@ -121,11 +121,39 @@ internal static class Home
     }
 
     // One finger's drag on the object, as FingerGestures reports it.
-    public static DragGesture Drag(GameObject on, ContinuousGesturePhase phase, Vector2 total)
+    public static DragGesture Drag(GameObject on, ContinuousGesturePhase phase, Vector2 total, Vector2 from = default(Vector2))
     {
-        DragGesture g = new DragGesture { Selection = on, Phase = phase, TotalMove = total };
+        DragGesture g = new DragGesture { Selection = on, Phase = phase, TotalMove = total, Position = from + total };
         g.Fingers.Add(new FingerGestures.Finger(0));
         return g;
+    }
+
+    // Where the room's camera shows the point, in screen pixels.
+    public static Vector2 OnScreen(Vector3 world)
+    {
+        Vector3 p = House.i.ActCamera.GetComponent<Camera>().WorldToScreenPoint(world);
+        return new Vector2(p.x, p.y);
+    }
+
+    // A finger put down on the object at a screen point, dragged to another over a few frames and
+    // lifted there (after what there checks), as the room's detectors and drag recognizer report it.
+    public static void DragTo(GameObject on, Vector2 from, Vector2 to, System.Action there = null)
+    {
+        GameObject room = House.i.roomFg.gameObject;
+        DragRecognizer drag = room.GetComponent<DragRecognizer>();
+        room.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = from, Selection = on });
+        drag.Raise(Drag(on, ContinuousGesturePhase.Started, Vector2.zero, from));
+        for (int n = 1; n <= 3; n++)
+        {
+            GameRun.Frames(1);
+            drag.Raise(Drag(on, ContinuousGesturePhase.Updated, (to - from) * (n / 3f), from));
+        }
+        if (there != null)
+        {
+            there();
+        }
+        drag.Raise(Drag(on, ContinuousGesturePhase.Ended, to - from, from));
+        room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = to, Selection = on });
     }
 
     public static bool RunUntil(System.Func<bool> done, int frames)

@@ -1,5 +1,5 @@
+using System.Linq;
 using System.Text.Json.Nodes;
-using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
@@ -89,13 +89,25 @@ public class PetCareTests
         Assert.Contains("shampoo", PlayerSteps.ClickTipOK());
         Assert.False(BatheUI.i.isWater);
 
-        // Washing with the shampoo from the bag, rubbed in for three seconds.
+        // Washing with the shampoo from the bag, rubbed in on the pet's body by the finger for three
+        // seconds; lifted, the washing stops.
         BatheUI.i.Wash();
         Assert.True(BatheUI.i.isWash);
-        BatheUI.i.CallToBathe();
-        GameRun.Frames(30 * 3);
-        BatheUI.i.StopBathe();
+        GameObject body = Home.Part(pet, PetLocEnum.Body);
+        Vector2 at = Home.OnScreen(body.GetComponents<Collider>().Single().bounds.center);
+        GameObject room = House.i.roomFg.gameObject;
+        room.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at, Selection = body });
+        for (int n = 0; n < 30 * 3; n++)
+        {
+            FingerMotionPhase phase = n == 0 ? FingerMotionPhase.Started : FingerMotionPhase.Updated;
+            room.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = at + new Vector2(n % 10, 0), Selection = body, Phase = phase });
+            GameRun.Frames(1);
+        }
         Assert.True(pet.mPetData.m_clean.mValue > clean);
+        room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at, Selection = body });
+        clean = pet.mPetData.m_clean.mValue;
+        GameRun.Frames(30);
+        Assert.Equal(clean, pet.mPetData.m_clean.mValue);
         BatheUI.i.CloseUI();
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mValue));
 
@@ -115,31 +127,55 @@ public class PetCareTests
     }
 
     // Droppings: the pet relieves itself (shit cmd 3 keeps it in the house, and the pet's day);
-    // dragged onto the menu it is cleaned away (shit cmd 2); cleaning it twice is refused.
+    // dragged by the finger and let go on the floor it stays, let go on the menu's main button it
+    // is cleaned away (shit cmd 2); one that another player cleaned first is refused.
     [Fact]
     public void DroppingMadeAndCleanedOnce()
     {
         Home.AtHome();
         NNPetAI pet = Home.Pet;
+        Vector2 button = UICamera.currentCamera.WorldToScreenPoint(MenuUI.i.mainBtnTf.GetComponents<Collider>().Single().bounds.center);
+        ShitController shit = Dropping(pet);
         int mark = GameRun.Log.Length;
+        Assert.True(pet.mPetData.IsShitToday);
+        Assert.Single(ServerDroppings());
+
+        // Let go on the floor beside it: it stays, here and on the server.
+        Vector2 at = Home.OnScreen(shit.transform.position);
+        Home.DragTo(shit.gameObject, at, at + new Vector2(-80, 0));
+        GameRun.Frames(5);
+        Assert.Equal(1, House.i.shitTier.childCount);
+        Assert.True(Home.OnScreen(shit.transform.position).x < at.x - 40);
+        Assert.Equal(0, Home.Sent(mark, "shit", "2"));
+
+        // Let go on the menu's main button, which shows the broom while it is over it: cleaned away.
+        Home.DragTo(shit.gameObject, Home.OnScreen(shit.transform.position), button, () => Assert.Equal("dustOn", MenuUI.i.mainBtnTf.GetComponent<UISprite>().spriteName));
+        Assert.True(GameRun.Until(() => ShopTests.Answered("shit", "2", mark) == 1 && House.i.shitTier.childCount == 0));
+        Assert.Empty(ServerDroppings());
+        Assert.Equal("bag", MenuUI.i.mainBtnTf.GetComponent<UISprite>().spriteName);
+
+        // Another player cleaned the next one first: the server says it is gone already.
+        Home.AtHome();
+        shit = Dropping(pet);
+        GameRun.Other other = new GameRun.Other("Sweeper", 3);
+        Assert.Equal("0", other.Send("shit", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"id\":" + shit.name)["ret_val"].ToString());
+        Home.DragTo(shit.gameObject, Home.OnScreen(shit.transform.position), button);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(0, House.i.shitTier.childCount);
+        Home.CloseTip();
+    }
+
+    // The pet relieves itself; the dropping, once the server keeps it, on the floor.
+    private static ShitController Dropping(NNPetAI pet)
+    {
         NAIUtils.SetState(pet, "humer", "zl_ladabian");
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
-        Assert.True(pet.mPetData.IsShitToday);
-        ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
-        JsonObject house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
-        Assert.Single(house["shit_data"]["shit_data_json"].AsObject());
+        return House.i.shitTier.GetChild(0).GetComponent<ShitController>();
+    }
 
-        // Dropped on the menu button: cleaned away.
-        ShitMgr.i.RemoveShit(UserMgr.i.curVisitUserId, int.Parse(shit.name));
-        shit.CallGC();
-        Assert.True(GameRun.Until(() => ShopTests.Answered("shit", "2", mark) == 1 && House.i.shitTier.childCount == 0));
-        house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
-        Assert.Empty(house["shit_data"]["shit_data_json"].AsObject());
-
-        // Cleaned again (a second client still showing it): the server says it is gone already.
-        GameBridge.logicMgr.GetLogic<ShitLogic>().BackShit(UserMgr.i.MyUserId, int.Parse(shit.name), null);
-        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
-        Home.CloseTip();
+    private static JsonObject ServerDroppings()
+    {
+        return (JsonObject)GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}")["shit_data"]["shit_data_json"];
     }
 
     // Sickness: a pet whose health fell under 30 is sick and lies down sick; a meal cures it, on the
