@@ -1,13 +1,13 @@
 using System.Linq;
 using System.Text.Json.Nodes;
-using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Xunit;
 
 // The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
-// RaceUI, RaceMgr): a primary promotion race against two players of the street run over frames
-// to its place and award, and a bet on one of three racers settled by the place it comes.
+// RaceUI, RaceMgr): a primary promotion race against two players of the street, started by a click
+// after the GO (at the boost's speed only inside its window), run over frames to its place and
+// award, and a bet on one of three racers settled by the place it comes.
 public class RaceTests
 {
     private static GameServer.GameData Server
@@ -99,6 +99,18 @@ public class RaceTests
         }
     }
 
+    // The start's boost: the racer's speed at a click inside the window after the GO.
+    private static float Boost
+    {
+        get { return RaceMgr.i.SpecialStartSpeed * RaceMgr.i.SpeedFactor; }
+    }
+
+    // A click on the race's screen, as its gestures report a tap.
+    private static void Click()
+    {
+        RaceScene.i.transform.FindChild("_RaceFG").GetComponent<TapRecognizer>().Raise(new TapGesture { Position = new UnityEngine.Vector2(640, 360) });
+    }
+
     private static RaceUI Open()
     {
         Chooser();
@@ -130,10 +142,13 @@ public class RaceTests
             int mark = GameRun.Log.Length;
             ui.OnBtnClick(ui.btnRacersOK);
             ui.OnBtnClick(ui.btnReady);
-            // The player clicks once the GO shows (the stand-in has no mouse: the race starts as
-            // RaceUI.Update starts it on that click).
+            // Clicked as soon as the GO shows, before the boost window: the racer starts from a
+            // stand.
             Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
-            GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
+            Click();
+            GameRun.Frames(1);
+            Assert.True(RaceScene.i.IsStartRace);
+            Assert.True(RaceScene.i.PetRunSpeed < Boost);
             Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
             int place = (int)Contests.Sent(mark, "race", "2").Single()["race_place"];
             Assert.Equal("NO." + place, ui.lblRank.text);
@@ -148,6 +163,22 @@ public class RaceTests
             ui.OnBtnClick(ui.btnResultOK);
             ui = WaitForOptions(mark);
             Assert.Equal(1, RaceMgr.i.racePromotionNum);
+
+            // Again, clicked a few frames after the GO, inside the boost window: the racer starts
+            // at the boost's speed.
+            ui.OnBtnClick(ui.opt2);
+            ui.OnBtnClick(ui.btnStage1);
+            ui.OnBtnClick(ui.btnRacersOK);
+            ui.OnBtnClick(ui.btnReady);
+            Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
+            GameRun.Frames(4);
+            Click();
+            GameRun.Frames(1);
+            Assert.True(RaceScene.i.PetRunSpeed >= Boost);
+            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnResultOK);
+            ui = WaitForOptions(mark);
 
             // A bet of 10 gold on the first of three racers: won at first place, lost at any other.
             ui.OnBtnClick(ui.opt4);
