@@ -188,8 +188,9 @@ namespace UnityEngine
         }
 
         // A value that the prefab gave the component's field (field=value): for a GameObject or a
-        // Transform, the object at that path below the prefab's root ("." the root), else the value; a
-        // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
+        // Transform, the object at that path below the prefab's root ("." the root), a vector as
+        // x,y,z, else the value as read; a renderer's materials given as their count
+        // (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
@@ -206,25 +207,26 @@ namespace UnityEngine
                 ((Renderer)c).sharedMaterials = blank;
                 return;
             }
+            // A property of the component (its object's tag, a transform's localPosition) as a field.
+            PropertyInfo p = (object)f == null ? c.GetType().GetProperty(value.Substring(0, eq)) : null;
+            Type ft = (object)f != null ? f.FieldType : p.PropertyType;
             GameObject go = root;
-            bool part = f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform);
+            bool part = ft == typeof(GameObject) || ft == typeof(Transform);
             foreach (string name in part ? v.Split('/') : new string[0])
             {
                 go = name == "." ? go : Under(go, name);
             }
-            f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : Value(v, f.FieldType));
-        }
-
-        // A value as the engine's data writes it: an enum's name, a vector's "x,y,z", else as read.
-        private static object Value(string v, Type type)
-        {
-            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
-            if (type == typeof(Vector3))
+            float[] xyz = ft == typeof(Vector3) ? Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)) : null;
+            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : ft.IsEnum ? Enum.Parse(ft, v)
+                : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2]) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
+            if ((object)f != null)
             {
-                string[] xyz = v.Split(',');
-                return new Vector3(float.Parse(xyz[0], inv), float.Parse(xyz[1], inv), float.Parse(xyz[2], inv));
+                f.SetValue(c, given);
             }
-            return type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, inv);
+            else
+            {
+                p.SetValue(c, given);
+            }
         }
 
         // The component of that name (the game's, else the engine's) on go, its fields filled as the
