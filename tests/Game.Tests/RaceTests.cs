@@ -7,7 +7,7 @@ using Xunit;
 // The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
 // RaceUI, RaceMgr): a primary promotion race against two players of the street, started by a click
 // after the GO (at the boost's speed only inside its window), run over frames to its place and
-// award, its items met by the racers, a bet on one of three racers settled by the place it comes,
+// award, its items met by the racers (the finger's rubs speeding the pet on a speed mat), a bet on one of three racers settled by the place it comes,
 // and a hurdle race whose coins count.
 public class RaceTests
 {
@@ -112,6 +112,17 @@ public class RaceTests
         RaceScene.i.transform.FindChild("_RaceFG").GetComponent<TapRecognizer>().Raise(new TapGesture { Position = new UnityEngine.Vector2(640, 360) });
     }
 
+    // A finger rubbed across the race's screen, right and back: a stroke of 100 pixels.
+    private static void Rub(UnityEngine.GameObject fg)
+    {
+        FingerMotionDetector motion = fg.GetComponent<FingerMotionDetector>();
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = new UnityEngine.Vector2(400, 300) });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(400, 300), Phase = FingerMotionPhase.Started });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(600, 300), Phase = FingerMotionPhase.Updated });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(500, 300), Phase = FingerMotionPhase.Updated });
+        fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new UnityEngine.Vector2(500, 300) });
+    }
+
     private static RaceUI Open()
     {
         Chooser();
@@ -174,10 +185,13 @@ public class RaceTests
             ui = WaitForOptions(mark);
             Assert.Equal(1, RaceMgr.i.racePromotionNum);
 
-            // Again, clicked a few frames after the GO, inside the boost window: the racer starts
-            // at the boost's speed.
+            // Again, its items drawn from the Random seeded here (the test's own call), a speed mat
+            // first on the pet's lane; clicked a few frames after the GO, inside the boost window:
+            // the racer starts at the boost's speed. Rubs off the mat do nothing; on it, each
+            // stroke back speeds the racer.
             ui.OnBtnClick(ui.opt2);
             ui.OnBtnClick(ui.btnStage1);
+            UnityEngine.Random.seed = 7;
             ui.OnBtnClick(ui.btnRacersOK);
             ui.OnBtnClick(ui.btnReady);
             Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
@@ -185,6 +199,14 @@ public class RaceTests
             Click();
             GameRun.Frames(1);
             Assert.True(RaceScene.i.PetRunSpeed >= Boost);
+            RaceFG fg = RaceScene.i.transform.FindChild("_RaceFG").GetComponent<RaceFG>();
+            speed = RaceScene.i.PetRunSpeed;
+            Rub(fg.gameObject);
+            Assert.Equal(speed, RaceScene.i.PetRunSpeed);
+            Assert.True(Home.RunUntil(() => fg.isMatTouched, 30 * 10));
+            speed = RaceScene.i.PetRunSpeed;
+            Rub(fg.gameObject);
+            Assert.True(RaceScene.i.PetRunSpeed > speed);
             Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
             mark = GameRun.Log.Length;
             ui.OnBtnClick(ui.btnResultOK);
