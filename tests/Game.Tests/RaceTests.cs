@@ -7,8 +7,8 @@ using Xunit;
 // The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
 // RaceUI, RaceMgr): a primary promotion race against two players of the street, started by a click
 // after the GO (at the boost's speed only inside its window), run over frames to its place and
-// award, its items met by the racers (the finger's rubs speeding the pet on a speed mat), a bet on one of three racers settled by the place it comes,
-// and a hurdle race whose coins count.
+// award, its items met by the racers (the finger's rubs speeding the pet on a speed mat), a bet on
+// one of three racers settled by the place it comes, and a hurdle race whose coins count.
 public class RaceTests
 {
     private static GameServer.GameData Server
