@@ -187,10 +187,10 @@ namespace UnityEngine
             return root;
         }
 
-        // A value that the prefab gave the component's field (field=value): for a GameObject, the
-        // object at that path below the prefab's root ("." the root), a vector as x,y,z, else the
-        // value as read; a renderer's materials given as their count (sharedMaterials=2), that many
-        // blank ones.
+        // A value that the prefab gave the component's field (field=value): for a GameObject or a
+        // Transform, the object at that path below the prefab's root ("." the root), a vector as
+        // x,y,z, else the value as read; a renderer's materials given as their count
+        // (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
@@ -211,13 +211,14 @@ namespace UnityEngine
             PropertyInfo p = (object)f == null ? c.GetType().GetProperty(value.Substring(0, eq)) : null;
             Type ft = (object)f != null ? f.FieldType : p.PropertyType;
             GameObject go = root;
-            foreach (string part in ft == typeof(GameObject) ? v.Split('/') : new string[0])
+            bool part = ft == typeof(GameObject) || ft == typeof(Transform);
+            foreach (string name in part ? v.Split('/') : new string[0])
             {
-                go = part == "." ? go : Under(go, part);
+                go = name == "." ? go : Under(go, name);
             }
             float[] xyz = ft == typeof(Vector3) ? Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)) : null;
-            object given = ft == typeof(GameObject) ? go : ft.IsEnum ? Enum.Parse(ft, v) : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2])
-                : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
+            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : ft.IsEnum ? Enum.Parse(ft, v)
+                : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2]) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
             if ((object)f != null)
             {
                 f.SetValue(c, given);

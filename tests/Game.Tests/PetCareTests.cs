@@ -1,5 +1,5 @@
+using System.Linq;
 using System.Text.Json.Nodes;
-using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using UnityEngine;
@@ -77,7 +77,7 @@ public class PetCareTests
 
     // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing and
     // brushing before rinsing are refused, as the bath's tips say; washing with a shampoo, rinsing
-    // and brushing with a brush, each to its step's end, make the pet clean, which pets cmd 17
+    // and brushing with a brush, each rubbed in by the finger to its step's end, make the pet clean, which pets cmd 17
     // keeps with the shampoo and the brush used; the one-key clean (pets cmd 20) costs three bones
     // and makes it clean at once.
     [Fact]
@@ -110,24 +110,24 @@ public class PetCareTests
         Assert.Equal(LocalLang.BATH.BATH_TIPS_STEP3, PlayerSteps.ClickTipOK());
         Assert.False(BatheUI.i.isBrush);
 
-        // Washed with the shampoo from the bag, rinsed, then brushed with the brush, each rubbed
-        // in until its step ends.
+        // Washed with the shampoo from the bag, rinsed, then brushed with the brush, each rubbed in
+        // on the pet's body by the finger until its step ends; lifted, the rubbing stops.
         BatheUI.i.Wash();
         Assert.True(BatheUI.i.isWash);
-        BatheUI.i.CallToBathe();
-        Assert.True(Home.RunUntil(() => BatheUI.i.IsWashDone, 30 * 10));
-        BatheUI.i.StopBathe();
+        Assert.True(Rub(pet, () => BatheUI.i.IsWashDone));
         Assert.True(pet.mPetData.m_clean.mValue > 160);
         BatheUI.i.Water();
         Assert.True(BatheUI.i.isWater);
-        BatheUI.i.CallToBathe();
-        Assert.True(Home.RunUntil(() => BatheUI.i.IsWaterDone, 30 * 10));
-        BatheUI.i.StopBathe();
+        Assert.True(Rub(pet, () => BatheUI.i.IsWaterDone));
         BatheUI.i.Brush();
         Assert.True(BatheUI.i.isBrush);
-        BatheUI.i.CallToBathe();
-        Assert.True(Home.RunUntil(() => pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax, 30 * 10));
-        BatheUI.i.StopBathe();
+        int clean = pet.mPetData.m_clean.mValue;
+        Assert.False(Rub(pet, () => false, 45));
+        Assert.True(pet.mPetData.m_clean.mValue > clean);
+        clean = pet.mPetData.m_clean.mValue;
+        GameRun.Frames(30);
+        Assert.Equal(clean, pet.mPetData.m_clean.mValue);
+        Assert.True(Rub(pet, () => pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
         Assert.True(Contests.Noted(LocalLang.BATH.BATH_STEP3_END));
         BatheUI.i.CloseUI();
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mMax));
@@ -149,34 +149,77 @@ public class PetCareTests
         GameRun.Frames(10);
     }
 
+    // The finger put on the pet's body and moved on it, frame by frame, until done or the frames run
+    // out, then lifted.
+    private static bool Rub(NNPetAI pet, System.Func<bool> done, int frames = 30 * 10)
+    {
+        GameObject body = Home.Part(pet, PetLocEnum.Body);
+        Vector2 at = Home.OnScreen(body.GetComponents<Collider>().Single().bounds.center);
+        GameObject room = House.i.roomFg.gameObject;
+        room.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at, Selection = body });
+        for (int n = 0; n < frames && !done(); n++)
+        {
+            FingerMotionPhase phase = n == 0 ? FingerMotionPhase.Started : FingerMotionPhase.Updated;
+            room.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = at + new Vector2(n % 10, 0), Selection = body, Phase = phase });
+            GameRun.Frames(1);
+        }
+        room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at, Selection = body });
+        return done();
+    }
+
     // Droppings: the pet relieves itself (shit cmd 3 keeps it in the house, and the pet's day), and
-    // the dropping falls to rest on the floor; dragged onto the menu it is cleaned away (shit cmd
-    // 2); cleaning it twice is refused.
+    // the dropping falls to rest on the floor; dragged by the finger and let go on the floor it
+    // stays, let go on the menu's main button it is cleaned away (shit cmd 2); one that another
+    // player cleaned first is refused.
     [Fact]
     public void DroppingMadeAndCleanedOnce()
     {
         Home.AtHome();
         NNPetAI pet = Home.Pet;
+        Vector2 button = UICamera.currentCamera.WorldToScreenPoint(MenuUI.i.mainBtnTf.GetComponents<Collider>().Single().bounds.center);
+        ShitController shit = Dropping(pet);
         int mark = GameRun.Log.Length;
+        Assert.True(pet.mPetData.IsShitToday);
+        Assert.Single(ServerDroppings());
+
+        // Let go on the floor beside it: it stays, here and on the server.
+        Vector2 at = Home.OnScreen(shit.transform.position);
+        Home.DragTo(shit.gameObject, at, at + new Vector2(-80, 0));
+        GameRun.Frames(5);
+        Assert.Equal(1, House.i.shitTier.childCount);
+        Assert.True(Home.OnScreen(shit.transform.position).x < at.x - 40);
+        Assert.Equal(0, Home.Sent(mark, "shit", "2"));
+
+        // Let go on the menu's main button, which shows the broom while it is over it: cleaned away.
+        Home.DragTo(shit.gameObject, Home.OnScreen(shit.transform.position), button, () => Assert.Equal("dustOn", MenuUI.i.mainBtnTf.GetComponent<UISprite>().spriteName));
+        Assert.True(GameRun.Until(() => ShopTests.Answered("shit", "2", mark) == 1 && House.i.shitTier.childCount == 0));
+        Assert.Empty(ServerDroppings());
+        Assert.Equal("bag", MenuUI.i.mainBtnTf.GetComponent<UISprite>().spriteName);
+
+        // Another player cleaned the next one first: the server says it is gone already.
+        Home.AtHome();
+        shit = Dropping(pet);
+        GameRun.Other other = new GameRun.Other("Sweeper", 3);
+        Assert.Equal("0", other.Send("shit", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"id\":" + shit.name)["ret_val"].ToString());
+        Home.DragTo(shit.gameObject, Home.OnScreen(shit.transform.position), button);
+        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+        Assert.Equal(0, House.i.shitTier.childCount);
+        Home.CloseTip();
+    }
+
+    // The pet relieves itself; the dropping, once the server keeps it, on the floor.
+    private static ShitController Dropping(NNPetAI pet)
+    {
         NAIUtils.SetState(pet, "humer", "zl_ladabian");
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
-        Assert.True(pet.mPetData.IsShitToday);
         ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
         Assert.True(Home.RunUntil(() => shit.collider.bounds.min.y == GlobalParameters.CurFloorPositionY && shit.rigidbody.velocity == Vector3.zero, 30));
-        JsonObject house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
-        Assert.Single(house["shit_data"]["shit_data_json"].AsObject());
+        return shit;
+    }
 
-        // Dropped on the menu button: cleaned away.
-        ShitMgr.i.RemoveShit(UserMgr.i.curVisitUserId, int.Parse(shit.name));
-        shit.CallGC();
-        Assert.True(GameRun.Until(() => ShopTests.Answered("shit", "2", mark) == 1 && House.i.shitTier.childCount == 0));
-        house = GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}");
-        Assert.Empty(house["shit_data"]["shit_data_json"].AsObject());
-
-        // Cleaned again (a second client still showing it): the server says it is gone already.
-        GameBridge.logicMgr.GetLogic<ShitLogic>().BackShit(UserMgr.i.MyUserId, int.Parse(shit.name), null);
-        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
-        Home.CloseTip();
+    private static JsonObject ServerDroppings()
+    {
+        return (JsonObject)GameRun.Send("{\"msg\":\"shit\",\"cmd\":\"1\",\"t_user_id\":" + UserMgr.i.MyUserId + ",\"cookie_data\":{\"cookie_user_id\":\"" + UserMgr.i.MyUserId + "\"}}")["shit_data"]["shit_data_json"];
     }
 
     // Sickness: a pet whose health fell under 30 is sick and lies down sick; a meal cures it, on the

@@ -1,14 +1,14 @@
 using System.Linq;
 using System.Text.Json.Nodes;
-using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Xunit;
 
 // The race (StreetMainUI's race button -> SportChooseUI's race, from pet level 15 -> RaceScene,
-// RaceUI, RaceMgr): a primary promotion race against two players of the street run over frames
-// to its place and award, its items met by the racers, a bet on one of three racers settled by
-// the place it comes, and a hurdle race whose coins count.
+// RaceUI, RaceMgr): a primary promotion race against two players of the street, started by a click
+// after the GO (at the boost's speed only inside its window), run over frames to its place and
+// award, its items met by the racers (the finger's rubs speeding the pet on a speed mat), a bet on
+// one of three racers settled by the place it comes, and a hurdle race whose coins count.
 public class RaceTests
 {
     private static GameServer.GameData Server
@@ -100,6 +100,29 @@ public class RaceTests
         }
     }
 
+    // The start's boost: the racer's speed at a click inside the window after the GO.
+    private static float Boost
+    {
+        get { return RaceMgr.i.SpecialStartSpeed * RaceMgr.i.SpeedFactor; }
+    }
+
+    // A click on the race's screen, as its gestures report a tap.
+    private static void Click()
+    {
+        RaceScene.i.transform.FindChild("_RaceFG").GetComponent<TapRecognizer>().Raise(new TapGesture { Position = new UnityEngine.Vector2(640, 360) });
+    }
+
+    // A finger rubbed across the race's screen, right and back: a stroke of 100 pixels.
+    private static void Rub(UnityEngine.GameObject fg)
+    {
+        FingerMotionDetector motion = fg.GetComponent<FingerMotionDetector>();
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = new UnityEngine.Vector2(400, 300) });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(400, 300), Phase = FingerMotionPhase.Started });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(600, 300), Phase = FingerMotionPhase.Updated });
+        motion.Raise(new FingerMotionEvent { Position = new UnityEngine.Vector2(500, 300), Phase = FingerMotionPhase.Updated });
+        fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new UnityEngine.Vector2(500, 300) });
+    }
+
     private static RaceUI Open()
     {
         Chooser();
@@ -131,11 +154,14 @@ public class RaceTests
             int mark = GameRun.Log.Length;
             ui.OnBtnClick(ui.btnRacersOK);
             ui.OnBtnClick(ui.btnReady);
-            // The player clicks once the GO shows (the stand-in has no mouse: the race starts as
-            // RaceUI.Update starts it on that click). Each row of items lies across all the lanes;
-            // the bananas and hurdles that the pet runs into slow it.
+            // Clicked as soon as the GO shows, before the boost window: the racer starts from a
+            // stand. Each row of items lies across all the lanes; the bananas and hurdles that the
+            // pet runs into slow it.
             Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
-            GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
+            Click();
+            GameRun.Frames(1);
+            Assert.True(RaceScene.i.IsStartRace);
+            Assert.True(RaceScene.i.PetRunSpeed < Boost);
             float speed = 0f;
             bool slowed = false;
             Assert.True(GameRun.Until(() =>
@@ -158,6 +184,33 @@ public class RaceTests
             ui.OnBtnClick(ui.btnResultOK);
             ui = WaitForOptions(mark);
             Assert.Equal(1, RaceMgr.i.racePromotionNum);
+
+            // Again, its items drawn from the Random seeded here (the test's own call), a speed mat
+            // first on the pet's lane; clicked a few frames after the GO, inside the boost window:
+            // the racer starts at the boost's speed. Rubs off the mat do nothing; on it, each
+            // stroke back speeds the racer.
+            ui.OnBtnClick(ui.opt2);
+            ui.OnBtnClick(ui.btnStage1);
+            UnityEngine.Random.seed = 7;
+            ui.OnBtnClick(ui.btnRacersOK);
+            ui.OnBtnClick(ui.btnReady);
+            Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
+            GameRun.Frames(4);
+            Click();
+            GameRun.Frames(1);
+            Assert.True(RaceScene.i.PetRunSpeed >= Boost);
+            RaceFG fg = RaceScene.i.transform.FindChild("_RaceFG").GetComponent<RaceFG>();
+            speed = RaceScene.i.PetRunSpeed;
+            Rub(fg.gameObject);
+            Assert.Equal(speed, RaceScene.i.PetRunSpeed);
+            Assert.True(Home.RunUntil(() => fg.isMatTouched, 30 * 10));
+            speed = RaceScene.i.PetRunSpeed;
+            Rub(fg.gameObject);
+            Assert.True(RaceScene.i.PetRunSpeed > speed);
+            Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
+            mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.btnResultOK);
+            ui = WaitForOptions(mark);
 
             // A bet of 10 gold on the first of three racers: won at first place, lost at any other.
             ui.OnBtnClick(ui.opt4);
@@ -187,7 +240,7 @@ public class RaceTests
             Assert.True(GameRun.Until(() => ui.sprGo.activeSelf));
             gold = Gold();
             mark = GameRun.Log.Length;
-            GameBridge.logicMgr.GetLogic<RaceLogic>().StartRace(false);
+            Click();
             Assert.True(GameRun.Until(() => ui.resultPanel.activeSelf));
             Assert.Equal(10, (int)Contests.Sent(mark, "race", "5").Single()["collected_coin_num"]);
             Assert.Equal(gold + 10, Gold());
