@@ -344,7 +344,8 @@ namespace UnityEngine
         }
 
         // The value that the line of engine/views ("part set Component.field value", the part being
-        // key or all) gives the part's component; a delegate's value is the method of c that it calls.
+        // key or all) gives the part's component; a delegate's value is the method of c that it calls
+        // (added to a list of delegates), a position's its coordinates "x,y,z".
         private static void Set(Component c, GameObject part, string[] w, string key, string all)
         {
             int dot = w.Length == 4 && w[1] == "set" && (w[0] == key || w[0] == all) ? w[2].LastIndexOf('.') : -1;
@@ -352,16 +353,36 @@ namespace UnityEngine
             FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (member != null)
             {
-                member.SetValue(part.GetComponent(t), member.FieldType.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
-                    ? Activator.CreateInstance(member.FieldType, c, w[3])
-                    : Convert.ChangeType(w[3], member.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                Type ft = member.FieldType;
+                Type et = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : ft;
+                object value = et.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
+                    ? Activator.CreateInstance(et, c, w[3]) : Value(w[3], ft);
+                if (et != ft)
+                {
+                    ((IList)member.GetValue(part.GetComponent(t))).Add(value);
+                }
+                else
+                {
+                    member.SetValue(part.GetComponent(t), value);
+                }
             }
             // A property the prefab saved (a component left disabled: Behaviour.enabled).
             PropertyInfo prop = member == null && t != null ? t.GetProperty(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public) : null;
             if (prop != null && prop.CanWrite)
             {
-                prop.SetValue(part.GetComponent(t), Convert.ChangeType(w[3], prop.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+                prop.SetValue(part.GetComponent(t), Value(w[3], prop.PropertyType));
             }
+        }
+
+        private static object Value(string v, Type type)
+        {
+            if (type == typeof(Vector3))
+            {
+                string[] xyz = v.Split(',');
+                return new Vector3(Single.Parse(xyz[0], System.Globalization.CultureInfo.InvariantCulture),
+                    Single.Parse(xyz[1], System.Globalization.CultureInfo.InvariantCulture), Single.Parse(xyz[2], System.Globalization.CultureInfo.InvariantCulture));
+            }
+            return Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // The component type that a placeholder adds when asked for type.

@@ -57,12 +57,11 @@ public class LeaderboardTests
         Home.Grant(true, Rich);
         PlayerSteps.SetLevel(59);
         Contests.ToStreet();
+        // The level board, the first tab, on as the board opens: Ivy first, the player next; the
+        // player's rank under the list.
+        int mark = GameRun.Log.Length;
         PhbUI ui = Open();
         PhbItem[] rows = ShopTests.Cells<PhbItem>(ui.wrapContent);
-
-        // The level board: Ivy first, the player next; the player's rank under the list.
-        int mark = GameRun.Log.Length;
-        Social.Tab(ui.btnTabs[0], "1", ui, "FreshTab");
         Assert.True(GameRun.Until(() => Board(ui).Count > 1));
         JsonObject asked = Contests.Sent(mark, "phb").Single();
         Assert.Equal(new[] { 1, 0 }, new[] { (int)asked["type"], (int)asked["rank"] });
@@ -77,7 +76,7 @@ public class LeaderboardTests
         Assert.False(rows[1].btns.activeSelf);
 
         // The gold board, richest first, with the player's gold in it.
-        Social.Tab(ui.btnTabs[1], "2", ui, "FreshTab");
+        Social.Tab(ui.btnTabs[1]);
         Assert.True(GameRun.Until(() => Board(ui).Count > 1 && Board(ui)[0].type == 2));
         Assert.Equal(LocalLang.GOLD, ui.titles[3].text);
         Assert.NotEqual(string.Empty, ui.titles[3].text);
@@ -102,9 +101,8 @@ public class LeaderboardTests
 
         // Opened again the same day, the board that the day brought is shown without asking.
         ui.OnClose();
-        ui = Open();
         mark = GameRun.Log.Length;
-        Social.Tab(ui.btnTabs[0], "1", ui, "FreshTab");
+        ui = Open();
         Assert.Equal("Ivy", Board(ui)[0].nickName);
         Assert.Empty(Contests.Sent(mark, "phb"));
         ui.OnClose();
@@ -144,8 +142,8 @@ public class LeaderboardTests
         PhbUI ui = Open();
 
         int mark = GameRun.Log.Length;
-        Social.Tab(ui.btnTabs[2], "3", ui, "FreshTab");
-        Social.Tab(ui.btnTabs[3], "4", ui, "FreshTab");
+        Social.Tab(ui.btnTabs[2]);
+        Social.Tab(ui.btnTabs[3]);
         Assert.True(GameRun.Until(() => PhbMgr.i.GetRecord(3).Count > 0 && Board(ui).Count > 2));
         Assert.Equal(LocalLang.CARE, ui.titles[3].text);
         List<PhbData> board = Board(ui);
@@ -156,7 +154,7 @@ public class LeaderboardTests
         Assert.Equal(string.Format(LocalLang.MY_RANK, board.Single(d => d.userId == me).rank), ui.myBank.text);
 
         mark = GameRun.Log.Length;
-        Social.Tab(ui.btnTabs[2], "3", ui, "FreshTab");
+        Social.Tab(ui.btnTabs[2]);
         Assert.Empty(Contests.Sent(mark, "phb"));
         Assert.Equal(LocalLang.POPULARITY, ui.titles[3].text);
         List<PhbData> popular = Board(ui);

@@ -60,9 +60,16 @@ public class PetCareTests
         Social.CloseNotices();
     }
 
+    // The banner's note on show.
+    private static string Note()
+    {
+        return UIParent.GetUI<NoticeUI>().labText.text;
+    }
+
     // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing is
-    // refused; washing with a shampoo raises the pet's cleanliness, which pets cmd 17 keeps with the
-    // shampoo used; the one-key clean (pets cmd 20) costs three bones and makes it clean at once.
+    // refused; washing with a shampoo and rinsing raise the pet's cleanliness, which pets cmd 17
+    // keeps with the shampoo used; the one-key clean (pets cmd 20) costs three bones and makes it
+    // clean at once; each step's note shows in turn.
     [Fact]
     public void BathWashesThePetWithShampooAndOneKey()
     {
@@ -89,13 +96,19 @@ public class PetCareTests
         Assert.Contains("shampoo", PlayerSteps.ClickTipOK());
         Assert.False(BatheUI.i.isWater);
 
-        // Washing with the shampoo from the bag, rubbed in for three seconds.
+        // Washing with the shampoo from the bag, rubbed in until the pet is half clean, then
+        // rinsed: each step's note shows once the one before is gone.
         BatheUI.i.Wash();
         Assert.True(BatheUI.i.isWash);
         BatheUI.i.CallToBathe();
-        GameRun.Frames(30 * 3);
+        Assert.True(GameRun.Until(() => Note() == LocalLang.BATH.BATH_STEP1_END));
         BatheUI.i.StopBathe();
         Assert.True(pet.mPetData.m_clean.mValue > clean);
+        BatheUI.i.Water();
+        Assert.True(BatheUI.i.isWater);
+        BatheUI.i.CallToBathe();
+        Assert.True(GameRun.Until(() => Note() == LocalLang.BATH.BATH_STEP2_END));
+        BatheUI.i.StopBathe();
         BatheUI.i.CloseUI();
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mValue));
 
@@ -107,7 +120,7 @@ public class PetCareTests
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         PlayerSteps.Tip().gameObject.SendMessage("OnBtnClick", PlayerSteps.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "20") == 1 && pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
-        GameRun.Frames(30 * 6);
+        Assert.True(GameRun.Until(() => Note() == LocalLang.ONE_KEY_CLEAN_SUCCESS));
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
         Assert.Equal(pet.mPetData.m_clean.mMax, Home.ServerCare("clean"));
         BatheUI.i.CloseUI();

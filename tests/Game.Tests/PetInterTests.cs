@@ -237,13 +237,12 @@ public class PetInterTests
         return birth;
     }
 
-    // A baby taken from SelectPetUI, ticked as the prefab wires its toggle and named.
+    // A baby taken from SelectPetUI, ticked and named.
     private static PetData TakeBaby(string name)
     {
         Assert.True(GameRun.Until(() => SelectPetUI.i != null));
         GameRun.Frames(3);
         SelectPetUI select = SelectPetUI.i;
-        select.togg1.onChange.Add(new EventDelegate(select, "OnValueChange1"));
         UICamera.Notify(select.togg1.gameObject, "OnClick", null);
         select.OnSend();
         Assert.True(GameRun.Until(() => UIParent.GetUI<InputPetNameUI>() != null));

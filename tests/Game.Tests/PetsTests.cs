@@ -78,11 +78,10 @@ public class PetsTests
         return ShowBabies();
     }
 
-    // The baby in the slot, ticked as the prefab wires the toggle, named in InputPetNameUI.
+    // The baby in the slot ticked, named in InputPetNameUI.
     private static PetData TakeBaby(SelectPetUI select, int slot, string name)
     {
         UIToggle toggle = slot == 0 ? select.togg1 : select.togg2;
-        toggle.onChange.Add(new EventDelegate(select, slot == 0 ? "OnValueChange1" : "OnValueChange2"));
         UICamera.Notify(toggle.gameObject, "OnClick", null);
         select.OnSend();
         Assert.True(GameRun.Until(() => UIParent.GetUI<InputPetNameUI>() != null));
@@ -359,7 +358,6 @@ public class PetsTests
         select = ShowBabies();
         Assert.True(select.gameO1.activeSelf && select.togg1.gameObject.activeSelf);
         Assert.False(select.gameO2.activeSelf);
-        select.togg1.onChange.Add(new EventDelegate(select, "OnValueChange1"));
         UICamera.Notify(select.togg1.gameObject, "OnClick", null);
         select.OnSend();
         Assert.True(GameRun.Until(() => UIParent.GetUI<InputPetNameUI>() != null));

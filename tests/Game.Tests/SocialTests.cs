@@ -72,16 +72,6 @@ internal static class Social
         return GameRun.Log.Substring(mark).Split('\n').Count(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
     }
 
-    // A tab wired here as its prefab has it: a YxTabButton with its value, sending the view's
-    // method; clicked.
-    public static void Tab(GameObject tabObj, string value, MonoBehaviour view, string method)
-    {
-        YxTabButton tab = tabObj.GetComponent<YxTabButton>();
-        tab.tabValue = value;
-        tab.onChange = new EventDelegate(view, method);
-        Tab(tabObj);
-    }
-
     // A view's tab clicked, wired as the views data gives its prefab.
     public static void Tab(GameObject tabObj)
     {
