@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Data;
 using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
@@ -191,6 +192,12 @@ public class SocialTests
         Assert.True(FrdListUI.i == null && UIParent.GetUI<FrdListUI>() == null);
     }
 
+    // The rows of a list that show data, in the list's order.
+    private static T[] Shown<T>(YxUIWrapContent wrap) where T : YxWrapItemAttr
+    {
+        return ShopTests.Cells<T>(wrap).Where(r => r.gameObject.activeSelf && r.realIdx >= 0).OrderBy(r => r.realIdx).ToArray();
+    }
+
     [Fact]
     public void BoardPostReadWrittenAndDeletedAndAnEmptyPostRefused()
     {
@@ -199,11 +206,11 @@ public class SocialTests
         GameRun.Other eve = new GameRun.Other("Eve", 1);
         eve.Send("msg_board", "2", "\"t_user_id\":" + me + ",\"max_id\":0,\"content\":\"" + Social.B64("hello from Eve") + "\"");
 
-        NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.MsgBorad);
+        House.i.OpenMsgBoard();
         GameRun.Frames(3);
         NewsAndBoradUI ui = NewsAndBoradUI.i;
-        Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 1));
-        Assert.Equal("【Eve】hello from Eve", ((MsgBoradData)ui.uiWrapContentBorad.ItemList[0]).Content);
+        Assert.True(GameRun.Until(() => Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 1));
+        Assert.Equal("【Eve】hello from Eve", Shown<MsgBoradItem>(ui.uiWrapContentBorad)[0].content.text);
 
         ui.OnLeaveMsg();
         GameRun.Frames(2);
@@ -213,11 +220,17 @@ public class SocialTests
         Assert.Equal(LocalLang.LACK_INPUT_HINT, PlayerSteps.ClickTipOK());
         input.input.value = "my own note";
         input.OnPublish();
-        Assert.True(GameRun.Until(() => ui.uiWrapContentBorad.ItemList.Count == 2));
+        Assert.True(GameRun.Until(() => Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 2));
+        MsgBoradItem[] rows = Shown<MsgBoradItem>(ui.uiWrapContentBorad);
+        Assert.Equal(new[] { "【Eve】hello from Eve", "【Tester】my own note" }, rows.Select(r => r.content.text).OrderBy(t => t));
 
-        // The row's delete, as MsgBoradItem.OnDel passes it.
-        ui.DelMsg((MsgBoradData)ui.uiWrapContentBorad.ItemList.First(d => ((MsgBoradData)d).userData.userId == eve.userId));
-        Assert.True(GameRun.Until(() => Social.Sent(0, "msg_board", "3") > 0 && ui.uiWrapContentBorad.ItemList.Count == 1));
+        // Eve's row opened: the owner of the board deletes it from there.
+        MsgBoradItem eves = rows.Single(r => r.content.text.Contains("Eve"));
+        eves.OnClickItem();
+        Assert.True(eves.btnDel.activeSelf);
+        eves.OnDel();
+        Assert.True(GameRun.Until(() => Social.Sent(0, "msg_board", "3") > 0 && Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 1));
+        Assert.Equal("【Tester】my own note", Shown<MsgBoradItem>(ui.uiWrapContentBorad)[0].content.text);
         GameRun.Frames(5);
         ui.OnClickClose();
         GameRun.Frames(2);
@@ -230,15 +243,22 @@ public class SocialTests
     {
         GameRun.Player();
         GameRun.Other fay = new GameRun.Other("Fay", 1);
+        GameRun.Other gil = new GameRun.Other("Gil", 1);
         fay.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
+        gil.Send("frd", "2", "\"t_user_id\":" + UserMgr.i.MyUserId);
 
-        NewsAndBoradUI.OpenUI(NewsAndBoradUIOpenType.FreshNews);
+        MainUI.i.userUI.SendMessage("OnClickNews");
         GameRun.Frames(3);
         NewsAndBoradUI ui = NewsAndBoradUI.i;
-        Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Any(d => ((FreshNewsData)d).userData.userId == fay.userId)));
-        FreshNewsData news = (FreshNewsData)ui.uiWrapContentNews.ItemList.First(d => ((FreshNewsData)d).userData.userId == fay.userId);
-        Assert.Equal("10003", news.msgId);
-        Assert.Equal("Fay", news.userData.m_NickName);
+        int[] two = { fay.userId, gil.userId };
+        Assert.True(GameRun.Until(() => ui.uiWrapContentNews.ItemList.Count(d => two.Contains(((FreshNewsData)d).userData.userId)) == 2));
+        // Each row shows the text of the news it holds: who added the player.
+        FreshNewsItem[] rows = Shown<FreshNewsItem>(ui.uiWrapContentNews);
+        FreshNewsData[] news = rows.Select(r => (FreshNewsData)ui.uiWrapContentNews.ItemList[r.realIdx]).ToArray();
+        Assert.Equal(rows.Select(r => r.content.text), news.Select(n => n.GetContent()));
+        FreshNewsData[] added = news.Where(n => two.Contains(n.userData.userId)).ToArray();
+        Assert.Equal(new[] { "Fay", "Gil" }, added.Select(n => n.userData.m_NickName).OrderBy(n => n));
+        Assert.All(added, n => Assert.Equal("10003", n.msgId));
         ui.OnClickClose();
         GameRun.Frames(2);
     }
@@ -249,6 +269,9 @@ public class SocialTests
         GameRun.Player();
         int me = UserMgr.i.MyUserId;
         GameRun.Other gus = new GameRun.Other("Gus", 1);
+        // Gus's notice first, paid by the test's own grant to him.
+        GameRun.server.data.AccountOf(gus.userId).bindMoney += 5;
+        Assert.Equal("0", gus.Send("gg", "2", "\"type\":2,\"max_id\":0,\"content\":\"" + Social.B64("Found a red collar") + "\"")["ret_val"].ToString());
         // The test's own grant pays for the notice, so the player keeps its bones; the game reads
         // its money again as it reads the user's data.
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
@@ -265,6 +288,7 @@ public class SocialTests
         Assert.False(ui.btnPublish.activeSelf);
         Social.Tab(ui.tabs[1]);
         Assert.True(ui.btnPublish.activeSelf);
+        Assert.True(GameRun.Until(() => Shown<PublicNoticeItem>(ui.uiWrapContent).Any(r => r.labContent.text == "【Gus】Found a red collar")));
         int before = ui.uiWrapContent.ItemList.Count;
 
         ui.OnClickPublish();
@@ -274,6 +298,10 @@ public class SocialTests
         input.input.value = "Lost ball, blue";
         input.OnPublish();
         Assert.True(GameRun.Until(() => ui.uiWrapContent.ItemList.Count == before + 1));
+        // Both notices listed in the public tab's rows.
+        string[] listed = Shown<PublicNoticeItem>(ui.uiWrapContent).Select(r => r.labContent.text).ToArray();
+        Assert.Contains("【Gus】Found a red collar", listed);
+        Assert.Contains("【Tester】Lost ball, blue", listed);
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
         Assert.Equal(bones, GameRun.server.data.AccountOf(me).bindMoney + GameRun.server.data.AccountOf(me).rmbMoney);
         ui.OnClickClose();
