@@ -72,8 +72,12 @@ public class BeautyTests
         try
         {
             GameRun.Other bea = new GameRun.Other("Bea", 2);
+            GameRun.Other cid = new GameRun.Other("Cid", 3);
             Assert.Equal("0", SignUp(bea)["ret_val"].ToString());
+            Assert.Equal("0", SignUp(cid)["ret_val"].ToString());
             int beaNo = BeautyNo(bea.userId);
+            int cidNo = BeautyNo(cid.userId);
+            Assert.Equal(beaNo + 1, cidNo);
             Server.SetPetLevel(pet.m_PetId, 20);
             Server.Recharge(UserMgr.i.MyUserId, 50);
             Contests.Reload();
@@ -82,19 +86,20 @@ public class BeautyTests
             Assert.Equal("0", Slot(beaNo).m_txtVote.text);
 
             // Below level 15 the vote goes nowhere.
-            BeautyInfoAttr info = Find(beaNo);
-            Assert.Equal("Bea", info.m_lblName.text);
+            BeautyInfoAttr info = Find(cidNo);
+            Assert.Equal("Cid", info.m_lblName.text);
             int mark = GameRun.Log.Length;
             info.OnBtnClick(info.m_BtnVote);
             Assert.Equal(string.Format(LocalLang.Beauty.BEAUTY_NO_ENOUGH_VOTE_LEVEL, 15), AccountTests.ClickTipOK());
             Assert.Empty(Contests.Sent(mark, "bty", "3"));
 
-            // At level 15 the vote is paid and counted.
+            // At level 15 the vote is paid and counted for the pet found, not for its neighbour.
             PlayerSteps.SetLevel(15);
-            info = Find(beaNo);
+            info = Find(cidNo);
             info.OnBtnClick(info.m_BtnVote);
             PlayerSteps.ClickTipOK();
-            Assert.True(GameRun.Until(() => Slot(beaNo).m_txtVote.text == "1"));
+            Assert.True(GameRun.Until(() => Slot(cidNo).m_txtVote.text == "1"));
+            Assert.Equal("0", Slot(beaNo).m_txtVote.text);
             Assert.True(Contests.Noted(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE));
 
             // The player's pet signs up for 20 bones and gets the next number.
@@ -132,9 +137,9 @@ public class BeautyTests
             BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRank);
             Assert.True(GameRun.Until(() => BeautyUI.i.wrapContent.ItemList != null && BeautyUI.i.wrapContent.ItemList.Count >= 2));
             BeautyData[] ranked = BeautyUI.i.wrapContent.ItemList.Cast<BeautyData>().ToArray();
-            Assert.Equal(new[] { UserMgr.i.strMyUserId, bea.userId.ToString() }, ranked.Take(2).Select(d => d.m_data.m_strUserId));
+            Assert.Equal(new[] { UserMgr.i.strMyUserId, cid.userId.ToString() }, ranked.Take(2).Select(d => d.m_data.m_strUserId));
             Assert.Equal(new[] { 2, 1 }, ranked.Take(2).Select(d => d.m_nVote));
-            // Bea's row carries her popularity: the player's vote.
+            // Cid's row carries its popularity: the player's vote.
             Assert.Equal(1, ranked[1].m_data.m_nPopular);
             BeautyUI.i.OnBtnClick(BeautyUI.i.btnCloseRank);
 
@@ -144,7 +149,7 @@ public class BeautyTests
             Assert.Equal(new object[] { "Bea", 2 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
             BeautyUI.i.OnBtnClick(BeautyUI.i.tabMyVoteInfo);
             voter = (BeautyData)BeautyUI.i.voteInfoContent.ItemList.Single();
-            Assert.Equal(new object[] { "Bea", 1 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
+            Assert.Equal(new object[] { "Cid", 1 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
             BeautyUI.i.OnBtnClick(BeautyUI.i.voteInfoBtnClose);
             Leave();
         }
