@@ -53,22 +53,86 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>
-    /// Back to where the content started: no clip offset.
+    /// Back to the content's start, as NGUI does: the clip region's left (or top) edge on the
+    /// content's; nothing moves without content.
     /// </summary>
     public void ResetPosition()
     {
         DisableSpring();
+        Vector4 content;
         UIPanel p = panel;
-        if (p != null)
+        if (p != null && Content(out content))
         {
-            Vector2 co = p.clipOffset;
-            MoveRelative(new Vector3(co.x, co.y, 0f));
+            Vector4 view = View(p);
+            MoveRelative(movement == Movement.Horizontal ? new Vector3(view.x - content.x, 0f, 0f) : new Vector3(0f, view.w - content.w, 0f));
         }
     }
 
     /// <summary>
+    /// Keeps the clip region within the content along the movement, as NGUI restricts it after a
+    /// scroll or a drag: a longer content covers the region, a shorter one stays inside it.
+    /// </summary>
+    private void RestrictWithinBounds()
+    {
+        Vector4 content;
+        UIPanel p = panel;
+        if (!restrictWithinPanel || p == null || !Content(out content))
+        {
+            return;
+        }
+        Vector4 view = View(p);
+        bool across = movement == Movement.Horizontal;
+        float min = across ? content.x : content.y, max = across ? content.z : content.w;
+        float from = across ? view.x : view.y, to = across ? view.z : view.w;
+        float shift = 0f;
+        if (max - min > to - from ? from < min : from > min)
+        {
+            shift = min - from;
+        }
+        else if (max - min > to - from ? to > max : to < max)
+        {
+            shift = max - to;
+        }
+        if (Mathf.Abs(shift) > 0.01f)
+        {
+            MoveRelative(across ? new Vector3(-shift, 0f, 0f) : new Vector3(0f, -shift, 0f));
+        }
+    }
+
+    // The clip region in the scroll view's space: (left, bottom, right, top).
+    private static Vector4 View(UIPanel p)
+    {
+        Vector4 r = p.finalClipRegion;
+        return new Vector4(r.x - r.z * 0.5f, r.y - r.w * 0.5f, r.x + r.z * 0.5f, r.y + r.w * 0.5f);
+    }
+
+    // The content's bounds in the scroll view's space: (left, bottom, right, top); false when
+    // nothing shows. NGUI measures the widgets below the scroll view; here the items that the list
+    // (grid, table or wrap) below it holds are measured, each the size of a blank widget, since a
+    // placeholder's parts have no size of their own. Its scroll bar is no content.
+    private bool Content(out Vector4 bounds)
+    {
+        const float half = 50f;
+        bounds = new Vector4(float.MaxValue, float.MaxValue, float.MinValue, float.MinValue);
+        foreach (Transform list in transform)
+        {
+            foreach (Transform item in list)
+            {
+                if (item.gameObject.activeInHierarchy && (horizontalScrollBar == null || list != horizontalScrollBar.transform))
+                {
+                    Vector3 c = transform.InverseTransformPoint(item.position);
+                    bounds = new Vector4(System.Math.Min(bounds.x, c.x - half), System.Math.Min(bounds.y, c.y - half),
+                        System.Math.Max(bounds.z, c.x + half), System.Math.Max(bounds.w, c.y + half));
+                }
+            }
+        }
+        return bounds.x <= bounds.z;
+    }
+
+    /// <summary>
     /// Scrolls along the movement, as the mouse wheel would: a positive delta shows the later
-    /// content of a horizontal list and the earlier content of a vertical one.
+    /// content of a horizontal list and the earlier content of a vertical one; the view then stays
+    /// within the content.
     /// </summary>
     public void Scroll(float delta)
     {
@@ -85,6 +149,7 @@ public class UIScrollView : MonoBehaviour
         {
             MoveRelative(new Vector3(0f, -delta * scrollStep, 0f));
         }
+        RestrictWithinBounds();
     }
 
     /// <summary>
@@ -101,13 +166,17 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>
-    /// Letting go of the content ends the drag.
+    /// Letting go of the content ends the drag, the view first kept within the content.
     /// </summary>
     public void Press(bool pressed)
     {
-        if (!pressed && enabled && onDragFinished != null)
+        if (!pressed && enabled)
         {
-            onDragFinished();
+            RestrictWithinBounds();
+            if (onDragFinished != null)
+            {
+                onDragFinished();
+            }
         }
     }
 

@@ -119,10 +119,13 @@ public class ShopTests
         return BagUI.i;
     }
 
-    // The goods that the rows show, in the list's order.
-    private static string[] Shown(ShopUIWrapItemAttr[] rows)
+    // The rows (their places in the list) that the list's view shows: those within its clip region.
+    private static int[] Shown(ShopUIWrapItemAttr[] rows)
     {
-        return rows.Where(r => r.gameObject.activeSelf).OrderBy(r => r.realIdx).SelectMany(r => r.mData.mShopItems.Select(i => i.sId)).ToArray();
+        UIPanel panel = Part<YxUIWrapContent>(ShopUI.i, "itemWrap").mPanel;
+        Vector4 clip = panel.finalClipRegion;
+        return rows.Where(r => r.gameObject.activeSelf && Math.Abs(panel.transform.InverseTransformPoint(r.transform.position).x - clip.x) < clip.z / 2)
+            .Select(r => r.realIdx).OrderBy(n => n).ToArray();
     }
 
     public static ShopUIWrapItemAttr[] ShopRows()
@@ -173,19 +176,31 @@ public class ShopTests
         }
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, types.Select(t => t.mData.shopType).ToArray());
 
-        // The arrows: the right one shows the food tab's next page of goods, then its last; on a
-        // sub that fits one page it moves nothing.
+        // The arrows: the right one pages the food tab's hot goods (rows of two, three rows a page)
+        // on to the last row, the bubble shampoo, and no further; the left one back to the first
+        // page and no further; on a sub that fits one page they move nothing.
         types[0].OnClick();
         YxUIWrapContent items = Part<YxUIWrapContent>(ShopUI.i, "itemWrap");
-        string[] firstPage = Shown(rows);
-        foreach (ShopUIItemWrapData next in new[] { items.ItemList[3], items.ItemList.Last() })
+        int last = items.ItemList.Count - 1;
+        Assert.Equal(new[] { 0, 1, 2 }, Shown(rows));
+        PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
+        Assert.Equal(new[] { 3, 4, 5 }, Shown(rows));
+        for (int n = 0; n < last && !Shown(rows).Contains(last); n++)
         {
-            Assert.DoesNotContain(next.mShopItems[0].sId, firstPage);
             PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
-            Assert.Contains(next.mShopItems[0].sId, Shown(rows));
         }
+        Assert.Equal(new[] { last - 2, last - 1, last }, Shown(rows));
+        Assert.Equal(new[] { "21400101", "21400102" }, rows.Single(r => r.realIdx == last).mData.mShopItems.Select(i => i.sId));
+        PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
+        Assert.Equal(new[] { last - 2, last - 1, last }, Shown(rows));
+        for (int n = 0; n < last && !Shown(rows).Contains(0); n++)
+        {
+            PlayerSteps.Click(ShopUI.i, "OnClickLeftArrow");
+        }
+        PlayerSteps.Click(ShopUI.i, "OnClickLeftArrow");
+        Assert.Equal(new[] { 0, 1, 2 }, Shown(rows));
         subs.First(s => s.mData.subIndex == 1).OnClick();
-        firstPage = Shown(rows);
+        int[] firstPage = Shown(rows);
         PlayerSteps.Click(ShopUI.i, "OnClickRightArrow");
         Assert.Equal(firstPage, Shown(rows));
 
