@@ -75,11 +75,17 @@ public class PetCareTests
         Social.CloseNotices();
     }
 
+    // The banner's note on show.
+    private static string Note()
+    {
+        return UIParent.GetUI<NoticeUI>().labText.text;
+    }
+
     // A bath from the menu: the bath screen opens on the selected pet; rinsing before washing and
     // brushing before rinsing are refused, as the bath's tips say; washing with a shampoo, rinsing
-    // and brushing with a brush, each rubbed in by the finger to its step's end, make the pet clean, which pets cmd 17
-    // keeps with the shampoo and the brush used; the one-key clean (pets cmd 20) costs three bones
-    // and makes it clean at once.
+    // and brushing with a brush, each rubbed in by the finger to its step's end, make the pet
+    // clean, which pets cmd 17 keeps with the shampoo and the brush used; each step's note shows
+    // in turn; the one-key clean (pets cmd 20) costs three bones and makes it clean at once.
     [Fact]
     public void BathWashesThePetWithShampooAndOneKey()
     {
@@ -111,14 +117,17 @@ public class PetCareTests
         Assert.False(BatheUI.i.isBrush);
 
         // Washed with the shampoo from the bag, rinsed, then brushed with the brush, each rubbed in
-        // on the pet's body by the finger until its step ends; lifted, the rubbing stops.
+        // on the pet's body by the finger until its step ends; lifted, the rubbing stops. Each
+        // step's note shows once the one before is gone.
         BatheUI.i.Wash();
         Assert.True(BatheUI.i.isWash);
         Assert.True(Rub(pet, () => BatheUI.i.IsWashDone));
+        Assert.True(GameRun.Until(() => Note() == LocalLang.BATH.BATH_STEP1_END));
         Assert.True(pet.mPetData.m_clean.mValue > 160);
         BatheUI.i.Water();
         Assert.True(BatheUI.i.isWater);
         Assert.True(Rub(pet, () => BatheUI.i.IsWaterDone));
+        Assert.True(GameRun.Until(() => Note() == LocalLang.BATH.BATH_STEP2_END));
         BatheUI.i.Brush();
         Assert.True(BatheUI.i.isBrush);
         int clean = pet.mPetData.m_clean.mValue;
@@ -128,7 +137,7 @@ public class PetCareTests
         GameRun.Frames(30);
         Assert.Equal(clean, pet.mPetData.m_clean.mValue);
         Assert.True(Rub(pet, () => pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
-        Assert.True(Contests.Noted(LocalLang.BATH.BATH_STEP3_END));
+        Assert.True(GameRun.Until(() => Note() == LocalLang.BATH.BATH_STEP3_END));
         BatheUI.i.CloseUI();
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "17") == 1 && Home.ServerCare("clean") == pet.mPetData.m_clean.mMax));
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("21500101") < brushes));
@@ -142,7 +151,7 @@ public class PetCareTests
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         PlayerSteps.Tip().gameObject.SendMessage("OnBtnClick", PlayerSteps.Tip().m_BtnOK);
         Assert.True(GameRun.Until(() => Home.Sent(mark, "pets", "20") == 1 && pet.mPetData.m_clean.mValue == pet.mPetData.m_clean.mMax));
-        GameRun.Frames(30 * 6);
+        Assert.True(GameRun.Until(() => Note() == LocalLang.ONE_KEY_CLEAN_SUCCESS));
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones));
         Assert.Equal(pet.mPetData.m_clean.mMax, Home.ServerCare("clean"));
         BatheUI.i.CloseUI();
