@@ -216,9 +216,7 @@ namespace UnityEngine
             {
                 go = name == "." ? go : Under(go, name);
             }
-            float[] xyz = ft == typeof(Vector3) ? Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)) : null;
-            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : ft.IsEnum ? Enum.Parse(ft, v)
-                : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2]) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
+            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : ft.IsEnum ? Enum.Parse(ft, v) : Value(v, ft);
             if ((object)f != null)
             {
                 f.SetValue(c, given);
@@ -388,13 +386,13 @@ namespace UnityEngine
             }
         }
 
+        // A value as the engine data writes it: a vector as x,y,z, else as read.
         private static object Value(string v, Type type)
         {
             if (type == typeof(Vector3))
             {
-                string[] xyz = v.Split(',');
-                return new Vector3(Single.Parse(xyz[0], System.Globalization.CultureInfo.InvariantCulture),
-                    Single.Parse(xyz[1], System.Globalization.CultureInfo.InvariantCulture), Single.Parse(xyz[2], System.Globalization.CultureInfo.InvariantCulture));
+                float[] xyz = Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                return new Vector3(xyz[0], xyz[1], xyz[2]);
             }
             return Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
         }
