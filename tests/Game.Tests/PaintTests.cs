@@ -41,6 +41,19 @@ public class PaintTests
         Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "6") == 1));
         Assert.True(GameRun.Until(() => ServerItem(sofa.key)?["location"]?.ToString() == ((int)Location.Lobby).ToString()));
         Assert.Equal("0", ServerItem(gnome.key)?["location"]?.ToString() ?? "0");
+
+        // Tapped in the furniture bag, it is taken back (its editor's back button), which leaves the
+        // room's middle clear for what the later tests set down: in the bag again, here and on the server.
+        MenuUI.i.OnClickPaint();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        mark = GameRun.Log.Length;
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = GameHelper.GetPaintMgr().GetPaintItemTransform(sofa).gameObject });
+        Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
+        UIParent.GetUI<PaintUI>().SendMessage("OnClickBack");
+        GameRun.Frames(5);
+        Assert.Equal(Location.None, sofa.location);
+        BagUI.i.OnClickClose(null);
+        Assert.True(GameRun.Until(() => Home.Sent(mark, "bag", "6") == 1 && ServerItem(sofa.key)?["location"]?.ToString() == "0"));
         MenuUI.i.MenuClose();
         GameRun.Frames(10);
     }
