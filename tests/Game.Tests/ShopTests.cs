@@ -502,7 +502,8 @@ public class ShopTests
     // server too: the game buys one at a time (a second added to the count is not); each comes as
     // the pet shop's gift with the next ping and is named as it is received (ReceivePetFromGiftUI,
     // which the gift's messenger, the shop's pet, opens when the gift is tapped at the door), while
-    // the player's own pet walks.
+    // the player's own pet walks (which its AI picks now and then, at times only minutes later) or,
+    // from midnight to 8 o'clock, sleeps (GameTool.IsSleep).
     [Fact]
     public void PetBoughtInTheShopComesWithThePing()
     {
@@ -522,7 +523,7 @@ public class ShopTests
                 Assert.True(GameRun.Until(() => Answered("shop", "3", from) == 1));
                 ShopUI.i.OnClickClose();
                 GameRun.Frames(2);
-                Assert.True(Home.RunUntil(() => Home.Pet.isMoving, 30 * 90));
+                Assert.True(Home.RunUntil(() => Home.Pet.isMoving || GameTool.IsSleep() && Home.Pet.curPetAIParam.curPlayBehavior.name == "sleep", 30 * 300));
                 gift = PetsTests.DoorGift("60100120");
                 Assert.True(GameRun.Until(() => ReceivePetFromGiftUI.i != null));
             }
