@@ -96,10 +96,16 @@ public class PetInterTests
         return InterUI.i;
     }
 
-    // One ping, as the game's timer sends it, and its answer handled (the game keeps one ping
-    // request, so pings go one at a time).
+    // One ping, as the game's timer sends it, and its answer handled. The game keeps one ping
+    // request, so pings go one at a time: one of its own on its way is answered first (the answer
+    // of a second sent meanwhile, which may bring what the other did, would be dropped).
     private static void Ping()
     {
+        Assert.True(GameRun.Until(() =>
+        {
+            string log = GameRun.Log;
+            return !log.Substring(log.LastIndexOf("msg : ping_pong") + 1).Split('\n').Any(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"ping_pong\""));
+        }));
         int mark = GameRun.Log.Length;
         CallFunctions.PingPongData();
         Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("msg : ping_pong", mark) >= 0));
