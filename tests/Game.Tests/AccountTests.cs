@@ -229,7 +229,7 @@ public class AccountTests
         int from = GameRun.Log.Length;
         SelfInfoUI.i.OnClickModifyHead();
         GameRun.Frames(30);
-        Assert.Equal(0, ShopTests.Sent("file", "2", from));
+        Assert.Equal(0, Home.Sent(from, "file", "2"));
 
         // Two pictures one after the other: each uploaded (file cmd 2), the head's version up.
         string photo = Path.Combine(Application.temporaryCachePath, "picked.png");
@@ -278,7 +278,7 @@ public class AccountTests
         int from = GameRun.Log.Length;
         MainUI.i.OnClickStar5();
         ShopTests.ClickTip(false);
-        Assert.Equal(0, ShopTests.Sent("user", "20", from));
+        Assert.Equal(0, Home.Sent(from, "user", "20"));
         Assert.False(UserMgr.i.MyUserData.isStar5);
 
         // Rated: the store opens, the server keeps it and the button hides.

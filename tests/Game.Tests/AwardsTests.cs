@@ -41,7 +41,7 @@ public class AwardsTests
         from = GameRun.Log.Length;
         awards.OnClickStartRand();
         GameRun.Frames(5);
-        Assert.Equal(0, ShopTests.Sent("login_reward", "1", from));
+        Assert.Equal(0, Home.Sent(from, "login_reward", "1"));
 
         // Signed for today, once.
         awards.OnClickSign();
@@ -49,7 +49,7 @@ public class AwardsTests
         Assert.True(LoginAwardsMgr.i.bIsTodaySigned);
         awards.OnClickSign();
         GameRun.Frames(5);
-        Assert.Equal(1, ShopTests.Sent("login_reward", "8", from));
+        Assert.Equal(1, Home.Sent(from, "login_reward", "8"));
 
         awards.OnClickClose();
         GameRun.Frames(2);
@@ -84,7 +84,7 @@ public class AwardsTests
         // Five points are more than are left: an alert, and nothing sent.
         activity.exchangeItems[1].OnExchange();
         ShopTests.ClickTip(true);
-        Assert.Equal(1, ShopTests.Sent("activity", "3", from));
+        Assert.Equal(1, Home.Sent(from, "activity", "3"));
 
         activity.CloseUI();
         GameRun.Frames(2);
@@ -106,7 +106,7 @@ public class AwardsTests
         vip.AddEnergy();
         GameRun.Frames(5);
         Assert.True(vip.updSvipPanel.gameObject.activeSelf);
-        Assert.Equal(0, ShopTests.Sent("user", "13", from));
+        Assert.Equal(0, Home.Sent(from, "user", "13"));
 
         // VIP paid for (the test's own Recharge, as no pay is): the card bought for its bones.
         vip.CloseUI();
@@ -142,8 +142,8 @@ public class AwardsTests
             vip.OpenGiftBag();
             vip.AddEnergy();
             GameRun.Frames(5);
-            Assert.Equal(1, ShopTests.Sent("user", "12", from));
-            Assert.Equal(1, ShopTests.Sent("user", "13", from));
+            Assert.Equal(1, Home.Sent(from, "user", "12"));
+            Assert.Equal(1, Home.Sent(from, "user", "13"));
             vip.CloseUI();
             PaidAndRead(0);
             Assert.True(UserMgr.i.MyUserData.IsOpenedVipPackage && UserMgr.i.MyUserData.IsGotVipEnergy);
@@ -218,7 +218,7 @@ public class AwardsTests
             awards.chargeAwardsItem[0].OnClickBtn();
             GameRun.Frames(5);
             Assert.Null(PlayerSteps.Tip());
-            Assert.Equal(2, ShopTests.Sent("login_reward", "3", from));
+            Assert.Equal(2, Home.Sent(from, "login_reward", "3"));
 
             awards.OnClickClose();
             GameRun.Frames(2);

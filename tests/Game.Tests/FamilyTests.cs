@@ -45,7 +45,7 @@ public class FamilyTests
         ui.createFamilyUI.OnClickCreateConfirm();
         Assert.Equal(string.Format(LocalLang.HINT_MIN_LEVEL, 35), PlayerSteps.ClickTipOK());
         ui.createFamilyUI.OnClickClose();
-        Assert.Equal(0, Social.Sent(mark, "family", "3"));
+        Assert.Equal(0, Home.Sent(mark, "family", "3"));
 
         // The family's row clicked, then the join request with its introduction.
         ShopTests.Cells<FamilyListItem>(ui.wrapContent).First(r => r.gameObject.activeSelf && r.lbFamilyName.text == "Cats").OnClickItem();

@@ -38,7 +38,7 @@ public class GiftTests
         int from = GameRun.Log.Length;
         GiftUI.i.OnSend();
         ShopTests.ClickTip(true);
-        Assert.Equal(0, ShopTests.Sent("gift", "2", from));
+        Assert.Equal(0, Home.Sent(from, "gift", "2"));
 
         // A rose for 20 gold.
         int gold = ShopTests.Gold;
@@ -58,8 +58,8 @@ public class GiftTests
 
         // The friend thanks for the rose, then sends a teddy bear: both come with the next ping,
         // and the first shows at the house's door once the sender's pet is known.
-        Assert.Equal("0", friend.Send("gift", "6", "\"id\":" + rose.Key + ",\"content\":\"" + CommonUtilsBase64("Lovely") + "\"")["ret_val"].GetValue<string>());
-        Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100041\",\"content\":\"" + CommonUtilsBase64("Thanks") + "\"")["ret_val"].GetValue<string>());
+        Assert.Equal("0", friend.Send("gift", "6", "\"id\":" + rose.Key + ",\"content\":\"" + Social.B64("Lovely") + "\"")["ret_val"].GetValue<string>());
+        Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100041\",\"content\":\"" + Social.B64("Thanks") + "\"")["ret_val"].GetValue<string>());
         CallFunctions.PingPongData();
         Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
         GiftData thanks = GiftMgr.i.GetFirstData();
@@ -100,14 +100,9 @@ public class GiftTests
     // opens, and the sender's pet comes in as the messenger.
     public static void TapDoorGift()
     {
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = House.i.doorGift });
+        Home.Tap(House.i.doorGift);
         Assert.False(House.i.doorGift.activeSelf);
         Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<NNPetAI>().Any(p => p.GiftDog)));
-    }
-
-    private static string CommonUtilsBase64(string text)
-    {
-        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
     }
 
     [Fact]

@@ -135,6 +135,12 @@ internal static class Home
         return new Vector2(p.x, p.y);
     }
 
+    // A tap on the object, as the room's recognizer raises it.
+    public static void Tap(GameObject on)
+    {
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = on });
+    }
+
     // A finger put down on the object at a screen point, dragged to another over a few frames and
     // lifted there (after what there checks), as the room's detectors and drag recognizer report it.
     public static void DragTo(GameObject on, Vector2 from, Vector2 to, System.Action there = null)
@@ -185,7 +191,7 @@ public class HomeTests
 
         // A tap on the head: the room's handler plays a reaction, then the pet goes back to its AI.
         GameObject head = Home.Part(pet, PetLocEnum.Head);
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = head });
+        Home.Tap(head);
         Assert.Equal("humer_opt", pet.curPetAIParam.curPlayState.name);
         // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws; lying
         // (asleep, from midnight to eight) it licks the screen.

@@ -47,7 +47,7 @@ public class PaintTests
         MenuUI.i.OnClickPaint();
         Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
         mark = GameRun.Log.Length;
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = GameHelper.GetPaintMgr().GetPaintItemTransform(sofa).gameObject });
+        Home.Tap(GameHelper.GetPaintMgr().GetPaintItemTransform(sofa).gameObject);
         Assert.True(GameRun.Until(() => UIParent.GetUI<PaintUI>() != null));
         UIParent.GetUI<PaintUI>().SendMessage("OnClickBack");
         GameRun.Frames(5);

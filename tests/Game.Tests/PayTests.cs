@@ -104,7 +104,7 @@ public class PayTests
         int from = GameRun.Log.Length;
         ShopTests.Buy(rows, "6ff00001", bones - 2);
         GameRun.Frames(10);
-        Assert.Equal(0, ShopTests.Sent("shop", "4", from));
+        Assert.Equal(0, Home.Sent(from, "shop", "4"));
         Assert.Equal(gold + 350, acc.gameMoney);
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);

@@ -92,7 +92,7 @@ public class PetCareTests
         Home.AtHome();
         Home.Care("clean", 160);
         NNPetAI pet = Home.Pet;
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
+        Home.Tap(Home.Part(pet, PetLocEnum.Head));
         BagItem shampoo = BagMgr.i.GetDataByItemId("21400101") ?? Home.Buy("21400101");
         BagItem brush = BagMgr.i.GetDataByItemId("21500101") ?? Home.Buy("21500101");
         int brushes = brush.num;
@@ -246,7 +246,7 @@ public class PetCareTests
         MenuUI.i.OnClickMainButton();
         MenuUI.i.OnClickFeed();
         Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
+        Home.Tap(Home.Part(pet, PetLocEnum.Head));
         Home.ClickCell(meal);
         Assert.True(GameRun.Until(() => !pet.mPetData.m_IsSick && Home.ServerCare("health") == 100));
         Assert.Equal(100, pet.mPetData.m_health.mValue);

@@ -63,7 +63,7 @@ public class PetInterTests
     }
 
     // The game asks for its own user data, as the loading step does, and enters its lobby.
-    private static void Home()
+    private static void LoadHome()
     {
         int asked = GameRun.Log.Length;
         GameBridge.logicMgr.GetLogic<LoadLogic>().GetUserData(null);
@@ -77,7 +77,7 @@ public class PetInterTests
     {
         GameRun.server.data.SetPetLevel(My.m_nMainPetID, level);
         GameRun.server.data.SetPetLevel(PetOf(other), level);
-        Home();
+        LoadHome();
     }
 
     // The player visits the other's home, as a friend's row does (a visit closer than two seconds
@@ -88,7 +88,7 @@ public class PetInterTests
         Assert.True(GameRun.Until(() =>
         {
             UserMgr.i.VisitByUserId(other.userId);
-            return Social.Sent(mark, "user", "3") > 0;
+            return Home.Sent(mark, "user", "3") > 0;
         }));
         Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == other.userId && PetAICtrl.i.OtherPetAI != null
             && InterUI.i != null && InterUI.i.BelongToCurInterOther(PetAICtrl.i.OtherPetAI)));
@@ -101,11 +101,7 @@ public class PetInterTests
     // of a second sent meanwhile, which may bring what the other did, would be dropped).
     private static void Ping()
     {
-        Assert.True(GameRun.Until(() =>
-        {
-            string log = GameRun.Log;
-            return !log.Substring(log.LastIndexOf("msg : ping_pong") + 1).Split('\n').Any(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"ping_pong\""));
-        }));
+        Assert.True(GameRun.Until(() => Home.Sent(GameRun.Log.LastIndexOf("msg : ping_pong") + 1, "ping_pong", "2") == 0));
         int mark = GameRun.Log.Length;
         CallFunctions.PingPongData();
         Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("msg : ping_pong", mark) >= 0));
@@ -286,7 +282,7 @@ public class PetInterTests
     {
         InterUI.i.ExitInter();
         GameRun.server.data.SetPetLevel(My.m_nMainPetID, level);
-        Home();
+        LoadHome();
         Social.CloseNotices();
         Assert.Equal(level, My.m_MainPetData.level);
     }
@@ -307,7 +303,7 @@ public class PetInterTests
         int mark = GameRun.Log.Length;
         ui.ClickInteraction();
         Assert.Equal(string.Format(LocalLang.INTER_LEVEL_LIMIT_DOUBLE_HINT, InterConst.INTER_OPEN_LVL), PlayerSteps.ClickTipOK());
-        Assert.Equal(0, Social.Sent(mark, "inter", "2"));
+        Assert.Equal(0, Home.Sent(mark, "inter", "2"));
 
         Level(other, InterConst.INTER_OPEN_LVL);
         ui = Visit(other);
@@ -319,7 +315,7 @@ public class PetInterTests
         InterData data = InterMgr.i.GetInterData(pet, PetOf(other));
         Assert.InRange(data.val, 15, 19);
         Assert.Equal(LocalLang.FRIEND, ui.labInterName.text);
-        Assert.True(Social.Sent(mark, "inter", "2") >= 1);
+        Assert.True(Home.Sent(mark, "inter", "2") >= 1);
         JsonObject seen = other.Send("inter", "1", "\"pets_id\":" + PetOf(other))["inter_data"][PetOf(other).ToString()]["inter_data_json"][pet.ToString()].AsObject();
         Assert.Equal(data.val, seen["val"].GetValue<int>());
         Leave(level);
@@ -380,11 +376,11 @@ public class PetInterTests
         int mark = GameRun.Log.Length;
         Baby(ui);
         Assert.Equal(LocalLang.INTER_NEED_LOVER, PlayerSteps.ClickTipOK());
-        Assert.Equal(0, Social.Sent(mark, "inter", "10"));
+        Assert.Equal(0, Home.Sent(mark, "inter", "10"));
 
         Lovers(other);
         AskBaby(other, ui);
-        Assert.Equal(1, Social.Sent(mark, "inter", "10"));
+        Assert.Equal(1, Home.Sent(mark, "inter", "10"));
         // Agreed: the baby entry now opens the try for it.
         Baby(ui);
         Assert.True(GameRun.Until(() => PetBirthUI.i != null));
@@ -414,7 +410,7 @@ public class PetInterTests
         // The try: the wave beaten up to the top, four beats a second (the prefab's beat button).
         PetBirthUI birthUI = PetBirthUI.i;
         int mark = GameRun.Log.Length;
-        for (int n = 0; n < 40 && Social.Sent(mark, "inter", "14") == 0; n++)
+        for (int n = 0; n < 40 && Home.Sent(mark, "inter", "14") == 0; n++)
         {
             for (int beat = 0; beat < 4; beat++)
             {
@@ -428,21 +424,21 @@ public class PetInterTests
         Assert.True(PetDataMgr.i.GetPetData(mother).IsConceive);
 
         // Before its time the birth's mark only shows the wait: a click sends nothing.
-        Home();
+        LoadHome();
         Visit(other);
         BirthOf(mother).OnClickBaby();
         GameRun.Frames(5);
-        Assert.Equal(0, Social.Sent(mark, "inter", "15"));
+        Assert.Equal(0, Home.Sent(mark, "inter", "15"));
 
         // Its time is up (the test's own call in place of three days): the birth, and the player,
         // asked first, takes a baby.
         GameRun.server.data.SetBabyTime(mother, 0);
-        Home();
+        LoadHome();
         Visit(other);
         BirthOf(mother).OnClickBaby();
         Assert.Equal(LocalLang.READY_TO_BIRTH, PlayerSteps.ClickTipOK());
         PetData baby = TakeBaby("Bub");
-        Assert.Equal(1, Social.Sent(mark, "inter", "15"));
+        Assert.Equal(1, Home.Sent(mark, "inter", "15"));
         Assert.Contains(baby.parents, p => p.m_PetId == mother);
         Assert.False(PetDataMgr.i.GetPetData(mother).IsConceive);
         // The other baby waits for the other player.
@@ -491,7 +487,7 @@ public class PetInterTests
                 int mark = GameRun.Log.Length;
                 ui.OnClickBaiNian();
                 Assert.Equal(string.Format(LocalLang.BAINIAN_TIPS, 4, PetAICtrl.i.OtherPetAI.mPetData.m_NickName), PlayerSteps.ClickTipOK());
-                Assert.True(GameRun.Until(() => Social.Sent(mark, "user", "21") == 1 && My.Power == power - GameServer.GameData.GreetingPower));
+                Assert.True(GameRun.Until(() => Home.Sent(mark, "user", "21") == 1 && My.Power == power - GameServer.GameData.GreetingPower));
                 points[n] = ActivityMgr.i.GetMyActPoint();
                 Assert.True(GameRun.Until(() => !GlobalParameters.IsInterActionMode && ui.IsShowInter()));
             }

@@ -22,14 +22,6 @@ public class PetsTests
         get { return UserMgr.i.MyUserData; }
     }
 
-    // The notice shows the text, or has it waiting its turn.
-    public static bool Noted(string text)
-    {
-        NoticeUI notice = UIParent.GetUI<NoticeUI>();
-        FieldInfo queue = typeof(NoticeUI).GetField("noticeQue", BindingFlags.Instance | BindingFlags.NonPublic);
-        return notice.labText.text == text || ((List<NoticeUI.NoticeParam>)queue.GetValue(notice)).Any(p => p.desc == text);
-    }
-
     // The answer that the game gets for the msg and cmd of the request that send makes, from its log.
     private static JsonObject Answered(string msg, string cmd, System.Action send)
     {
@@ -205,7 +197,7 @@ public class PetsTests
         // A code that leads to no pet, and the code of the giver's main pet, are refused.
         adopt.iptCode.value = "000000";
         Assert.Equal("2", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
-        Assert.True(Noted(LocalLang.ADOPT_FAIL));
+        Assert.True(Contests.Noted(LocalLang.ADOPT_FAIL));
         adopt.iptCode.value = mainCode;
         Assert.Equal("1", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
         adopt.iptCode.value = code;
@@ -483,8 +475,8 @@ public class PetsTests
                 if (n == places)
                 {
                     GameRun.Frames(5);
-                    Assert.True(Noted(LocalLang.BUP_PET_NOT_SPACE));
-                    Assert.Equal(0, ShopTests.Sent("pets", "19", asked));
+                    Assert.True(Contests.Noted(LocalLang.BUP_PET_NOT_SPACE));
+                    Assert.Equal(0, Home.Sent(asked, "pets", "19"));
                     ui.CloseUI();
                     break;
                 }
@@ -549,7 +541,7 @@ public class PetsTests
         Assert.True(GameRun.Until(() =>
         {
             UserMgr.i.VisitByUserId(other.userId);
-            return Social.Sent(mark, "user", "3") > 0;
+            return Home.Sent(mark, "user", "3") > 0;
         }));
         Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == other.userId && UserMgr.i.VisitData != null
             && UserMgr.i.VisitData.GetPetData(UserMgr.i.VisitData.m_nMainPetID) != null));

@@ -28,7 +28,7 @@ public class PracticeTests
     // Training opened from the pet's panel, as a user taps the pet and its train button.
     private static void OpenTraining(NNPetAI pet)
     {
-        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = Home.Part(pet, PetLocEnum.Head) });
+        Home.Tap(Home.Part(pet, PetLocEnum.Head));
         MainUI.i.petsUI.SendMessage("OnClickTrain");
         Assert.True(GameRun.Until(() => PracticeUI.i != null && PracticeUI.i.selectUI.gameObject.activeInHierarchy));
         GameRun.Frames(3);

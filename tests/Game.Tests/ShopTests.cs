@@ -30,13 +30,6 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
-    // The requests of msg and cmd that the game sent since the log held from characters.
-    public static int Sent(string msg, string cmd, int from)
-    {
-        return GameRun.Log.Substring(from).Split('\n').Count(l => l.StartsWith("[HTTPClientManager.SendMsg]")
-            && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
-    }
-
     // The answers to them that came back.
     public static int Answered(string msg, string cmd, int from)
     {
@@ -220,7 +213,7 @@ public class ShopTests
         int from = GameRun.Log.Length;
         Buy(rows, "61100041", bones);
         GameRun.Frames(10);
-        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.Equal(0, Home.Sent(from, "shop", "2"));
         Assert.Equal(bones - 1, Bones);
 
         ShopUI.i.OnClickClose();
@@ -246,7 +239,7 @@ public class ShopTests
         int from = GameRun.Log.Length;
         meal.OnClickItem();
         Assert.True(GameRun.Until(() => Answered("bag", "5", from) == 1));
-        Assert.Equal(1, Sent("bag", "5", from));
+        Assert.Equal(1, Home.Sent(from, "bag", "5"));
         Assert.Equal(meals - 1, BagMgr.i.GetItemNumByItemId("20400040"));
         Assert.Equal(meals - 1, ServerNum("20400040"));
 
@@ -254,7 +247,7 @@ public class ShopTests
         from = GameRun.Log.Length;
         cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
         ClickTip(true);
-        Assert.Equal(0, Sent("bag", "5", from));
+        Assert.Equal(0, Home.Sent(from, "bag", "5"));
 
         // The "+" cell after the page's cells: a bag card bought for gold, five cells more.
         int gold = Gold;
@@ -276,7 +269,7 @@ public class ShopTests
         from = GameRun.Log.Length;
         bag.OnClickClose(null);
         Assert.True(GameRun.Until(() => Gold == gold + 10));
-        Assert.Equal(1, Sent("bag", "3", from));
+        Assert.Equal(1, Home.Sent(from, "bag", "3"));
         Assert.Equal(0, ServerNum("20200040"));
         Assert.True(GameRun.Until(() => !BagUI.IsOpen));
     }
@@ -341,7 +334,7 @@ public class ShopTests
         int from = GameRun.Log.Length;
         Buy(rows, "20501002", (bones - 2) / 2 + 1);
         GameRun.Frames(10);
-        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.Equal(0, Home.Sent(from, "shop", "2"));
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(ShopUI.i);
@@ -389,8 +382,8 @@ public class ShopTests
         int from = GameRun.Log.Length;
         Cell(bag, "20d00001").OnClickItem();
         GameRun.Frames(5);
-        Assert.True(PetsTests.Noted(LocalLang.ENTER_LOBBY_PLAY_BALL));
-        Assert.Equal(0, Sent("bag", "5", from));
+        Assert.True(Contests.Noted(LocalLang.ENTER_LOBBY_PLAY_BALL));
+        Assert.Equal(0, Home.Sent(from, "bag", "5"));
         bag.OnClickClose(null);
         House.i.EnterFloor1Lobby();
         GameRun.Frames(10);
@@ -435,8 +428,8 @@ public class ShopTests
         int from = GameRun.Log.Length;
         Buy(rows, "20400041", 1);
         GameRun.Frames(5);
-        Assert.True(PetsTests.Noted(string.Format(LocalLang.GOOD_IS_SOLD_OUT, ItemMgr.i.GetStdItem("20400041").name)));
-        Assert.Equal(0, Sent("shop", "2", from));
+        Assert.True(Contests.Noted(string.Format(LocalLang.GOOD_IS_SOLD_OUT, ItemMgr.i.GetStdItem("20400041").name)));
+        Assert.Equal(0, Home.Sent(from, "shop", "2"));
         Assert.Equal(2, ServerNum("20400041"));
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
@@ -485,7 +478,7 @@ public class ShopTests
             GameServer.GameData.clockOffset = TimeSpan.FromDays(8);
             GoldSetTo(15);
             Assert.True(Renew().isExpire);
-            Assert.True(PetsTests.Noted(LocalLang.POOR_GOLD));
+            Assert.True(Contests.Noted(LocalLang.POOR_GOLD));
 
             GoldSetTo(gold);
             BagItem renewed = Renew();

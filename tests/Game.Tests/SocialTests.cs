@@ -67,12 +67,6 @@ internal static class Social
         GameRun.Frames(10);
     }
 
-    // The requests of a msg and cmd that the game sent since the log's mark.
-    public static int Sent(int mark, string msg, string cmd)
-    {
-        return GameRun.Log.Substring(mark).Split('\n').Count(l => l.Contains("[HTTPClientManager.SendMsg]") && l.Contains("\"msg\":\"" + msg + "\"") && l.Contains("\"cmd\":\"" + cmd + "\""));
-    }
-
     // A view's tab clicked, wired as the views data gives its prefab.
     public static void Tab(GameObject tabObj)
     {
@@ -167,7 +161,7 @@ public class SocialTests
         FrdMgr.i.SendAdd(bob.userId);
         Assert.True(GameRun.Until(() => Rows(ann, bob).Length == 2));
         Assert.Equal(new[] { "Ann", "Bob" }, Rows(ann, bob).Select(r => r.mlblName.text).OrderBy(n => n));
-        Assert.Equal(2, Social.Sent(mark, "frd", "2"));
+        Assert.Equal(2, Home.Sent(mark, "frd", "2"));
 
         // The player's own row offers no delete; Ann's row deletes her after a confirm, and the
         // list shows Bob alone.
@@ -229,7 +223,7 @@ public class SocialTests
         eves.OnClickItem();
         Assert.True(eves.btnDel.activeSelf);
         eves.OnDel();
-        Assert.True(GameRun.Until(() => Social.Sent(0, "msg_board", "3") > 0 && Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 1));
+        Assert.True(GameRun.Until(() => Home.Sent(0, "msg_board", "3") > 0 && Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 1));
         Assert.Equal("【Tester】my own note", Shown<MsgBoradItem>(ui.uiWrapContentBorad)[0].content.text);
         GameRun.Frames(5);
         ui.OnClickClose();

@@ -105,7 +105,7 @@ public class StreetTests
         // street places no more.
         marks[1].OnTap();
         GameRun.Frames(5);
-        Assert.Equal(QuestionMark.MAX_CNT, ShopTests.Sent("user", "15", from));
+        Assert.Equal(QuestionMark.MAX_CNT, Home.Sent(from, "user", "15"));
         Assert.Empty(Marks(main, myPlate));
 
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnBackHome);

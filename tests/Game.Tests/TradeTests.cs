@@ -46,7 +46,7 @@ public class TradeTests
         dear.OnBtnClick(dear.btnBuy);
         ShopTests.ClickTip(true);
         GameRun.Frames(5);
-        Assert.Equal(0, ShopTests.Sent("trade", "4", from));
+        Assert.Equal(0, Home.Sent(from, "trade", "4"));
 
         // Bought with gold: the cookie to the bag, the price to the seller.
         int gold = ShopTests.Gold;
