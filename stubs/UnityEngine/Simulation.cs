@@ -31,10 +31,11 @@ namespace UnityEngine
         // One fixed step: the bodies move, then the contacts are found and their messages sent.
         internal static void Step(float dt)
         {
-            List<Collider> live = new List<Collider>();
+            // The live colliders, each with the rigid body that moves it (null for none).
+            Dictionary<Collider, Rigidbody> live = new Dictionary<Collider, Rigidbody>();
             List<Collider> moving = new List<Collider>();
             parts.RemoveAll(c => c.destroyed);
-            foreach (Component c in parts.ToArray())
+            foreach (Component c in parts)
             {
                 if ((object)c.go == null || c.go.isAsset || !c.go.activeInHierarchy)
                 {
@@ -53,8 +54,8 @@ namespace UnityEngine
                 Collider col = c as Collider;
                 if ((object)col != null && col.enabled)
                 {
-                    live.Add(col);
-                    if (col is CharacterController || (object)Body(col) != null)
+                    live[col] = Body(col);
+                    if (col is CharacterController || (object)live[col] != null)
                     {
                         moving.Add(col);
                     }
@@ -63,10 +64,11 @@ namespace UnityEngine
             Dictionary<long, Contact> now = new Dictionary<long, Contact>();
             foreach (Collider a in moving)
             {
-                Rigidbody ra = Body(a);
-                foreach (Collider b in live)
+                Rigidbody ra = live[a];
+                foreach (KeyValuePair<Collider, Rigidbody> other in live)
                 {
-                    Rigidbody rb = Body(b);
+                    Collider b = other.Key;
+                    Rigidbody rb = other.Value;
                     long key = Key(a, b);
                     if (a == b || now.ContainsKey(key) || ((object)ra != null && ra == rb) || !Live(a) || !Live(b))
                     {
