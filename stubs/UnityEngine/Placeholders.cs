@@ -546,6 +546,13 @@ namespace UnityEngine
                         f.SetValue(c, existing);
                         continue;
                     }
+                    // A prefab that the field points to, listed in engine/prefabs by the field ("View.field").
+                    string prefab = t.Name + "." + f.Name;
+                    if (ft == typeof(GameObject) && Data("prefabs").Exists(w => w[0] == prefab))
+                    {
+                        f.SetValue(c, Prefab(prefab));
+                        continue;
+                    }
                     GameObject child = FieldChild(c, f, f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(concrete));
                 }

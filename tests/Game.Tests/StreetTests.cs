@@ -79,6 +79,14 @@ public class StreetTests
         return zones.house1.Concat(zones.house2).SelectMany(z => z.GetComponentsInChildren<QuestionMark>()).ToArray();
     }
 
+    // A finger put down and lifted at the mark's point on the screen, as StreetFG's detectors report it.
+    private static void Tap(QuestionMark mark)
+    {
+        Vector2 at = StreetScene.i.mainCamera.camera.WorldToScreenPoint(mark.GetComponent<Collider>().bounds.center);
+        StreetFG.i.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
+        StreetFG.i.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
+    }
+
     [Fact]
     public void QuestionMarksCountEachTapFiveADay()
     {
@@ -98,12 +106,12 @@ public class StreetTests
         {
             marks = Marks(main, myPlate);
             Assert.Equal(2, marks.Length);
-            marks[0].OnTap();
+            Tap(marks[0]);
             Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.QuestionMarkCnt == n));
         }
         // The day's fifth was the last: the other mark in sight goes without a request, and the
         // street places no more.
-        marks[1].OnTap();
+        Tap(marks[1]);
         GameRun.Frames(5);
         Assert.Equal(QuestionMark.MAX_CNT, Home.Sent(from, "user", "15"));
         Assert.Empty(Marks(main, myPlate));
