@@ -261,22 +261,6 @@ public class PetInterTests
         return My.GetAllVisablePetDatas().First(p => p.m_NickName == name);
     }
 
-    // The pet given up in RecyclePetUI, so the player keeps the pets it had.
-    private static void GiveUp(PetData pet)
-    {
-        RecyclePetUI.OpenUI();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() != null));
-        GameRun.Frames(2);
-        RecyclePetUI recycle = UIParent.GetUI<RecyclePetUI>();
-        foreach (RecyclePetData row in recycle.wrapContent.ItemList.Cast<RecyclePetData>())
-        {
-            row.isChecked = row.petData == pet;
-        }
-        recycle.OnClickRecycle();
-        PlayerSteps.ClickTipOK();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null && My.GetPetData(pet.m_PetId) == null));
-    }
-
     // Leaves the other's home and puts the player's pet back at its level.
     private static void Leave(int level)
     {
@@ -448,7 +432,7 @@ public class PetInterTests
         Assert.Equal(2, left["pets_data"].AsObject().Count);
         Part(other);
         Leave(level);
-        GiveUp(baby);
+        PetsTests.GiveUp(baby);
     }
 
     [Fact]

@@ -105,13 +105,23 @@ public class PetsTests
         return UIParent.GetUI<RecyclePetUI>();
     }
 
-    // The pet ticked, as its row's PetChoiceItem.OnClickChoice does, and recycled: the answer.
+    // The rows' own cells clicked (PetChoiceItem.OnClickChoice) where their pets' ticks are not as tick says.
+    private static void Tick(RecyclePetUI recycle, System.Func<PetData, bool> tick)
+    {
+        foreach (PetChoiceItem cell in ShopTests.Cells<PetChoiceItem>(recycle.wrapContent).Where(c => c.realIdx >= 0))
+        {
+            RecyclePetData row = (RecyclePetData)recycle.wrapContent.ItemList[cell.realIdx];
+            if (row.isChecked != tick(row.petData))
+            {
+                cell.OnClickChoice();
+            }
+        }
+    }
+
+    // The pet ticked by its row's cell and recycled: the answer.
     private static JsonObject Recycle(RecyclePetUI recycle, PetData pet)
     {
-        foreach (RecyclePetData row in recycle.wrapContent.ItemList.Cast<RecyclePetData>())
-        {
-            row.isChecked = row.petData == pet;
-        }
+        Tick(recycle, p => p == pet);
         recycle.OnClickRecycle();
         JsonObject answer = Answered("pets", "21", () => PlayerSteps.ClickTipOK());
         Assert.True(GameRun.Until(() => UIParent.GetUI<RecyclePetUI>() == null));
@@ -160,7 +170,15 @@ public class PetsTests
         // The babies are of their parents' types: the player's (1) and the one the other chose (3).
         string[] icons = { select.icon1.spriteName, select.icon2.spriteName };
         Assert.Equal(new[] { GameTool.GetPetIconSpriteName(1), GameTool.GetPetIconSpriteName(3) }, icons.OrderBy(i => i));
-        PetData baby = TakeBaby(select, System.Array.IndexOf(icons, GameTool.GetPetIconSpriteName(3)), "Pup");
+        // The two ticks are one group: ticking one unticks the other, and the one ticked stays so.
+        int slot = System.Array.IndexOf(icons, GameTool.GetPetIconSpriteName(3));
+        UIToggle tick = slot == 0 ? select.togg1 : select.togg2, untick = slot == 0 ? select.togg2 : select.togg1;
+        foreach (UIToggle t in new[] { untick, tick, tick })
+        {
+            UICamera.Notify(t.gameObject, "OnClick", null);
+        }
+        Assert.True(tick.value && !untick.value);
+        PetData baby = TakeBaby(select, slot, "Pup");
         Assert.Equal(3, baby.m_PetType);
         Assert.Equal(My.userId, baby.userId);
         // Its parents, as PetInfoUI lists them: the other player's pet of its chosen type, and the player's.
@@ -246,10 +264,7 @@ public class PetsTests
         Assert.Equal(My.GetAllMyPetDatas(false, false).Count, rows.Length);
 
         // Ticking every pet is the game's own mistake to catch: one must stay.
-        foreach (RecyclePetData row in rows)
-        {
-            row.isChecked = true;
-        }
+        Tick(recycle, p => true);
         recycle.OnClickRecycle();
         Assert.Equal(LocalLang.RECYCLE_MUST_HAS_A_PET, PlayerSteps.ClickTipOK());
 
