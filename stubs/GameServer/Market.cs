@@ -242,11 +242,13 @@ namespace GameServer
                 Fail(ret, "3");
                 return;
             }
-            if (!Spend(me, fee[1] == 2 ? 1 : 0, fee[2]))
+            // A fee in bones comes from the paid bones alone, as the game checks it.
+            if (fee[1] == 2 ? me.rmbMoney < fee[2] : !Spend(me, 0, fee[2]))
             {
                 Fail(ret, fee[1] == 2 ? "10003" : "10004");
                 return;
             }
+            me.rmbMoney -= fee[1] == 2 ? fee[2] : 0;
             if (entry != null)
             {
                 // One unit leaves the bag; the listing keeps it as an entry of its own.

@@ -67,7 +67,7 @@ public class MiniGameTests
     }
 
     // The money read again as the game reads the user's info.
-    private static void ReadMoney()
+    internal static void ReadMoney()
     {
         GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new Com.Zalsafen.Game.Dto.UserDto());
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == Bones()));

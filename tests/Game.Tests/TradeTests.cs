@@ -27,7 +27,10 @@ public class TradeTests
     public void MarketListsBuysPutsOnSaleAndWithdraws()
     {
         GameRun.Player();
+        // A cookie of the player's own, for the listing that the fee in bones pays for.
+        ShopTests.BuyGoods("20301001", 1);
         GameRun.Other seller = new GameRun.Other("Seller", 1);
+        GameRun.server.data.Recharge(seller.userId, 1);
         Assert.Equal("0", PutOnSale(seller, "20301001", 0, 30)["ret_val"].GetValue<string>());
         Assert.Equal("0", PutOnSale(seller, "20301002", 1, 5000)["ret_val"].GetValue<string>());
         int sellerGold = GoldOf(seller);
@@ -95,6 +98,31 @@ public class TradeTests
             trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
             Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
             Assert.Equal(gold - 30 - 10 - 10, ShopTests.Gold);
+
+            // The day's second listing takes a fee in bones, paid bones only: with bound bones
+            // alone (the test's own call), the game refuses it and sends nothing; with a paid
+            // bone, that bone pays it.
+            GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+            int[] money = { me.rmbMoney, me.bindMoney };
+            me.rmbMoney = 0;
+            me.bindMoney = 2;
+            MiniGameTests.ReadMoney();
+            trade.OnBtnClick(trade.btnAddItem);
+            Assert.True(GameRun.Until(() => BagUI.IsOpen));
+            BagUI.FreshBagUI();
+            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+            from = GameRun.Log.Length;
+            trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+            Assert.True(Contests.Noted(LocalLang.TRADE.TRADE_NO_ENOUGH_BONE));
+            me.rmbMoney = 1;
+            MiniGameTests.ReadMoney();
+            trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+            Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
+            Assert.Equal(1, Home.Sent(from, "trade", "3"));
+            Assert.Equal(new[] { 0, 2 }, new[] { me.rmbMoney, me.bindMoney });
+            me.rmbMoney = money[0];
+            me.bindMoney = money[1];
+            MiniGameTests.ReadMoney();
         }
         finally
         {
@@ -114,7 +142,9 @@ public class TradeTests
         GameRun.Other a = new GameRun.Other("TraderA", 1);
         GameRun.Other b = new GameRun.Other("TraderB", 1);
 
-        // The gold fee (fee 0) once a day, then the bone fees; five listings at most, priced.
+        // The gold fee (fee 0) once a day, then the bone fees (of paid bones); five listings at
+        // most, priced.
+        GameRun.server.data.Recharge(a.userId, 4);
         JsonObject first = PutOnSale(a, "20301001", 0, 20);
         long id = first["trade_data"]["id"].GetValue<long>();
         Assert.Equal(GameServer.GameData.NewGameMoney - 10 - 10, first["money_data"]["game_money"].GetValue<int>());
