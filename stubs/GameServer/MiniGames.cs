@@ -235,8 +235,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One throw: 2 bones, and the next pot of the round shows its id; a number shown the
-        /// second time wins its number of bones.
+        /// One throw: 2 bones, and the next pot of the round shows its id; each second time a
+        /// number shows wins its number of bones (MiniGameMgr counts it again after a win).
         /// </summary>
         private void Wish(Account me, JsonObject ret)
         {
@@ -252,7 +252,7 @@ namespace GameServer
             }
             int id = me.miniWish[me.miniWishShown++];
             int number = miniWishNumbers[id];
-            if (me.miniWish.Take(me.miniWishShown).Count(n => miniWishNumbers[n] == number) == 2)
+            if (me.miniWish.Take(me.miniWishShown).Count(n => miniWishNumbers[n] == number) % 2 == 0)
             {
                 me.bindMoney += number;
             }

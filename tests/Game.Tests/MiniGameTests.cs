@@ -77,23 +77,34 @@ public class MiniGameTests
     public void WishingWellShowsTheServersNumbersForTwoBonesAThrow()
     {
         GameRun.Player();
+        int mark = GameRun.Log.Length;
         WishFountainUI.OpenUI();
-        Assert.True(GameRun.Until(() => WishFountainUI.i != null && Me().miniWish != null && Me().miniWishShown == 0));
+        Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "31", mark) == 1));
         GameRun.Frames(2);
         WishFountainUI ui = WishFountainUI.i;
+        // The round started again, as the view starts it, until its first four pots are 1s.
+        for (int n = 0; n < 300 && Me().miniWish.Take(4).Any(id => MiniGameMgr.wishNumberDic[id] != 1); n++)
+        {
+            mark = GameRun.Log.Length;
+            ui.SendWishFountainStartMsg();
+            Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "31", mark) == 1));
+        }
+        Home.Grant(false, 8);
+        ReadMoney();
         int bones = Bones();
-        for (int n = 0; n < 2; n++)
+        for (int n = 0; n < 4; n++)
         {
             ui.DoThrowBnoe(ui.items[n].gameObject);
             int shown = n + 1;
             Assert.True(GameRun.Until(() => Me().miniWishShown == shown));
             GameRun.Frames(60);
         }
-        int[] numbers = Me().miniWish.Take(2).Select(id => MiniGameMgr.wishNumberDic[id]).ToArray();
-        Assert.Equal(numbers, new[] { ui.items[0].Price, ui.items[1].Price });
-        // A number shown twice wins its bones.
-        Assert.Equal(bones - 4 + (numbers[0] == numbers[1] ? numbers[0] : 0), Bones());
-        Assert.Equal((bones - 4).ToString(), ui.userBones.text);
+        Assert.Equal(new[] { 1, 1, 1, 1 }, ui.items.Take(4).Select(item => item.Price));
+        // Each second 1 wins its bone: the game shows 2 won, as the server pays.
+        Assert.True(GameRun.Until(() => ui.winBones[0].spriteName == "2"));
+        Assert.Equal(bones - 8 + 2, Bones());
+        // The view's count is read before the last throw's win comes.
+        Assert.Equal((bones - 8 + 1).ToString(), ui.userBones.text);
         Assert.Equal(Bones(), UserMgr.i.MyUserData.moneyData.TotalBone);
 
         // With fewer than two bones the throw is refused.
@@ -102,11 +113,11 @@ public class MiniGameTests
         Me().bindMoney = 1;
         Me().rmbMoney = 0;
         ReadMoney();
-        ui.DoThrowBnoe(ui.items[2].gameObject);
+        ui.DoThrowBnoe(ui.items[4].gameObject);
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Assert.Equal(LocalLang.MiniGames.XYC_NO_ENOUGH_BONE, PlayerSteps.Tip().m_lblText.text);
         PlayerSteps.ClickTipOK();
-        Assert.Equal(2, Me().miniWishShown);
+        Assert.Equal(4, Me().miniWishShown);
         Me().bindMoney = bind;
         Me().rmbMoney = rmb;
         ReadMoney();
