@@ -135,7 +135,7 @@ namespace GameServer
                     }
                     XmlNode row = rows[random.Next(rows.Count)];
                     me.wheelLeft--;
-                    me.lastWheel = DateTime.Now;
+                    me.lastWheel = Clock;
                     Award(me, row, bag);
                     ret["daily_reward_id"] = AttrInt(row, "id");
                     break;
@@ -413,7 +413,7 @@ namespace GameServer
             }
             if (me.power >= MaxPower)
             {
-                me.powerTime = DateTime.Now;
+                me.powerTime = Clock;
             }
             me.power -= GreetingPower;
             ActivityPoints(me, GreetingPoints);

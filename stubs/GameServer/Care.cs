@@ -380,11 +380,12 @@ namespace GameServer
         #region practice
 
         /// <summary>
-        /// The account's power brought to now: one point back each PowerMinutes up to MaxPower.
+        /// The account's power brought to the server's clock: one point back each PowerMinutes up
+        /// to MaxPower.
         /// </summary>
         public static int Power(Account acc)
         {
-            DateTime now = DateTime.Now;
+            DateTime now = Clock;
             if (acc.power >= MaxPower)
             {
                 acc.power = MaxPower;
@@ -483,7 +484,7 @@ namespace GameServer
             {
                 if (me.power >= MaxPower)
                 {
-                    me.powerTime = DateTime.Now;
+                    me.powerTime = Clock;
                 }
                 me.power--;
             }

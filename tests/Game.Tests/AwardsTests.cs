@@ -19,26 +19,47 @@ public class AwardsTests
     public void LoginAwardsDrawOnceAndSignOnceADay()
     {
         GameRun.Player();
-        if (UIParent.GetUI<LoginAwardsUI>() == null)
+        // The day before by the server's clock (the test's own call), then today, each loaded
+        // again as at sign-in: each day's draw, stamped by the server's clock, so that today's is
+        // not within the game's hour of the day before's.
+        LoginAwardsUI awards = null;
+        try
         {
-            LoginAwardsUI.OpenUI();
-        }
-        Assert.True(GameRun.Until(() => LoginAwardsUI.i != null));
-        GameRun.Frames(2);
-        LoginAwardsUI awards = LoginAwardsUI.i;
+            for (int day = -1; day <= 0; day++)
+            {
+                GameServer.GameData.SetClock(System.DateTime.Now.AddDays(day));
+                Contests.Reload();
+                if (UIParent.GetUI<LoginAwardsUI>() == null)
+                {
+                    LoginAwardsUI.OpenUI();
+                }
+                Assert.True(GameRun.Until(() => LoginAwardsUI.i != null));
+                GameRun.Frames(2);
+                awards = LoginAwardsUI.i;
 
-        // The day's draw: the gold of the wheel's award row.
-        Assert.Equal(GameServer.GameData.DailyDraws, LoginAwardsMgr.i.data.leftRandAwardTimes);
-        int gold = ShopTests.Gold;
-        int from = GameRun.Log.Length;
-        awards.OnClickStartRand();
-        Assert.True(GameRun.Until(() => ShopTests.Answered("login_reward", "1", from) == 1));
-        GameRun.Frames(2);
-        Assert.True(ShopTests.Gold == gold + 100 || ShopTests.Gold == gold + 50);
-        Assert.Equal(0, LoginAwardsMgr.i.data.leftRandAwardTimes);
+                // The day's draw: the gold of the wheel's award row.
+                Assert.Equal(GameServer.GameData.DailyDraws, LoginAwardsMgr.i.data.leftRandAwardTimes);
+                int gold = ShopTests.Gold;
+                int mark = GameRun.Log.Length;
+                awards.OnClickStartRand();
+                Assert.True(GameRun.Until(() => ShopTests.Answered("login_reward", "1", mark) == 1));
+                GameRun.Frames(2);
+                Assert.True(ShopTests.Gold == gold + 100 || ShopTests.Gold == gold + 50);
+                Assert.Equal(0, LoginAwardsMgr.i.data.leftRandAwardTimes);
+                if (day < 0)
+                {
+                    awards.OnClickClose();
+                    GameRun.Frames(2);
+                }
+            }
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+        }
 
         // A second draw the same day: nothing sent.
-        from = GameRun.Log.Length;
+        int from = GameRun.Log.Length;
         awards.OnClickStartRand();
         GameRun.Frames(5);
         Assert.Equal(0, Home.Sent(from, "login_reward", "1"));

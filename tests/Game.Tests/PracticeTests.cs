@@ -122,19 +122,23 @@ public class PracticeTests
         Home.CloseTip();
         Assert.Equal(0, Home.Sent(mark, "pets", "102"));
 
-        // The game gives a point back each fifth minute of its frames; the server's clock for the
-        // power moved by those minutes (the test's own call): the point trains the pet.
+        // The game gives a point back each fifth minute of its frames; the server's clock moved by
+        // those minutes (the test's own call) gives it back too: the point trains the pet.
         Assert.True(Home.RunUntil(() => UserMgr.i.MyUserData.Power == 1, 30 * 60 * 6));
-        lock (GameRun.server.data.sync)
+        GameServer.GameData.SetClock(System.DateTime.Now.AddMinutes(5));
+        try
         {
-            acc.powerTime = acc.powerTime.AddMinutes(-5);
+            for (int n = 0; n < 10 && Home.Sent(mark, "pets", "102") == 0; n++)
+            {
+                PracticeUI.i.OnCustomGesture2(Drawn("circle"));
+                GameRun.Frames(30 * 3);
+            }
+            Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 5 && UserMgr.i.MyUserData.Power == 0));
         }
-        for (int n = 0; n < 10 && Home.Sent(mark, "pets", "102") == 0; n++)
+        finally
         {
-            PracticeUI.i.OnCustomGesture2(Drawn("circle"));
-            GameRun.Frames(30 * 3);
+            GameServer.GameData.SetClock(null);
         }
-        Assert.True(GameRun.Until(() => sit.gestureTrain == steps + 5 && UserMgr.i.MyUserData.Power == 0));
 
         // The power given back, as the game reads the player's info.
         lock (GameRun.server.data.sync)
