@@ -87,7 +87,7 @@ public class GuideTests
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
 
         // The shared player: the treats' tab lists the treat alone and moves the guide on.
-        bag = ToTheFoodTab(1);
+        bag = ToTheFoodTab(2);
         Assert.Contains("20301001", Listed(bag));
         Assert.DoesNotContain("20400040", Listed(bag));
 

@@ -87,6 +87,13 @@ internal static class Home
         row.OnClickItem();
     }
 
+    // The open bag's tab of the sub: shown, and selected.
+    public static bool TabSelected(int sub)
+    {
+        Transform tab = BagUI.i.gItemTypesParent.GetChild(sub);
+        return tab.gameObject.activeSelf && ShopTests.Part<UISprite>(tab.GetComponent<SubItemAttr>(), "sprite_selectedbg").gameObject.activeSelf;
+    }
+
     public static void CloseBag()
     {
         if (BagUI.i != null && BagUI.IsOpen)

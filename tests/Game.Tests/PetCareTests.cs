@@ -158,6 +158,45 @@ public class PetCareTests
         GameRun.Frames(10);
     }
 
+    // A player of its own with a shampoo and no brush: the bath's brush asks to go to the shop,
+    // which opens on the bath's goods, where the brush is bought; the bath's brush button opens the
+    // food bag on the bath's tab, which lists it.
+    [Fact]
+    public void BathShopsForTheBrushThatItsButtonLists()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Bather", out name, out pwd);
+        Home.AtHome();
+        BagItem shampoo = Home.Buy("21400101");
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(shampoo);
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => BatheUI.i != null));
+        GameRun.Frames(5);
+
+        BatheUI.i.Brush();
+        Assert.Equal(LocalLang.BATH.HAVE_NO_BRUSH, PlayerSteps.ClickTipOK());
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 0 && ShopUI.CurSelectSubIndex == 2));
+        GameRun.Frames(2);
+        ShopUIWrapItemAttr[] rows = ShopTests.ShopRows();
+        Assert.Contains("21500101", rows.Where(r => r.gameObject.activeSelf && r.mData != null).SelectMany(r => r.mData.mShopItems).Select(i => i.sId));
+        ShopTests.Buy(rows, "21500101", 1);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("21500101") > 0));
+        GameRun.Frames(5);
+
+        BatheUI.i.OnBtnClick(BatheUI.i.btnChangeBrush);
+        Assert.True(GameRun.Until(() => BagUI.IsOpen && Home.TabSelected(1)));
+        Home.ClickCell(BagMgr.i.GetDataByItemId("21500101"));
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen));
+        BatheUI.i.CloseUI();
+        GameRun.Frames(10);
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
     // The finger put on the pet's body and moved on it, frame by frame, until done or the frames run
     // out, then lifted.
     private static bool Rub(NNPetAI pet, System.Func<bool> done, int frames = 30 * 10)

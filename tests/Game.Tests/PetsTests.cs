@@ -714,7 +714,7 @@ public class PetsTests
     private static BlessingCompoundCtrl OpenCompound()
     {
         BagUI bag = ShopTests.OpenBag();
-        bag.SelectSub(BagUITypeDef.FEED, 1);
+        bag.SelectSub(BagUITypeDef.FEED, 3);
         ShopTests.Cell(bag, "21201001").OnClickItem();
         Assert.True(GameRun.Until(() => PetDonateUI.i != null));
         GameRun.Frames(2);

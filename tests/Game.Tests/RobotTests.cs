@@ -10,11 +10,12 @@ using Xunit;
 // fills the pets' care.
 public class RobotTests
 {
-    // The battery picked in the bag that the battery slot opens, as the bag's row for it is clicked.
+    // The battery picked in the bag that the battery slot opens on the batteries' tab, as the bag's
+    // row for it is clicked.
     private static void PickBattery(BagItem battery)
     {
         RobotUI.i.OnClicknBatterySlot();
-        Assert.True(GameRun.Until(() => BagUI.i != null));
+        Assert.True(GameRun.Until(() => BagUI.i != null && Home.TabSelected(3)));
         Home.ClickCell(battery);
         GameRun.Frames(2);
         Assert.Equal(battery.sId, RobotUI.i.batteryId);
