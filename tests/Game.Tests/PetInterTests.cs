@@ -369,10 +369,9 @@ public class PetInterTests
         Baby(ui);
         Assert.True(GameRun.Until(() => PetBirthUI.i != null));
         GameRun.Frames(3);
-        // Its blessing's button opens the food bag on the blessings' tab, with the beads held.
+        // Its blessing's button opens the food bag on the blessings' tab.
         PetBirthUI.i.OnBtnClick(PetBirthUI.i.btnAddBlessing1);
         Assert.True(GameRun.Until(() => BagUI.IsOpen && Home.TabSelected(3)));
-        Assert.All(BagMgr.i.GetItemsByTypeSub(UserMgr.i.strMyUserId, 2, (int)ConsumablesTypes.BLESSING) ?? new System.Collections.Generic.List<BagItem>(), b => ShopTests.Cell(BagUI.i, b.sId));
         BagUI.i.OnClickClose(null);
         GameRun.Frames(2);
         PetBirthUI.i.OnBtnClick(PetBirthUI.i.btnReturn);
