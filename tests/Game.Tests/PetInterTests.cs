@@ -10,9 +10,9 @@ using UnityEngine;
 using Xunit;
 
 // The interactions of the player's pet with another player's pet, met in that player's home: two
-// interactions through InterUI, the love steps to lovers, a baby asked for and agreed, the birth
-// and the baby taken, the spring greeting; then the rules of the server's relations that they rest
-// on.
+// interactions through InterUI, the love steps to lovers, a baby asked for and agreed, the birth,
+// the baby taken and following its parent at home, the spring greeting; then the rules of the
+// server's relations that they rest on.
 public class PetInterTests
 {
     private static UserData My
@@ -448,6 +448,15 @@ public class PetInterTests
         Assert.Equal(2, left["pets_data"].AsObject().Count);
         Part(other);
         Leave(level);
+        // At home (the yard, where pets don't sleep at night) a baby follows its parent when the
+        // parent's AI asks it to, until it reaches it.
+        House.i.EnterYard();
+        NNPetAI child = null;
+        Assert.True(Home.RunUntil(() => (child = PetAICtrl.i.mMyPetList.Select(PetAICtrl.i.GetBind)
+            .FirstOrDefault(p => p.curPetAIParam.curPlayBehavior.name == "follow")) != null, 30 * 3600));
+        Assert.Same(PetAICtrl.i.GetBind(My.m_MainPetData.PetKey), NAICmdMgr.i.GetAICmd(child, "follow").tarPet);
+        Assert.True(Home.RunUntil(() => !child.isMoving && child.curPetAIParam.curPlayBehavior.name == "zl_ai", 30 * 60));
+        House.i.EnterFloor1Lobby();
         GiveUp(baby);
     }
 
