@@ -89,6 +89,9 @@ public class MiniGameTests
             ui.SendWishFountainStartMsg();
             Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "31", mark) == 1));
         }
+        // The player's bones, given back at the end; 8 more for the four throws.
+        int bind = Me().bindMoney;
+        int rmb = Me().rmbMoney;
         Home.Grant(false, 8);
         ReadMoney();
         int bones = Bones();
@@ -108,8 +111,6 @@ public class MiniGameTests
         Assert.Equal(Bones(), UserMgr.i.MyUserData.moneyData.TotalBone);
 
         // With fewer than two bones the throw is refused.
-        int bind = Me().bindMoney;
-        int rmb = Me().rmbMoney;
         Me().bindMoney = 1;
         Me().rmbMoney = 0;
         ReadMoney();
