@@ -243,12 +243,11 @@ namespace GameServer
                 return;
             }
             // A fee in bones comes from the paid bones alone, as the game checks it.
-            if (fee[1] == 2 ? me.rmbMoney < fee[2] : !Spend(me, 0, fee[2]))
+            if (!Spend(me, fee[1] == 2 ? 2 : 0, fee[2]))
             {
                 Fail(ret, fee[1] == 2 ? "10003" : "10004");
                 return;
             }
-            me.rmbMoney -= fee[1] == 2 ? fee[2] : 0;
             if (entry != null)
             {
                 // One unit leaves the bag; the listing keeps it as an entry of its own.
@@ -355,11 +354,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Takes count of gold (currency 0) or of bones (1, the bound ones first); false, and
-        /// nothing taken, when the account has less.
+        /// Takes count of gold (currency 0), of bones (1, the bound ones first) or of paid bones
+        /// (2); false, and nothing taken, when the account has less.
         /// </summary>
         private static bool Spend(Account acc, int currency, int count)
         {
+            if (currency == 2)
+            {
+                if (acc.rmbMoney < count)
+                {
+                    return false;
+                }
+                acc.rmbMoney -= count;
+                return true;
+            }
             if (currency == 0)
             {
                 if (acc.gameMoney < count)
