@@ -73,6 +73,18 @@ public class MiniGameTests
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == Bones()));
     }
 
+    // The player's paid and bound bones set by the test's own call and read again; the action
+    // puts back those found.
+    internal static System.Action SetBones(int paid, int bound)
+    {
+        GameServer.Account me = Me();
+        int[] found = { me.rmbMoney, me.bindMoney };
+        me.rmbMoney = paid;
+        me.bindMoney = bound;
+        ReadMoney();
+        return () => SetBones(found[0], found[1]);
+    }
+
     [Fact]
     public void WishingWellShowsTheServersNumbersForTwoBonesAThrow()
     {
@@ -89,11 +101,8 @@ public class MiniGameTests
             ui.SendWishFountainStartMsg();
             Assert.True(GameRun.Until(() => ShopTests.Answered("minigame", "31", mark) == 1));
         }
-        // The player's bones, given back at the end; 8 more for the four throws.
-        int bind = Me().bindMoney;
-        int rmb = Me().rmbMoney;
-        Home.Grant(false, 8);
-        ReadMoney();
+        // 8 bones more for the four throws; the player's bones given back at the end.
+        System.Action asFound = SetBones(Me().rmbMoney, Me().bindMoney + 8);
         int bones = Bones();
         for (int n = 0; n < 4; n++)
         {
@@ -111,17 +120,13 @@ public class MiniGameTests
         Assert.Equal(Bones(), UserMgr.i.MyUserData.moneyData.TotalBone);
 
         // With fewer than two bones the throw is refused.
-        Me().bindMoney = 1;
-        Me().rmbMoney = 0;
-        ReadMoney();
+        SetBones(0, 1);
         ui.DoThrowBnoe(ui.items[4].gameObject);
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Assert.Equal(LocalLang.MiniGames.XYC_NO_ENOUGH_BONE, PlayerSteps.Tip().m_lblText.text);
         PlayerSteps.ClickTipOK();
         Assert.Equal(4, Me().miniWishShown);
-        Me().bindMoney = bind;
-        Me().rmbMoney = rmb;
-        ReadMoney();
+        asFound();
         ui.CloseUI();
         GameRun.Frames(2);
     }

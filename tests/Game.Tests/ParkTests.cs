@@ -50,11 +50,7 @@ public class ParkTests
 
         // A firework of 1 bone is seen by the other; one of 20 is more bones than the player has
         // (19, the test's own call, given back after).
-        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-        int[] money = { me.rmbMoney, me.bindMoney };
-        me.rmbMoney = 0;
-        me.bindMoney = 19;
-        MiniGameTests.ReadMoney();
+        System.Action asFound = MiniGameTests.SetBones(0, 19);
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
         ParkFireWorkUI.i.OnBtnClick(ParkFireWorkUI.i.btn01);
         PlayerSteps.ClickTipOK();
@@ -64,9 +60,7 @@ public class ParkTests
         Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
         Assert.Equal(string.Format(LocalLang.BUY_USE_BONE_LACK, bones - 1, 20), PlayerSteps.Tip().m_lblText.text);
         PlayerSteps.ClickTipOK();
-        me.rmbMoney = money[0];
-        me.bindMoney = money[1];
-        MiniGameTests.ReadMoney();
+        asFound();
 
         // Back to the street: the other sees the player leave.
         StreetTests.GoTo("gotoStreet");

@@ -103,10 +103,7 @@ public class TradeTests
             // alone (the test's own call), the game refuses it and sends nothing; with a paid
             // bone, that bone pays it.
             GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-            int[] money = { me.rmbMoney, me.bindMoney };
-            me.rmbMoney = 0;
-            me.bindMoney = 2;
-            MiniGameTests.ReadMoney();
+            System.Action asFound = MiniGameTests.SetBones(0, 2);
             trade.OnBtnClick(trade.btnAddItem);
             Assert.True(GameRun.Until(() => BagUI.IsOpen));
             BagUI.FreshBagUI();
@@ -120,9 +117,7 @@ public class TradeTests
             Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
             Assert.Equal(1, Home.Sent(from, "trade", "3"));
             Assert.Equal(new[] { 0, 2 }, new[] { me.rmbMoney, me.bindMoney });
-            me.rmbMoney = money[0];
-            me.bindMoney = money[1];
-            MiniGameTests.ReadMoney();
+            asFound();
         }
         finally
         {
