@@ -12,8 +12,9 @@ public enum ConsumablesSubs
     Food = 4,
     MONEY = 10,
     COIN = 11,
-    BATH = 20,
-    BATHUP = 21,
+    // the bath's brush (ItemTypeDef.BRUSH) and shampoo (ItemTypeDef.CLEAN), as BagMgr reads them
+    BATH = 21,
+    BATHUP = 20,
     BATHPET = 22,
     BALLOON = 23,
     LOVE_BALLOON = 24,
