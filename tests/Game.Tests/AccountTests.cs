@@ -55,8 +55,8 @@ public class AccountTests
         ClickTipOK();
     }
 
-    // The shared player's name and password; a guest binds them first from the main screen's
-    // bind button. True when it was a guest.
+    // The player's name and password (the shared player's, or a test's own guest's); a guest binds
+    // them first from the main screen's bind button. True when it was a guest.
     public static bool BindIfGuest(out string name, out string pwd)
     {
         LoadMgr.i.TryGetAccount(out name, out pwd);
@@ -64,7 +64,7 @@ public class AccountTests
         {
             return false;
         }
-        name = "acct" + GameRun.plate;
+        name = "acct" + UserMgr.i.MyUserId;
         pwd = "pass16";
         MainUI.i.OnClickBind();
         Bind(name, pwd);

@@ -5,10 +5,10 @@ using Com.Zalsafen.Game.Tool;
 using UnityEngine;
 using Xunit;
 
-// Pet care from the menu's feed bag: a food bowl and a water bowl set down in the room fall to
-// the floor, and the pet runs to each and eats or drinks it empty (pets cmd 3 keeps what it took,
-// the daily feeding task pays its exp), and a meal used on the pet (bag cmd 5); the treats are
-// refused outside training.
+// Pet care from the menu's feed bag: a food bowl, a water bowl and a milk bowl set down in the room
+// fall to the floor, and the pet runs to each and eats or drinks it empty (pets cmd 3 keeps what it
+// took, the daily feeding task pays its exp), and a meal used on the pet (bag cmd 5); the treats
+// are refused outside training.
 public class PetCareTests
 {
     // A bowl's cell clicked: the bowl, set down above the floor, falls and lands on it (the engine's
@@ -40,6 +40,7 @@ public class PetCareTests
         NNPetAI pet = Home.Pet;
         BagItem bowl = BagMgr.i.GetDataByItemId("20100101") ?? Home.Buy("20100101");
         BagItem water = Home.Buy("20200101");
+        BagItem milk = Home.Buy("20200040");
         BagItem meal = Home.Buy("20400101");
         BagItem treat = BagMgr.i.GetDataByItemId("20301001") ?? Home.Buy("20301001");
         int treats = BagMgr.i.GetItemNumByItemId("20301001");
@@ -59,6 +60,8 @@ public class PetCareTests
         SetDown(bowl, "eat", mark, 1);
         Assert.True(GameRun.Until(() => pet.mPetData.m_eat.mValue == Home.ServerCare("eat")));
         SetDown(water, "drink", mark, 2);
+        Assert.True(GameRun.Until(() => pet.mPetData.m_drink.mValue == Home.ServerCare("drink")));
+        SetDown(milk, "drink", mark, 3);
         Assert.True(GameRun.Until(() => pet.mPetData.m_drink.mValue == Home.ServerCare("drink")));
 
         // The meal, used on the pet, fills it up to the maxima of its states.
@@ -159,42 +162,71 @@ public class PetCareTests
     }
 
     // A player of its own with a shampoo and no brush: the bath's brush asks to go to the shop,
-    // which opens on the bath's goods, where the brush is bought; the bath's brush button opens the
-    // food bag on the bath's tab, which lists it.
+    // which opens on the bath's goods; the brush bought there goes into the bath's brush slot and
+    // closes the shop, and both change buttons then open the food bag on the bath's tab, whose
+    // cells go into their slots. Another with a brush and no shampoo: the bath asks at once, and
+    // the shampoo bought there goes into its slot, and the washing starts.
     [Fact]
-    public void BathShopsForTheBrushThatItsButtonLists()
+    public void BathShopsForTheBrushAndShampooThatItLacks()
     {
         GameRun.Player();
         string name;
         string pwd;
         PlayerSteps.NewGuestPastTheGuide("Bather", out name, out pwd);
-        Home.AtHome();
-        BagItem shampoo = Home.Buy("21400101");
-        MenuUI.i.OnClickMainButton();
-        MenuUI.i.OnClickFeed();
-        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
-        Home.ClickCell(shampoo);
-        PlayerSteps.ClickTipOK();
-        Assert.True(GameRun.Until(() => BatheUI.i != null));
-        GameRun.Frames(5);
-
+        BagItem shampoo = OpenBath("21400101");
         BatheUI.i.Brush();
         Assert.Equal(LocalLang.BATH.HAVE_NO_BRUSH, PlayerSteps.ClickTipOK());
-        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 0 && ShopUI.CurSelectSubIndex == 2));
-        GameRun.Frames(2);
-        ShopUIWrapItemAttr[] rows = ShopTests.ShopRows();
-        Assert.Contains("21500101", rows.Where(r => r.gameObject.activeSelf && r.mData != null).SelectMany(r => r.mData.mShopItems).Select(i => i.sId));
-        ShopTests.Buy(rows, "21500101", 1);
-        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("21500101") > 0));
-        GameRun.Frames(5);
+        BuyFromBath("21500101");
+        Assert.False(BatheUI.i.flagBrushEmpty.activeSelf);
 
+        BatheUI.i.OnBtnClick(BatheUI.i.btnChangeFoam);
+        Assert.True(GameRun.Until(() => BagUI.IsOpen && Home.TabSelected(1)));
+        Home.ClickCell(shampoo);
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen && BatheUI.i.isWash));
         BatheUI.i.OnBtnClick(BatheUI.i.btnChangeBrush);
         Assert.True(GameRun.Until(() => BagUI.IsOpen && Home.TabSelected(1)));
         Home.ClickCell(BagMgr.i.GetDataByItemId("21500101"));
         Assert.True(GameRun.Until(() => !BagUI.IsOpen));
         BatheUI.i.CloseUI();
         GameRun.Frames(10);
+
+        // The next player of its own; the first binds a name on the way.
+        string first;
+        string firstPwd;
+        PlayerSteps.NewGuestPastTheGuide("Bather", out first, out firstPwd);
+        OpenBath("21500101");
+        Assert.Equal(LocalLang.BATH.HAVE_NO_SHAMPOO, PlayerSteps.ClickTipOK());
+        BuyFromBath("21400101");
+        Assert.False(BatheUI.i.flagWashEmpty.activeSelf);
+        Assert.True(BatheUI.i.isWash);
+        BatheUI.i.CloseUI();
+        GameRun.Frames(10);
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // The item bought, its bag cell clicked: the bath opens.
+    private static BagItem OpenBath(string itemId)
+    {
+        Home.AtHome();
+        BagItem item = Home.Buy(itemId);
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.i != null && BagUI.IsOpen));
+        Home.ClickCell(item);
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => BatheUI.i != null));
+        GameRun.Frames(5);
+        return item;
+    }
+
+    // The shop that the bath's tip opened, on the Food shop's bath goods: the item bought there
+    // closes it.
+    private static void BuyFromBath(string itemId)
+    {
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 0 && ShopUI.CurSelectSubIndex == 2));
+        GameRun.Frames(2);
+        ShopTests.Buy(ShopTests.ShopRows(), itemId, 1);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(itemId) > 0 && UIParent.GetUI<ShopUI>() == null));
     }
 
     // The finger put on the pet's body and moved on it, frame by frame, until done or the frames run
