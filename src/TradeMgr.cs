@@ -146,15 +146,14 @@ public class TradeMgr
     }
     public TradeData SelectedMyItem { get { return selectedMyItem; } set { selectedMyItem = value; } }
     /// <summary>
-    /// Recomputed on every read. True only when the server day-of-year is later than the last
-    /// trade's, so across a new year (day 1 against day 365) it stays false.
+    /// Recomputed on every read. True only when the server's date is later than the last trade's.
     /// </summary>
     public bool CanUseCoin
     {
         get
         {
-            int day1 = BaseData.nowServerDateTime.DayOfYear;
-            int day2 = UserMgr.i.MyUserData.LastTradeDateTime.DayOfYear;
+            DateTime day1 = BaseData.nowServerDateTime.Date;
+            DateTime day2 = UserMgr.i.MyUserData.LastTradeDateTime.Date;
             if (day1 > day2)
                 canUseCoin = true;
             else

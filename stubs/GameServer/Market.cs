@@ -154,7 +154,8 @@ namespace GameServer
                         Fail(ret, "3");
                         return;
                     }
-                    if (!Spend(me, t.priceType == 2 ? 1 : 0, t.price))
+                    // A price in bones comes from the paid bones alone, as the game checks it.
+                    if (!Spend(me, t.priceType == 2 ? 2 : 0, t.price))
                     {
                         Fail(ret, t.priceType == 2 ? "10003" : "10004");
                         return;

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // The market (MainUI.OnClickMarket -> MarketUI, whose prefab holds TradeUI): another player's items
-// are listed and one is bought with the shared player's gold; the shared player puts an item on
-// sale from the bag and withdraws it; then the rules of the server's market.
+// are listed and bought with the shared player's gold and paid bones; the shared player puts an
+// item on sale from the bag and withdraws it; then the rules of the server's market.
 public class TradeTests
 {
     // A listing put on sale by another player, with the item it bought for it: msg "trade" cmd 3.
@@ -30,9 +30,11 @@ public class TradeTests
         // A cookie of the player's own, for the listing that the fee in bones pays for.
         ShopTests.BuyGoods("20301001", 1);
         GameRun.Other seller = new GameRun.Other("Seller", 1);
-        GameRun.server.data.Recharge(seller.userId, 1);
+        GameRun.server.data.Recharge(seller.userId, 2);
         Assert.Equal("0", PutOnSale(seller, "20301001", 0, 30)["ret_val"].GetValue<string>());
         Assert.Equal("0", PutOnSale(seller, "20301002", 1, 5000)["ret_val"].GetValue<string>());
+        Assert.Equal("0", PutOnSale(seller, "20301002", 1, 3, 2)["ret_val"].GetValue<string>());
+        GameServer.Account sellerAcc = GameRun.server.data.AccountOf(seller.userId);
         int sellerGold = GoldOf(seller);
 
         MainUI.i.OnClickMarket();
@@ -41,7 +43,7 @@ public class TradeTests
         Assert.Same(MarketUI.i.gameObject, trade.gameObject);
         TradeWrapItem[] rows = ShopTests.Cells<TradeWrapItem>(trade.wrapContent);
         MyTradeWrapItem[] mine = ShopTests.Cells<MyTradeWrapItem>(trade.myWrapContent);
-        Assert.True(GameRun.Until(() => rows.Count(r => r.gameObject.activeSelf && (r.price.text == "30" || r.price.text == "5000")) == 2));
+        Assert.True(GameRun.Until(() => rows.Count(r => r.gameObject.activeSelf && (r.price.text == "30" || r.price.text == "5000" || r.price.text == "3")) == 3));
 
         // Too dear: the confirm, then a notice and no request.
         int from = GameRun.Log.Length;
@@ -62,27 +64,47 @@ public class TradeTests
         Assert.Equal(sellerGold + 30, GoldOf(seller));
         Assert.DoesNotContain(rows, r => r.gameObject.activeSelf && r.price.text == "30");
 
-        // Put on sale from the bag (the day's first listing, its fee in gold): another player sees it.
-        trade.OnBtnClick(trade.btnAddItem);
-        Assert.True(GameRun.Until(() => BagUI.IsOpen));
-        BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent);
-        BagUI.FreshBagUI();
-        cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
-        trade.priceInput.value = "7";
+        // A price in bones is paid from paid bones alone: with bound bones only (the test's own
+        // call) the game refuses and sends nothing; with paid ones, they pay, the bound stay, and
+        // the seller gets the price.
+        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        System.Action asFound = MiniGameTests.SetBones(0, 7);
+        TradeWrapItem inBones = rows.First(r => r.gameObject.activeSelf && r.price.text == "3");
         from = GameRun.Log.Length;
-        trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
-        Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
-        Assert.Equal(cookies, BagMgr.i.GetItemNumByItemId("20301001"));
-        Assert.Equal(gold - 30 - 10, ShopTests.Gold);
-        JsonObject listed = seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject();
-        Assert.Contains(listed, kv => kv.Value["price"].GetValue<int>() == 7 && kv.Value["trade_data_json"]["user_data"]["user_id"].GetValue<int>() == UserMgr.i.MyUserId);
+        inBones.OnBtnClick(inBones.btnBuy);
+        ShopTests.ClickTip(true);
+        Assert.True(Contests.Noted(LocalLang.TRADE.TRADE_NO_ENOUGH_BONE_BUY));
+        Assert.Equal(0, Home.Sent(from, "trade", "4"));
+        MiniGameTests.SetBones(6, 7);
+        int sellerBones = sellerAcc.rmbMoney;
+        inBones.OnBtnClick(inBones.btnBuy);
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "4", from) == 1));
+        Assert.Equal(new[] { 3, 7, sellerBones + 3 }, new[] { me.rmbMoney, me.bindMoney, sellerAcc.rmbMoney });
+        asFound();
 
-        // The next day (the server's clock moved by the test's own call): withdrawn from the
-        // player's own stall, the cookie comes back; put on sale again, the gold fee is the day's
-        // first again, for the server as for the game.
-        GameServer.GameData.SetClock(System.DateTime.Now.AddDays(1).DayOfWeek);
+        // Put on sale from the bag on 31 December (the server's clock moved by the test's own
+        // call; the day's first listing, its fee in gold): another player sees it.
+        GameServer.GameData.SetClock(new System.DateTime(System.DateTime.Now.Year - 1, 12, 31, 12, 0, 0));
         try
         {
+            trade.OnBtnClick(trade.btnAddItem);
+            Assert.True(GameRun.Until(() => BagUI.IsOpen));
+            BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent);
+            BagUI.FreshBagUI();
+            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+            trade.priceInput.value = "7";
+            from = GameRun.Log.Length;
+            trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+            Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
+            Assert.Equal(cookies, BagMgr.i.GetItemNumByItemId("20301001"));
+            Assert.Equal(gold - 30 - 10, ShopTests.Gold);
+            JsonObject listed = seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject();
+            Assert.Contains(listed, kv => kv.Value["price"].GetValue<int>() == 7 && kv.Value["trade_data_json"]["user_data"]["user_id"].GetValue<int>() == UserMgr.i.MyUserId);
+
+            // 1 January: withdrawn from the player's own stall, the cookie comes back; put on sale
+            // again, the gold fee is the day's first again, for the server as for the game.
+            GameServer.GameData.SetClock(new System.DateTime(System.DateTime.Now.Year, 1, 1, 9, 0, 0));
             trade.OnBtnClick(trade.tabMyItems);
             Assert.True(GameRun.Until(() => mine[0].gameObject.activeSelf && !mine[0].myItemUp.IsEmpty));
             mine[0].myItemUp.AddItem();
@@ -90,6 +112,7 @@ public class TradeTests
             Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
             Assert.Empty(seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject().Where(kv => kv.Value["price"].GetValue<int>() == 7));
             trade.OnBtnClick(trade.btnAddItem);
+            Assert.Equal("10" + LocalLang.TRADE.TRADE_FEE_COIN, trade.lblFee.text);
             Assert.True(GameRun.Until(() => BagUI.IsOpen));
             BagUI.FreshBagUI();
             cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
@@ -102,8 +125,7 @@ public class TradeTests
             // The day's second listing takes a fee in bones, paid bones only: with bound bones
             // alone (the test's own call), the game refuses it and sends nothing; with a paid
             // bone, that bone pays it.
-            GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-            System.Action asFound = MiniGameTests.SetBones(0, 2);
+            asFound = MiniGameTests.SetBones(0, 2);
             trade.OnBtnClick(trade.btnAddItem);
             Assert.True(GameRun.Until(() => BagUI.IsOpen));
             BagUI.FreshBagUI();
