@@ -62,6 +62,7 @@ namespace GameServer
                     JsonObject data = new JsonObject();
                     data["parents_data"] = parentsData.DeepClone();
                     data["generation"] = generation;
+                    data["blood_line_data"] = BloodLine(Int(parents[n], "type"), parents);
                     baby["pets_data_json"] = data;
                     pets[babyPetId.ToString(CultureInfo.InvariantCulture)] = baby;
                 }

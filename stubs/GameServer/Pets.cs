@@ -1,4 +1,9 @@
 // Stand-in for the game's server: pets (msg "pets").
+// A pet's blood line (pets_data_json blood_line_data): a pet chosen, bought or found as a new pet
+// is pure, its purity (chunzhong) 100 and its mixed degree (hunxue) 0. A baby's purity is the mean
+// of what each parent gives of the baby's own type (that parent's purity when of that type, else 0),
+// and its mixed degree the rest of 100: two pure parents of one type give a pure baby, of two
+// types a baby of mixed degree 50.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,10 +48,24 @@ namespace GameServer
             pet["exp"] = 0;
             pet["level"] = 1;
             pet["store"] = 1;
-            pet["pets_data_json"] = new JsonObject { ["send_code"] = NewSendCode() };
+            pet["pets_data_json"] = new JsonObject { ["send_code"] = NewSendCode(), ["blood_line_data"] = BloodLine(type) };
             acc.pets[petId] = pet;
             petOwner[petId] = acc.userId;
             return pet;
+        }
+
+        /// <summary>
+        /// The blood line of a pet of the type with the parents (none: a new pet), by the rule at
+        /// the top of this file.
+        /// </summary>
+        private static JsonObject BloodLine(int type, params JsonObject[] parents)
+        {
+            int pure = 100;
+            if (parents.Length > 0)
+            {
+                pure = parents.Sum(p => Int(p, "type") == type ? Int(DataJson(p)["blood_line_data"] as JsonObject, "chunzhong") : 0) / parents.Length;
+            }
+            return new JsonObject { ["hunxue"] = 100 - pure, ["chunzhong"] = pure };
         }
 
         /// <summary>

@@ -429,6 +429,8 @@ public class PetInterTests
         PetData baby = TakeBaby("Bub");
         Assert.Equal(1, Home.Sent(mark, "inter", "15"));
         Assert.Contains(baby.parents, p => p.m_PetId == mother);
+        // Of two parents of one type, the baby stays pure.
+        Assert.Equal(new[] { 0, 100 }, new[] { baby.hunXue, baby.chunZhong });
         Assert.False(PetDataMgr.i.GetPetData(mother).IsConceive);
         // The other baby waits for the other player.
         JsonObject left = (JsonObject)other.Send("baby", "1")["baby_data"]["baby_data_json"].AsObject()

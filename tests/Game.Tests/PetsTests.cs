@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 
 // The pets' jobs against the server stand-in: a baby born to the player's pet and another
-// player's, adopting a pet by its code, switching between two pets, recycling and donating one;
+// player's, of mixed blood where the first pet is pure, adopting a pet by its code, switching between two pets, recycling and donating one;
 // then the rules they rest on: the chooser's types in the tables, who takes a baby first, and the
 // giver's answer to an adopt request.
 public class PetsTests
@@ -154,13 +154,32 @@ public class PetsTests
         GameRun.Frames(10);
     }
 
+    // The pet's info, as a tap on the pet at home and its photo in the pet's panel open it: the
+    // name and value of its blood that it shows.
+    private static string[] BloodShown(PetData pet)
+    {
+        Home.Tap(Home.Part(PetAICtrl.i.GetBind(pet.PetKey), PetLocEnum.Head));
+        MainUI.i.petsUI.SendMessage("OnClickDogPhoto");
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        string[] shown = { PetInfoUI.i.chunZhong.lbName.text, PetInfoUI.i.chunZhong.lbValue.text };
+        PetInfoUI.i.Close();
+        GameRun.Frames(2);
+        return shown;
+    }
+
     [Fact]
     public void BabyOfTwoPlayersPetsIsBornAndTaken()
     {
-        GameRun.Player();
+        Home.AtHome();
+        // The first pet is pure.
+        Assert.Equal(new[] { LocalLang.PURE_BLOOD + "：", "100" }, BloodShown(My.m_MainPetData));
         GameRun.Other other = new GameRun.Other("Mate", 3);
         SelectPetUI select = OpenBabies(MainPet(other));
         Assert.True(select.gameO1.activeSelf && select.gameO2.activeSelf);
+        // Of two types, the babies are of mixed blood, half of each parent's.
+        string mixed = LocalLang.MIXED_DEGREE + "：";
+        Assert.Equal(new[] { mixed, "50", mixed, "50" }, new[] { select.lab1BloodTitle.text, select.labBlood1.text, select.lab2BloodTitle.text, select.labBlood2.text });
 
         // Sending before ticking a baby is the game's own mistake to catch.
         select.OnSend();
@@ -186,6 +205,7 @@ public class PetsTests
         Assert.Contains(baby.parents, p => p.userId == other.userId && p.m_PetType == 3);
         Assert.NotNull(PetAICtrl.i.GetBind(baby.PetKey));
         Assert.Null(UIParent.GetUI<InputPetNameUI>());
+        Assert.Equal(new[] { mixed, "50" }, BloodShown(baby));
 
         // The other player takes the baby that is left, of the player's type.
         JsonObject left = (JsonObject)other.Send("baby", "1")["baby_data"]["baby_data_json"].AsObject().Single().Value;
