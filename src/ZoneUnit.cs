@@ -45,7 +45,8 @@ public class ZoneUnit : MonoBehaviour
     //#流星
     public Meteor[] meteors;
     /// <summary>
-    /// Entries 0 to 3 match positions -750, -250, 250 and 750 inside the unit.
+    /// Entries 0 to 3 sit at 750, 250, -250 and -750 inside the unit, so that SetStartPostion's
+    /// m_posX[pos] brings entry pos to the centre.
     /// </summary>
     public ZoneItem[] house1 = new ZoneItem[4];		//第一单元房子数据
     public ZoneItem[] house2 = new ZoneItem[4];		//第二单元房子数据

@@ -67,6 +67,8 @@ public class LeaderboardTests
         Assert.Equal(new[] { 1, 0 }, new[] { (int)asked["type"], (int)asked["rank"] });
         Assert.Equal("LV", ui.titles[3].text);
         Assert.Equal("LV", GameTool.GetBtnLabel(ui.btnTabs[0]).text);
+        // The other tabs carry their boards' names, as the header words them.
+        Assert.Equal(new[] { LocalLang.GOLD, LocalLang.POPULARITY, LocalLang.CARE }, ui.btnTabs.Skip(1).Select(t => GameTool.GetBtnLabel(t).text));
         Assert.Equal(new[] { "1", GameRun.server.data.AccountOf(ivy.userId).plate.ToString(), "Ivy", "60" }, rows[0].labs.Select(l => l.text));
         Assert.Equal(new[] { "2", UserMgr.i.MyUserData.nPlate.ToString(), "Tester", "59" }, rows[1].labs.Select(l => l.text));
         Assert.Equal(string.Format(LocalLang.MY_RANK, 2), ui.myBank.text);

@@ -19,10 +19,14 @@ public class StreetTests
         UICamera.Notify(element.gameObject, "OnClick", null);
     }
 
+    // The find button: it opens the closed box, and the open box finds the plate typed in.
     public static void Find(StreetMainUI main, string plate)
     {
-        main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
-        main.OnFindTweenFinish();
+        if (main.m_FindState == UIState.Close)
+        {
+            main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
+        }
+        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
         main.m_InputFind.GetComponent<UIInput>().value = plate;
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
     }
@@ -46,33 +50,66 @@ public class StreetTests
         Assert.True(GameRun.Until(() => walker() != null));
         Assert.Equal(GameRun.server.data.AccountOf(walker().m_user.userId).mainPetId, walker().m_user.m_nMainPetID);
 
-        // The find box goes to the neighbor's plate; a plate past the street's last is refused.
+        // The find button opens the box, its tween bringing it open with the random button shown;
+        // the box goes to the neighbor's plate; a plate past the street's last and one with a
+        // letter are refused.
         StreetMainUI main = StreetUI.i.mStreetMainUI;
+        main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
+        Assert.Equal(UIState.Opening, main.m_FindState);
+        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
+        Assert.True(main.m_BtnRand.activeSelf);
         Find(main, otherPlate.ToString());
         Assert.True(GameRun.Until(() => StreetMgr.i.m_nCurrPlate == otherPlate && StreetMgr.i.GetHomeInfoData(otherPlate) != null));
         Assert.Equal("Neighbor", StreetMgr.i.GetHomeInfoData(otherPlate).m_userdata.m_NickName);
         Find(main, (otherPlate + 1).ToString());
-        Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
-        Assert.Equal(string.Format(LocalLang.Street.STREET_TIP3, otherPlate + 1), PlayerSteps.Tip().m_lblText.text);
-        PlayerSteps.ClickTipOK();
+        Assert.Equal(string.Format(LocalLang.Street.STREET_TIP3, otherPlate + 1), PlayerSteps.ClickTipOK());
+        Find(main, "1000a");
+        Assert.Equal(LocalLang.Street.STREET_TIP2, PlayerSteps.ClickTipOK());
 
-        // A finger held left of the centre walks the pet left; lifting it stops.
-        StreetFG.i.OnFingerDownImpl(new FingerDownEvent { Position = new Vector2(0, Screen.height / 2) });
-        GameRun.Frames(30);
-        Assert.True(StreetScene.i.m_curPet.m_Speed > 0);
-        StreetFG.i.OnFingerUpImpl(new FingerUpEvent { Position = new Vector2(0, Screen.height / 2) });
+        // A finger held left of the centre walks the pet left, the cards of the houses before the
+        // neighbor's showing in turn as each comes to the pet; held right, it walks back by them.
+        System.Collections.Generic.List<int> cards = Walk(560, 60);
+        Assert.True(cards.Count > 2);
+        Assert.Equal(Enumerable.Range(0, cards.Count).Select(n => otherPlate - n), cards);
         Assert.Equal(0, StreetScene.i.m_curPet.m_Speed);
+        cards = Walk(720, 60);
+        Assert.True(cards.Count > 2);
+        Assert.Equal(Enumerable.Range(cards[0], cards.Count), cards);
+
+        // The walk closed the box; the find button opens it again.
+        Assert.Equal(UIState.Close, main.m_FindState);
+        Assert.False(main.m_BtnRand.activeSelf);
+        main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
+        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
 
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnBackHome);
         Assert.True(GameRun.Until(() => House.i != null && PetAICtrl.i.CurrPetAI != null && MainUI.i != null && MainUI.i.gameObject.activeInHierarchy));
         Assert.Null(UIParent.GetUI<StreetUI>());
     }
 
+    // A finger held at x below the pets for the frames, then lifted: the plates whose cards showed.
+    private static System.Collections.Generic.List<int> Walk(float x, int frames)
+    {
+        Vector2 at = new Vector2(x, Screen.height / 4);
+        System.Collections.Generic.List<int> cards = new System.Collections.Generic.List<int> { StreetMgr.i.m_nCurrPlate };
+        StreetFG.i.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
+        for (int n = 0; n < frames; n++)
+        {
+            GameRun.Frames(1);
+            if (cards[cards.Count - 1] != StreetMgr.i.m_nCurrPlate)
+            {
+                cards.Add(StreetMgr.i.m_nCurrPlate);
+            }
+        }
+        StreetFG.i.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
+        return cards;
+    }
+
     // The question marks that the street places around the plate that the open find box goes to
-    // (its Random seeded so that two are in sight).
+    // (its Random seeded so that two are among its eight houses).
     private static QuestionMark[] Marks(StreetMainUI main, int plate)
     {
-        Random.seed = 629;
+        Random.seed = 35;
         Find(main, plate.ToString());
         GameRun.Frames(2);
         ZoneUnit zones = StreetScene.i.m_ZoneUnit;
@@ -106,10 +143,15 @@ public class StreetTests
         {
             marks = Marks(main, myPlate);
             Assert.Equal(2, marks.Length);
+            // Each mark stands over its own house, off the screen on its plate's side: the plates
+            // before the player's to the left, those after it to the right.
+            Assert.All(marks, m => Assert.True(m.transform.parent.GetComponent<ZoneItem>().m_nPlate < myPlate
+                ? StreetScene.i.mainCamera.camera.WorldToScreenPoint(m.transform.position).x < 0
+                : StreetScene.i.mainCamera.camera.WorldToScreenPoint(m.transform.position).x > Screen.width));
             Tap(marks[0]);
             Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.QuestionMarkCnt == n));
         }
-        // The day's fifth was the last: the other mark in sight goes without a request, and the
+        // The day's fifth was the last: the other mark goes without a request, and the
         // street places no more.
         Tap(marks[1]);
         GameRun.Frames(5);
