@@ -116,10 +116,18 @@ public class StreetTests
         return zones.house1.Concat(zones.house2).SelectMany(z => z.GetComponentsInChildren<QuestionMark>()).ToArray();
     }
 
-    // A finger put down and lifted at the mark's point on the screen, as StreetFG's detectors report it.
+    // The pet walked by the finger until the mark is on the screen, then a finger put down and
+    // lifted at the mark's point, as StreetFG's detectors report it.
     private static void Tap(QuestionMark mark)
     {
-        Vector2 at = StreetScene.i.mainCamera.camera.WorldToScreenPoint(mark.GetComponent<Collider>().bounds.center);
+        Camera camera = StreetScene.i.mainCamera.camera;
+        Vector2 at = camera.WorldToScreenPoint(mark.GetComponent<Collider>().bounds.center);
+        for (int n = 0; n < 40 && (at.x < 0 || at.x > Screen.width); n++)
+        {
+            Walk(at.x < 0 ? 560 : 720, 5);
+            at = camera.WorldToScreenPoint(mark.GetComponent<Collider>().bounds.center);
+        }
+        Assert.InRange(at.x, 0, Screen.width);
         StreetFG.i.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
         StreetFG.i.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
     }
