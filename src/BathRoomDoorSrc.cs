@@ -33,13 +33,13 @@ public class BathRoomDoorSrc : ItemBaseFG {
 				// so the drag passes on.
 				if (direc == FingerGestures.SwipeDirection.Left || direc == FingerGestures.SwipeDirection.UpLeft || direc == FingerGestures.SwipeDirection.DownLeft)
 				{
-					// During the guide, only the bath step may use this door; the alert is shown
-					// then too.
+					// During the guide, only the bath guide may use this door: it opens into the
+					// bathroom (OnTweenFinish), whose entry moves the guide on.
 					if(UserGuideMgr.i.IsGuideGoing){
                         if (UserGuideMgr.i.IsDoingBath())
                         {
                             UserGuideMgr.i.CloseGuideUI();
-                            DoOpenBathRoom();
+                            DoOpenLobby();
                         }
                         else
                         {

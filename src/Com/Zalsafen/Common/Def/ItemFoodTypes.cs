@@ -13,13 +13,15 @@ namespace Com.Zalsafen.Common.Def
         FoodType17 = 17,
         FoodTypeBathRelated = 20,
         FoodTypeDryingChannel = 21,
-        FoodTypeMagnify = 22,
-        FoodTypeRestore = 23,
-        FoodTypeDerage = 24,
-        FoodTypeShapooofree = 25,
-        FoodTypeIncrease = 26,
-        FoodTypeBeauty = 27,
-        FoodTypeRejuvenate = 28,
+        // past the subs that ConsumablesSubs gives the bath's, the room's and the pets' items
+        // (BagUI hands the others to BagMgr, which sets a balloon, a gift or confetti down)
+        FoodTypeMagnify = 41,
+        FoodTypeRestore = 42,
+        FoodTypeDerage = 43,
+        FoodTypeShapooofree = 44,
+        FoodTypeIncrease = 45,
+        FoodTypeBeauty = 46,
+        FoodTypeRejuvenate = 47,
         // the blessings, e.g. "21201001" (PetDonateMgr.GetBlessingItemId)
         FoodBirth = 18,
     }

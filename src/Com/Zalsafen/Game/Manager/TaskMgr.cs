@@ -485,16 +485,16 @@ namespace Com.Zalsafen.Game.Manager
 						bIsDirty = true;
 					}
 	
-					// A task that reaches its target is marked complete locally before the server
-					// replies, so IsComplete skips it on later calls. Its progress entry is then
-					// dropped through DelData.
+					// A task that reaches its target is marked complete locally, in the record that
+					// IsComplete reads for its type, before the server replies, so IsComplete skips
+					// it on later calls. Its progress entry is then dropped through DelData.
 					if (taskRecord.dataDict [data.nTaskId].nTaskProgress >= data.item.nTargetNum) {
 						if (string.IsNullOrEmpty (strCommitComplete)) {
 							strCommitComplete = CommonUtils.BuildString (strCommitComplete, data.nTaskId);
 						} else {
 							strCommitComplete = CommonUtils.BuildString (strCommitComplete, "_", data.nTaskId);
 						}
-						taskRecord.completeDict [data.nTaskId] = data.nTaskId;
+						(data.item.nType == 3 ? taskRecord.dailyTaskCompleteDict : data.item.nType == 4 ? taskRecord.repeateTaskCompleteDict : taskRecord.completeDict) [data.nTaskId] = data.nTaskId;
 						DelData (data.nTaskId);
 					} else {
 						if (string.IsNullOrEmpty (strCommitTask)) {
@@ -508,7 +508,7 @@ namespace Com.Zalsafen.Game.Manager
 				} else {
 					//如果新的数值大于目标值，直接存储为完成
 					if (data.item.nTargetNum <= nActionCount) {
-						taskRecord.completeDict [data.nTaskId] = data.nTaskId;
+						(data.item.nType == 3 ? taskRecord.dailyTaskCompleteDict : data.item.nType == 4 ? taskRecord.repeateTaskCompleteDict : taskRecord.completeDict) [data.nTaskId] = data.nTaskId;
 						if (CommonUtils.IsEmpty (strCommitComplete)) {
 							strCommitComplete = CommonUtils.BuildString (strCommitComplete, data.nTaskId);
 						} else {
