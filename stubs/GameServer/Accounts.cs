@@ -157,7 +157,7 @@ namespace GameServer
             // The main pet; type 0 until the player chooses one (PetChooseUI, pets cmd 2).
             JsonObject pet = NewPet(acc, Int(req, "type"), Int(req, "pets_sex"), Str(req, "pets_name"));
             acc.mainPetId = Int(pet, "pets_id");
-            // The food that the user guide's last step feeds (cfg_userGuide, guide 5 step 4): a bowl.
+            // The food that the confetti guide feeds the pet (cfg_userGuide, guide 3 step 6): a bowl.
             GiveItem(acc, FirstFood, buyAddNum[FirstFood]);
             Console.WriteLine("[GameData.Register] user " + acc.userId);
             return acc;

@@ -1,13 +1,15 @@
-using System.Linq;
 using Com.Zalsafen.Game.Manager;
 using UnityEngine;
 using Xunit;
 
-// The user guide job: a player who has not done or skipped it gets the welcome notice at the
-// entry; the first main task's guide (cfg_task guide_step 5, cfg_userGuide) leads through the menu
-// into the food bag and its food tab to the food that a new account starts with, which, set down,
-// ends the guide and, eaten, the task with its award; a skip is kept by the server (the task
-// record's skip_guide).
+// The user guides: a player who has not done or skipped them gets the welcome notice at the entry,
+// then meets them in turn, each the guide of the open main task (cfg_task guide_step, chained by
+// pre_task_id; cfg_userGuide) whose award brings the next guide's item: the touch guide (2) strokes
+// the pet that comes to the screen; the confetti, gift and balloon guides (3, 4, 5) set the item
+// down from the menu's food bag (the balloon from its props tab), then feed the pet, stroke it or
+// give it water; the bath (6) goes through the bathroom's door into a bath, washed and rinsed
+// twice, and buys the brush in the shop that it opens, whose arrival ends it. A skip ends the guide
+// and is kept by the server (the task record's skip_guide).
 public class GuideTests
 {
     private static UserGuideUI Guide()
@@ -15,100 +17,160 @@ public class GuideTests
         return UIParent.GetUI<UserGuideUI>();
     }
 
-    private static void AtStep(int step, string notice)
+    private static void AtStep(int guide, int step, string notice)
     {
-        Assert.Equal(5, UserGuideMgr.i.guideRecord.nCurrentGuideID);
-        Assert.Equal(step, UserGuideMgr.i.guideRecord.nCurrentGuideStep);
+        Assert.True(GameRun.Until(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == guide && UserGuideMgr.i.guideRecord.nCurrentGuideStep == step && Guide() != null));
         Assert.True(Guide().guidePanel.gameObject.activeSelf);
         Assert.Equal(notice, Guide().smallPanel.gameObject.activeSelf ? Guide().smallNoticeLabel.text : Guide().notciLabel.text);
     }
 
-    // The foods that the bag's cells show.
-    private static string[] Listed(BagUI bag)
+    // The guide's menu button and food bag from its step, the bag open.
+    private static void MenuAndBag(int guide, int step, string menu)
     {
-        return ShopTests.Cells<BagItemAttr>(bag.wrapContent).Where(c => c.gameObject.activeSelf && c.mData != null).Select(c => c.mData.sId).ToArray();
-    }
-
-    // The bag's tab of the sub, clicked as NGUI delivers a click.
-    private static void ClickTab(BagUI bag, int sub)
-    {
-        UICamera.Notify(bag.gItemTypesParent.GetChild(sub).gameObject, "OnClick", null);
+        AtStep(guide, step, menu);
+        MenuUI.i.OnClickMainButton();
+        AtStep(guide, step + 1, "Tap the food bag.");
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
         GameRun.Frames(2);
     }
 
-    // The guide's steps from the entry's welcome notice into the food bag, at the tab of the sub.
-    private static BagUI ToTheFoodTab(int sub)
+    // The bag cell of the item clicked; an item of the room is set down there.
+    private static void SetDown(string itemId)
     {
-        Assert.NotNull(Guide());
-        if (UserGuideMgr.i.bIsFirstEnter)
-        {
-            Assert.Equal(E_GUIDE_UI_TYPE.E_GUIDE_FIRST_NOTICE, Guide().mType);
-            Assert.True(Guide().enterNoticePanel.gameObject.activeSelf);
-            Guide().OnClickBtnInEnterNotice();
-        }
-        AtStep(1, "Tap the menu button.");
-        MenuUI.i.OnClickMainButton();
-        AtStep(2, "Tap the food bag.");
-        MenuUI.i.OnClickFeed();
-        GameRun.Frames(5);
-        BagUI bag = UIParent.GetUI<BagUI>();
-        Assert.NotNull(bag);
-        AtStep(3, "Pick the food tab.");
-        ClickTab(bag, sub);
-        AtStep(4, "Tap a food to feed your pet.");
-        return bag;
+        BagItem item = BagMgr.i.GetDataByItemId(itemId);
+        Home.ClickCell(item);
+        Assert.True(GameRun.Until(() => ItemManager.GetItemTf(item) != null));
+    }
+
+    // The guide ends at the bowl set down; the pet, its AI going again, empties it, and the task's
+    // commit starts the next guide.
+    private static void Emptied(int next)
+    {
+        Assert.True(GameRun.Until(() => Guide() == null && !UserGuideMgr.i.IsGuideGoing));
+        Assert.True(Home.RunUntil(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == next, 30 * 60));
+    }
+
+    // A stroke down the pet's back, as the room's drag recognizer reports it, held until the guide
+    // is the next one.
+    private static void Stroke(int next)
+    {
+        GameObject back = Home.Part(Home.Pet, PetLocEnum.Back);
+        DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
+        drag.Raise(Home.Drag(back, ContinuousGesturePhase.Started, new Vector2(0, -80)));
+        Assert.True(GameRun.Until(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == next));
+        drag.Raise(Home.Drag(back, ContinuousGesturePhase.Ended, Vector2.zero));
     }
 
     [Fact]
-    public void GuideLeadsToFeedingTheFirstFoodAndStaysSkipped()
+    public void NewPlayerFollowsEachGuideToItsEndAndASkipEndsIt()
     {
         GameRun.Player();
-        // A meal and a treat of the shared player, for the food bag's tabs.
-        PlayerSteps.Buy("20400040");
-        PlayerSteps.Buy("20301001");
         string name;
         string pwd;
         bool guest = PlayerSteps.NewGuest("Newbie", out name, out pwd);
-
-        // A new player: the food tab lists the bowl that the account starts with; tapped, it ends
-        // the guide, falls to the floor, and the pet eats from it: the feed task (100030) is done
-        // and its award (100 gold) taken.
-        BagUI bag = ToTheFoodTab(0);
-        BagItem food = BagMgr.i.GetDataByItemId(GameServer.GameData.FirstFood);
-        Assert.Equal(new[] { food.sId }, Listed(bag));
         int gold = UserMgr.i.MyUserData.moneyData.Gold;
+
+        // The welcome notice; the touch guide, whose step sends the pet to the screen.
+        Assert.Equal(E_GUIDE_UI_TYPE.E_GUIDE_FIRST_NOTICE, Guide().mType);
+        Assert.True(Guide().enterNoticePanel.gameObject.activeSelf);
+        Guide().OnClickBtnInEnterNotice();
+        AtStep(2, 1, "Stroke your pet.");
+        Assert.True(Home.RunUntil(() => Home.Pet.mIsCalling, 10));
+        Assert.True(Home.RunUntil(() => !Home.Pet.mIsCalling, 30 * 20));
+        Stroke(3);
+
+        // The confetti; a tab is a step of guide 5 alone; the food bowl that the account starts
+        // with, emptied, finishes the task with the feeding task (100030) and the daily one (1), in
+        // one commit, which the pet's second end of the meal does not send again.
+        MenuAndBag(3, 1, "Tap the menu button.");
+        AtStep(3, 3, "Tap the confetti to set it down.");
+        UICamera.Notify(BagUI.i.gItemTypesParent.GetChild(3).gameObject, "OnClick", null);
+        GameRun.Frames(2);
+        AtStep(3, 3, "Tap the confetti to set it down.");
+        SetDown("21b00101");
+        Assert.True(GameRun.Until(() => !BagUI.IsOpen));
+        MenuAndBag(3, 4, "Tap the menu button again.");
+        AtStep(3, 6, "Tap the food bowl to feed your pet.");
         int mark = GameRun.Log.Length;
-        Home.ClickCell(food);
-        Assert.True(GameRun.Until(() => Guide() == null && !UserGuideMgr.i.IsGuideGoing));
-        Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == 1, 30 * 30));
-        Assert.True(GameRun.Until(() => TaskMgr.i.IsComplete(100030) && UserMgr.i.MyUserData.moneyData.Gold == gold + 100));
-        Home.CloseBag();
+        SetDown(GameServer.GameData.FirstFood);
+        Emptied(4);
+        Assert.True(TaskMgr.i.IsComplete(100032) && TaskMgr.i.IsComplete(100030) && TaskMgr.i.IsComplete(1));
+        Assert.Equal(1, Home.Sent(mark, "task", "3"));
+
+        // The gift box, then a stroke.
+        MenuAndBag(4, 1, "Tap the menu button.");
+        AtStep(4, 3, "Tap the gift box to set it down.");
+        SetDown("21900101");
+        AtStep(4, 4, "Stroke your pet.");
+        Stroke(5);
+
+        // The balloon from the props tab; then the menu again, which closes the overlay (step 6)
+        // and keeps the guide, whose food bag opens it on the water bowl.
+        MenuAndBag(5, 1, "Tap the menu button.");
+        AtStep(5, 3, "Pick the props tab.");
+        UICamera.Notify(BagUI.i.gItemTypesParent.GetChild(3).gameObject, "OnClick", null);
+        AtStep(5, 4, "Tap the balloon to set it down.");
+        SetDown("21700101");
+        AtStep(5, 5, "Tap the menu button again.");
+        MenuUI.i.OnClickMainButton();
+        Assert.True(GameRun.Until(() => Guide() == null));
+        Assert.Equal(6, UserGuideMgr.i.guideRecord.nCurrentGuideStep);
+        Assert.True(UserGuideMgr.i.IsGuideGoing);
+        MenuUI.i.OnClickFeed();
+        AtStep(5, 7, "Tap the water bowl to give your pet water.");
+        SetDown("20200102");
+        Emptied(6);
+
+        // The bath, with its award's shampoo: the bathroom's door, shut to others, opens in this
+        // guide; washed and rinsed twice (a clean pet, by the test's own call, needs no rubbing).
+        AtStep(6, 1, "Swipe the bathroom door open.");
+        Home.Care("clean", Home.Pet.mPetData.m_clean.mMax);
+        HomeTests.Swipe(House.i.BathDoor, -120);
+        AtStep(6, 2, "Open the food bag and tap the shampoo.");
+        Assert.Equal(Location.BathRoom, GlobalParameters.CurLocation);
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        Home.ClickCell(BagMgr.i.GetDataByItemId("21400101"));
+        AtStep(6, 3, "Rub the foam in, then tap the water.");
+        Assert.True(BatheUI.i.isWash);
+        BatheUI.i.Water();
+        AtStep(6, 4, "Tap the shampoo to wash once more.");
+        BatheUI.i.OnBtnClick(BatheUI.i.btnChangeFoam);
+        Assert.True(GameRun.Until(() => BagUI.IsOpen && Home.TabSelected(1)));
+        Home.ClickCell(BagMgr.i.GetDataByItemId("21400101"));
+        AtStep(6, 5, "Rub it in, then tap the water again.");
+        BatheUI.i.Water();
+        AtStep(6, 6, "Tap the brush.");
+
+        // With no brush, the brush opens the shop on Items/Scarves, which lists it; its tile opens
+        // the detail and closes the shop, whose OK buys it; the brush, come into the bath, ends the
+        // guide and finishes the bath's task.
+        BatheUI.i.Brush();
+        AtStep(6, 7, "Tap the brush in the shop.");
+        Assert.True(GameRun.Until(() => ShopUI.i != null && ShopUI.CurSelectTypeIndex == 1 && ShopUI.CurSelectSubIndex == 1));
+        UICamera.Notify(ShopTests.Tile(ShopTests.ShopRows(), "21500102").gameObject, "OnClick", null);
+        AtStep(6, 8, "Tap OK to buy it.");
+        Assert.True(GameRun.Until(() => ShopUI.i == null && UIParent.GetUI<ItemDetailUI>() != null));
+        int treats = PlayerSteps.Count("20301060");
+        UIParent.GetUI<ItemDetailUI>().gameObject.SendMessage("OnClickOk");
+        Assert.Equal(9, UserGuideMgr.i.guideRecord.nCurrentGuideStep);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("21500102") > 0 && !UserGuideMgr.i.IsGuideGoing));
+        Assert.Null(Guide());
+        Assert.True(BatheUI.i.isBrush);
+        Assert.True(GameRun.Until(() => TaskMgr.i.IsComplete(100035) && PlayerSteps.Count("20301060") == treats + 1));
+        Assert.Equal(gold + 100 - 15, UserMgr.i.MyUserData.moneyData.Gold);
+        BatheUI.i.CloseUI();
         Social.CloseNotices();
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
 
-        // The shared player: the treats' tab lists the treat alone and moves the guide on.
-        bag = ToTheFoodTab(2);
-        Assert.Contains("20301001", Listed(bag));
-        Assert.DoesNotContain("20400040", Listed(bag));
-
-        // Closing the menu is no step of the guide.
-        MenuUI.i.OnClickMainButton();
-        AtStep(4, "Tap a food to feed your pet.");
-
+        // The shared player, in its first guide: the skip ends it, and holds at the next sign-in:
+        // no notice, and the menu moves no guide.
+        Assert.True(GameRun.Until(() => Guide() != null));
         Guide().SkipGuide();
         Assert.True(UserGuideMgr.i.bIsSkip);
         Assert.True(GameRun.Until(() => Guide() == null && GameRun.Log.Contains("OnResponse] http://127.0.0.1:18080/ : {\"ret_val\":\"0\",\"msg\":\"task\",\"cmd\":\"5\"")));
-
-        // With the guide skipped, a tab moves no guide: all the foods, the meal with the treat.
-        ClickTab(bag, 0);
-        Assert.Contains("20400040", Listed(bag));
-        Assert.Contains("20301001", Listed(bag));
-        Assert.Null(Guide());
-        Assert.Equal(0, UserGuideMgr.i.guideRecord.nCurrentGuideStep);
-        bag.OnClickClose(null);
-        GameRun.Frames(2);
-
-        // The skip holds at the next sign-in: no notice, and the menu moves no guide.
         AccountTests.SignInToMainUI(AccountTests.SwitchAccount(), name, pwd);
         Assert.Null(Guide());
         Assert.True(UserGuideMgr.i.bIsSkip);

@@ -255,7 +255,7 @@ public class HomeTests
     }
 
     // A sideways drag across the door's part (doorA).
-    private static void Swipe(Transform door, float x)
+    internal static void Swipe(Transform door, float x)
     {
         GameObject part = door.Find("doorA").gameObject;
         DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
