@@ -109,6 +109,12 @@ public class StreetTests
     // (its Random seeded so that two are among its eight houses).
     private static QuestionMark[] Marks(StreetMainUI main, int plate)
     {
+        // The box is open before the seed, so that no frame draws from Random before the find.
+        if (main.m_FindState == UIState.Close)
+        {
+            main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
+        }
+        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
         Random.seed = 35;
         Find(main, plate.ToString());
         GameRun.Frames(2);
