@@ -88,13 +88,7 @@ public class TradeTests
         GameServer.GameData.SetClock(new System.DateTime(System.DateTime.Now.Year - 1, 12, 31, 12, 0, 0));
         try
         {
-            trade.OnBtnClick(trade.btnAddItem);
-            Assert.True(GameRun.Until(() => BagUI.IsOpen));
-            BagItemAttr[] cells = ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent);
-            BagUI.FreshBagUI();
-            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
-            trade.priceInput.value = "7";
-            from = GameRun.Log.Length;
+            from = PickCookie(trade, "7");
             trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
             Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
             Assert.Equal(cookies, BagMgr.i.GetItemNumByItemId("20301001"));
@@ -111,13 +105,8 @@ public class TradeTests
             trade.OnBtnClick(trade.btnChoosePet);
             Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
             Assert.Empty(seller.Send("trade", "1", "\"id\":0,\"type\":1")["trade_data"].AsObject().Where(kv => kv.Value["price"].GetValue<int>() == 7));
-            trade.OnBtnClick(trade.btnAddItem);
+            from = PickCookie(trade, "8");
             Assert.Equal("10" + LocalLang.TRADE.TRADE_FEE_COIN, trade.lblFee.text);
-            Assert.True(GameRun.Until(() => BagUI.IsOpen));
-            BagUI.FreshBagUI();
-            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
-            trade.priceInput.value = "8";
-            from = GameRun.Log.Length;
             trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
             Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
             Assert.Equal(gold - 30 - 10 - 10, ShopTests.Gold);
@@ -126,11 +115,7 @@ public class TradeTests
             // alone (the test's own call), the game refuses it and sends nothing; with a paid
             // bone, that bone pays it.
             asFound = MiniGameTests.SetBones(0, 2);
-            trade.OnBtnClick(trade.btnAddItem);
-            Assert.True(GameRun.Until(() => BagUI.IsOpen));
-            BagUI.FreshBagUI();
-            cells.First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
-            from = GameRun.Log.Length;
+            from = PickCookie(trade, "8");
             trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
             Assert.True(Contests.Noted(LocalLang.TRADE.TRADE_NO_ENOUGH_BONE));
             me.rmbMoney = 1;
@@ -150,6 +135,18 @@ public class TradeTests
         GameRun.Frames(5);
         Assert.Null(UIParent.GetUI<MarketUI>());
         Assert.False(BagUI.IsOpen);
+    }
+
+    // The cookie picked, priced, from the bag that the listing panel's add button opens; the log's
+    // length before the confirm.
+    private static int PickCookie(TradeUI trade, string price)
+    {
+        trade.OnBtnClick(trade.btnAddItem);
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        BagUI.FreshBagUI();
+        ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent).First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
+        trade.priceInput.value = price;
+        return GameRun.Log.Length;
     }
 
     [Fact]
