@@ -146,9 +146,11 @@ public class TravelTests
         TravelShopUI.i.OnCloseBtn();
 
         // The lucky number of place 5: the winning boxes paid.
+        // The game's own answer waited for, as the boxes that an earlier game left stand till then.
         int gold = Me().gameMoney;
+        int asked = GameRun.Log.Length;
         TravelLuckyNumberUI.OpenUI();
-        Assert.True(GameRun.Until(() => TravelLuckyNumberUI.i != null && Me().miniTravelLucky != null && MiniGameMgr.i.luckyNumbers.Count == 4));
+        Assert.True(GameRun.Until(() => TravelLuckyNumberUI.i != null && ShopTests.Answered("minigame", "71", asked) == 1 && MiniGameMgr.i.luckyNumbers.Count == 4));
         GameRun.Frames(2);
         int[] wins = Me().miniTravelLucky.ToArray();
         foreach (LuckyNumberItem box in TravelLuckyNumberUI.i.luckyNumbers)
