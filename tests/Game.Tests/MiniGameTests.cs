@@ -109,7 +109,10 @@ public class MiniGameTests
             ui.DoThrowBnoe(ui.items[n].gameObject);
             int shown = n + 1;
             Assert.True(GameRun.Until(() => Me().miniWishShown == shown));
-            GameRun.Frames(60);
+            // Each pot seen before the next throw: its number shows 1.3 s after the throw and is
+            // counted 1 s later, and a number thrown a third time before its second is counted never
+            // pays.
+            GameRun.Frames(90);
         }
         Assert.Equal(new[] { 1, 1, 1, 1 }, ui.items.Take(4).Select(item => item.Price));
         // Each second 1 wins its bone: the game shows 2 won, as the server pays.
