@@ -103,6 +103,12 @@ namespace Com.Zalsafen.Game.Manager
 			}
 		}
 
+		// The record of completed tasks that IsComplete reads for the task type.
+		private Dictionary<int, int> CompleteRecord (int nType)
+		{
+			return nType == 3 ? taskRecord.dailyTaskCompleteDict : nType == 4 ? taskRecord.repeateTaskCompleteDict : taskRecord.completeDict;
+		}
+
 		public bool IsHaveTask (int nTaskID)
 		{
 			if (taskIDListCurrentLevelDict.ContainsKey (nTaskID)) {
@@ -494,7 +500,7 @@ namespace Com.Zalsafen.Game.Manager
 						} else {
 							strCommitComplete = CommonUtils.BuildString (strCommitComplete, "_", data.nTaskId);
 						}
-						(data.item.nType == 3 ? taskRecord.dailyTaskCompleteDict : data.item.nType == 4 ? taskRecord.repeateTaskCompleteDict : taskRecord.completeDict) [data.nTaskId] = data.nTaskId;
+						CompleteRecord (data.item.nType) [data.nTaskId] = data.nTaskId;
 						DelData (data.nTaskId);
 					} else {
 						if (string.IsNullOrEmpty (strCommitTask)) {
@@ -508,7 +514,7 @@ namespace Com.Zalsafen.Game.Manager
 				} else {
 					//如果新的数值大于目标值，直接存储为完成
 					if (data.item.nTargetNum <= nActionCount) {
-						(data.item.nType == 3 ? taskRecord.dailyTaskCompleteDict : data.item.nType == 4 ? taskRecord.repeateTaskCompleteDict : taskRecord.completeDict) [data.nTaskId] = data.nTaskId;
+						CompleteRecord (data.item.nType) [data.nTaskId] = data.nTaskId;
 						if (CommonUtils.IsEmpty (strCommitComplete)) {
 							strCommitComplete = CommonUtils.BuildString (strCommitComplete, data.nTaskId);
 						} else {
