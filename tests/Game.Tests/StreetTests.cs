@@ -19,14 +19,20 @@ public class StreetTests
         UICamera.Notify(element.gameObject, "OnClick", null);
     }
 
-    // The find button: it opens the closed box, and the open box finds the plate typed in.
-    public static void Find(StreetMainUI main, string plate)
+    // The find button on the closed box: its tween brings the box open.
+    private static void OpenFind(StreetMainUI main)
     {
         if (main.m_FindState == UIState.Close)
         {
             main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
         }
         Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
+    }
+
+    // The find button: it opens the closed box, and the open box finds the plate typed in.
+    public static void Find(StreetMainUI main, string plate)
+    {
+        OpenFind(main);
         main.m_InputFind.GetComponent<UIInput>().value = plate;
         main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
     }
@@ -110,11 +116,7 @@ public class StreetTests
     private static QuestionMark[] Marks(StreetMainUI main, int plate)
     {
         // The box is open before the seed, so that no frame draws from Random before the find.
-        if (main.m_FindState == UIState.Close)
-        {
-            main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
-        }
-        Assert.True(GameRun.Until(() => main.m_FindState == UIState.Open));
+        OpenFind(main);
         Random.seed = 35;
         Find(main, plate.ToString());
         GameRun.Frames(2);
