@@ -21,6 +21,13 @@ public class TaskTests
         return list.ItemList.Cast<TaskUIItemWrapData>().ToArray();
     }
 
+    // The rows of that list on the screen.
+    private static TaskUIWrapItemAttr[] Rows(TaskUI ui, int type)
+    {
+        YxUIWrapContent list = ShopTests.Part<YxUIWrapContent>(ui, type == 3 ? "dailyItemWrap" : "itemWrap");
+        return ShopTests.Cells<TaskUIWrapItemAttr>(list).Where(r => r.gameObject.activeInHierarchy).ToArray();
+    }
+
     [Fact]
     public void TaskFinishedGivesItsAwardAndAnAchievementAwardIsTaken()
     {
@@ -37,9 +44,26 @@ public class TaskTests
         GameRun.Frames(2);
         TaskUI tasks = UIParent.GetUI<TaskUI>();
         Assert.True(GameRun.Until(() => Listed(tasks, 1).Any(t => t.nTaskId == 3)));
+        // Task 3's row names it with the level that it needs, and its View opens its detail.
+        TaskUIWrapItemAttr row3 = Rows(tasks, 1).First(r => r.mData.nTaskId == 3);
+        Assert.Equal("A wide circle", ShopTests.Part<UILabel>(row3, "Lable_TaskName").text);
+        Assert.True(row3.label_taskNeedLvNotice.gameObject.activeSelf);
+        Assert.Equal(string.Format(LocalLang.NEED_N_LV, 5), row3.label_taskNeedLvNotice.text);
+        row3.SendMessage("OnClickLookAt");
+        Assert.True(GameRun.Until(() => TaskItemUI.i != null));
+        GameRun.Frames(2);
+        Assert.Equal("A wide circle", TaskItemUI.i.label_TaskName.text);
+        Assert.Equal("Add three friends at level 5.", TaskItemUI.i.label_TaskDesc.text);
+        TaskItemUI.i.CloseUI();
+        GameRun.Frames(2);
+        // The daily tab shows the daily rows in its own panel; task 2 needs no level.
         Social.Tab(tasks.tabs[2]);
         Assert.True(tasks.dailyTaskPanel.activeSelf);
         Assert.Contains(Listed(tasks, 3), t => t.nTaskId == 2);
+        TaskUIWrapItemAttr row2 = Rows(tasks, 3).First(r => r.mData.nTaskId == 2);
+        Assert.Equal("Make three friends", ShopTests.Part<UILabel>(row2, "Lable_TaskName").text);
+        Assert.False(row2.label_taskNeedLvNotice.gameObject.activeSelf);
+        Assert.Empty(Rows(tasks, 1));
         tasks.SendMessage("OnClickClose");
         GameRun.Frames(2);
 
