@@ -72,4 +72,99 @@ public class TaskTests
         UIParent.RemoveUI<AchievementUI>();
         Social.CloseNotices();
     }
+
+    // The task window from MainUI's task button, its daily tab shown.
+    private static TaskUI OpenTasks()
+    {
+        MainUI.i.SendMessage("OnClickTask");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
+        GameRun.Frames(2);
+        TaskUI tasks = UIParent.GetUI<TaskUI>();
+        Social.Tab(tasks.tabs[2]);
+        return tasks;
+    }
+
+    // The player's gold and bound bones on the client, once they are the server's.
+    private static bool Paid(GameServer.Account acc, int gold, int bones)
+    {
+        MoneyData money = UserMgr.i.MyUserData.moneyData;
+        return money.Gold == gold && money.BindBone == bones && acc.gameMoney == gold && acc.bindMoney == bones;
+    }
+
+    // A new player's five daily tasks, each done by use: three friends, the pet dressed in a hat
+    // and fed, the street and a notice on its board. The gift bag's Claim at four is refused and
+    // pays nothing; at five it pays the bag's gold and bones.
+    [Fact]
+    public void FiveDailyTasksDoneTheGiftBagIsClaimed()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Daily", out name, out pwd);
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        for (int n = 0; n < 3; n++)
+        {
+            int id = new GameRun.Other("Mate" + n, 1).userId;
+            FrdMgr.i.SendAdd(id);
+            Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(id)));
+        }
+        BagItem hat = PlayerSteps.Buy("10100101");
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickDress();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen && UIParent.GetUI<DressModeUI>() != null));
+        Home.ClickCell(hat);
+        Home.CloseBag();
+        Assert.True(GameRun.Until(() => acc.dailyDone.SetEquals(new[] { 2, 6 })));
+        Home.AtHome();
+        MenuUI.i.OnClickMainButton();
+        MenuUI.i.OnClickFeed();
+        Assert.True(GameRun.Until(() => BagUI.IsOpen));
+        Home.ClickCell(BagMgr.i.GetDataByItemId(GameServer.GameData.FirstFood));
+        Assert.True(Home.RunUntil(() => TaskMgr.i.IsComplete(1), 30 * 60));
+        Home.CloseBag();
+        StreetTests.GoTo("gotoStreet");
+        Assert.True(GameRun.Until(() => StreetUI.i != null && acc.dailyDone.SetEquals(new[] { 1, 2, 5, 6 })));
+        Social.CloseNotices();
+
+        // At four the Claim is refused: nothing paid.
+        int gold = acc.gameMoney;
+        int bones = acc.bindMoney;
+        Assert.True(GameRun.Until(() => Paid(acc, gold, bones)));
+        TaskUI tasks = OpenTasks();
+        Assert.Equal("4/5", tasks.label_reward.text);
+        int mark = GameRun.Log.Length;
+        tasks.OnClickReward();
+        Assert.True(GameRun.Until(() => GameRun.Log.IndexOf("{\"ret_val\":\"1\",\"msg\":\"task\",\"cmd\":\"4\"", mark) > 0));
+        GameRun.Frames(5);
+        Assert.True(Paid(acc, gold, bones) && !TaskMgr.i.taskRecord.bIsRewarded);
+        tasks.SendMessage("OnClickClose");
+        Social.CloseNotices();
+
+        // The fifth, a notice published on the street's board; then the Claim pays the gift bag.
+        StreetMainUI street = UIParent.GetUI<StreetUI>().mStreetMainUI;
+        street.SendMessage("OnBtnClick", street.m_BtnNotice);
+        Assert.True(GameRun.Until(() => PublicNoticeUI.i != null));
+        GameRun.Frames(2);
+        PublicNoticeUI board = PublicNoticeUI.i;
+        Social.Tab(board.tabs[1]);
+        board.OnClickPublish();
+        PlayerSteps.ClickTipOK();
+        UIParent.GetUI<InputDialogUI>().input.value = "Daily walk";
+        UIParent.GetUI<InputDialogUI>().OnPublish();
+        Assert.True(GameRun.Until(() => acc.dailyDone.Contains(4)));
+        board.OnClickClose();
+        Social.CloseNotices();
+        gold = acc.gameMoney;
+        bones = acc.bindMoney;
+        Assert.True(GameRun.Until(() => Paid(acc, gold, bones)));
+        tasks = OpenTasks();
+        Assert.Equal("5/5", tasks.label_reward.text);
+        tasks.OnClickReward();
+        Assert.True(GameRun.Until(() => Paid(acc, gold + GameServer.GameData.DailyGiftGold, bones + GameServer.GameData.DailyGiftBone)));
+        Assert.True(TaskMgr.i.taskRecord.bIsRewarded);
+        Assert.Equal("5/5", tasks.label_reward.text);
+        tasks.SendMessage("OnClickClose");
+        Social.CloseNotices();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
 }
