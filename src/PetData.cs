@@ -343,11 +343,12 @@ public class PetData : YxWrapItemData
     }
 
     /// <summary>
-    /// The pet takes one of the given user's adoption cards: that user fosters it.
+    /// The pet takes one of the given user's places (adoption cards): the user's own pet, neither
+    /// stored nor on the trade, as RecyclePetUI lists it and may send it away.
     /// </summary>
     public bool IsMyOccupyAdoptCard(int userId)
     {
-        return IsAdopted && m_AdoptUserId == userId;
+        return IsBelong(userId) && !IsInStorage() && store != PetConst.STORE_TRADE;
     }
 
     /// <summary>

@@ -294,6 +294,53 @@ public class PetsTests
         Assert.Null(GameRun.Send("{\"msg\":\"pets\",\"cmd\":\"1\",\"t_user_id\":" + My.userId + "}")["pets_data"][second.m_PetId.ToString()]);
     }
 
+    // The player's own account signs in from LoginUI: the screen of recycling if the game opened it.
+    private static RecyclePetUI SignIn(string name)
+    {
+        AccountTests.SignIn(UIParent.GetUI<LoginUI>(), name, "pass16");
+        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && GameBridge.yxClient.IsEnterGame));
+        GameRun.Frames(30);
+        return UIParent.GetUI<RecyclePetUI>();
+    }
+
+    // A player of its own with more pets past their first 3 days than places (three babies, the
+    // server's clock moved on): the game opens the recycle screen at sign-in, a pet is sent away
+    // there, and the next sign-in no longer opens it.
+    [Fact]
+    public void RecycleOpensAtSignInForPetsPastThePlaces()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Keeper", out name, out pwd);
+        int partner = MainPet(new GameRun.Other("Partner", 2));
+        for (int n = 0; n < 3; n++)
+        {
+            TakeBaby(OpenBabies(partner), 0, "Pup" + n);
+        }
+        string mine = "acct" + My.userId;
+        try
+        {
+            GameServer.GameData.SetClock(System.DateTime.Now.AddDays(4));
+            AccountTests.BindOnSwitch(mine, "pass16");
+            RecyclePetUI recycle = SignIn(mine);
+            Assert.NotNull(recycle);
+            Assert.Equal(4, recycle.wrapContent.ItemList.Count);
+            // Recycling before ticking a pet is the game's own mistake to catch.
+            recycle.OnClickRecycle();
+            Assert.Equal(LocalLang.RECYCLE_PET_HINT, PlayerSteps.ClickTipOK());
+            Assert.Equal("0", Recycle(recycle, My.GetAllMyPetDatas(false, false).First(p => p.m_PetId != My.m_nMainPetID))["ret_val"].ToString());
+
+            AccountTests.SwitchAccount();
+            Assert.Null(SignIn(mine));
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+        }
+        AccountTests.SignInToMainUI(AccountTests.SwitchAccount(), name, pwd);
+    }
+
     // The pet, grown to the donate level when the game next loads its home, donated from PetInfoUI
     // to the second of its jobs: PetDonateUI showing the blessing.
     private static PetDonateUI Donate(PetData pet)
