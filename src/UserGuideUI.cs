@@ -528,12 +528,7 @@ public class UserGuideUI : YxBaseUI
                     Quaternion.Euler(Vector3.zero);
                 }
                
-	                // For guide 5 at step 5 or 7 the finger keeps its current position, but the
-	                // tween is still rebuilt from wherever it is.
-	                if (UserGuideMgr.i.guideRecord.nCurrentGuideID != 5 || (UserGuideMgr.i.guideRecord.nCurrentGuideID == 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 7))
-	                {
-		                fingerTrans.localPosition = fingerDown;
-	                }
+                fingerTrans.localPosition = fingerDown;
 
                 // The tween starts from the position just assigned, so it must run after
                 // localPosition is set.
@@ -551,10 +546,7 @@ public class UserGuideUI : YxBaseUI
                     fingerTrans.localRotation = Quaternion.Euler(0, 0, 180);
                 }
 	
-	            if (UserGuideMgr.i.guideRecord.nCurrentGuideID != 5 || (UserGuideMgr.i.guideRecord.nCurrentGuideID == 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 7))
-	            {
-		            fingerTrans.localPosition = fingerPos;
-	            }
+                fingerTrans.localPosition = fingerPos;
 
                 AddTweenMoveVer(E_FINGER_DIRECTION.E_DOWN);
                 break;
@@ -572,10 +564,7 @@ public class UserGuideUI : YxBaseUI
                     fingerTrans.localRotation = Quaternion.Euler(new Vector3(0, 0, 50));
                 }
 	
-	            if (UserGuideMgr.i.guideRecord.nCurrentGuideID != 5 || (UserGuideMgr.i.guideRecord.nCurrentGuideID == 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 7))
-	            {
-		            fingerTrans.localPosition = fingerGo;
-	            }
+                fingerTrans.localPosition = fingerGo;
 
                 AddTweenMoveHor(E_FINGER_DIRECTION.E_LEFT);
                 break;
@@ -592,10 +581,7 @@ public class UserGuideUI : YxBaseUI
                     fingerTrans.localRotation = Quaternion.Euler(new Vector3(0, 0, -140));
                 }
 	
-	            if (UserGuideMgr.i.guideRecord.nCurrentGuideID != 5 || (UserGuideMgr.i.guideRecord.nCurrentGuideID == 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 7))
-	            {
-		            fingerTrans.localPosition = fingerLeft;
-	            }
+                fingerTrans.localPosition = fingerLeft;
 
                 AddTweenMoveHor(E_FINGER_DIRECTION.E_RIGHT);
                 break;
@@ -611,10 +597,7 @@ public class UserGuideUI : YxBaseUI
                 }
 
 
-	            if (UserGuideMgr.i.guideRecord.nCurrentGuideID != 5 || (UserGuideMgr.i.guideRecord.nCurrentGuideID == 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 5 && UserGuideMgr.i.guideRecord.nCurrentGuideStep != 7))
-	            {
-		            fingerTrans.localPosition = defaultPos;
-	            }
+                fingerTrans.localPosition = defaultPos;
                 AddTweenMoveVer(E_FINGER_DIRECTION.E_UP);
 
                 break;

@@ -157,8 +157,10 @@ namespace GameServer
             // The main pet; type 0 until the player chooses one (PetChooseUI, pets cmd 2).
             JsonObject pet = NewPet(acc, Int(req, "type"), Int(req, "pets_sex"), Str(req, "pets_name"));
             acc.mainPetId = Int(pet, "pets_id");
-            // The food that the confetti guide feeds the pet (cfg_userGuide, guide 3 step 6): a bowl.
+            // The food that the confetti guide feeds the pet (cfg_userGuide, guide 3 step 6) and the
+            // water that the gift guide gives it (guide 4 step 6): a bowl each.
             GiveItem(acc, FirstFood, buyAddNum[FirstFood]);
+            GiveItem(acc, FirstWater, buyAddNum[FirstWater]);
             Console.WriteLine("[GameData.Register] user " + acc.userId);
             return acc;
         }

@@ -59,8 +59,10 @@ namespace GameServer
         // as its gift.
         public const int NewGameMoney = 1000;
         public const int NewBindMoney = 10;
-        // A new account's food bowl, which its user guide asks it to feed.
+        // A new account's food bowl and water bowl, which its user guides ask it to feed and to
+        // give water (the confetti guide, the gift guide).
         public const string FirstFood = "20100101";
+        public const string FirstWater = "20200101";
         // Pet places and storage places of an account (user_data_json max_adopt_num, max_depot_num).
         public const int MaxAdoptNum = 3;
         public const int MaxDepotNum = 10;

@@ -6,10 +6,11 @@ using Xunit;
 // then meets them in turn, each the guide of the open main task (cfg_task guide_step, chained by
 // pre_task_id; cfg_userGuide) whose award brings the next guide's item: the touch guide (2) strokes
 // the pet that comes to the screen; the confetti, gift and balloon guides (3, 4, 5) set the item
-// down from the menu's food bag (the balloon from its props tab), then feed the pet, stroke it or
-// give it water; the bath (6) goes through the bathroom's door into a bath, washed and rinsed
-// twice, and buys the brush in the shop that it opens, whose arrival ends it. A skip ends the guide
-// and is kept by the server (the task record's skip_guide).
+// down from the menu's food bag (the balloon from its props tab), then feed the pet, give it water
+// or feed it again, each step's hole and finger over the menu's button or its food bag; the bath
+// (6) goes through the bathroom's door into a bath, washed and rinsed twice, and buys the brush in
+// the shop that it opens, whose arrival ends it. A skip ends the guide and is kept by the server
+// (the task record's skip_guide).
 public class GuideTests
 {
     private static UserGuideUI Guide()
@@ -24,12 +25,36 @@ public class GuideTests
         Assert.Equal(notice, Guide().smallPanel.gameObject.activeSelf ? Guide().smallNoticeLabel.text : Guide().notciLabel.text);
     }
 
+    // The step's hole and finger as the guide lays them (units of a 768-high screen from its top
+    // left) over the menu's control at world: the hole holds its place on the screen, the finger
+    // lies within half the main button's size (100 pixels) of it.
+    private static void Over(Vector3 world)
+    {
+        UserGuideUI ui = Guide();
+        float px = Screen.height / 768f;
+        Vector2 at = MenuUI.i.transform.parent.GetComponent<Camera>().WorldToScreenPoint(world);
+        float top = ui.topSprite.height * px;
+        float bottom = -ui.bottomSprite.transform.localPosition.y * px;
+        Rect hole = new Rect(ui.leftSprite.width * px, Screen.height - bottom, ui.rightSprite.transform.localPosition.x * px - ui.leftSprite.width * px, bottom - top);
+        Vector2 finger = new Vector2(ui.fingerTrans.localPosition.x * px, Screen.height + ui.fingerTrans.localPosition.y * px);
+        Assert.True(hole.Contains(at) && Vector2.Distance(finger, at) < 50, hole + " " + finger + " " + at);
+    }
+
+    // The menu's main button, its collider where the engine data places it.
+    private static void OverMenu()
+    {
+        Over(MenuUI.i.mainBtnTf.GetComponent<Collider>().bounds.center);
+    }
+
     // The guide's menu button and food bag from its step, the bag open.
     private static void MenuAndBag(int guide, int step, string menu)
     {
         AtStep(guide, step, menu);
+        OverMenu();
         MenuUI.i.OnClickMainButton();
         AtStep(guide, step + 1, "Tap the food bag.");
+        TweenPosition feed = MenuUI.i.btnsTweenPos[1];
+        Over(feed.transform.parent.TransformPoint(feed.to));
         MenuUI.i.OnClickFeed();
         Assert.True(GameRun.Until(() => BagUI.IsOpen));
         GameRun.Frames(2);
@@ -43,22 +68,21 @@ public class GuideTests
         Assert.True(GameRun.Until(() => ItemManager.GetItemTf(item) != null));
     }
 
-    // The guide ends at the bowl set down; the pet, its AI going again, empties it, and the task's
-    // commit starts the next guide.
+    // The guide ends at the bowl set down; the pet, its AI going again, empties it in the time
+    // that a player's game takes, and the task's commit starts the next guide.
     private static void Emptied(int next)
     {
         Assert.True(GameRun.Until(() => Guide() == null && !UserGuideMgr.i.IsGuideGoing));
-        Assert.True(Home.RunUntil(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == next, 30 * 60));
+        Assert.True(GameRun.Until(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == next));
     }
 
-    // A stroke down the pet's back, as the room's drag recognizer reports it, held until the guide
-    // is the next one.
-    private static void Stroke(int next)
+    // A stroke down the pet's back, as the room's drag recognizer reports it, held until done.
+    private static void Stroke(System.Func<bool> done)
     {
         GameObject back = Home.Part(Home.Pet, PetLocEnum.Back);
         DragRecognizer drag = House.i.roomFg.GetComponent<DragRecognizer>();
         drag.Raise(Home.Drag(back, ContinuousGesturePhase.Started, new Vector2(0, -80)));
-        Assert.True(GameRun.Until(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == next));
+        Assert.True(GameRun.Until(done));
         drag.Raise(Home.Drag(back, ContinuousGesturePhase.Ended, Vector2.zero));
     }
 
@@ -78,7 +102,7 @@ public class GuideTests
         AtStep(2, 1, "Stroke your pet.");
         Assert.True(Home.RunUntil(() => Home.Pet.mIsCalling, 10));
         Assert.True(Home.RunUntil(() => !Home.Pet.mIsCalling, 30 * 20));
-        Stroke(3);
+        Stroke(() => UserGuideMgr.i.guideRecord.nCurrentGuideID == 3);
 
         // The confetti; a tab is a step of guide 5 alone; the food bowl that the account starts
         // with, emptied, finishes the task with the feeding task (100030) and the daily one (1), in
@@ -95,31 +119,42 @@ public class GuideTests
         int mark = GameRun.Log.Length;
         SetDown(GameServer.GameData.FirstFood);
         Emptied(4);
+
+        // The meal's last care tick counts a touch half a second later, which may come after the
+        // commit's answer opened the gift's task, as a stroke's ticks do now: the task asks for
+        // water, and the guide still asks for its gift box.
+        int frame = Time.frameCount;
+        Stroke(() => Time.frameCount > frame + 60);
         Assert.True(TaskMgr.i.IsComplete(100032) && TaskMgr.i.IsComplete(100030) && TaskMgr.i.IsComplete(1));
+        Assert.False(TaskMgr.i.IsComplete(100033));
         Assert.Equal(1, Home.Sent(mark, "task", "3"));
 
-        // The gift box, then a stroke.
+        // The gift box, then the water bowl that the account starts with.
         MenuAndBag(4, 1, "Tap the menu button.");
         AtStep(4, 3, "Tap the gift box to set it down.");
         SetDown("21900101");
-        AtStep(4, 4, "Stroke your pet.");
-        Stroke(5);
+        MenuAndBag(4, 4, "Tap the menu button again.");
+        AtStep(4, 6, "Tap the water bowl to give your pet water.");
+        SetDown(GameServer.GameData.FirstWater);
+        Emptied(5);
 
         // The balloon from the props tab; then the menu again, which closes the overlay (step 6)
-        // and keeps the guide, whose food bag opens it on the water bowl.
+        // and keeps the guide, whose food bag opens it on the food bowl that the feeding task
+        // (100030) brought.
         MenuAndBag(5, 1, "Tap the menu button.");
         AtStep(5, 3, "Pick the props tab.");
         UICamera.Notify(BagUI.i.gItemTypesParent.GetChild(3).gameObject, "OnClick", null);
         AtStep(5, 4, "Tap the balloon to set it down.");
         SetDown("21700101");
         AtStep(5, 5, "Tap the menu button again.");
+        OverMenu();
         MenuUI.i.OnClickMainButton();
         Assert.True(GameRun.Until(() => Guide() == null));
         Assert.Equal(6, UserGuideMgr.i.guideRecord.nCurrentGuideStep);
         Assert.True(UserGuideMgr.i.IsGuideGoing);
         MenuUI.i.OnClickFeed();
-        AtStep(5, 7, "Tap the water bowl to give your pet water.");
-        SetDown("20200102");
+        AtStep(5, 7, "Tap the food bowl to feed your pet.");
+        SetDown(GameServer.GameData.FirstFood);
         Emptied(6);
 
         // The bath, with its award's shampoo: the bathroom's door, shut to others, opens in this
@@ -128,6 +163,7 @@ public class GuideTests
         Home.Care("clean", Home.Pet.mPetData.m_clean.mMax);
         HomeTests.Swipe(House.i.BathDoor, -120);
         AtStep(6, 2, "Open the food bag and tap the shampoo.");
+        OverMenu();
         Assert.Equal(Location.BathRoom, GlobalParameters.CurLocation);
         MenuUI.i.OnClickMainButton();
         MenuUI.i.OnClickFeed();
