@@ -110,11 +110,17 @@ public class AccountTests
         login.OnClickBtnLogin();
     }
 
-    public static void SignInToMainUI(LoginUI login, string name, string pwd)
+    // Signs in from LoginUI, back at MainUI once the game is entered.
+    public static void SignInToGame(LoginUI login, string name, string pwd)
     {
         SignIn(login, name, pwd);
         Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && Com.Zalsafen.Game.Tool.GameBridge.yxClient.IsEnterGame));
         GameRun.Frames(30);
+    }
+
+    public static void SignInToMainUI(LoginUI login, string name, string pwd)
+    {
+        SignInToGame(login, name, pwd);
         Assert.Equal(GameRun.plate, UserMgr.i.MyUserId.ToString());
     }
 

@@ -297,9 +297,7 @@ public class PetsTests
     // The player's own account signs in from LoginUI: the screen of recycling if the game opened it.
     private static RecyclePetUI SignIn(string name)
     {
-        AccountTests.SignIn(UIParent.GetUI<LoginUI>(), name, "pass16");
-        Assert.True(GameRun.Until(() => UIParent.GetUI<MainUI>() != null && GameBridge.yxClient.IsEnterGame));
-        GameRun.Frames(30);
+        AccountTests.SignInToGame(UIParent.GetUI<LoginUI>(), name, "pass16");
         return UIParent.GetUI<RecyclePetUI>();
     }
 

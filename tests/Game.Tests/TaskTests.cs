@@ -13,19 +13,22 @@ using Xunit;
 // friendship treat (20301060).
 public class TaskTests
 {
-    // The rows that the task window's list of a type shows.
+    // The task window's list of a type.
+    private static YxUIWrapContent List(TaskUI ui, int type)
+    {
+        return ShopTests.Part<YxUIWrapContent>(ui, type == 3 ? "dailyItemWrap" : "itemWrap");
+    }
+
+    // The tasks that the list of a type shows.
     private static TaskUIItemWrapData[] Listed(TaskUI ui, int type)
     {
-        string field = type == 3 ? "dailyItemWrap" : "itemWrap";
-        YxUIWrapContent list = (YxUIWrapContent)typeof(TaskUI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
-        return list.ItemList.Cast<TaskUIItemWrapData>().ToArray();
+        return List(ui, type).ItemList.Cast<TaskUIItemWrapData>().ToArray();
     }
 
     // The rows of that list on the screen.
     private static TaskUIWrapItemAttr[] Rows(TaskUI ui, int type)
     {
-        YxUIWrapContent list = ShopTests.Part<YxUIWrapContent>(ui, type == 3 ? "dailyItemWrap" : "itemWrap");
-        return ShopTests.Cells<TaskUIWrapItemAttr>(list).Where(r => r.gameObject.activeInHierarchy).ToArray();
+        return ShopTests.Cells<TaskUIWrapItemAttr>(List(ui, type)).Where(r => r.gameObject.activeInHierarchy).ToArray();
     }
 
     [Fact]
@@ -39,10 +42,7 @@ public class TaskTests
 
         // The task window (MainUI's task button) lists the daily task on its daily tab, and the
         // level-5 task among the main ones.
-        MainUI.i.SendMessage("OnClickTask");
-        Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
-        GameRun.Frames(2);
-        TaskUI tasks = UIParent.GetUI<TaskUI>();
+        TaskUI tasks = OpenTasks();
         Assert.True(GameRun.Until(() => Listed(tasks, 1).Any(t => t.nTaskId == 3)));
         // Task 3's row names it with the level that it needs, and its View opens its detail.
         TaskUIWrapItemAttr row3 = Rows(tasks, 1).First(r => r.mData.nTaskId == 3);
@@ -97,15 +97,13 @@ public class TaskTests
         Social.CloseNotices();
     }
 
-    // The task window from MainUI's task button, its daily tab shown.
+    // The task window from MainUI's task button.
     private static TaskUI OpenTasks()
     {
         MainUI.i.SendMessage("OnClickTask");
         Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
         GameRun.Frames(2);
-        TaskUI tasks = UIParent.GetUI<TaskUI>();
-        Social.Tab(tasks.tabs[2]);
-        return tasks;
+        return UIParent.GetUI<TaskUI>();
     }
 
     // The player's gold and bound bones on the client, once they are the server's.
@@ -155,6 +153,7 @@ public class TaskTests
         int bones = acc.bindMoney;
         Assert.True(GameRun.Until(() => Paid(acc, gold, bones)));
         TaskUI tasks = OpenTasks();
+        Social.Tab(tasks.tabs[2]);
         Assert.Equal("4/5", tasks.label_reward.text);
         int mark = GameRun.Log.Length;
         tasks.OnClickReward();
@@ -182,6 +181,7 @@ public class TaskTests
         bones = acc.bindMoney;
         Assert.True(GameRun.Until(() => Paid(acc, gold, bones)));
         tasks = OpenTasks();
+        Social.Tab(tasks.tabs[2]);
         Assert.Equal("5/5", tasks.label_reward.text);
         tasks.OnClickReward();
         Assert.True(GameRun.Until(() => Paid(acc, gold + GameServer.GameData.DailyGiftGold, bones + GameServer.GameData.DailyGiftBone)));
