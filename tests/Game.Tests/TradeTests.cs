@@ -6,7 +6,8 @@ using Xunit;
 
 // The market (MainUI.OnClickMarket -> MarketUI, whose prefab holds TradeUI): another player's items
 // are listed and bought with the shared player's gold and paid bones; the shared player puts an
-// item on sale from the bag and withdraws it; then the rules of the server's market.
+// item on sale from the bag and withdraws it, and a pet from the add panel's pet list, which
+// another player buys; then the rules of the server's market.
 public class TradeTests
 {
     // A listing put on sale by another player, with the item it bought for it: msg "trade" cmd 3.
@@ -147,6 +148,47 @@ public class TradeTests
         ShopTests.Cells<BagItemAttr>(BagUI.i.wrapContent).First(c => c.mData != null && c.mData.sId == "20301001").OnClickItem();
         trade.priceInput.value = price;
         return GameRun.Log.Length;
+    }
+
+    // A pet put on sale by its row in the add panel's pet list (MyTradePetWrapItem.AddTradePet), the
+    // market opened from MainUI, for two days (a fee of two paid bones, the test's own call giving
+    // them, which leaves the day's gold fee to the test above); another player buys it, and the pet
+    // is the buyer's, its price the seller's.
+    [Fact]
+    public void PetPutOnSaleByItsRowAndBought()
+    {
+        PetData pet = PetsTests.SecondPet();
+        System.Action asFound = MiniGameTests.SetBones(2, 0);
+        MainUI.i.OnClickMarket();
+        Assert.True(GameRun.Until(() => MarketUI.i != null));
+        TradeUI trade = TradeUI.i;
+        GameRun.Frames(5);
+        trade.OnBtnClick(trade.btnAddItem);
+        trade.OnAddPanelBtnClick(trade.btnAddPets);
+        MyTradePetWrapItem row = ShopTests.Cells<MyTradePetWrapItem>(trade.myPetsWrapContent)
+            .First(r => r.gameObject.activeInHierarchy && ((TradeData)trade.myPetsWrapContent.ItemList[r.realIdx]).petData == pet);
+        row.AddTradePet();
+        Assert.Equal(pet.m_NickName, trade.lblItemName.text);
+        trade.OnAddPanelBtnClick(trade.btnRightTime);
+        trade.priceInput.value = "25";
+        int from = GameRun.Log.Length;
+        trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "3", from) == 1));
+        Assert.Null(UserMgr.i.MyUserData.GetPetData(pet.m_PetId));
+        asFound();
+
+        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int gold = me.gameMoney;
+        GameRun.Other buyer = new GameRun.Other("PetBuyer", 1);
+        JsonObject listed = buyer.Send("trade", "1", "\"id\":0,\"type\":2")["trade_data"].AsObject();
+        long id = listed.First(kv => kv.Value["trade_data_json"]["pets_data"]["pets_id"].GetValue<int>() == pet.m_PetId).Value["id"].GetValue<long>();
+        Assert.Equal("0", buyer.Send("trade", "4", "\"id\":" + id)["ret_val"].GetValue<string>());
+        Assert.NotNull(buyer.Send("user", "1", "\"pos_x\":0,\"pos_y\":0")["pets_data"][pet.m_PetId.ToString()]);
+        Assert.Equal(gold + 25, me.gameMoney);
+
+        trade.OnBtnClick(trade.btnClose);
+        GameRun.Frames(5);
+        Assert.Null(UIParent.GetUI<MarketUI>());
     }
 
     [Fact]
