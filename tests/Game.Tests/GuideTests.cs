@@ -25,19 +25,48 @@ public class GuideTests
         Assert.Equal(notice, Guide().smallPanel.gameObject.activeSelf ? Guide().smallNoticeLabel.text : Guide().notciLabel.text);
     }
 
-    // The step's hole and finger as the guide lays them (units of a 768-high screen from its top
-    // left) over the menu's control at world: the hole holds its place on the screen, the finger
-    // lies within half the main button's size (100 pixels) of it.
+    // The step's hole as the guide lays it (units of a 768-high screen from its top left), in
+    // screen pixels.
+    private static Rect Hole()
+    {
+        UserGuideUI ui = Guide();
+        float px = Screen.height / 768f;
+        float top = ui.topSprite.height * px;
+        float bottom = -ui.bottomSprite.transform.localPosition.y * px;
+        return new Rect(ui.leftSprite.width * px, Screen.height - bottom, ui.rightSprite.transform.localPosition.x * px - ui.leftSprite.width * px, bottom - top);
+    }
+
+    // The step's hole and finger over the menu's control at world: the hole holds its place on
+    // the screen, the finger lies within half the main button's size (100 pixels) of it.
     private static void Over(Vector3 world)
     {
         UserGuideUI ui = Guide();
         float px = Screen.height / 768f;
         Vector2 at = MenuUI.i.transform.parent.GetComponent<Camera>().WorldToScreenPoint(world);
-        float top = ui.topSprite.height * px;
-        float bottom = -ui.bottomSprite.transform.localPosition.y * px;
-        Rect hole = new Rect(ui.leftSprite.width * px, Screen.height - bottom, ui.rightSprite.transform.localPosition.x * px - ui.leftSprite.width * px, bottom - top);
+        Rect hole = Hole();
         Vector2 finger = new Vector2(ui.fingerTrans.localPosition.x * px, Screen.height + ui.fingerTrans.localPosition.y * px);
         Assert.True(hole.Contains(at) && Vector2.Distance(finger, at) < 50, hole + " " + finger + " " + at);
+    }
+
+    // The bathroom's door once the step's pan has ended: its collider, each corner as the house's
+    // camera shows it, on the screen and within the step's hole; a finger swiped leftward from its
+    // middle there, on what the camera's ray hits.
+    private static void SwipeBathDoor()
+    {
+        Camera camera = House.i.ActCamera.GetComponent<Camera>();
+        Assert.True(GameRun.Until(() => !camera.GetComponent<HouseCamera>().isMoveX));
+        Rect hole = Hole();
+        Bounds door = House.i.BathDoor.Find("doorA").GetComponent<Collider>().bounds;
+        for (int n = 0; n < 8; n++)
+        {
+            Vector3 corner = door.center + Vector3.Scale(door.size / 2, new Vector3(n % 2 * 2 - 1, n / 2 % 2 * 2 - 1, n / 4 * 2 - 1));
+            Vector2 p = Home.OnScreen(corner);
+            Assert.True(hole.Contains(p) && new Rect(0, 0, Screen.width, Screen.height).Contains(p), hole + " " + p);
+        }
+        Vector2 at = Home.OnScreen(door.center);
+        RaycastHit hit;
+        Assert.True(Physics.Raycast(camera.ScreenPointToRay(at), out hit));
+        Home.DragTo(hit.collider.gameObject, at, at + new Vector2(-120, 0));
     }
 
     // The menu's main button, its collider where the engine data places it.
@@ -161,7 +190,7 @@ public class GuideTests
         // guide; washed and rinsed twice (a clean pet, by the test's own call, needs no rubbing).
         AtStep(6, 1, "Swipe the bathroom door open.");
         Home.Care("clean", Home.Pet.mPetData.m_clean.mMax);
-        HomeTests.Swipe(House.i.BathDoor, -120);
+        SwipeBathDoor();
         AtStep(6, 2, "Open the food bag and tap the shampoo.");
         OverMenu();
         Assert.Equal(Location.BathRoom, GlobalParameters.CurLocation);
