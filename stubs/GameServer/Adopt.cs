@@ -1,6 +1,5 @@
 // Stand-in for the game's server: giving a pet away by its adopt code (msg "pets", cmds 10, 11, 12).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -9,11 +8,6 @@ namespace GameServer
 {
     public partial class GameData
     {
-        /// <summary>
-        /// Adopt requests waiting for the owner's answer: pet id -> the users who asked for it.
-        /// </summary>
-        private readonly Dictionary<int, List<int>> adoptRequests = new Dictionary<int, List<int>>();
-
         /// <summary>
         /// A pet's adopt code (pets_data_json send_code), which its owner reads in PetInfoUI and
         /// gives to the one who shall adopt it: six digits, one pet each.
@@ -39,9 +33,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// cmd 10: the player asks for the pet whose code was typed (AdoptUI). ret_type 1
-        /// (PetConst.RET_TYPE_CANT_SEND_MAIN) when it is its owner's main pet, 2 when no other
-        /// player's pet has the code.
+        /// cmd 10: the player types the code of another player's pet (AdoptUI); the code that its
+        /// owner gave out is the owner's consent, and the pet goes to the player with a new code.
+        /// ret_type 1 (PetConst.RET_TYPE_CANT_SEND_MAIN) when it is its owner's main pet, 2 when no
+        /// other player's pet has the code.
         /// </summary>
         private void ReqAdopt(JsonObject req, Account me, JsonObject ret)
         {
@@ -58,52 +53,24 @@ namespace GameServer
                 Fail(ret, "1");
                 return;
             }
-            List<int> users;
-            if (!adoptRequests.TryGetValue(petId, out users))
-            {
-                users = adoptRequests[petId] = new List<int>();
-            }
-            if (!users.Contains(me.userId))
-            {
-                users.Add(me.userId);
-            }
-            Console.WriteLine("[GameData.ReqAdopt] user " + me.userId + " asks for pet " + petId);
+            owner.pets.Remove(petId);
+            pet["user_id"] = me.userId.ToString(CultureInfo.InvariantCulture);
+            pet["store"] = 1;
+            DataJson(pet)["send_code"] = NewSendCode();
+            DataJson(pet)["pre_transfer_time"] = Now();
+            me.pets[petId] = pet;
+            petOwner[petId] = me.userId;
+            Console.WriteLine("[GameData.ReqAdopt] pet " + petId + " goes to user " + me.userId);
+            ret["pets_data"] = pet.DeepClone();
         }
 
         /// <summary>
-        /// cmds 11 and 12: the owner agrees to a request for the pet (pets_id, with its send_code)
-        /// from t_user_id, and the pet goes to that player with a new code; or refuses it. Both
-        /// answer the pet's table.
+        /// cmds 11 and 12: the owner's answer to a request for its pet, agreeing or refusing. A
+        /// code hands its pet over at once (cmd 10), so no request waits for an answer: ret_type 2.
         /// </summary>
-        private void AnswerAdopt(JsonObject req, string cmd, Account me, JsonObject ret)
+        private void AnswerAdopt(JsonObject ret)
         {
-            int petId = Int(req, "pets_id");
-            Account asker = Get(Int(req, "t_user_id"));
-            JsonObject pet;
-            List<int> users;
-            if (me == null || asker == null || !me.pets.TryGetValue(petId, out pet) || Str(DataJson(pet), "send_code") != Str(req, "send_code")
-                || !adoptRequests.TryGetValue(petId, out users) || !users.Contains(asker.userId))
-            {
-                Fail(ret, "2");
-                return;
-            }
-            if (cmd == "12")
-            {
-                users.Remove(asker.userId);
-            }
-            else
-            {
-                adoptRequests.Remove(petId);
-                me.pets.Remove(petId);
-                pet["user_id"] = asker.userId.ToString(CultureInfo.InvariantCulture);
-                pet["store"] = 1;
-                DataJson(pet)["send_code"] = NewSendCode();
-                DataJson(pet)["pre_transfer_time"] = Now();
-                asker.pets[petId] = pet;
-                petOwner[petId] = asker.userId;
-                Console.WriteLine("[GameData.AnswerAdopt] pet " + petId + " goes to user " + asker.userId);
-            }
-            ret["pets_data"] = pet.DeepClone();
+            Fail(ret, "2");
         }
     }
 }

@@ -102,7 +102,6 @@ namespace GameServer
             {
                 me.pets.Remove(id);
                 petOwner.Remove(id);
-                adoptRequests.Remove(id);
             }
             if (!me.pets.ContainsKey(me.mainPetId))
             {

@@ -291,7 +291,7 @@ namespace GameServer
                 }
                 case "10": ReqAdopt(req, me, ret); break;
                 case "11":
-                case "12": AnswerAdopt(req, cmd, me, ret); break;
+                case "12": AnswerAdopt(ret); break;
                 case "21": Recycle(req, me, ret); break;
                 case "23": Donate(req, me, ret); break;
                 case "13":

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Common.Data;
 using Com.Zalsafen.Game.Const;
-using Com.Zalsafen.Game.Dto;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
@@ -12,9 +11,8 @@ using UnityEngine;
 using Xunit;
 
 // The pets' jobs against the server stand-in: a baby born to the player's pet and another
-// player's, of mixed blood where the first pet is pure, adopting a pet by its code, switching between two pets, recycling and donating one;
-// then the rules they rest on: the chooser's types in the tables, who takes a baby first, and the
-// giver's answer to an adopt request.
+// player's, of mixed blood where the first pet is pure, a pet given up by its code to another player, switching between two pets, recycling and donating one;
+// then the rules they rest on: the chooser's types in the tables and who takes a baby first.
 public class PetsTests
 {
     private static UserData My
@@ -216,23 +214,31 @@ public class PetsTests
         GiveUp(baby);
     }
 
+    // The owner gives a pet up from PetInfoUI, confirmed, and reads its code there; another player
+    // types it in AdoptUI (a code of no pet, and the owner's main pet's, refused): the pet is that
+    // player's at its next reading of its pets, and no longer the owner's.
     [Fact]
-    public void AdoptByTheOwnersCodeAddsThePet()
+    public void GivenUpPetGoesToWhoTypesItsCode()
     {
-        GameRun.Player();
-        // The giver has a pet besides its main one: a baby of its pet and a partner's.
-        GameRun.Other giver = new GameRun.Other("Giver", 10);
-        JsonObject birth = GameRun.server.data.Birth(MainPet(giver), MainPet(new GameRun.Other("Partner", 11)));
-        string babyId = birth["pets_data"].AsObject().First(kv => kv.Value["type"].ToString() == "10").Key;
-        JsonObject given = (JsonObject)giver.Send("baby", "2", "\"baby_id\":" + birth["baby_id"] + ",\"pets_id\":" + babyId + ",\"pets_name\":\"R2lmdA==\"")["pets_data"];
-        string code = given["pets_data_json"]["send_code"].ToString();
-        string mainCode = giver.Send("pets", "1", "\"t_user_id\":" + giver.userId)["pets_data"][MainPet(giver).ToString()]["pets_data_json"]["send_code"].ToString();
+        PetData pet = SecondPet();
+        string mainCode = My.m_MainPetData.sendCode;
+        PetInfoUI.Open(pet);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        PetInfoUI.i.OnClickSend();
+        Assert.Equal(string.Format(LocalLang.ADOPT_HINT, pet.m_NickName), PlayerSteps.ClickTipOK());
+        string code = pet.sendCode;
+        Assert.Equal(string.Format(LocalLang.ADOPT_NUM_HINT, code), PlayerSteps.ClickTipOK());
+        PetInfoUI.i.Close();
 
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Adopter", out name, out pwd);
         MainUI.i.SendMessage("OnClickAdoptPet");
         Assert.True(GameRun.Until(() => UIParent.GetUI<AdoptUI>() != null));
         GameRun.Frames(2);
         AdoptUI adopt = UIParent.GetUI<AdoptUI>();
-        // A code that leads to no pet, and the code of the giver's main pet, are refused.
+        // A code that leads to no pet, and the code of the owner's main pet, are refused.
         adopt.iptCode.value = "000000";
         Assert.Equal("2", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
         Assert.True(Contests.Noted(LocalLang.ADOPT_FAIL));
@@ -240,21 +246,20 @@ public class PetsTests
         Assert.Equal("1", Answered("pets", "10", adopt.OnClickConfirm)["ret_type"].ToString());
         adopt.iptCode.value = code;
         Assert.Equal("0", Answered("pets", "10", adopt.OnClickConfirm)["ret_val"].ToString());
+        Assert.True(Contests.Noted(LocalLang.ADOPT_SUC));
         adopt.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(UIParent.GetUI<AdoptUI>());
 
-        // The giver agrees; the pet is the player's when the game next loads its home.
-        JsonObject agreed = giver.Send("pets", "11", "\"pets_id\":" + babyId + ",\"t_user_id\":" + My.userId + ",\"send_code\":\"" + code + "\"");
-        Assert.Equal("0", agreed["ret_val"].ToString());
         ReloadHome();
-        PetData pet = My.GetPetData(int.Parse(babyId));
-        Assert.Equal(10, pet.m_PetType);
-        Assert.Equal("Gift", pet.m_NickName);
-        Assert.NotNull(PetAICtrl.i.GetBind(pet.PetKey));
-        Assert.NotEqual(code, pet.sendCode);
-        Assert.Null(giver.Send("pets", "1", "\"t_user_id\":" + giver.userId)["pets_data"][babyId]);
-        GiveUp(pet);
+        PetData mine = My.GetPetData(pet.m_PetId);
+        Assert.Equal(pet.m_NickName, mine.m_NickName);
+        Assert.NotNull(PetAICtrl.i.GetBind(mine.PetKey));
+        Assert.NotEqual(code, mine.sendCode);
+        // The owner's pets, as its sign-in reads them.
+        JsonObject owner = Answered("user", "1", () => PlayerSteps.BackToTheSharedPlayer(name, pwd));
+        Assert.Equal(My.userId.ToString(), owner["user_data"]["user_id"].ToString());
+        Assert.Null(owner["pets_data"][pet.m_PetId.ToString()]);
     }
 
     [Fact]
@@ -456,40 +461,6 @@ public class PetsTests
         Assert.False(BabyMgr.i.ParseBabyData(record).CanChoose);
         record["birth_time"] = BaseData.nowServerDateTime.AddDays(-4).ToString("yyyy-MM-dd HH:mm:ss");
         Assert.True(BabyMgr.i.ParseBabyData(record).CanChoose);
-    }
-
-    [Fact]
-    public void GiverRefusesOrAgreesToAnAdoptRequest()
-    {
-        PetData pet = SecondPet();
-        // The owner reads the pet's code in PetInfoUI, after confirming the pet is to be given.
-        PetInfoUI.Open(pet);
-        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
-        GameRun.Frames(2);
-        PetInfoUI.i.OnClickSend();
-        Assert.Equal(string.Format(LocalLang.ADOPT_HINT, pet.m_NickName), PlayerSteps.ClickTipOK());
-        Assert.Equal(string.Format(LocalLang.ADOPT_NUM_HINT, pet.sendCode), PlayerSteps.ClickTipOK());
-        PetInfoUI.i.Close();
-
-        GameRun.Other asker = new GameRun.Other("Asker", 17);
-        string ask = "\"send_code\":\"" + pet.sendCode + "\"";
-        Assert.Equal("0", asker.Send("pets", "10", ask)["ret_val"].ToString());
-        PetDto dto = GameTool.GetDto<PetDto>();
-        dto.petId = pet.m_PetId;
-        dto.tUserId = asker.userId;
-        dto.sendCode = pet.sendCode;
-        Assert.Equal("0", Answered("pets", "12", () => GameBridge.logicMgr.GetLogic<PetLogic>().ReuseAdopt(dto))["ret_val"].ToString());
-        // Once refused, the request is gone: agreeing fails and the pet stays.
-        Assert.Equal("1", Answered("pets", "11", () => GameBridge.logicMgr.GetLogic<PetLogic>().AgreeAdopt(dto))["ret_val"].ToString());
-        Assert.Same(pet, My.GetPetData(pet.m_PetId));
-        Assert.NotNull(PetAICtrl.i.GetBind(pet.PetKey));
-
-        Assert.Equal("0", asker.Send("pets", "10", ask)["ret_val"].ToString());
-        Assert.Equal("0", Answered("pets", "11", () => GameBridge.logicMgr.GetLogic<PetLogic>().AgreeAdopt(dto))["ret_val"].ToString());
-        GameRun.Frames(2);
-        Assert.Null(My.GetPetData(pet.m_PetId));
-        Assert.Null(PetAICtrl.i.GetBind(pet.PetKey));
-        Assert.NotNull(asker.Send("pets", "1", "\"t_user_id\":" + asker.userId)["pets_data"][pet.m_PetId.ToString()]);
     }
 
     // The gift of the item tapped at the house's door (the house's current gift), which brings its
