@@ -26,6 +26,8 @@ public class PetCareTests
         Assert.Equal(GlobalParameters.CurFloorPositionY, bowl.position.y);
         Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
         Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == sent, 30 * 30));
+        // Its bites took it to empty, not below: the count sent is 0.
+        Assert.Equal("0", Contests.Sent(mark, "pets", "3").Last()["num"].ToString());
         // What the bowl lost went into the pet; the answer brings the pet's values to the server's.
         Assert.True(GameRun.Until(() => Home.ServerCare(care) == had + food));
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId(item.sId));

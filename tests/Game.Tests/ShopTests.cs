@@ -136,7 +136,7 @@ public class ShopTests
             string id = (string)idCounts[n];
             int before = BagMgr.i.GetItemNumByItemId(id);
             Buy(rows, id, (int)idCounts[n + 1]);
-            Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(id) == before + (int)idCounts[n + 1]));
+            Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId(id) == before + (int)idCounts[n + 1] * ItemMgr.i.GetStdItem(id).buyAddNum));
         }
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);

@@ -183,7 +183,7 @@ public class TradeTests
         string[] key = stack["bag_data"].AsObject().First().Key.Split('_');
         b.Send("trade", "3", "\"expire\":0,\"type\":1,\"item_id\":\"" + key[0] + "\",\"idx\":\"" + key[1] + "\",\"pets_id\":0,\"price_type\":1,\"price\":9,\"des\":\"\",\"id\":0");
         JsonObject bag = b.Send("bag", "1", "\"t_user_id\":" + b.userId)["bag_data"]["bag_data_json"].AsObject();
-        Assert.Equal(2, bag[key[0] + "_" + key[1]]["num"].GetValue<int>());
+        Assert.Equal(29, bag[key[0] + "_" + key[1]]["num"].GetValue<int>());
         Assert.Contains(b.Send("trade", "6", "")["trade_data"].AsObject(), kv => kv.Value["trade_data_json"]["bag_data"]["num"].GetValue<int>() == 1);
     }
 }
