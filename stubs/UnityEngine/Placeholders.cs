@@ -216,7 +216,7 @@ namespace UnityEngine
             {
                 go = name == "." ? go : Under(go, name);
             }
-            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : ft.IsEnum ? Enum.Parse(ft, v) : Value(v, ft);
+            object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : Value(v, ft);
             if ((object)f != null)
             {
                 f.SetValue(c, given);
@@ -356,39 +356,50 @@ namespace UnityEngine
         }
 
         // The value that the line of engine/views ("part set Component.field value", the part being
-        // key or all) gives the part's component; a delegate's value is the method of c that it calls
-        // (added to a list of delegates), a position's its coordinates "x,y,z".
+        // key or all) gives the part's component, which it adds when missing; a delegate's value is
+        // the method of c that it calls (added to a list of delegates), a position's its coordinates
+        // "x,y,z", a text the rest of the line.
         private static void Set(Component c, GameObject part, string[] w, string key, string all)
         {
-            int dot = w.Length == 4 && w[1] == "set" && (w[0] == key || w[0] == all) ? w[2].LastIndexOf('.') : -1;
+            int dot = w.Length >= 4 && w[1] == "set" && (w[0] == key || w[0] == all) ? w[2].LastIndexOf('.') : -1;
             Type t = dot > 0 ? FindType(w[2].Substring(0, dot), typeof(Component)) : null;
-            FieldInfo member = t == null ? null : t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (t == null)
+            {
+                return;
+            }
+            Component comp = part.GetComponent(t) ?? part.AddComponent(t);
+            string v = string.Join(" ", w, 3, w.Length - 3);
+            FieldInfo member = t.GetField(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (member != null)
             {
                 Type ft = member.FieldType;
                 Type et = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : ft;
                 object value = et.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null
-                    ? Activator.CreateInstance(et, c, w[3]) : Value(w[3], ft);
+                    ? Activator.CreateInstance(et, c, v) : Value(v, ft);
                 if (et != ft)
                 {
-                    ((IList)member.GetValue(part.GetComponent(t))).Add(value);
+                    ((IList)member.GetValue(comp)).Add(value);
                 }
                 else
                 {
-                    member.SetValue(part.GetComponent(t), value);
+                    member.SetValue(comp, value);
                 }
             }
             // A property the prefab saved (a component left disabled: Behaviour.enabled).
-            PropertyInfo prop = member == null && t != null ? t.GetProperty(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public) : null;
+            PropertyInfo prop = member == null ? t.GetProperty(w[2].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public) : null;
             if (prop != null && prop.CanWrite)
             {
-                prop.SetValue(part.GetComponent(t), Value(w[3], prop.PropertyType));
+                prop.SetValue(comp, Value(v, prop.PropertyType));
             }
         }
 
-        // A value as the engine data writes it: a vector as x,y,z, else as read.
+        // A value as the engine data writes it: a vector as x,y,z, an enum's by its name, else as read.
         private static object Value(string v, Type type)
         {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, v);
+            }
             if (type == typeof(Vector3))
             {
                 float[] xyz = Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
@@ -408,9 +419,10 @@ namespace UnityEngine
             {
                 return typeof(BoxCollider);
             }
-            // A character controller moves its object by itself: one is there only where the engine
-            // data gives it, never for a probe (the race's items probe a racer's part for one).
-            if (type == typeof(CharacterController))
+            // A character controller or an interface anchor moves its object by itself: one is there
+            // only where the engine data gives it, never for a probe (the race's items probe a racer's
+            // part for a controller, the interface's layers every part for an anchor).
+            if (type == typeof(CharacterController) || type.Name == "UIAnchor")
             {
                 return null;
             }

@@ -70,11 +70,6 @@ internal static class Social
     // A view's tab clicked, wired as the views data gives its prefab.
     public static void Tab(GameObject tabObj)
     {
-        UIToggle toggle = tabObj.GetComponent<UIToggle>();
-        if (toggle.value)
-        {
-            toggle.value = false;
-        }
         UICamera.Notify(tabObj, "OnClick", null);
         GameRun.Frames(2);
     }
@@ -277,12 +272,16 @@ public class SocialTests
         GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.TotalBone == bones + 5));
 
+        // The board opens on its named system tab, whose list it asks for, without publish.
         StreetMainUI street = Social.ToStreet();
+        int mark = GameRun.Log.Length;
         street.SendMessage("OnBtnClick", street.m_BtnNotice);
         Assert.True(GameRun.Until(() => PublicNoticeUI.i != null));
         GameRun.Frames(2);
         PublicNoticeUI ui = PublicNoticeUI.i;
-        Social.Tab(ui.tabs[0]);
+        Assert.True(ui.tabs[0].GetComponent<UIToggle>().value);
+        Assert.Equal(new[] { LocalLang.SYSTEM_NOTICE, LocalLang.PUBLIC_NOTICE }, ui.tabs.Select(t => GameTool.GetBtnLabel(t).text));
+        Assert.Contains(Contests.Sent(mark, "gg", "1"), o => o["type"].ToString() == "1");
         Assert.False(ui.btnPublish.activeSelf);
         Social.Tab(ui.tabs[1]);
         Assert.True(ui.btnPublish.activeSelf);

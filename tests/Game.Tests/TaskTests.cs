@@ -124,6 +124,20 @@ public class TaskTests
         string pwd;
         PlayerSteps.NewGuestPastTheGuide("Daily", out name, out pwd);
         GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        // The task window opens on its main tab, its three rows apart; daily, main and daily again
+        // each switch the list.
+        TaskUI tasks = OpenTasks();
+        Assert.True(tasks.tabs[0].GetComponent<UIToggle>().value);
+        Assert.True(GameRun.Until(() => Rows(tasks, 1).Length == 3));
+        Assert.Equal(3, Rows(tasks, 1).Select(r => r.transform.localPosition).Distinct().Count());
+        Social.Tab(tasks.tabs[2]);
+        Assert.True(tasks.dailyTaskPanel.activeSelf);
+        Social.Tab(tasks.tabs[0]);
+        Assert.False(tasks.dailyTaskPanel.activeSelf);
+        Social.Tab(tasks.tabs[2]);
+        Assert.True(tasks.dailyTaskPanel.activeSelf);
+        tasks.SendMessage("OnClickClose");
+        GameRun.Frames(2);
         for (int n = 0; n < 3; n++)
         {
             int id = new GameRun.Other("Mate" + n, 1).userId;
@@ -152,7 +166,7 @@ public class TaskTests
         int gold = acc.gameMoney;
         int bones = acc.bindMoney;
         Assert.True(GameRun.Until(() => Paid(acc, gold, bones)));
-        TaskUI tasks = OpenTasks();
+        tasks = OpenTasks();
         Social.Tab(tasks.tabs[2]);
         Assert.Equal("4/5", tasks.label_reward.text);
         int mark = GameRun.Log.Length;
