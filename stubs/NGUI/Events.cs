@@ -130,8 +130,9 @@ public class EventDelegate
 }
 
 /// <summary>
-/// Sends the interface events. Nothing touches the screen here: events are sent with Notify, and
-/// Raycast reports the interface's colliders (those below an event camera) under a screen point.
+/// Sends the interface events: the finger's press and drag (the first event camera sends them), the
+/// others with Notify; Raycast reports the interface's colliders (those below an event camera)
+/// under a screen point.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -172,6 +173,44 @@ public class UICamera : MonoBehaviour
         if (currentCamera == null)
         {
             currentCamera = cachedCamera;
+        }
+        if (list[0] == this)
+        {
+            ProcessTouch();
+        }
+    }
+
+    // The object that the finger went down on, and where the finger was last seen.
+    private static GameObject mPressed;
+    private static Vector3 mLastPos;
+
+    /// <summary>
+    /// The finger's touch, as NGUI sends it: OnPress(true) to the interface's object under the
+    /// finger as it goes down, OnDrag(delta) to that object while the finger moves, OnPress(false)
+    /// as it lifts.
+    /// </summary>
+    private static void ProcessTouch()
+    {
+        Vector3 pos = Input.mousePosition;
+        if (Input.GetMouseButtonDown(0))
+        {
+            mPressed = Raycast(pos) ? lastHit.collider.gameObject : null;
+            mLastPos = pos;
+            Notify(mPressed, "OnPress", true);
+        }
+        if (mPressed == null)
+        {
+            return;
+        }
+        if (pos != mLastPos)
+        {
+            Notify(mPressed, "OnDrag", new Vector2(pos.x - mLastPos.x, pos.y - mLastPos.y));
+            mLastPos = pos;
+        }
+        if (Input.touches.Length == 0)
+        {
+            Notify(mPressed, "OnPress", false);
+            mPressed = null;
         }
     }
 

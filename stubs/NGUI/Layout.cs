@@ -191,11 +191,19 @@ public class UIScrollView : MonoBehaviour
 }
 
 /// <summary>
-/// Lets a drag on an item move its scroll view.
+/// Lets a drag on an item move its scroll view: the one it is given, else the one above it.
 /// </summary>
 public class UIDragScrollView : MonoBehaviour
 {
     public UIScrollView scrollView;
+
+    void Start()
+    {
+        if (scrollView == null)
+        {
+            scrollView = NGUITools.FindInParents<UIScrollView>(transform);
+        }
+    }
 
     void OnPress(bool pressed)
     {

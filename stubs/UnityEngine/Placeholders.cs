@@ -320,7 +320,8 @@ namespace UnityEngine
         // kept it so ("View.field hidden"), with the values that it sets on the part ("View.part set
         // Component.field value"; a delegate's value is the method of c that it calls) and the
         // children that it holds ("View.part holds N Component", each's values given as
-        // "View.part/Component[n] set ..."); a line for an array's field holds for each entry.
+        // "View.part/Component[n] set ...", every one's as "View.part/Component set ..."); a line
+        // for an array's field holds for each entry.
         private static GameObject FieldChild(Component c, FieldInfo f, string name)
         {
             GameObject go = c.gameObject;
@@ -349,6 +350,7 @@ namespace UnityEngine
                     foreach (string[] v in Data("views"))
                     {
                         Set(c, row, v, key + "/" + row.name, all + "/" + row.name);
+                        Set(c, row, v, key + "/" + w[3], all + "/" + w[3]);
                     }
                 }
             }
