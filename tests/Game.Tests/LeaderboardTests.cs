@@ -8,8 +8,9 @@ using UnityEngine;
 using Xunit;
 
 // The leaderboard (StreetMainUI's rank button -> PhbUI): a tab's board ranked from the accounts
-// by the server with the player's rank, the next page asked for when the list is scrolled to its
-// end, and the day's board kept for the next opening; the popularity and care boards.
+// by the server with the player's rank, whose row a drag on the list brings into view, the next
+// page asked for when the list is scrolled to its end, and the day's board kept for the next
+// opening; the popularity and care boards.
 public class LeaderboardTests
 {
     private static List<PhbData> Board(PhbUI ui)
@@ -50,15 +51,20 @@ public class LeaderboardTests
     public void LevelAndGoldBoardsRankTheAccountsAndPageOn()
     {
         GameRun.Player();
+        // Three others above the player on the level board, Ivy the first of them.
         GameRun.Other ivy = new GameRun.Other("Ivy", 2);
-        GameRun.server.data.SetLevel(ivy.userId, 60);
+        GameRun.Other jay = new GameRun.Other("Jay", 1);
+        foreach (GameRun.Other o in new[] { ivy, jay, new GameRun.Other("Kim", 1) })
+        {
+            GameRun.server.data.SetLevel(o.userId, 60);
+        }
         // The player among the richest, on the gold board's first page (the test's own grant, which
         // the game reads with the board).
         Home.Grant(true, Rich);
         PlayerSteps.SetLevel(59);
         Contests.ToStreet();
-        // The level board, the first tab, on as the board opens: Ivy first, the player next; the
-        // player's rank under the list.
+        // The level board, the first tab, on as the board opens: Ivy first, Jay next; the player's
+        // rank under the list.
         int mark = GameRun.Log.Length;
         PhbUI ui = Open();
         PhbItem[] rows = ShopTests.Cells<PhbItem>(ui.wrapContent);
@@ -70,13 +76,18 @@ public class LeaderboardTests
         // The other tabs carry their boards' names, as the header words them.
         Assert.Equal(new[] { LocalLang.GOLD, LocalLang.POPULARITY, LocalLang.CARE }, ui.btnTabs.Skip(1).Select(t => GameTool.GetBtnLabel(t).text));
         Assert.Equal(new[] { "1", GameRun.server.data.AccountOf(ivy.userId).plate.ToString(), "Ivy", "60" }, rows[0].labs.Select(l => l.text));
-        Assert.Equal(new[] { "2", UserMgr.i.MyUserData.nPlate.ToString(), "Tester", "59" }, rows[1].labs.Select(l => l.text));
-        Assert.Equal(string.Format(LocalLang.MY_RANK, 2), ui.myBank.text);
+        Assert.Equal(new[] { "2", GameRun.server.data.AccountOf(jay.userId).plate.ToString(), "Jay", "60" }, rows[1].labs.Select(l => l.text));
+        Assert.Equal(string.Format(LocalLang.MY_RANK, 4), ui.myBank.text);
+        // The two rows show ranks 1 and 2; a finger's drag on them brings the player's row at 4.
+        ShopTests.DragCell(StreetFG.i.gameObject, rows[1], new Vector2(-240, 0));
+        PhbItem mine = ShopTests.InView<PhbItem>(ui.wrapContent).Single(r => r.labs[0].text == "4");
+        Assert.Equal(new[] { "4", UserMgr.i.MyUserData.nPlate.ToString(), "Tester", "59" }, mine.labs.Select(l => l.text));
         // Another's row offers a visit and a gift; the player's own row offers nothing.
-        rows[0].OnClickItem();
-        rows[1].OnClickItem();
-        Assert.True(rows[0].btns.activeSelf);
-        Assert.False(rows[1].btns.activeSelf);
+        PhbItem other = rows.Single(r => r != mine);
+        other.OnClickItem();
+        mine.OnClickItem();
+        Assert.True(other.btns.activeSelf);
+        Assert.False(mine.btns.activeSelf);
 
         // The gold board, richest first, with the player's gold in it.
         Social.Tab(ui.btnTabs[1]);

@@ -21,6 +21,34 @@ public class ShopTests
         return wrap.mChildren.Cast<T>().ToArray();
     }
 
+    // The cells of a list that stand within its clip region.
+    public static T[] InView<T>(YxUIWrapContent wrap) where T : YxWrapItemAttr
+    {
+        Vector4 clip = wrap.mPanel.finalClipRegion;
+        return Cells<T>(wrap).Where(r =>
+        {
+            Vector3 p = wrap.ScrollView.transform.InverseTransformPoint(r.transform.position);
+            return r.gameObject.activeInHierarchy && Mathf.Abs(p.x - clip.x) < clip.z / 2 && Mathf.Abs(p.y - clip.y) < clip.w / 2;
+        }).ToArray();
+    }
+
+    // A finger put down on the cell, moved by move over three frames and lifted, as the scene's
+    // finger detectors (on fg) report it.
+    public static void DragCell(GameObject fg, YxWrapItemAttr cell, Vector2 move)
+    {
+        Vector3 at = NGUITools.FindCameraForLayer(cell.gameObject.layer).WorldToScreenPoint(cell.transform.position);
+        Vector2 from = new Vector2(at.x, at.y);
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = from });
+        for (int n = 1; n <= 3; n++)
+        {
+            GameRun.Frames(1);
+            FingerMotionPhase phase = n == 1 ? FingerMotionPhase.Started : FingerMotionPhase.Updated;
+            fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = from + move * (n / 3f), Phase = phase });
+        }
+        fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = from + move });
+        GameRun.Frames(1);
+    }
+
     // The tip's OK (or cancel) button as its prefab wires it: the button sends OnBtnClick with itself.
     public static void ClickTip(bool ok)
     {

@@ -5,6 +5,7 @@ using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
 using Com.Zalsafen.Game.Tool;
 using Com.Zalsafen.Game.UI;
+using UnityEngine;
 using Xunit;
 
 // Tasks and achievements against the game's own tables (cfg_task, cfg_achieve): the daily task
@@ -97,6 +98,12 @@ public class TaskTests
         Social.CloseNotices();
     }
 
+    // The names of the daily tasks whose rows stand in the list's view.
+    private static string[] InView(TaskUI ui)
+    {
+        return ShopTests.InView<TaskUIWrapItemAttr>(List(ui, 3)).Select(r => ShopTests.Part<UILabel>(r, "Lable_TaskName").text).ToArray();
+    }
+
     // The task window from MainUI's task button.
     private static TaskUI OpenTasks()
     {
@@ -187,6 +194,29 @@ public class TaskTests
         Assert.True(GameRun.Until(() => Paid(acc, gold + GameServer.GameData.DailyGiftGold, bones + GameServer.GameData.DailyGiftBone)));
         Assert.True(TaskMgr.i.taskRecord.bIsRewarded);
         Assert.Equal("5/5", tasks.label_reward.text);
+        tasks.SendMessage("OnClickClose");
+        Social.CloseNotices();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // A new player's five daily tasks: the daily list's rows show three of them, and a finger's drag
+    // on the list brings the fifth ("Dress up") into view.
+    [Fact]
+    public void DragOnTheDailyListBringsTheFifthTaskIntoView()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Scroll", out name, out pwd);
+        TaskUI tasks = OpenTasks();
+        Social.Tab(tasks.tabs[2]);
+        Assert.Equal(5, Listed(tasks, 3).Length);
+        Assert.DoesNotContain("Dress up", InView(tasks));
+        int mark = GameRun.Log.Length;
+        ShopTests.DragCell(House.i.roomFg.gameObject, Rows(tasks, 3)[1], new Vector2(-240, 0));
+        // The list's own recycling moved a row on to the fifth.
+        Assert.Contains("[YxUIWrapContent.FreshItemPos]", GameRun.Log.Substring(mark));
+        Assert.Contains("Dress up", InView(tasks));
         tasks.SendMessage("OnClickClose");
         Social.CloseNotices();
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
