@@ -19,9 +19,11 @@ public class StreetTests
         UICamera.Notify(element.gameObject, "OnClick", null);
     }
 
-    // The find button on the closed box: its tween brings the box open.
+    // The find button on the closed box: its tween brings the box open. A box still closing after
+    // a walk is let finish first, as the button does nothing while it moves.
     private static void OpenFind(StreetMainUI main)
     {
+        Assert.True(GameRun.Until(() => main.m_FindState != UIState.Closing));
         if (main.m_FindState == UIState.Close)
         {
             main.gameObject.SendMessage("OnBtnClick", main.m_BtnFind);
