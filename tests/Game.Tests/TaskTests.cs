@@ -143,6 +143,13 @@ public class TaskTests
         Assert.False(tasks.dailyTaskPanel.activeSelf);
         Social.Tab(tasks.tabs[2]);
         Assert.True(tasks.dailyTaskPanel.activeSelf);
+        // The daily rows show three of the five tasks; a finger's drag on the list brings the
+        // fifth ("Dress up") into view, the list's own recycling moving a row on.
+        Assert.DoesNotContain("Dress up", InView(tasks));
+        int dragged = GameRun.Log.Length;
+        ShopTests.DragCell(House.i.roomFg.gameObject, Rows(tasks, 3)[1], new Vector2(-240, 0));
+        Assert.Contains("[YxUIWrapContent.FreshItemPos]", GameRun.Log.Substring(dragged));
+        Assert.Contains("Dress up", InView(tasks));
         tasks.SendMessage("OnClickClose");
         GameRun.Frames(2);
         for (int n = 0; n < 3; n++)
@@ -208,29 +215,6 @@ public class TaskTests
         Assert.True(GameRun.Until(() => Paid(acc, gold + GameServer.GameData.DailyGiftGold, bones + GameServer.GameData.DailyGiftBone)));
         Assert.True(TaskMgr.i.taskRecord.bIsRewarded);
         Assert.Equal("5/5", tasks.label_reward.text);
-        tasks.SendMessage("OnClickClose");
-        Social.CloseNotices();
-        PlayerSteps.BackToTheSharedPlayer(name, pwd);
-    }
-
-    // A new player's five daily tasks: the daily list's rows show three of them, and a finger's drag
-    // on the list brings the fifth ("Dress up") into view.
-    [Fact]
-    public void DragOnTheDailyListBringsTheFifthTaskIntoView()
-    {
-        GameRun.Player();
-        string name;
-        string pwd;
-        PlayerSteps.NewGuestPastTheGuide("Scroll", out name, out pwd);
-        TaskUI tasks = OpenTasks();
-        Social.Tab(tasks.tabs[2]);
-        Assert.Equal(5, Listed(tasks, 3).Length);
-        Assert.DoesNotContain("Dress up", InView(tasks));
-        int mark = GameRun.Log.Length;
-        ShopTests.DragCell(House.i.roomFg.gameObject, Rows(tasks, 3)[1], new Vector2(-240, 0));
-        // The list's own recycling moved a row on to the fifth.
-        Assert.Contains("[YxUIWrapContent.FreshItemPos]", GameRun.Log.Substring(mark));
-        Assert.Contains("Dress up", InView(tasks));
         tasks.SendMessage("OnClickClose");
         Social.CloseNotices();
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
