@@ -69,12 +69,7 @@ public class TaskTests
         GameRun.Frames(2);
 
         // Three new friends, as a friend row's add sends them; the third at the latest finishes it.
-        for (int n = 0; n < 3; n++)
-        {
-            int id = new GameRun.Other("Pal" + n, 1).userId;
-            FrdMgr.i.SendAdd(id);
-            Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(id)));
-        }
+        AddFriends("Pal");
         Assert.True(GameRun.Until(() => acc.dailyDone.Contains(2) && BagMgr.i.GetItemNumByItemId(treat) == treats + 1));
         Assert.True(TaskMgr.i.IsComplete(2));
         Assert.DoesNotContain(GameBridge.logicMgr.GetLogic<TaskLogic>().GetTypeWrapItemList(3), t => ((TaskUIItemWrapData)t).nTaskId == 2);
@@ -102,6 +97,17 @@ public class TaskTests
     private static string[] InView(TaskUI ui)
     {
         return ShopTests.InView<TaskUIWrapItemAttr>(List(ui, 3)).Select(r => ShopTests.Part<UILabel>(r, "Lable_TaskName").text).ToArray();
+    }
+
+    // Three new players added as friends, as a friend row's add sends them (daily task 2).
+    private static void AddFriends(string name)
+    {
+        for (int n = 0; n < 3; n++)
+        {
+            int id = new GameRun.Other(name + n, 1).userId;
+            FrdMgr.i.SendAdd(id);
+            Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(id)));
+        }
     }
 
     // The task window from MainUI's task button.
@@ -152,12 +158,7 @@ public class TaskTests
         Assert.Contains("Dress up", InView(tasks));
         tasks.SendMessage("OnClickClose");
         GameRun.Frames(2);
-        for (int n = 0; n < 3; n++)
-        {
-            int id = new GameRun.Other("Mate" + n, 1).userId;
-            FrdMgr.i.SendAdd(id);
-            Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(id)));
-        }
+        AddFriends("Mate");
         BagItem hat = PlayerSteps.Buy("10100101");
         MenuUI.i.OnClickMainButton();
         MenuUI.i.OnClickDress();
