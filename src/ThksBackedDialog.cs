@@ -81,9 +81,7 @@ public class ThksBackedDialog : YxBaseUI
     {
         GameTool.SetActive(gameOAdd, false);
         FrdDto dto = GameTool.GetDto<FrdDto>();
-        // The id is taken from data.userId here, while the dialog shows and replies to
-        // data.userData.userId.
-        dto.m_tUserId = data.userId;
+        dto.m_tUserId = data.userData.userId;
         GetLogic<FrdLogic>().AddFrd(dto);
     }
 

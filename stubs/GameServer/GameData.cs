@@ -267,6 +267,7 @@ namespace GameServer
                 {
                     GiftsOnPing(req, me, ret);
                     InterOnPing(me, ret);
+                    FriendsOnPing(req, me, ret);
                 }
             }
             return ret;

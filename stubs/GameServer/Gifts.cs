@@ -26,8 +26,9 @@ namespace GameServer
             public string itemId;
             public string content;
             public int state;
-            // Whether its item has reached the bag (a thanks has none to give).
+            // Whether its item has reached the bag (a thanks has none to give), and whether it was opened.
             public bool given;
+            public bool received;
             public string created;
             // What the gift is about ("pet|pet|name|name" for a love step's gift).
             public string param;
@@ -86,6 +87,7 @@ namespace GameServer
                         return;
                     }
                     JsonObject bag = new JsonObject();
+                    g.received = true;
                     if (!g.given)
                     {
                         g.given = true;
@@ -119,13 +121,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A ping carries the highest gift id the client has seen; newer gifts come back with it.
+        /// A ping carries the highest gift id the client has seen; newer gifts not yet opened come
+        /// back with it.
         /// </summary>
         private void GiftsOnPing(JsonObject req, Account me, JsonObject ret)
         {
-            if (me != null && gifts.Any(g => g.to == me.userId && g.id > Int(req, "gift_max_id")))
+            if (me != null && gifts.Any(g => g.to == me.userId && g.id > Int(req, "gift_max_id") && !g.received))
             {
-                ret["gift_data"] = GiftList(me, Int(req, "gift_max_id"));
+                ret["gift_data"] = GiftList(me, Int(req, "gift_max_id"), true);
             }
         }
 
@@ -146,13 +149,13 @@ namespace GameServer
 
         /// <summary>
         /// The gifts to acc above maxId, each a record of its sender's user table with the gift's
-        /// fields, and the highest id.
+        /// fields, and the highest id; only those not yet opened when pending.
         /// </summary>
-        private JsonObject GiftList(Account acc, int maxId)
+        private JsonObject GiftList(Account acc, int maxId, bool pending = false)
         {
             JsonObject list = new JsonObject();
             int top = maxId;
-            foreach (Gift g in gifts.Where(x => x.to == acc.userId && x.id > maxId))
+            foreach (Gift g in gifts.Where(x => x.to == acc.userId && x.id > maxId && !(pending && x.received)))
             {
                 Account from = Get(g.from);
                 JsonObject r = from == null ? new JsonObject() : UserTable(from);

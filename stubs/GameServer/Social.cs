@@ -17,6 +17,8 @@ namespace GameServer
         public List<int> friends = new List<int>();
         public List<int> blacks = new List<int>();
         public Dictionary<int, int> visits = new Dictionary<int, int>();
+        // The time of this player's last ping: on line while it goes on.
+        public DateTime lastPing = DateTime.MinValue;
 
         /// <summary>
         /// The posts left on this player's board and the news about this player, newest last.
@@ -70,6 +72,33 @@ namespace GameServer
         }
 
         #region friends
+
+        /// <summary>
+        /// A ping marks its sender on line; on the street it carries the friends' ids ("frd_list",
+        /// "12,34"), and each friend's last ping comes back in frd_online, as FrdMgr.ParseOnline reads it.
+        /// </summary>
+        private void FriendsOnPing(JsonObject req, Account me, JsonObject ret)
+        {
+            if (me == null)
+            {
+                return;
+            }
+            me.lastPing = Clock;
+            JsonObject online = new JsonObject();
+            foreach (string part in Str(req, "frd_list").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int id;
+                Account frd = int.TryParse(part, out id) && me.friends.Contains(id) ? Get(id) : null;
+                if (frd != null && frd.lastPing != DateTime.MinValue)
+                {
+                    online[part] = frd.lastPing.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                }
+            }
+            if (online.Count > 0)
+            {
+                ret["frd_online"] = online;
+            }
+        }
 
         private void Frd(JsonObject req, string cmd, Account me, JsonObject ret)
         {

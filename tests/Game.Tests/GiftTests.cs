@@ -89,11 +89,29 @@ public class GiftTests
         GameRun.Frames(2);
         Assert.Equal(teddy.GetContent(), GiftReceiveUI.i.receiveDialog.labSendWord.text);
         GiftReceiveUI.i.receiveDialog.OnClickThksBack();
+        // The dialog's add button makes the gift's sender a friend.
+        Assert.True(GiftReceiveUI.i.thksBackedDialog.gameOAdd.activeSelf);
+        GiftReceiveUI.i.thksBackedDialog.OnClickAddFrd();
+        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(friend.userId)));
         GiftReceiveUI.i.thksBackedDialog.OnClickSendThksBack();
         Assert.True(GameRun.Until(() => GiftsOf(friend).Any(kv => kv.Value["item_id"].GetValue<string>() == "61100041" && kv.Value["state"].GetValue<int>() == GiftState.BACK_TO_SEND)));
         GiftReceiveUI.i.OnClose();
         GameRun.Frames(2);
-        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+
+        // At the next sign-in the ping brings no opened gift: the door waits for a new one, and
+        // that one comes first.
+        string bound = "lvl" + UserMgr.i.MyUserId;
+        AccountTests.BindOnSwitch(bound, "pass16");
+        AccountTests.SignInToGame(UIParent.GetUI<LoginUI>(), bound, "pass16");
+        CallFunctions.PingPongData();
+        GameRun.Frames(30);
+        Assert.False(House.i.doorGift.activeSelf);
+        Assert.Null(GiftMgr.i.GetFirstData());
+        Assert.Equal("0", friend.Send("gift", "2", "\"t_user_id\":" + UserMgr.i.MyUserId + ",\"item_id\":\"61100040\",\"content\":\"\"")["ret_val"].GetValue<string>());
+        CallFunctions.PingPongData();
+        Assert.True(GameRun.Until(() => House.i.doorGift.activeSelf));
+        Assert.Equal("61100040", GiftMgr.i.GetFirstData().itemId);
+        AccountTests.SignInToMainUI(AccountTests.SwitchAccount(), name, pwd);
     }
 
     // A tap on the gift at the house's door, as FingerGestures reports it to the room: the door

@@ -179,6 +179,22 @@ public class SocialTests
         Social.CloseNotices();
         Social.GoHome();
         Assert.True(FrdListUI.i == null && UIParent.GetUI<FrdListUI>() == null);
+
+        // Bob is on line (his game pings). The street's second entry reads the saved list; the
+        // street's ping carries the friends' ids, and its answer brings his last ping, so the
+        // player's list holds him on line.
+        bob.Send("ping_pong", "2", "\"gift_max_id\":0");
+        mark = GameRun.Log.Length;
+        Social.ToStreet();
+        Assert.True(GameRun.Until(() => FrdListUI.i != null && Rows(bob).Length == 1));
+        for (int n = 0; n < 10 && !GameRun.Log.Substring(mark).Split('\n').Any(l => l.StartsWith("[HTTPClientManager.SendMsg]") && l.Contains("\"frd_list\"")); n++)
+        {
+            int answered = ShopTests.Answered("ping_pong", "2", mark);
+            CallFunctions.PingPongData();
+            Assert.True(GameRun.Until(() => ShopTests.Answered("ping_pong", "2", mark) > answered));
+        }
+        Assert.True(GameRun.Until(() => FrdMgr.i.GetData(EFrdType.EFT_FRD, bob.userId).mUserData.mIsOnline));
+        Social.GoHome();
     }
 
     // The rows of a list that show data, in the list's order.
