@@ -52,6 +52,11 @@ public class ParkTests
         // (19, the test's own call, given back after).
         System.Action asFound = MiniGameTests.SetBones(0, 19);
         int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+        // The fireworks' buttons show only once the main button fans them out.
+        GameObject[] fireworks = { ParkFireWorkUI.i.btn01, ParkFireWorkUI.i.btn02, ParkFireWorkUI.i.btn03, ParkFireWorkUI.i.btn04 };
+        Assert.DoesNotContain(fireworks, b => b.activeSelf);
+        ParkFireWorkUI.i.OnBtnClick(ParkFireWorkUI.i.btnMain);
+        Assert.All(fireworks, b => Assert.True(b.activeSelf));
         ParkFireWorkUI.i.OnBtnClick(ParkFireWorkUI.i.btn01);
         PlayerSteps.ClickTipOK();
         Assert.Equal(1, (int)peer.Got("firework_id")["park_data"]["firework_id"]);

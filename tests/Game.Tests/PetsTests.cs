@@ -378,8 +378,10 @@ public class PetsTests
         PetInfoUI.i.Close();
 
         PetDonateUI donate = Donate(second);
-        // The jobs that the pet's type may take (donate_job), each with its blessing.
-        Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData()).Where(d => d != null).Select(d => d.jobName));
+        // The jobs that the pet's type may take (donate_job), each with its blessing; the second
+        // one alone shows picked.
+        Assert.Equal(new[] { "Doctor", "Teacher" }, donate.jobs.Select(j => j.GetJobData().jobName));
+        Assert.Equal(new[] { false, true }, donate.jobs.Select(j => j.selectedSign.activeSelf));
         Assert.True(donate.tipsPanel.activeSelf);
         Assert.Null(My.GetPetData(second.m_PetId));
         Assert.Null(PetAICtrl.i.GetBind(second.PetKey));
