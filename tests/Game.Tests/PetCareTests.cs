@@ -76,8 +76,17 @@ public class PetCareTests
         Assert.Equal(0, BagMgr.i.GetItemNumByItemId("20400101"));
         // The day's first bowl finished the daily task "Feed your pet" (task 3): its 10 exp.
         Assert.True(GameRun.Until(() => TaskMgr.i.IsComplete(1) && UserMgr.i.MyUserData.UserExp == exp + 10));
+        // The care icons shown over the eating pet each go when their fade ends.
+        Assert.True(Home.RunUntil(() => CareIcons() == 0, 30 * 2));
         Home.CloseBag();
         Social.CloseNotices();
+    }
+
+    // The care icons over the pets (PetCareUIMgr), on the interface's bottom layer.
+    private static int CareIcons()
+    {
+        Transform layer = UIParent.GetUICamera(UILayerDef.BottomLayer).transform;
+        return Enumerable.Range(0, layer.childCount).Count(n => layer.GetChild(n).name == "PetCareUI");
     }
 
     // The banner's note on show.
