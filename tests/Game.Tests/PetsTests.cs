@@ -728,34 +728,45 @@ public class PetsTests
 
     // Two blessings of a kind, from the blessings' cell in the food bag, compounded into one of
     // the next stage for the stage's fee (bag cmd 11); short of the fee, the game refuses first.
+    // Four beads make two pearls, and the two pearls one of stage 3.
     [Fact]
     public void TwoBlessingsAreCompoundedIntoTheNextStage()
     {
-        while (BagMgr.i.GetItemNumByItemId("21201001") < 2)
+        while (BagMgr.i.GetItemNumByItemId("21201001") < 4)
         {
             Donate(SecondPet()).CloseUI();
         }
         int gold = ShopTests.Gold;
         ShopTests.GoldSetTo(199);
-        BlessingCompoundCtrl compound = OpenCompound();
+        BlessingCompoundCtrl compound = OpenCompound("21201001");
         compound.DoCompound();
         Assert.Equal(LocalLang.POOR_GOLD, PlayerSteps.ClickTipOK());
         compound.CloseUI();
         BagUI.i.OnClickClose(null);
         GameRun.Frames(2);
 
-        ShopTests.GoldSetTo(gold + 200);
-        int blessings = BagMgr.i.GetItemNumByItemId("21201001");
-        int pearls = BagMgr.i.GetItemNumByItemId("21202001");
-        compound = OpenCompound();
+        ShopTests.GoldSetTo(gold + 700);
+        Compound("21201001", "21202001", 200, "Blessing pearl");
+        Compound("21201001", "21202001", 200, "Blessing pearl");
+        Compound("21202001", "21203001", 300, "Stage 3 blessing pearl");
+        Assert.Equal(gold, ShopTests.Gold);
+    }
+
+    // Two of the item compounded into one of the next for the fee; its button is OK then, which
+    // closes the screen.
+    private static void Compound(string from, string to, int fee, string name)
+    {
+        int gold = ShopTests.Gold;
+        int sources = BagMgr.i.GetItemNumByItemId(from);
+        int made = BagMgr.i.GetItemNumByItemId(to);
+        BlessingCompoundCtrl compound = OpenCompound(from);
         compound.DoCompound();
-        Assert.Equal(string.Format(LocalLang.DONATE.COMPOUND_CONFIRM_TIPS, 200, LocalLang.GOLD, "Blessing pearl"), PlayerSteps.ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.DONATE.COMPOUND_CONFIRM_TIPS, fee, LocalLang.GOLD, name), PlayerSteps.ClickTipOK());
         Assert.Equal(LocalLang.DONATE.BLESSING_SUCC_COMPOUND, PlayerSteps.ClickTipOK());
-        Assert.Equal(blessings - 2, BagMgr.i.GetItemNumByItemId("21201001"));
-        Assert.Equal(pearls + 1, BagMgr.i.GetItemNumByItemId("21202001"));
-        Assert.True(GameRun.Until(() => ShopTests.Gold == gold));
-        Assert.Equal(pearls + 1, ShopTests.ServerNum("21202001"));
-        // Its button is OK now, which closes the screen.
+        Assert.Equal(sources - 2, BagMgr.i.GetItemNumByItemId(from));
+        Assert.Equal(made + 1, BagMgr.i.GetItemNumByItemId(to));
+        Assert.True(GameRun.Until(() => ShopTests.Gold == gold - fee));
+        Assert.Equal(made + 1, ShopTests.ServerNum(to));
         compound.DoCompound();
         GameRun.Frames(2);
         Assert.Null(PetDonateUI.i);
@@ -763,12 +774,12 @@ public class PetsTests
         GameRun.Frames(2);
     }
 
-    // The blessings' cell of the food bag clicked: their screen, whose compound is confirmed.
-    private static BlessingCompoundCtrl OpenCompound()
+    // The item's cell in the food bag's blessings clicked: their screen, whose compound is confirmed.
+    private static BlessingCompoundCtrl OpenCompound(string itemId)
     {
         BagUI bag = ShopTests.OpenBag();
         bag.SelectSub(BagUITypeDef.FEED, 3);
-        ShopTests.Cell(bag, "21201001").OnClickItem();
+        ShopTests.Cell(bag, itemId).OnClickItem();
         Assert.True(GameRun.Until(() => PetDonateUI.i != null));
         GameRun.Frames(2);
         PetDonateUI.i.ConfirmPreCompound();
