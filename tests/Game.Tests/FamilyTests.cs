@@ -103,6 +103,12 @@ public class FamilyTests
         }
     }
 
+    // The shown row of a list that matches.
+    private static T Row<T>(YxUIWrapContent list, System.Func<T, bool> match) where T : YxWrapItemAttr
+    {
+        return ShopTests.Cells<T>(list).FirstOrDefault(r => r.gameObject.activeSelf && match(r));
+    }
+
     // A pet's row in one of the storage's lists, clicked as the row's button calls the view.
     private static void ClickPet(FamilyStorageUI storage, YxUIWrapContent list, PetData pet)
     {
@@ -112,10 +118,12 @@ public class FamilyTests
     // The player founds a family (level 35, and its gold and bones by the test's own grant). On its
     // page: the badge, a photo from the phone (file cmd 4); the storage rented for 20 bones (family
     // cmd 29) with its countdown; saving with nothing moved is refused; the second pet put into the
-    // storage and taken out again (cmd 30), the pet's store kept. Entered again, the page shows the
-    // badge and the rent that the server kept; then the family is dismissed.
+    // storage and taken out again (cmd 30), the pet's store kept, its row apart from the carried
+    // ones'. Entered again, the page shows the badge and the rent that the server kept; the leader
+    // answers two join requests and gives the new member a position by their rows, and fires it;
+    // then the family is dismissed.
     [Fact]
-    public void BadgeChangedStorageRentedAndAPetStoredAndTakenOut()
+    public void BadgeChangedStorageRentedAPetStoredAndMembersManagedByTheirRows()
     {
         GameRun.Player();
         Assert.False(UserMgr.i.MyUserData.HasFamily);
@@ -155,6 +163,13 @@ public class FamilyTests
         storage.OnClickSave();
         Assert.Equal(LocalLang.NO_MODIFY, PlayerSteps.ClickTipOK());
         ClickPet(storage, storage.carryWrapContent, second);
+        // The stored pet's row and the carried ones' stand apart: a finger on each touches that row.
+        foreach (YxUIWrapContent list in new[] { storage.storageWrapContent, storage.carryWrapContent })
+        {
+            FamilyPetItem row = ShopTests.Cells<FamilyPetItem>(list).First(r => r.gameObject.activeSelf);
+            Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(row.gameObject.layer).WorldToScreenPoint(row.transform.position)));
+            Assert.Same(row.gameObject, UICamera.lastHit.collider.gameObject);
+        }
         storage.OnClickSave();
         Assert.Equal(LocalLang.SAVE_INFO_CONFIRM, PlayerSteps.ClickTipOK());
         Assert.Equal(LocalLang.SAVE_SUCC, PlayerSteps.ClickTipOK());
@@ -166,11 +181,48 @@ public class FamilyTests
         Assert.Equal(1, (int)acc.pets[second.m_PetId]["store"]);
 
         page.OnClickBtn(page.btnClose);
+        // Two others ask to join before the page is entered again, which keeps its lists a while.
+        GameRun.Other eve = new GameRun.Other("Eve", 1);
+        GameRun.Other fox = new GameRun.Other("Fox", 1);
+        eve.Send("family", "4", "\"id\":" + acc.familyId + ",\"content\":\"\"");
+        fox.Send("family", "4", "\"id\":" + acc.familyId + ",\"content\":\"\"");
         street.SendMessage("OnBtnClick", street.m_BtnFamily);
         Assert.True(GameRun.Until(() => FamilyListUI.i != null));
         page = Page(FamilyListUI.i);
         Assert.Equal(1, FamilyMgr.i.GetMyFamilyInfoData().headVer);
         Assert.Equal(acc.familyStorageDue.ToString("yyyy-MM-dd HH:mm:ss"), FamilyMgr.i.GetMyFamilyMem().StorageDueTime.ToString("yyyy-MM-dd HH:mm:ss"));
+
+        // On the members' page the leader takes one in and ignores the other by their rows' buttons
+        // (family cmd 20, 21), and raises the new member by its row (cmd 15); with two members the
+        // family can't be disbanded, and the member is fired by its row (cmd 14).
+        page.OnClickBtn(page.btnMem);
+        FamilyMemTotalUI members = page.memTotalUI;
+        members.OnClickBtn(members.btnRequest);
+        FamilyRequestItem asker = null;
+        foreach (string nick in new[] { "Eve", "Fox" })
+        {
+            Assert.True(GameRun.Until(() => (asker = Row<FamilyRequestItem>(members.requestUI.wrapContent, r => r.lbName.text == nick)) != null));
+            asker.OnClickItem();
+            asker.OnClickBtn(nick == "Eve" ? asker.btnAgree : asker.btnIgnore);
+            PlayerSteps.ClickTipOK();
+            Assert.True(GameRun.Until(() => Row<FamilyRequestItem>(members.requestUI.wrapContent, r => r.lbName.text == nick) == null));
+        }
+        Assert.Equal(acc.familyId, GameRun.server.data.AccountOf(eve.userId).familyId);
+        Assert.Equal(0, GameRun.server.data.AccountOf(fox.userId).familyId);
+        members.OnClickBtn(members.btnPosition);
+        FamilyPositionItem eveRow = null;
+        Assert.True(GameRun.Until(() => (eveRow = Row<FamilyPositionItem>(members.positionUI.wrapContent, r => r.lbName.text == "Eve")) != null));
+        eveRow.OnClickItem();
+        eveRow.OnClickBtn(eveRow.btnRaise);
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => eveRow.lbPosition.text == FamilyMgr.i.GetFamilyPositionName(2)));
+        Assert.Equal(2, GameRun.server.data.AccountOf(eve.userId).familyPosition);
+        page.OnClickBtn(page.btnDismissFamily);
+        Assert.Equal("A family with 2 or more members cannot be disbanded.", PlayerSteps.ClickTipOK());
+        eveRow.OnClickBtn(eveRow.btnRemove);
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        Assert.Equal(0, GameRun.server.data.AccountOf(eve.userId).familyId);
 
         page.OnClickBtn(page.btnDismissFamily);
         PlayerSteps.ClickTipOK();
