@@ -3,11 +3,12 @@ using Com.Zalsafen.Common.Tool;
 
 /// <summary>
 /// Requests of the "activity" module: cmd "1" the recharge activity, "2" claims the recharge
-/// award id, "3" exchanges points for the award id.
+/// award id, "3" exchanges points for the award id's item_id, the one that its slot shows.
 /// </summary>
 public class ActivityDto : BaseDto
 {
     public int id;
+    public string itemId;
 
     public ActivityDto()
     {
@@ -20,6 +21,10 @@ public class ActivityDto : BaseDto
         if (cmd == "2" || cmd == "3")
         {
             jSONObject.Add("id", id);
+        }
+        if (cmd == "3")
+        {
+            jSONObject.Add("item_id", itemId);
         }
         return jSONObject;
     }

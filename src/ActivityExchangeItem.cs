@@ -62,6 +62,7 @@ public class ActivityExchangeItem : YxBaseUI {
 	private void OnExchangeOKCallBack(object param){
 		ActivityDto dto = GameTool.GetDto<ActivityDto> ();
 		dto.id = mData.id;
+		dto.itemId = mData.awardItemId;
 		// awardItemId travels with the request so the activity UI knows which item was granted.
 		dto.uiCallback = ActivityUI.i.ActivityUICallBack;
 		dto.uiCallbackParam = mData.awardItemId;

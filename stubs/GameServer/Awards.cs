@@ -22,6 +22,8 @@ namespace GameServer
         public SortedDictionary<int, int[]> invited = new SortedDictionary<int, int[]>();
         public int superInviteIdx;
         public int actPoint;
+        // The bones paid in the activity's time (pay_point), which its recharge awards ask for.
+        public int actPaid;
         public int actPointToday;
         public SortedSet<int> actClaimed = new SortedSet<int>();
         public int chestPlays;
@@ -330,8 +332,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// msg "activity": 1 the points, 2 a recharge award (by bones recharged, none while pay is
-        /// unpaid), 3 an exchange of points for one of a row's items (xml/activity).
+        /// msg "activity": 1 the points, 2 a recharge award (by the bones paid in the activity's
+        /// time), 3 an exchange of points for the item of a row that the player chose (xml/activity).
         /// </summary>
         private void Activity(JsonObject req, string cmd, Account me, JsonObject ret)
         {
@@ -350,14 +352,19 @@ namespace GameServer
                     row = type.ChildNodes.Cast<XmlNode>().FirstOrDefault(r => r.Attributes != null && AttrInt(r, "id") == Int(req, "id"));
                 }
                 int need = row == null ? 0 : AttrInt(row, "requiredBone");
-                if (row == null || (cmd == "2" && (me.actClaimed.Contains(AttrInt(row, "id")) || need > 0))
+                if (row == null || (cmd == "2" && (me.actClaimed.Contains(AttrInt(row, "id")) || need > me.actPaid))
                     || (cmd == "3" && me.actPoint < need))
                 {
                     Fail(ret, "1");
                     return;
                 }
                 string[] items = row.Attributes["item"].Value.Split('_');
-                string itemId = items[random.Next(items.Length)];
+                string itemId = cmd == "2" ? items[random.Next(items.Length)] : Str(req, "item_id");
+                if (!items.Contains(itemId))
+                {
+                    Fail(ret, "1");
+                    return;
+                }
                 if (cmd == "2")
                 {
                     me.actClaimed.Add(AttrInt(row, "id"));
@@ -383,7 +390,7 @@ namespace GameServer
             JsonObject j = new JsonObject();
             j["act_point"] = me.actPoint;
             j["act_point_today"] = me.actPointToday;
-            j["pay_point"] = 0;
+            j["pay_point"] = me.actPaid;
             j["exchanged"] = exchanged;
             JsonObject d = new JsonObject();
             d["activity_data_json"] = j;

@@ -90,7 +90,7 @@ namespace GameServer
 
         /// <summary>
         /// A test's own call: a recharge of bones paid (pay itself answers unpaid), which counts
-        /// to the account's VIP.
+        /// to the account's VIP, and in the spring event's window to its activity's pay points.
         /// </summary>
         public void Recharge(int userId, int bones)
         {
@@ -98,6 +98,10 @@ namespace GameServer
             {
                 Get(userId).rmbMoney += bones;
                 Get(userId).paid += bones;
+                if (Clock >= SpringStart && Clock <= SpringEnd)
+                {
+                    Get(userId).actPaid += bones;
+                }
             }
         }
 

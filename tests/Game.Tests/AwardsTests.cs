@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
+using Com.Zalsafen.Game.Tool;
+using UnityEngine;
 using Xunit;
 
 // Login awards (LoginAwardsUI, which the game opens at entry while the day's draw is there), the
@@ -78,38 +81,75 @@ public class AwardsTests
     }
 
     [Fact]
-    public void ActivityPointsFromBonesExchangedForAnItem()
+    public void ActivityRechargeAwardByTheBonesPaidInItsTimeAndPointsExchangedForTheItemShown()
     {
         GameRun.Player();
-        // Bones spent in the shop are activity points.
-        ShopTests.BuyGoods("10100041", 1);
-        MainUI.i.OnClickActivity();
-        Assert.True(GameRun.Until(() => ActivityUI.i != null));
-        GameRun.Frames(2);
-        ActivityUI activity = ActivityUI.i;
-        int from = GameRun.Log.Length;
-        activity.OnBtnClick(activity.btnExchange);
-        Assert.True(GameRun.Until(() => ShopTests.Answered("activity", "1", from) == 1));
-        GameRun.Frames(2);
-        int points = int.Parse(activity.lblMyActPoint.text);
-        Assert.True(points >= 1 && points < 5);
+        // Bones spent in the shop are activity points; bones paid for in the spring event's time
+        // (the test's own Recharge, as no pay is) its pay points.
+        ShopTests.BuyGoods("10100041", 1, "20301002", 2);
+        System.Action asFound = PaidStateAsFound();
+        try
+        {
+            GameServer.GameData.SetClock(GameServer.GameData.SpringStart);
+            GameRun.server.data.Recharge(UserMgr.i.MyUserId, 10);
+            GameServer.GameData.SetClock(null);
+            MainUI.i.OnClickActivity();
+            Assert.True(GameRun.Until(() => ActivityUI.i != null));
+            GameRun.Frames(2);
+            ActivityUI activity = ActivityUI.i;
+            int from = GameRun.Log.Length;
+            activity.OnBtnClick(activity.btnRecharge);
+            Assert.True(GameRun.Until(() => ShopTests.Answered("activity", "1", from) == 1));
+            GameRun.Frames(2);
+            Assert.Equal(string.Format(LocalLang.HAVE_SOME_PAY_POINT, 10), activity.lblMyPayPoint.text);
 
-        // A point for a yard bench or a fountain.
-        int yard = BagMgr.i.GetDataListByItemId("40200040").Count + BagMgr.i.GetDataListByItemId("40200041").Count;
-        activity.exchangeItems[0].OnExchange();
-        ShopTests.ClickTip(true);
-        Assert.True(GameRun.Until(() => BagMgr.i.GetDataListByItemId("40200040").Count + BagMgr.i.GetDataListByItemId("40200041").Count == yard + 1));
-        Assert.Equal(1, ShopTests.Answered("activity", "3", from));
-        Assert.Equal(points - 1, int.Parse(activity.lblMyActPoint.text));
+            // The first row's award (10 bones paid) is claimed by its button, the second's (30) not yet.
+            ActivityRechargeItem[] rows = ShopTests.InView<ActivityRechargeItem>(activity.rechargeContent);
+            Assert.False(rows[1].btnReceive.GetComponent<BoxCollider>().enabled);
+            Assert.True(rows[0].btnReceive.GetComponent<BoxCollider>().enabled);
+            int cookies = ShopTests.ServerNum("20301001");
+            rows[0].OnReceiveAward();
+            Assert.True(GameRun.Until(() => Contests.Noted(LocalLang.SUCCESS_GET_RECHARGE)));
+            Assert.Equal(cookies + 1, ShopTests.ServerNum("20301001"));
+            // The claim's answer adds nothing to the game's bag: it shows the award once loaded again.
+            GameBridge.logicMgr.GetLogic<LoadLogic>().GetBag(null);
+            Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301001") == cookies + 1));
 
-        // Five points are more than are left: an alert, and nothing sent.
-        activity.exchangeItems[1].OnExchange();
-        ShopTests.ClickTip(true);
-        Assert.Equal(1, Home.Sent(from, "activity", "3"));
+            // Each offer in a slot of its own, showing one of its items; a point each for the yard
+            // bench or fountain that the slot shows and its confirm names.
+            activity.OnBtnClick(activity.btnExchange);
+            GameRun.Frames(2);
+            string[][] offers = { new[] { "40200040", "40200041" }, new[] { "20400040", "20200040" } };
+            Assert.Equal(new[] { 0, 1 }, activity.exchangeItems.Select(s => System.Array.FindIndex(offers, o => o.Contains(s.icon.mainTexture.name))));
+            int points = int.Parse(activity.lblMyActPoint.text);
+            Assert.True(points >= 5 && points < 9);
+            for (int n = 1; n <= 4; n++)
+            {
+                string shown = activity.exchangeItems[0].icon.mainTexture.name;
+                int had = ShopTests.ServerNum(shown);
+                activity.exchangeItems[0].OnExchange();
+                Assert.True(GameRun.Until(() => PlayerSteps.Tip() != null));
+                Assert.Contains(ItemMgr.i.GetStdItem(shown).name, PlayerSteps.Tip().m_lblText.text);
+                ShopTests.ClickTip(true);
+                Assert.True(GameRun.Until(() => ShopTests.Answered("activity", "3", from) == n));
+                Assert.Equal(had + 1, ShopTests.ServerNum(shown));
+            }
+            Assert.Equal(points - 4, int.Parse(activity.lblMyActPoint.text));
 
-        activity.CloseUI();
-        GameRun.Frames(2);
-        Assert.Null(UIParent.GetUI<ActivityUI>());
+            // Five points are more than are left: an alert, and nothing sent.
+            activity.exchangeItems[1].OnExchange();
+            ShopTests.ClickTip(true);
+            Assert.Equal(4, Home.Sent(from, "activity", "3"));
+
+            activity.CloseUI();
+            GameRun.Frames(2);
+            Assert.Null(UIParent.GetUI<ActivityUI>());
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            asFound();
+        }
     }
 
     [Fact]
