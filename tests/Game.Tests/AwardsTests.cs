@@ -158,9 +158,11 @@ public class AwardsTests
         GameRun.Player();
         VipUI vip = OpenVip();
         Assert.Equal(2, vip.itemContent.ItemList.Count);
+        Assert.Equal(Privilege(vip.itemContent), ((VipUIWrapItemAttr)vip.itemContent.mChildren[0]).privilegeLabel.text);
         vip.OpenNextPrivilege();
         Assert.True(vip.normalPanel.activeSelf);
         Assert.Equal(2, vip.itemNormalContent.ItemList.Count);
+        Assert.Equal(Privilege(vip.itemNormalContent), ((VipNormalUIItemAttr)vip.itemNormalContent.mChildren[0]).privilegeLabel.text);
 
         // The day's energy wants a VIP card: the upgrade notice, and nothing sent.
         int from = GameRun.Log.Length;
@@ -238,6 +240,12 @@ public class AwardsTests
     {
         GameRun.server.data.Recharge(UserMgr.i.MyUserId, bones);
         Contests.Reload();
+    }
+
+    // The first privilege of a VIP list, which its first row shows.
+    private static string Privilege(Com.Zalsafen.Common.UI.YxUIWrapContent list)
+    {
+        return ((VipUIWrapItemData)list.ItemList[0]).item.strPrivilege;
     }
 
     private static VipUI OpenVip()
