@@ -20,6 +20,7 @@ namespace GameServer
         public SortedSet<int> monthRewards = new SortedSet<int>();
         // Invited friends by the invite place, with the invite awards each has given.
         public SortedDictionary<int, int[]> invited = new SortedDictionary<int, int[]>();
+        // The super invite gifts claimed, a bit each by its id (SuperInviteGiftSrc reads a mask).
         public int superInviteIdx;
         public int actPoint;
         // The bones paid in the activity's time (pay_point), which its recharge awards ask for.
@@ -218,17 +219,17 @@ namespace GameServer
                 }
                 case "6":
                 {
-                    // The next super invite award, when enough friends reach its level.
+                    // A super invite award not yet claimed, when enough friends reach its level.
                     int index = Int(req, "index");
                     XmlNode row = Table("cfg_super_invite_awards").FirstOrDefault(r => AttrInt(r, "id") == index);
-                    if (row == null || index != me.superInviteIdx + 1
+                    if (row == null || (me.superInviteIdx & index) == index
                         || me.invited.Values.Count(v => Level(Get(v[0])) >= AttrInt(row, "level")) < AttrInt(row, "minMatchNum"))
                     {
                         Fail(ret, "1");
                         return;
                     }
                     Award(me, row, bag);
-                    me.superInviteIdx = index;
+                    me.superInviteIdx |= index;
                     break;
                 }
                 case "7":

@@ -300,6 +300,77 @@ public class AwardsTests
     }
 
     [Fact]
+    public void InvitePanelDrawsItsSlotsPastALevelFiveAwardAndKeepsTheSuperGiftsClaimed()
+    {
+        GameRun.Player();
+        // Two players newer than the player, each with an account, at level 5 (the test's own call).
+        string[] names = { "friendone01", "friendtwo01" };
+        foreach (string name in names)
+        {
+            GameRun.Other friend = new GameRun.Other(name, 1);
+            friend.Send("login", "3", "\"user_name\":\"" + name + "\",\"pwd\":\"secret1\",\"email\":\"" + name + "@example.com\"");
+            GameRun.server.data.SetLevel(friend.userId, 5);
+        }
+        LoginAwardsUI awards = OpenInvites();
+        int from = GameRun.Log.Length;
+        // Each invited at a slot, by the account typed in the input page that the slot opens.
+        for (int n = 0; n < 2; n++)
+        {
+            awards.inviteItems[n].OnClickInvite();
+            Assert.True(awards.InputPage.activeSelf);
+            awards.input.value = names[n];
+            awards.OnClickInputOK();
+            Assert.True(GameRun.Until(() => Contests.Noted(LocalLang.INVITE_SUCESS) && ShopTests.Answered("login_reward", "4", from) == n + 1));
+        }
+        // The first friend's level-1 and level-5 awards; the slot then shows the next one's level.
+        for (int n = 1; n <= 2; n++)
+        {
+            awards.inviteItems[0].SendMessage("OnClickAward");
+            Assert.True(GameRun.Until(() => ShopTests.Answered("login_reward", "5", from) == n));
+            GameRun.Frames(2);
+        }
+        Assert.Equal(string.Format(LocalLang.AWARD_LEVEL, 10), awards.inviteItems[0].awardLevel.text);
+        // The super gifts: one friend at level 1, two at level 5.
+        for (int n = 0; n < 2; n++)
+        {
+            awards.superGifts[n].OnClickSuperAward();
+            Assert.True(GameRun.Until(() => ShopTests.Answered("login_reward", "6", from) == n + 1));
+            Assert.Equal("0", Contests.Answer(from, "login_reward", "6")["ret_val"].ToString());
+        }
+        awards.OnClickClose();
+        GameRun.Frames(2);
+
+        // Opened again: its title, a slot for each friend, the first one's at its next award (the
+        // slots in the answer's order), and both gifts claimed: grey, and a tap sends nothing.
+        awards = OpenInvites();
+        Assert.Equal(LocalLang.INVITE_FRD_EARN_CARDS, awards.inviteTitle.text);
+        Assert.All(awards.inviteItems, i => Assert.True(i.userImg.gameObject.activeSelf));
+        Assert.Contains(string.Format(LocalLang.AWARD_LEVEL, 10), awards.inviteItems.Select(i => i.awardLevel.text));
+        from = GameRun.Log.Length;
+        foreach (SuperInviteGiftSrc gift in awards.superGifts)
+        {
+            Assert.Equal(Color.grey, gift.icon.color);
+            gift.OnClickSuperAward();
+        }
+        GameRun.Frames(5);
+        Assert.Equal(0, Home.Sent(from, "login_reward", "6"));
+        awards.OnClickClose();
+        GameRun.Frames(2);
+        Assert.Null(UIParent.GetUI<LoginAwardsUI>());
+    }
+
+    private static LoginAwardsUI OpenInvites()
+    {
+        UIParent.GetUI<MainUI>().userUI.OnClickGift();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<LoginAwardsUI>() != null));
+        GameRun.Frames(2);
+        LoginAwardsUI awards = UIParent.GetUI<LoginAwardsUI>();
+        awards.OnClickInvite();
+        Assert.True(GameRun.Until(() => awards.invitePanel.activeSelf));
+        return awards;
+    }
+
+    [Fact]
     public void GiftPackageCodeGivesItsGiftOnce()
     {
         GameRun.Player();
