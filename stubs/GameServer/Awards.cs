@@ -20,8 +20,11 @@ namespace GameServer
         public SortedSet<int> monthRewards = new SortedSet<int>();
         // Invited friends by the invite place, with the invite awards each has given.
         public SortedDictionary<int, int[]> invited = new SortedDictionary<int, int[]>();
+        // The super invite gifts claimed, a bit each by its id (SuperInviteGiftSrc reads a mask).
         public int superInviteIdx;
         public int actPoint;
+        // The bones paid in the activity's time (pay_point), which its recharge awards ask for.
+        public int actPaid;
         public int actPointToday;
         public SortedSet<int> actClaimed = new SortedSet<int>();
         public int chestPlays;
@@ -216,17 +219,17 @@ namespace GameServer
                 }
                 case "6":
                 {
-                    // The next super invite award, when enough friends reach its level.
+                    // A super invite award not yet claimed, when enough friends reach its level.
                     int index = Int(req, "index");
                     XmlNode row = Table("cfg_super_invite_awards").FirstOrDefault(r => AttrInt(r, "id") == index);
-                    if (row == null || index != me.superInviteIdx + 1
+                    if (row == null || (me.superInviteIdx & index) == index
                         || me.invited.Values.Count(v => Level(Get(v[0])) >= AttrInt(row, "level")) < AttrInt(row, "minMatchNum"))
                     {
                         Fail(ret, "1");
                         return;
                     }
                     Award(me, row, bag);
-                    me.superInviteIdx = index;
+                    me.superInviteIdx |= index;
                     break;
                 }
                 case "7":
@@ -330,8 +333,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// msg "activity": 1 the points, 2 a recharge award (by bones recharged, none while pay is
-        /// unpaid), 3 an exchange of points for one of a row's items (xml/activity).
+        /// msg "activity": 1 the points, 2 a recharge award (by the bones paid in the activity's
+        /// time), 3 an exchange of points for the item of a row that the player chose (xml/activity).
         /// </summary>
         private void Activity(JsonObject req, string cmd, Account me, JsonObject ret)
         {
@@ -350,14 +353,19 @@ namespace GameServer
                     row = type.ChildNodes.Cast<XmlNode>().FirstOrDefault(r => r.Attributes != null && AttrInt(r, "id") == Int(req, "id"));
                 }
                 int need = row == null ? 0 : AttrInt(row, "requiredBone");
-                if (row == null || (cmd == "2" && (me.actClaimed.Contains(AttrInt(row, "id")) || need > 0))
+                if (row == null || (cmd == "2" && (me.actClaimed.Contains(AttrInt(row, "id")) || need > me.actPaid))
                     || (cmd == "3" && me.actPoint < need))
                 {
                     Fail(ret, "1");
                     return;
                 }
                 string[] items = row.Attributes["item"].Value.Split('_');
-                string itemId = items[random.Next(items.Length)];
+                string itemId = cmd == "2" ? items[random.Next(items.Length)] : Str(req, "item_id");
+                if (!items.Contains(itemId))
+                {
+                    Fail(ret, "1");
+                    return;
+                }
                 if (cmd == "2")
                 {
                     me.actClaimed.Add(AttrInt(row, "id"));
@@ -383,7 +391,7 @@ namespace GameServer
             JsonObject j = new JsonObject();
             j["act_point"] = me.actPoint;
             j["act_point_today"] = me.actPointToday;
-            j["pay_point"] = 0;
+            j["pay_point"] = me.actPaid;
             j["exchanged"] = exchanged;
             JsonObject d = new JsonObject();
             d["activity_data_json"] = j;
