@@ -67,12 +67,18 @@ namespace GameServer
         public const int FamilyStoragePower = 23;
         public const int FamilyBadgePower = 25;
         public const int FamilyStore = 200;
+        // FamilyMgrUI: a new name costs the family 100. A daily task done raises the member's
+        // liveness of the day by 10, up to 50 (FamilyProfileUI), and the family's with it.
+        public const int FamilyRenameCost = 100;
+        public const int FamilyTaskLiveness = 10;
+        public const int FamilyDayLiveness = 50;
 
         private readonly Dictionary<int, Family> families = new Dictionary<int, Family>();
         private int nextFamilyId = 1;
         private int nextFamilyRowId = 1;
         private Dictionary<int, XmlNode> familyPowers;
         private Dictionary<int, XmlNode> familyLevels;
+        private Dictionary<int, XmlNode> familyStorageLevels;
 
         private void FamilyAnswer(JsonObject req, string cmd, Account me, JsonObject ret)
         {
@@ -85,6 +91,7 @@ namespace GameServer
             {
                 familyPowers = ReadRows("cfg_family_power.xml");
                 familyLevels = ReadRows("cfg_family_level.xml");
+                familyStorageLevels = ReadRows("cfg_family_storage_level.xml");
             }
             Family mine = me.familyId != 0 && families.ContainsKey(me.familyId) ? families[me.familyId] : null;
             Account t = Get(Int(req, "t_user_id"));
@@ -133,7 +140,7 @@ namespace GameServer
                     mine.leaderId = me.userId;
                     mine.created = Now();
                     families[mine.id] = mine;
-                    JoinFamily(mine, me, FamilyLeader);
+                    JoinFamily(mine, me, me, FamilyLeader);
                     ret["money_data"] = MoneyTable(me);
                     break;
                 }
@@ -172,16 +179,16 @@ namespace GameServer
                 }
                 case "6":
                 {
+                    // DonateMoneyUI gives the player's paid bones.
                     int money = Int(req, "donate_money");
-                    if (mine == null || money <= 0 || me.gameMoney < money)
+                    if (mine == null || money <= 0 || !Spend(me, 2, money))
                     {
-                        Fail(ret, mine == null ? "101" : "107");
+                        Fail(ret, mine == null ? "101" : "10003");
                         return;
                     }
-                    me.gameMoney -= money;
                     me.familyDonate += money;
                     mine.donateMoney += money;
-                    AddDynamic(mine, me, 1, money.ToString(CultureInfo.InvariantCulture), 0);
+                    AddDynamic(mine, me, 1, 0, Nick(me), money.ToString(CultureInfo.InvariantCulture));
                     ret["money_data"] = MoneyTable(me);
                     break;
                 }
@@ -198,10 +205,15 @@ namespace GameServer
                     {
                         return;
                     }
+                    if (cmd == "23" && mine.donateMoney < FamilyRenameCost)
+                    {
+                        Fail(ret, "107");
+                        return;
+                    }
                     switch (cmd)
                     {
                         case "7": mine.declaration = Str(req, "declaration"); break;
-                        case "23": mine.name = Str(req, "family_name"); break;
+                        case "23": mine.name = Str(req, "family_name"); mine.donateMoney -= FamilyRenameCost; break;
                         case "26": mine.positionNames = Str(req, "position"); break;
                         case "28": mine.contributionLimit = Int(req, "contribution_limit"); break;
                         default:
@@ -246,14 +258,14 @@ namespace GameServer
                     if (cmd == "14")
                     {
                         LeaveFamily(mine, t);
-                        AddDynamic(mine, t, 7, string.Empty, 0);
+                        AddDynamic(mine, t, 7, 0, Nick(me), Nick(t));
                     }
                     else if (cmd == "24")
                     {
                         t.familyPosition = FamilyLeader;
                         me.familyPosition = FamilyMember;
                         mine.leaderId = t.userId;
-                        AddDynamic(mine, t, 11, string.Empty, FamilyLeader);
+                        AddDynamic(mine, t, 11, FamilyLeader, Nick(me), Nick(t));
                     }
                     else
                     {
@@ -264,7 +276,7 @@ namespace GameServer
                             return;
                         }
                         t.familyPosition = position;
-                        AddDynamic(mine, t, cmd == "15" ? 5 : 6, string.Empty, position);
+                        AddDynamic(mine, t, cmd == "15" ? 5 : 6, position, Nick(me), Nick(t));
                     }
                     break;
                 }
@@ -293,7 +305,7 @@ namespace GameServer
                         return;
                     }
                     LeaveFamily(mine, me);
-                    AddDynamic(mine, me, 4, string.Empty, 0);
+                    AddDynamic(mine, me, 4, 0, Nick(me));
                     if (mine.members.Count == 0)
                     {
                         families.Remove(mine.id);
@@ -327,40 +339,40 @@ namespace GameServer
                             Fail(ret, "106");
                             return;
                         }
-                        JoinFamily(mine, t, FamilyMember);
+                        JoinFamily(mine, me, t, FamilyMember);
                     }
                     break;
                 }
                 case "22":
                 case "27":
                 {
-                    // A level up is paid from the family's money; the storage may not pass the
-                    // family's level.
+                    // From the level sent, the family's or its storage's own, to the next; a level up
+                    // is paid from the family's money (the family's also from its liveness), as
+                    // FamilyUpgradeItem and FamilyUpgradeStorageItem take them; the storage may not
+                    // pass the family's level.
                     if (!FamilyPower(ret, mine, me, 22))
                     {
                         return;
                     }
-                    int to = cmd == "22" ? Int(req, "level") : Int(req, "storage_level");
+                    int to = (cmd == "22" ? Int(req, "level") : Int(req, "storage_level")) + 1;
                     XmlNode lv;
-                    if (cmd == "22" && (to != mine.level + 1 || !familyLevels.TryGetValue(to, out lv) || mine.donateMoney < AttrInt(lv, "money") || mine.liveness < AttrInt(lv, "liveness")))
+                    if (to != (cmd == "22" ? mine.level : mine.storageLevel) + 1 || (cmd == "27" && to > mine.level)
+                        || !(cmd == "22" ? familyLevels : familyStorageLevels).TryGetValue(to, out lv) || mine.donateMoney < AttrInt(lv, "money") || mine.liveness < AttrInt(lv, "liveness"))
                     {
                         Fail(ret, "106");
                         return;
                     }
-                    if (cmd == "27" && (to != mine.storageLevel + 1 || to > mine.level))
-                    {
-                        Fail(ret, "106");
-                        return;
-                    }
+                    mine.donateMoney -= AttrInt(lv, "money");
+                    mine.liveness -= AttrInt(lv, "liveness");
                     if (cmd == "22")
                     {
                         mine.level = to;
-                        AddDynamic(mine, me, 2, to.ToString(CultureInfo.InvariantCulture), 0);
+                        AddDynamic(mine, me, 2, 0, Nick(me), to.ToString(CultureInfo.InvariantCulture));
                     }
                     else
                     {
                         mine.storageLevel = to;
-                        AddDynamic(mine, me, 8, to.ToString(CultureInfo.InvariantCulture), 0);
+                        AddDynamic(mine, me, 8, 0, Nick(me), to.ToString(CultureInfo.InvariantCulture));
                     }
                     break;
                 }
@@ -445,7 +457,7 @@ namespace GameServer
             return true;
         }
 
-        private void JoinFamily(Family f, Account a, int position)
+        private void JoinFamily(Family f, Account by, Account a, int position)
         {
             f.members.Add(a.userId);
             a.familyId = f.id;
@@ -456,7 +468,7 @@ namespace GameServer
             {
                 other.requests.RemoveAll(r => Int(r, "user_id") == a.userId);
             }
-            AddDynamic(f, a, 3, string.Empty, position);
+            AddDynamic(f, a, 3, position, Nick(by), Nick(a));
         }
 
         private static void LeaveFamily(Family f, Account a)
@@ -470,15 +482,38 @@ namespace GameServer
             a.familyPosition = 0;
         }
 
-        private void AddDynamic(Family f, Account a, int type, string param, int position)
+        /// <summary>
+        /// A news row: FamilyDynamicData decodes its param (Base64) and splits it on '|' into the
+        /// arguments of FAMILY_DYNAMIC_type.
+        /// </summary>
+        private void AddDynamic(Family f, Account a, int type, int position, params string[] args)
         {
             JsonObject row = PosterRow(a);
             row["id"] = nextFamilyRowId++;
             row["type"] = type;
-            row["param"] = param;
+            row["param"] = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(string.Join("|", args)));
             row["position"] = position;
             row["gmt_create"] = Now();
             f.dynamics.Add(row);
+        }
+
+        private static string Nick(Account a)
+        {
+            return Decode(a.nickName);
+        }
+
+        /// <summary>
+        /// A daily task done: the member's liveness of the day and the family's rise.
+        /// </summary>
+        private void FamilyTaskDone(Account a)
+        {
+            Family f;
+            if (families.TryGetValue(a.familyId, out f))
+            {
+                int add = Math.Max(0, Math.Min(FamilyTaskLiveness, FamilyDayLiveness - a.familyLiveness));
+                a.familyLiveness += add;
+                f.liveness += add;
+            }
         }
 
         /// <summary>

@@ -151,6 +151,10 @@ namespace GameServer
                         }
                         int type = AttrInt(row, "type");
                         (type == 3 ? me.dailyDone : type == 4 ? me.repeatDone : me.tasksDone).Add(id);
+                        if (type == 3)
+                        {
+                            FamilyTaskDone(me);
+                        }
                         me.taskProgress.Remove(id);
                         foreach (KeyValuePair<string, JsonNode> kv in GiveReward(me, Attr(row, "reward")))
                         {
@@ -220,6 +224,7 @@ namespace GameServer
             }
             me.dailyDone.Clear();
             me.dailyRewarded = false;
+            me.familyLiveness = 0;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using Com.Zalsafen.Common.Manager;
 using Com.Zalsafen.Common.Plat;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Dto;
@@ -72,6 +73,117 @@ public class FamilyTests
         // The player leaves the family from its page.
         FamilyProfileUI page = Page(ui);
         page.OnClickBtn(page.btnExitFamily);
+        PlayerSteps.ClickTipOK();
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        Assert.False(UserMgr.i.MyUserData.HasFamily);
+        Social.GoHome();
+    }
+
+    // The player joins Ada's family, who hands it over; Ada and Ben do the day's five daily tasks,
+    // 50 liveness each, the family's 100. On the family's page the player donates 2100 paid bones
+    // (family cmd 6), which the family's level 2 (cmd 22) and its storage's (cmd 27) take 1000 each
+    // of and a new name (cmd 23) 100; the news tab's rows read each event's words. Ada and Ben
+    // leave and the player dismisses the family.
+    [Fact]
+    public void BonesDonatedFamilyUpgradedAndRenamedAndItsNewsRead()
+    {
+        GameRun.Player();
+        int me = UserMgr.i.MyUserId;
+        string nick = UserMgr.i.MyUserData.m_NickName;
+        GameServer.Account acc = GameRun.server.data.AccountOf(me);
+        GameRun.Other ada = Leader("Ada", "Bats");
+        GameRun.Other ben = new GameRun.Other("Ben", 1);
+        ben.Send("family", "4", "\"id\":" + GameRun.server.data.AccountOf(ada.userId).familyId + ",\"content\":\"\"");
+        Assert.Equal("0", ada.Send("family", "20", "\"id\":0,\"t_user_id\":" + ben.userId)["ret_val"].ToString());
+
+        StreetMainUI street = Social.ToStreet();
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null && FamilyListUI.i.wrapContent.ItemList != null && FamilyListUI.i.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Bats")));
+        FamilyListUI ui = FamilyListUI.i;
+        ShopTests.Cells<FamilyListItem>(ui.wrapContent).First(r => r.gameObject.activeSelf && r.lbFamilyName.text == "Bats").OnClickItem();
+        ui.OnclickRequestJoin();
+        GameRun.Frames(2);
+        UIParent.GetUI<InputDialogUI>().OnPublish();
+        Assert.Equal(LocalLang.SEND_REQUEST_SUCC, PlayerSteps.ClickTipOK());
+        ui.OnClose();
+        Assert.Equal("0", ada.Send("family", "20", "\"id\":0,\"t_user_id\":" + me)["ret_val"].ToString());
+        Assert.Equal("0", ada.Send("family", "24", "\"id\":0,\"t_user_id\":" + me)["ret_val"].ToString());
+        foreach (GameRun.Other o in new[] { ada, ben })
+        {
+            o.Send("task", "3", "\"val\":\"1_2_4_5_6\"");
+            Assert.Equal(50, GameRun.server.data.AccountOf(o.userId).familyLiveness);
+        }
+        // Paid bones by the test's own call, the shared player's VIP kept as it was.
+        int paid = acc.paid;
+        GameRun.server.data.Recharge(me, 2100);
+        acc.paid = paid;
+        GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
+        Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.Bone == acc.rmbMoney));
+        int bones = acc.rmbMoney;
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null));
+        FamilyProfileUI page = Page(FamilyListUI.i);
+
+        page.OnClickBtn(page.btnDonateMoney);
+        DonateMoneyUI donate = page.donateMoneyUI;
+        donate.iptDonateMoney.value = "2100";
+        donate.OnClickDonate();
+        Assert.Equal(string.Format(LocalLang.DONATE_MONEY_CONFIRM, 2100), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
+        Assert.Equal(bones - 2100, acc.rmbMoney);
+        Assert.Equal(acc.rmbMoney.ToString(), donate.lbBoneNum.text);
+        Assert.True(GameRun.Until(() => page.lbDonateMoney.text == "2100"));
+        donate.OnClickClose();
+
+        page.OnClickBtn(page.btnMgr);
+        FamilyUpgradeUI upgrade = page.mgrUI.upgradeUI;
+        upgrade.upgradeItem.OnClickBtn(upgrade.upgradeItem.btnUpgrade);
+        Assert.Equal(string.Format(LocalLang.CONFIRM_UPGRADE, 1000, 100), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.VIP.VIP_UPD_SUCCESS, PlayerSteps.ClickTipOK());
+        upgrade.upgradeStorageItem.OnClickBtn(upgrade.upgradeStorageItem.btnUpgrade);
+        Assert.Equal(string.Format(LocalLang.CONFIRM_UPGRADE_STORAGE, 1000), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.VIP.VIP_UPD_SUCCESS, PlayerSteps.ClickTipOK());
+        page.mgrUI.OnClickBtn(page.mgrUI.btnMgr);
+        FamilyMgrUI mgr = page.mgrUI.mgrUI;
+        mgr.OnClickBtn(mgr.btnModifyFamilyName);
+        mgr.familyNamePair.OnClickInput();
+        GameRun.Frames(2);
+        InputDialogUI input = UIParent.GetUI<InputDialogUI>();
+        input.input.value = "Wolves";
+        input.OnPublish();
+        mgr.OnClickBtn(mgr.btnSave);
+        Assert.Equal(string.Format(LocalLang.CONFIRM_MODIFY_FAMILY_MONEY, 100), PlayerSteps.ClickTipOK());
+        Assert.Equal(LocalLang.MODIFY_SUCC, PlayerSteps.ClickTipOK());
+        JsonObject family = ada.Send("family", "5", "\"id\":0")["family_data"].AsObject();
+        Assert.Equal(Social.B64("Wolves"), family["family_name"].GetValue<string>());
+        Assert.Equal(2, family["level"].GetValue<int>());
+        Assert.Equal(2, family["family_data_json"]["storage_level"].GetValue<int>());
+        Assert.Equal(0, family["donate_money"].GetValue<int>());
+        Assert.True(GameRun.Until(() => page.lbDonateMoney.text == "0" && page.lbLv.text == "2"));
+
+        page.OnClickBtn(page.btnDeclaration);
+        page.declarationUI.OnClickBtn(page.declarationUI.btnDynamic);
+        FamilyDynamicUI news = page.declarationUI.dynamicUI;
+        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 7));
+        GameRun.Frames(2);
+        string[] rows = ShopTests.Cells<FamilyDynamicItem>(news.wrapContent).Where(r => r.gameObject.activeSelf).Select(r => r.lbContent.text).ToArray();
+        string[] words =
+        {
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_8"), nick, 2),
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_2"), nick, 2),
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_1"), nick, 2100),
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_11"), "Ada", nick),
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_3"), "Ada", nick),
+        };
+        Assert.Equal(words.OrderBy(w => w), rows.OrderBy(w => w));
+
+        ada.Send("family", "19", "\"id\":0");
+        ben.Send("family", "19", "\"id\":0");
+        page.OnClickBtn(page.btnClose);
+        street.SendMessage("OnBtnClick", street.m_BtnFamily);
+        Assert.True(GameRun.Until(() => FamilyListUI.i != null));
+        page = Page(FamilyListUI.i);
+        page.OnClickBtn(page.btnDismissFamily);
         PlayerSteps.ClickTipOK();
         Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
         Assert.False(UserMgr.i.MyUserData.HasFamily);
