@@ -331,6 +331,11 @@ namespace UnityEngine
                 foreach (string part in place.Split('/'))
                 {
                     go = Under(go, part);
+                    // The container's own values ("View.container set ..."), as a part's.
+                    foreach (string[] w in Data("views"))
+                    {
+                        Set(c, go, w, f.DeclaringType.Name + "." + part, null);
+                    }
                 }
             }
             GameObject child = Under(go, name == f.Name ? ViewData(f, "as") ?? name : name);

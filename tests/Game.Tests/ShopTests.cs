@@ -185,6 +185,13 @@ public class ShopTests
         ShopUIWrapSubAttr[] subs = Cells<ShopUIWrapSubAttr>(Part<YxUIWrapContent>(ShopUI.i, "subWrap"));
         ShopUIWrapItemAttr[] rows = ShopRows();
         ShopUI.MoveToIndex(0);
+        // A finger's drag on a goods row scrolls the goods on, and not the types above them.
+        Transform typeScroll = Part<YxUIWrapContent>(ShopUI.i, "typeWrap").ScrollView.transform;
+        Vector3 typesAt = typeScroll.localPosition;
+        Assert.Equal(new[] { 0, 1, 2 }, Shown(rows));
+        DragCell(House.i.roomFg.gameObject, rows[1], new Vector2(-240, 0));
+        Assert.Equal(new[] { 2, 3, 4 }, Shown(rows));
+        Assert.Equal(typesAt, typeScroll.localPosition);
         // Each type tab but the recharge (4, PayTests), then its second sub tab: two goods or more,
         // each hot on the first sub.
         foreach (ShopUIWrapTypeAttr type in types.Where(t => t.mData.shopType != 4))
