@@ -78,12 +78,14 @@ public class LeaderboardTests
         Assert.Equal(new[] { "1", GameRun.server.data.AccountOf(ivy.userId).plate.ToString(), "Ivy", "60" }, rows[0].labs.Select(l => l.text));
         Assert.Equal(new[] { "2", GameRun.server.data.AccountOf(jay.userId).plate.ToString(), "Jay", "60" }, rows[1].labs.Select(l => l.text));
         Assert.Equal(string.Format(LocalLang.MY_RANK, 4), ui.myBank.text);
-        // The two rows show ranks 1 and 2; a finger's drag on them brings the player's row at 4.
+        // The list opens on ranks 1 to 3, Kim third; a finger's drag on it brings the player's row at 4.
+        Assert.Equal(new[] { "1", "2", "3" }, ShopTests.InView<PhbItem>(ui.wrapContent).Select(r => r.labs[0].text).OrderBy(t => t));
+        Assert.Equal("Kim", rows[2].labs[2].text);
         ShopTests.DragCell(StreetFG.i.gameObject, rows[1], new Vector2(-240, 0));
         PhbItem mine = ShopTests.InView<PhbItem>(ui.wrapContent).Single(r => r.labs[0].text == "4");
         Assert.Equal(new[] { "4", UserMgr.i.MyUserData.nPlate.ToString(), "Tester", "59" }, mine.labs.Select(l => l.text));
         // Another's row offers a visit and a gift; the player's own row offers nothing.
-        PhbItem other = rows.Single(r => r != mine);
+        PhbItem other = ShopTests.InView<PhbItem>(ui.wrapContent).First(r => r != mine);
         other.OnClickItem();
         mine.OnClickItem();
         Assert.True(other.btns.activeSelf);
