@@ -7,8 +7,8 @@ using Xunit;
 
 // The park from the street's go-to button against the server stand-in: the lobby lists the rooms
 // of its table with their players, a room's row enters it, the quick enter joins the fullest, two players in a room see
-// each other's pets, a facility and a firework reach the other, and leaving is seen too. MainUI's
-// water, paid in gold, reaches the other too.
+// each other's pets (the other a row of the chat's player list), a facility and a firework reach
+// the other, and leaving is seen too. MainUI's water, paid in gold, reaches the other too.
 public class ParkTests
 {
     [Fact]
@@ -42,6 +42,17 @@ public class ParkTests
         peer.Send("park", "{\"msg\":\"park\",\"cmd\":\"4\",\"pets_id\":" + GameRun.server.data.AccountOf(other.userId).mainPetId + ",\"cloth\":\"\"}");
         Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
         Assert.NotNull(peer.Got("\"" + UserMgr.i.strMyUserId + "\":{"));
+
+        // The chat's player list shows the other and its pet, the one player besides the player, by
+        // its row.
+        Park.ins.parkUi.OpenPlayerListUI();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<ParkPlayerListUI>() != null));
+        GameRun.Frames(2);
+        ParkPlayerListUI list = UIParent.GetUI<ParkPlayerListUI>();
+        ParkPlayerItem player = ShopTests.Cells<ParkPlayerItem>(ShopTests.Part<YxUIWrapContent>(list, "wrapContent")).Single(r => r.gameObject.activeSelf);
+        Assert.Equal(new[] { "Parker", "Parker" }, new[] { player.lbNickName.text, player.lbPetName.text });
+        list.OnClickClose();
+        GameRun.Frames(2);
 
         // The player's pet takes the quanquan; the other hears which facility.
         Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
