@@ -215,8 +215,9 @@ public class PetsTests
     }
 
     // The owner gives a pet up from PetInfoUI, confirmed, and reads its code there; another player
-    // types it in AdoptUI (a code of no pet, and the owner's main pet's, refused): the pet is that
-    // player's at its next reading of its pets, and no longer the owner's.
+    // types it in AdoptUI, opened by the '+' of its self info (a code of no pet, and the owner's main
+    // pet's, refused): the pet is that player's at its next reading of its pets, and no longer the
+    // owner's.
     [Fact]
     public void GivenUpPetGoesToWhoTypesItsCode()
     {
@@ -234,8 +235,14 @@ public class PetsTests
         string name;
         string pwd;
         PlayerSteps.NewGuestPastTheGuide("Adopter", out name, out pwd);
-        MainUI.i.SendMessage("OnClickAdoptPet");
-        Assert.True(GameRun.Until(() => UIParent.GetUI<AdoptUI>() != null));
+        // The adoption from the '+' after the new player's one pet on its self info.
+        MainUI.i.userUI.OnClickUserPhoto();
+        Assert.True(GameRun.Until(() => SelfInfoUI.i != null));
+        GameRun.Frames(2);
+        PetIconItem plus = ShopTests.Cells<PetIconItem>(SelfInfoUI.i.uiWrapContent).Single(r => r.gameObject.activeSelf && r.addPlus.gameObject.activeSelf);
+        Assert.Equal(1, plus.realIdx);
+        plus.OnClickAdd();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<AdoptUI>() != null && SelfInfoUI.i == null));
         GameRun.Frames(2);
         AdoptUI adopt = UIParent.GetUI<AdoptUI>();
         // A code that leads to no pet, and the code of the owner's main pet, are refused.
