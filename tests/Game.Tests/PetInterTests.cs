@@ -172,13 +172,24 @@ public class PetInterTests
         return other.Send("inter", cmd, Pair(PetOf(other), My.m_nMainPetID) + ",\"item_id\":\"61100040\",\"content\":\"" + Social.B64("be mine") + "\"");
     }
 
-    // The relation ended as the pet's relation row ends it (InterWrapItem).
+    // The relation ended by its row (InterWrapItem) on the second tab of the pet's info, which asks
+    // for the pet's relations and lists them.
     private static void Part(GameRun.Other other)
     {
-        InterDto dto = GameTool.GetDto<InterDto>();
-        dto.interData = InterMgr.i.GetInterData(My.m_nMainPetID, PetOf(other));
-        GameBridge.logicMgr.GetLogic<InterLogic>().DelInterData(dto);
-        Assert.True(GameRun.Until(() => !My.m_MainPetData.HasPartner && dto.interData.state == 0));
+        InterData data = InterMgr.i.GetInterData(My.m_nMainPetID, PetOf(other));
+        PetInfoUI.Open(My.m_MainPetData);
+        Assert.True(GameRun.Until(() => PetInfoUI.i != null));
+        GameRun.Frames(2);
+        Social.Tab(PetInfoUI.i.tab2.gameObject);
+        InterWrapItem row = null;
+        Assert.True(GameRun.Until(() => (row = ShopTests.Cells<InterWrapItem>(PetInfoUI.i.uiWrapContent)
+            .FirstOrDefault(r => r.gameObject.activeInHierarchy && r.text.text.Contains(data.tNickName))) != null));
+        row.OnClickItem();
+        row.OnClickRemove();
+        PlayerSteps.ClickTipOK();
+        Assert.True(GameRun.Until(() => !My.m_MainPetData.HasPartner && data.state == 0));
+        PetInfoUI.i.Close();
+        Assert.True(GameRun.Until(() => PetInfoUI.i == null));
     }
 
     // The other asks with a gift to be sweethearts at the value's band; the player agrees in the
