@@ -221,6 +221,15 @@ public class SocialTests
         Assert.True(GameRun.Until(() => Home.Sent(0, "msg_board", "3") > 0 && Shown<MsgBoradItem>(ui.uiWrapContentBorad).Length == 1));
         Assert.Equal("【Tester】my own note", Shown<MsgBoradItem>(ui.uiWrapContentBorad)[0].content.text);
         GameRun.Frames(5);
+        // The news' tab turns the board off, the gifts' tab asks for the gifts, and the board's tab
+        // has the board again.
+        Social.Tab(ui.tabNews.gameObject);
+        Assert.False(ui.goMsgBorad.activeSelf);
+        int mark = GameRun.Log.Length;
+        Social.Tab(ui.tabGift.gameObject);
+        Assert.Equal(1, Home.Sent(mark, "gift", "1"));
+        Social.Tab(ui.tabMsgBorad.gameObject);
+        Assert.True(ui.goMsgBorad.activeSelf && !ui.goNews.activeSelf);
         ui.OnClickClose();
         GameRun.Frames(2);
         JsonObject board = eve.Send("msg_board", "1", "\"t_user_id\":" + me + ",\"max_id\":0")["msg_board_data"]["msg_board_data_json"].AsObject();
