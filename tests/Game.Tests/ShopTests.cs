@@ -254,6 +254,12 @@ public class ShopTests
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
         Assert.Null(ShopUI.i);
+        // The finger's next touch, on the room's floor at the screen's corner: the room, which took
+        // the finger's drag on the goods as the interface's (YxBaseFG's first on UI), takes it again.
+        GameObject room = House.i.roomFg.gameObject;
+        room.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = new Vector2(5, 5) });
+        room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new Vector2(5, 5) });
+        GameRun.Frames(1);
     }
 
     [Fact]
