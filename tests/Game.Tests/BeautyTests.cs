@@ -151,7 +151,21 @@ public class BeautyTests
             voter = (BeautyData)BeautyUI.i.voteInfoContent.ItemList.Single();
             Assert.Equal(new object[] { "Cid", 1 }, new object[] { voter.m_data.m_strUserName, voter.m_nVote });
             BeautyUI.i.OnBtnClick(BeautyUI.i.voteInfoBtnClose);
-            Leave();
+
+            // Cid's row of the ranking, chosen, visits Cid's home.
+            BeautyUI.i.OnBtnClick(BeautyUI.i.mBtnRank);
+            BeautyWrapItem cidRow = ShopTests.Cells<BeautyWrapItem>(BeautyUI.i.wrapContent).Single(r => r.gameObject.activeSelf && r.userName.text == "Cid");
+            cidRow.OnBtnClick(cidRow.gameObject);
+            Assert.True(cidRow.btns.activeSelf);
+            // (A visit closer than two seconds to the game's last is dropped: clicked until sent.)
+            mark = GameRun.Log.Length;
+            Assert.True(GameRun.Until(() =>
+            {
+                cidRow.OnBtnClick(cidRow.btnVisit);
+                return Contests.Sent(mark, "user", "3").Any();
+            }));
+            Assert.True(GameRun.Until(() => House.i != null && UserMgr.i.curVisitUserId == cid.userId));
+            Contests.Home();
         }
         finally
         {

@@ -67,6 +67,10 @@ public class BroadJumpTests
         Assert.Equal(ranked.Select(d => d.score).OrderByDescending(s => s), ranked.Select(d => d.score));
         Assert.Contains(ranked, d => d.userId == fay.userId && System.Math.Abs(d.score - 3.5f) < 0.01f);
         Assert.Contains(ranked, d => d.userId == UserMgr.i.MyUserId && d.rank == MiniGameMgr.i.GetMyRank());
+        // Fay's row adds her as a friend.
+        Com.Zalsafen.Common.UI.YxUIWrapContent list = (Com.Zalsafen.Common.UI.YxUIWrapContent)typeof(BroadJumpEntryUI).GetField("wrapContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UIParent.GetUI<BroadJumpEntryUI>());
+        ShopTests.Cells<BroadJumpWrapAttr>(list).Single(r => r.gameObject.activeSelf && r.mData.userId == fay.userId).OnClickAddFrd();
+        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(fay.userId)));
         UIParent.GetUI<BroadJumpEntryUI>().OnClickClose();
 
         AccountTests.InFrame(() => ui.OnBtnClick(ui.btnQuit));

@@ -234,6 +234,8 @@ public class RaceTests
             ui.OnBtnClick(ui.btnResultOK);
             ui = WaitForOptions(mark);
             ui.OnBtnClick(ui.opt3);
+            // Its friends' ranking holds the player's row.
+            Assert.True(GameRun.Until(() => ShopTests.Cells<RaceFrdRankWrapItem>(ui.frdWrapContent).Any(r => r.gameObject.activeSelf && r.lblUserName.text == UserMgr.i.MyUserData.m_NickName)));
             UnityEngine.Random.seed = 4;
             ui.OnBtnClick(ui.btnLeft);
             ui.OnBtnClick(ui.btnReady);

@@ -39,6 +39,12 @@ public class ShowTimeTests
         GameRun.Other joy = new GameRun.Other("Joy", 2);
         JsonObject scored = joy.Send("charm", "2", "\"pets_id\":" + Server.AccountOf(joy.userId).mainPetId + ",\"max_score\":8000,\"clothes\":\"10100040\"");
         Assert.Equal("0", scored["ret_val"].ToString());
+        // Ten more ranked below Joy, so that the ranking runs past its top ten.
+        for (int n = 0; n < 10; n++)
+        {
+            GameRun.Other other = new GameRun.Other("Kit" + n, 1);
+            other.Send("charm", "2", "\"pets_id\":" + Server.AccountOf(other.userId).mainPetId + ",\"max_score\":" + (100 + n) + ",\"clothes\":\"10100040\"");
+        }
         int level = UserMgr.i.MyUserData.m_nLv;
         try
         {
@@ -60,6 +66,12 @@ public class ShowTimeTests
             Assert.Equal((int)list["user_rank"], PetPrimpMgr.i.MyRank);
             Assert.Equal(ui.topTenItem.Length, 10);
             Assert.True(ui.topTenItem[0].gameObject.activeSelf);
+            // The whole ranking in the info panel: the jump to rank 11 brings its row into view.
+            ui.OnBtnClick(ui.btnGetMoreInfo);
+            ui.jumpDes.text = "11";
+            ui.OnBtnClick(ui.btnJump);
+            Assert.Contains(ShopTests.InView<CharmWrapItem>(ui.wrapContent), r => r.id.text == "11");
+            ui.OnBtnClick(ui.btnCloseInfo);
 
             // No clothes on the pet (what earlier dress-ups left on it comes off as its bag cells
             // are clicked): nothing to judge, nothing sent.

@@ -167,7 +167,13 @@ public class TravelTests
         Assert.True(GameRun.Until(() => UIParent.GetUI<TravelHandBookUI>() != null));
         GameRun.Frames(2);
         Assert.Equal(new[] { "20301072", "20301073" }, TravelMgr.i.GetTravelHandBookItemDataLtByType(1).Select(g => g.strId).OrderBy(id => id));
-        UIParent.GetUI<TravelHandBookUI>().OnClickClose();
+        // Snow Land picked by its row: its souvenirs fill the souvenir rows, two a row.
+        TravelHandBookUI book = UIParent.GetUI<TravelHandBookUI>();
+        TravelHandBookTypeUIWrapAttr snow = ShopTests.Cells<TravelHandBookTypeUIWrapAttr>(book.m_CountryContent).Single(r => r.gameObject.activeSelf && r.m_data.nMapId == 2);
+        snow.OnClickBtn();
+        Assert.Equal(Vector3.one * 1.2f, snow.transform.localScale);
+        Assert.Equal(TravelMgr.i.GetTravelHandBookItemDataLtByType(2).Count, ShopTests.Cells<TravelHandBookUIWrapItemAttr>(book.m_SouvenirContent).Where(r => r.gameObject.activeSelf).SelectMany(r => r.handBookItems).Count(s => s.gameObject.activeSelf));
+        book.OnClickClose();
 
         // Leaving by hand, with no place reached: the credit is asked for, then the exit.
         TravelMainUI.i.OnClickExit();
