@@ -183,7 +183,10 @@ public class TravelTests
         GameRun.Frames(5);
 
         // The medal of Green Land from its leaf and stamp, on the row that the map list binds to it.
+        // The finger's touch on the row reaches it, not the countries' list above.
         TravelCombineUIWrapItemAttr medal = ShopTests.Cells<TravelCombineUIWrapItemAttr>(TravelUI.i.m_CombinesContent)[0];
+        Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(medal.gameObject.layer).WorldToScreenPoint(medal.transform.position)));
+        Assert.Same(medal.gameObject, UICamera.lastHit.collider.gameObject);
         medal.OnClickItem();
         PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301076") == medals + 1));
