@@ -24,6 +24,11 @@ public class BroadJumpTests
     public void AJumpOverTheLineScoresNothingAndAJumpBeforeItIsRanked()
     {
         GameRun.Player();
+        // A player of the test's own, whose add of a ranked jumper leaves the shared player's daily
+        // friend task as it was.
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Jumper", out name, out pwd);
         GameRun.Other fay = new GameRun.Other("Fay", 2);
         fay.Send("minigame", "51", "\"game_id\":5,\"jump_length\":3.5");
         Contests.ToStreet();
@@ -76,5 +81,6 @@ public class BroadJumpTests
         AccountTests.InFrame(() => ui.OnBtnClick(ui.btnQuit));
         Assert.True(GameRun.Until(() => BroadJumpScene.i == null && StreetScene.i != null));
         Contests.Home();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }
 }
