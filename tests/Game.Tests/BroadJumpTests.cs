@@ -24,6 +24,11 @@ public class BroadJumpTests
     public void AJumpOverTheLineScoresNothingAndAJumpBeforeItIsRanked()
     {
         GameRun.Player();
+        // A player of the test's own, whose add of a ranked jumper leaves the shared player's daily
+        // friend task as it was.
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Jumper", out name, out pwd);
         GameRun.Other fay = new GameRun.Other("Fay", 2);
         fay.Send("minigame", "51", "\"game_id\":5,\"jump_length\":3.5");
         Contests.ToStreet();
@@ -67,10 +72,15 @@ public class BroadJumpTests
         Assert.Equal(ranked.Select(d => d.score).OrderByDescending(s => s), ranked.Select(d => d.score));
         Assert.Contains(ranked, d => d.userId == fay.userId && System.Math.Abs(d.score - 3.5f) < 0.01f);
         Assert.Contains(ranked, d => d.userId == UserMgr.i.MyUserId && d.rank == MiniGameMgr.i.GetMyRank());
+        // Fay's row adds her as a friend.
+        Com.Zalsafen.Common.UI.YxUIWrapContent list = (Com.Zalsafen.Common.UI.YxUIWrapContent)typeof(BroadJumpEntryUI).GetField("wrapContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UIParent.GetUI<BroadJumpEntryUI>());
+        ShopTests.Cells<BroadJumpWrapAttr>(list).Single(r => r.gameObject.activeSelf && r.mData.userId == fay.userId).OnClickAddFrd();
+        Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(fay.userId)));
         UIParent.GetUI<BroadJumpEntryUI>().OnClickClose();
 
         AccountTests.InFrame(() => ui.OnBtnClick(ui.btnQuit));
         Assert.True(GameRun.Until(() => BroadJumpScene.i == null && StreetScene.i != null));
         Contests.Home();
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }
 }
