@@ -71,7 +71,7 @@ public class FamilyTests
         Assert.True(GameRun.Until(() => ui.wrapContent.ItemList != null && ui.wrapContent.ItemList.Any(f => ((FamilyInfoData)f).name == "Cats" && ((FamilyInfoData)f).memNub == 2)));
 
         // The player leaves the family from its page.
-        FamilyProfileUI page = Page(ui);
+        FamilyProfileUI page = Page();
         page.OnClickBtn(page.btnExitFamily);
         PlayerSteps.ClickTipOK();
         Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
@@ -122,7 +122,7 @@ public class FamilyTests
         int bones = acc.rmbMoney;
         street.SendMessage("OnBtnClick", street.m_BtnFamily);
         Assert.True(GameRun.Until(() => FamilyListUI.i != null));
-        FamilyProfileUI page = Page(FamilyListUI.i);
+        FamilyProfileUI page = Page();
 
         page.OnClickBtn(page.btnDonateMoney);
         DonateMoneyUI donate = page.donateMoneyUI;
@@ -182,7 +182,7 @@ public class FamilyTests
         page.OnClickBtn(page.btnClose);
         street.SendMessage("OnBtnClick", street.m_BtnFamily);
         Assert.True(GameRun.Until(() => FamilyListUI.i != null));
-        page = Page(FamilyListUI.i);
+        page = Page();
         page.OnClickBtn(page.btnDismissFamily);
         PlayerSteps.ClickTipOK();
         Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
@@ -190,10 +190,12 @@ public class FamilyTests
         Social.GoHome();
     }
 
-    // The family's page, as the list's "enter family" button opens it.
-    private static FamilyProfileUI Page(FamilyListUI list)
+    // The family's page, as the list's "enter family" button opens it once the list has shown its
+    // families (FamilyListUI.i still names a list closed before until the new one wakes).
+    private static FamilyProfileUI Page()
     {
-        list.OnClickEnterFamily();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<FamilyListUI>() == FamilyListUI.i && FamilyListUI.i.wrapContent.ItemList != null));
+        FamilyListUI.i.OnClickEnterFamily();
         Assert.True(GameRun.Until(() => FamilyProfileUI.i != null && UIParent.GetUI<FamilyListUI>() == null));
         GameRun.Frames(3);
         return FamilyProfileUI.i;
@@ -300,7 +302,7 @@ public class FamilyTests
         fox.Send("family", "4", "\"id\":" + acc.familyId + ",\"content\":\"\"");
         street.SendMessage("OnBtnClick", street.m_BtnFamily);
         Assert.True(GameRun.Until(() => FamilyListUI.i != null));
-        page = Page(FamilyListUI.i);
+        page = Page();
         Assert.Equal(1, FamilyMgr.i.GetMyFamilyInfoData().headVer);
         Assert.Equal(acc.familyStorageDue.ToString("yyyy-MM-dd HH:mm:ss"), FamilyMgr.i.GetMyFamilyMem().StorageDueTime.ToString("yyyy-MM-dd HH:mm:ss"));
 

@@ -89,12 +89,14 @@ public static class PlayerSteps
         return guest;
     }
 
-    // Such a player past the guide (skipped), which holds the level-up popup back.
+    // Such a player past the guide (skipped, and the skip answered), which holds the level-up popup
+    // back.
     public static void NewGuestPastTheGuide(string nick, out string name, out string pwd)
     {
         NewGuest(nick, out name, out pwd);
+        int mark = GameRun.Log.Length;
         UIParent.GetUI<UserGuideUI>().SkipGuide();
-        Assert.True(GameRun.Until(() => UIParent.GetUI<UserGuideUI>() == null && !UserGuideMgr.i.IsGuideGoing));
+        Assert.True(GameRun.Until(() => UIParent.GetUI<UserGuideUI>() == null && !UserGuideMgr.i.IsGuideGoing && ShopTests.Answered("task", "5", mark) > 0));
     }
 
     // That player, a guest, binds a name on switching account; the shared player signs in again.

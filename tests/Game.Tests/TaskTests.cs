@@ -110,12 +110,15 @@ public class TaskTests
         }
     }
 
-    // The task window from MainUI's task button.
+    // The task window from MainUI's task button, once the tasks that it asks for (a new player's
+    // window: task cmd 1) have come and its lists are drawn with them.
     private static TaskUI OpenTasks()
     {
+        int mark = GameRun.Log.Length;
         MainUI.i.SendMessage("OnClickTask");
         Assert.True(GameRun.Until(() => UIParent.GetUI<TaskUI>() != null));
         GameRun.Frames(2);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("task", "1", mark) == Home.Sent(mark, "task", "1")));
         return UIParent.GetUI<TaskUI>();
     }
 
