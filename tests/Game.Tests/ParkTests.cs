@@ -7,7 +7,8 @@ using Xunit;
 
 // The park from the street's go-to button against the server stand-in: the lobby lists the rooms
 // of its table with their players, a room's row enters it, the quick enter joins the fullest, two players in a room see
-// each other's pets, a facility and a firework reach the other, and leaving is seen too. MainUI's
+// each other's pets, a double tap on the ground walks the player's pet there, a facility and a
+// firework reach the other, and leaving is seen too. MainUI's
 // water, paid in gold, reaches the other too.
 public class ParkTests
 {
@@ -43,6 +44,17 @@ public class ParkTests
         Assert.True(GameRun.Until(() => Park.ins.userDogsDic.ContainsKey(other.userId.ToString()) && Park.ins.userDogsDic.ContainsKey(UserMgr.i.strMyUserId)));
         Assert.NotNull(peer.Got("\"" + UserMgr.i.strMyUserId + "\":{"));
 
+        // A double tap on the ground, on the side away from the other's pet, walks the player's pet
+        // there (park cmd 7, which the other hears; the ground sends a walk at most once a second of
+        // real time, the first a second after the park's start).
+        System.Threading.Thread.Sleep(1000);
+        NNPetAI mine = Park.ins.GetUserDogAi(UserMgr.i.strMyUserId);
+        Vector3 spot = new Vector3(Park.ins.GetUserDog(other.userId.ToString()).position.x > 0 ? -400 : 400, 0, 100);
+        DoubleTap(spot);
+        float[] sent = ((string)peer.Got("\"cmd\":\"7\"")["park_data"]["position"]).Split(',').Select(float.Parse).ToArray();
+        Assert.True(Mathf.Abs(sent[0] - spot.x) < 1 && Mathf.Abs(sent[2] - spot.z) < 1);
+        Assert.True(GameRun.Until(() => Mathf.Abs(mine.transform.position.x - spot.x) < 1 && Mathf.Abs(mine.transform.position.z - spot.z) < 1));
+
         // The player's pet takes the quanquan; the other hears which facility.
         Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
         UICamera.Notify(Park.ins.facilityMgr.transform.Find("quanquan").gameObject, "OnClick", null);
@@ -73,6 +85,19 @@ public class ParkTests
         ParkLobbyUI.ins.gameObject.SendMessage("QuickEnterPark");
         Assert.True(GameRun.Until(() => Park.ins != null && Park.ins.userDogsDic.ContainsKey(other.userId.ToString())));
         LeaveForHome(peer, level);
+    }
+
+    // A double tap at the screen point where the park's camera shows the point, as its double tap
+    // recognizer reports it: what the camera's ray meets first is the selection.
+    private static void DoubleTap(Vector3 world)
+    {
+        Camera camera = Park.ins.parkCamera;
+        Vector3 at = camera.WorldToScreenPoint(world);
+        RaycastHit hit;
+        Assert.True(Physics.Raycast(camera.ScreenPointToRay(at), out hit));
+        TapGesture tap = new TapGesture { Position = at, Selection = hit.collider.gameObject };
+        tap.Raycast.Hit3D = hit;
+        camera.GetComponents<TapRecognizer>().Single(r => r.EventMessageName == "OnDoubleTap").Raise(tap);
     }
 
     // Out of the park to the street, the other player gone, the player's level given back, and home.
