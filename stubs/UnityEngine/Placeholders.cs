@@ -189,8 +189,8 @@ namespace UnityEngine
 
         // A value that the prefab gave the component's field (field=value): for a GameObject or a
         // Transform, the object at that path below the prefab's root ("." the root), a vector as
-        // x,y,z, else the value as read; a renderer's materials given as their count
-        // (sharedMaterials=2), that many blank ones.
+        // x,y,z (a list of them split by ';'), else the value as read; a renderer's materials given
+        // as their count (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
@@ -395,9 +395,14 @@ namespace UnityEngine
             }
         }
 
-        // A value as the engine data writes it: a vector as x,y,z, an enum's by its name, else as read.
+        // A value as the engine data writes it: a vector as x,y,z (a list of them split by ';'), an
+        // enum's by its name, else as read.
         private static object Value(string v, Type type)
         {
+            if (type == typeof(Vector3[]))
+            {
+                return Array.ConvertAll(v.Split(';'), x => (Vector3)Value(x, typeof(Vector3)));
+            }
             if (type.IsEnum)
             {
                 return Enum.Parse(type, v);

@@ -7,8 +7,8 @@ using Xunit;
 
 // The park from the street's go-to button against the server stand-in: the lobby lists the rooms
 // of its table with their players, a room's row enters it, the quick enter joins the fullest, two players in a room see
-// each other's pets, a double tap on the ground walks the player's pet there, a facility and a
-// firework reach the other, and leaving is seen too. MainUI's
+// each other's pets, a double tap on the ground walks the player's pet there, a facility (whose use
+// ends with its mood and exp) and a firework reach the other, and leaving is seen too. MainUI's
 // water, paid in gold, reaches the other too.
 public class ParkTests
 {
@@ -55,10 +55,21 @@ public class ParkTests
         Assert.True(Mathf.Abs(sent[0] - spot.x) < 1 && Mathf.Abs(sent[2] - spot.z) < 1);
         Assert.True(GameRun.Until(() => Mathf.Abs(mine.transform.position.x - spot.x) < 1 && Mathf.Abs(mine.transform.position.z - spot.z) < 1));
 
-        // The player's pet takes the quanquan; the other hears which facility.
+        // The player's pet takes the quanquan; the other hears which facility. Its use ends with
+        // the facility's mood and two exp for the pet.
         Assert.True(GameRun.Until(() => PetAICtrl.i.CurrPetAI != null));
+        PetData pet = UserMgr.i.MyUserData.CurSelPetData;
+        int mood = pet.m_emotion.mValue;
+        System.Func<int> exp = () => Object.FindObjectsOfType<PickedExp>().Count(e => e.IsPetExp && e.PetId == pet.m_PetId);
+        int orbs = exp();
+        int mark = GameRun.Log.Length;
         UICamera.Notify(Park.ins.facilityMgr.transform.Find("quanquan").gameObject, "OnClick", null);
         Assert.Equal(1, (int)peer.Got("facilities_id")["park_data"]["facilities_id"]);
+        Assert.True(ParkMgr.i.IsBusy(UserMgr.i.MyUserId));
+        Assert.True(GameRun.Until(() => !ParkMgr.i.IsBusy(UserMgr.i.MyUserId)));
+        Assert.Equal(System.Math.Min(mood + 10, pet.m_emotion.mMax), pet.m_emotion.mValue);
+        Assert.True(GameRun.Until(() => GameRun.Log.Substring(mark).Split('\n').Any(l => l.Contains("\"msg\":\"pets\"") && l.Contains("\"cmd\":\"18\"") && l.Contains("\"emotion\":" + pet.m_emotion.mValue + ","))));
+        Assert.Equal(orbs + 2, exp());
 
         // A firework of 1 bone is seen by the other; one of 20 is more bones than the player has
         // (19, the test's own call, given back after).
