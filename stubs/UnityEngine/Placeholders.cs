@@ -189,8 +189,9 @@ namespace UnityEngine
 
         // A value that the prefab gave the component's field (field=value): for a GameObject or a
         // Transform, the object at that path below the prefab's root ("." the root), a vector as
-        // x,y,z (a list of them split by ';'), else the value as read; a renderer's materials given
-        // as their count (sharedMaterials=2), that many blank ones.
+        // x,y,z (a list of them split by ';'), a delegate's as Component.method (that component's
+        // method on the same object, added to a list of delegates), else the value as read; a
+        // renderer's materials given as their count (sharedMaterials=2), that many blank ones.
         private static void Given(Component c, GameObject root, string value)
         {
             int eq = value.IndexOf('=');
@@ -215,6 +216,14 @@ namespace UnityEngine
             foreach (string name in part ? v.Split('/') : new string[0])
             {
                 go = name == "." ? go : Under(go, name);
+            }
+            Type et = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            if (et != null && et.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null)
+            {
+                int dot = v.LastIndexOf('.');
+                object call = Activator.CreateInstance(et, c.gameObject.GetComponent(v.Substring(0, dot)), v.Substring(dot + 1));
+                ((IList)f.GetValue(c)).Add(call);
+                return;
             }
             object given = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : Value(v, ft);
             if ((object)f != null)
@@ -337,6 +346,11 @@ namespace UnityEngine
             if (ViewData(f, "hidden") != null)
             {
                 child.SetActive(false);
+            }
+            // A part that holds only what the code puts under it ("View.field plain") is no placeholder.
+            if (ViewData(f, "plain") != null)
+            {
+                child.placeholder = false;
             }
             string key = f.DeclaringType.Name + "." + name, all = f.DeclaringType.Name + "." + f.Name;
             foreach (string[] w in Data("views"))

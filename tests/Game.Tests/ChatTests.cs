@@ -56,7 +56,7 @@ public class ChatTests
         Assert.Single(GameRun.Log.Substring(mark).Split('\n').Where(l => l.Contains("[ChatAction.ParseChat]")));
 
         // Faces: the face button opens the window of the faces' rows; a face clicked reaches Dee
-        // and closes the window.
+        // and closes the window, and shows over the player's pet until its fade ends.
         GameObject window = ShopTests.Part<Transform>(chat, "faceWindow").gameObject;
         Assert.False(window.activeSelf);
         foreach (int face in new[] { 1, 2 })
@@ -70,6 +70,11 @@ public class ChatTests
             Assert.False(window.activeSelf);
             JsonObject used = peer.Got("\"face_id\":" + face);
             Assert.Equal(UserMgr.i.MyUserId, used["chat_data"]["user_id"].GetValue<int>());
+            FaceControl shown = null;
+            Assert.True(GameRun.Until(() => (shown = Park.ins.petsTrnsfrmRoot.GetComponentInChildren<FaceControl>()) != null));
+            Assert.Equal(FacePrototypeTable.i.GetPrototype(face).iconName, shown.mSprite.spriteName);
+            Assert.Same(Park.ins.GetUserDogAi(UserMgr.i.strMyUserId).petModeCtrl.mTfHead, shown.goFollow.GetComponent<UIFollowTarget>().tfTarget);
+            Assert.True(GameRun.Until(() => Park.ins.petsTrnsfrmRoot.GetComponentInChildren<FaceControl>() == null));
         }
         LeavePark(peer);
     }
