@@ -148,6 +148,23 @@ internal static class Home
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Selection = on });
     }
 
+    // What a finger at the screen point touches: the nearest collider on the house camera's ray.
+    public static GameObject Under(Vector2 at)
+    {
+        RaycastHit hit;
+        Assert.True(Physics.Raycast(House.i.ActCamera.GetComponent<Camera>().ScreenPointToRay(at), out hit));
+        return hit.collider.gameObject;
+    }
+
+    // A tap at the middle of the object's collider on the screen, once the finger there touches it
+    // (nothing that moves stands before it).
+    public static void TapAt(GameObject on)
+    {
+        Vector2 at = Vector2.zero;
+        Assert.True(RunUntil(() => Under(at = OnScreen(on.GetComponent<Collider>().bounds.center)) == on, 30 * 60));
+        House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Position = at, Selection = on });
+    }
+
     // A finger put down on the object at a screen point, dragged to another over a few frames and
     // lifted there (after what there checks), as the room's detectors and drag recognizer report it.
     public static void DragTo(GameObject on, Vector2 from, Vector2 to, System.Action there = null)
@@ -196,13 +213,26 @@ public class HomeTests
         Assert.True(Home.RunUntil(() => !pet.isMoving, 30 * 30));
         Assert.NotEqual(from, pet.transform.localPosition);
 
-        // A tap on the head: the room's handler plays a reaction, then the pet goes back to its AI.
+        // A finger's tap on the head: the room's handler plays a reaction, then the pet goes back to
+        // its AI.
         GameObject head = Home.Part(pet, PetLocEnum.Head);
-        Home.Tap(head);
+        int tapped = GameRun.Log.Length;
+        Home.TapAt(head);
+        Assert.Contains("Pet Event - OnTap : Head", GameRun.Log.Substring(tapped));
         Assert.Equal("humer_opt", pet.curPetAIParam.curPlayState.name);
         // Standing it shakes its head or barks; sitting it barks, waves, scratches or paws; lying
         // (asleep, from midnight to eight) it licks the screen.
         Assert.Contains(pet.curPetAIParam.curPlayBehavior.name, new[] { "zl_shakehead", "zl_bark", "dz_bark", "dz_waitou_l", "dz_taishou_r", "dz_htnbz_l", "dz_htnbz_r", "px_tianpingmu" });
+        Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayState.name == "ai", 30 * 15));
+
+        // One on the tail, once the pet stands or walks with its tail in the finger's reach: it
+        // chases it.
+        GameObject tail = Home.Part(pet, PetLocEnum.Tail);
+        NEActionType[] up = { NEActionType.STAND, NEActionType.MOVE };
+        Assert.True(Home.RunUntil(() => up.Contains(pet.curPetAIParam.curPlayAction.actionType)
+            && Home.Under(Home.OnScreen(tail.GetComponent<Collider>().bounds.center)) == tail, 30 * 60));
+        Home.TapAt(tail);
+        Assert.Equal("zl_zhuiweiba", pet.curPetAIParam.curPlayBehavior.name);
         Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayState.name == "ai", 30 * 15));
 
         // A stroke up from a leg while the pet stands is no gesture: nothing happens.

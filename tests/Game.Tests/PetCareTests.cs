@@ -264,9 +264,10 @@ public class PetCareTests
         Assert.True(pet.mPetData.IsShitToday);
         Assert.Single(ServerDroppings());
 
-        // Let go on the floor beside it: it stays, here and on the server.
+        // Let go on the floor beside it, the finger on it: it stays, here and on the server.
         Vector2 at = Home.OnScreen(shit.transform.position);
-        Home.DragTo(shit.gameObject, at, at + new Vector2(-80, 0));
+        Reach(at, shit.gameObject);
+        Home.DragTo(Home.Under(at), at, at + new Vector2(-80, 0));
         GameRun.Frames(5);
         Assert.Equal(1, House.i.shitTier.childCount);
         Assert.True(Home.OnScreen(shit.transform.position).x < at.x - 40);
@@ -289,9 +290,31 @@ public class PetCareTests
         Home.CloseTip();
     }
 
-    // The pet relieves itself; the dropping, once the server keeps it, on the floor.
+    // The finger at the dropping's point until it touches the dropping; an exp ball, coin or heart
+    // lying over it is picked first by the touch, as RoomFG picks it.
+    private static void Reach(Vector2 at, GameObject dropping)
+    {
+        GameObject room = House.i.roomFg.gameObject;
+        Assert.True(Home.RunUntil(() =>
+        {
+            GameObject on = Home.Under(at);
+            if (on.GetComponents<ItemBase>().Any(i => i is PickedExp || i is PickedCoin || i is PickedCare))
+            {
+                room.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at, Selection = on });
+                room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at, Selection = on });
+            }
+            return on == dropping;
+        }, 30 * 10));
+    }
+
+    // The pet, called to the screen as entering a room calls it, relieves itself there and steps
+    // aside; the dropping, once the server keeps it, on the floor behind where it stood.
     private static ShitController Dropping(NNPetAI pet)
     {
+        PetAICtrl.i.AllPetGotoScreen();
+        Vector3 slot = PetAICtrl.i.GetScreenPos(PetAICtrl.i.mPetList.Count, pet.petsModIdx, PetAICtrl.i.GetSceenCenterPos());
+        GameRun.Frames(5);
+        Assert.True(Home.RunUntil(() => !pet.isMoving && (pet.transform.position - slot).magnitude < 15, 30 * 30));
         NAIUtils.SetState(pet, "humer", "zl_ladabian");
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
         ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
