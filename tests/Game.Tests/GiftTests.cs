@@ -96,11 +96,11 @@ public class GiftTests
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
     }
 
-    // A tap on the gift at the house's door, as FingerGestures reports it to the room: the door
-    // opens, and the sender's pet comes in as the messenger.
+    // A finger's tap on the gift at the house's door, as FingerGestures reports it to the room: the
+    // door opens, and the sender's pet comes in as the messenger.
     public static void TapDoorGift()
     {
-        Home.Tap(House.i.doorGift);
+        Home.TapAt(House.i.doorGift);
         Assert.False(House.i.doorGift.activeSelf);
         Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<NNPetAI>().Any(p => p.GiftDog)));
     }
