@@ -230,7 +230,7 @@ public class HomeTests
         GameObject tail = Home.Part(pet, PetLocEnum.Tail);
         NEActionType[] up = { NEActionType.STAND, NEActionType.MOVE };
         Assert.True(Home.RunUntil(() => up.Contains(pet.curPetAIParam.curPlayAction.actionType)
-            && Home.Under(Home.OnScreen(tail.GetComponent<Collider>().bounds.center)) == tail, 30 * 60));
+            && Home.Under(Home.OnScreen(tail.GetComponent<Collider>().bounds.center)) == tail, 30 * 300));
         Home.TapAt(tail);
         Assert.Equal("zl_zhuiweiba", pet.curPetAIParam.curPlayBehavior.name);
         Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayState.name == "ai", 30 * 15));

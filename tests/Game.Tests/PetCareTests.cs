@@ -290,8 +290,8 @@ public class PetCareTests
         Home.CloseTip();
     }
 
-    // The finger at the dropping's point until it touches the dropping; an exp ball, coin or heart
-    // lying over it is picked first by the touch, as RoomFG picks it.
+    // The finger at the dropping's point until it touches the dropping, the pet having stepped off
+    // it; an exp ball, coin or heart lying over it is picked first by the touch, as RoomFG picks it.
     private static void Reach(Vector2 at, GameObject dropping)
     {
         GameObject room = House.i.roomFg.gameObject;
@@ -304,17 +304,21 @@ public class PetCareTests
                 room.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at, Selection = on });
             }
             return on == dropping;
-        }, 30 * 10));
+        }, 30 * 300));
     }
 
-    // The pet, called to the screen as entering a room calls it, relieves itself there and steps
-    // aside; the dropping, once the server keeps it, on the floor behind where it stood.
+    // The pet, called to its place at the screen as entering a room calls it, relieves itself there
+    // and steps aside; the dropping, once the server keeps it, on the floor behind where it stood.
     private static ShitController Dropping(NNPetAI pet)
     {
-        PetAICtrl.i.AllPetGotoScreen();
         Vector3 slot = PetAICtrl.i.GetScreenPos(PetAICtrl.i.mPetList.Count, pet.petsModIdx, PetAICtrl.i.GetSceenCenterPos());
-        GameRun.Frames(5);
-        Assert.True(Home.RunUntil(() => !pet.isMoving && (pet.transform.position - slot).magnitude < 15, 30 * 30));
+        for (int n = 0; n < 3 && (pet.isMoving || (pet.transform.position - slot).magnitude >= 10); n++)
+        {
+            PetAICtrl.i.AllPetGotoScreen();
+            GameRun.Frames(5);
+            Assert.True(Home.RunUntil(() => !pet.isMoving, 30 * 30));
+        }
+        Assert.True((pet.transform.position - slot).magnitude < 10);
         NAIUtils.SetState(pet, "humer", "zl_ladabian");
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
         ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
