@@ -24,7 +24,8 @@ public class PetCareTests
         Assert.True(bowl.position.y > GlobalParameters.CurFloorPositionY + 40);
         Assert.True(Home.RunUntil(() => bowl.rigidbody.isKinematic, 30 * 5));
         Assert.Equal(GlobalParameters.CurFloorPositionY, bowl.position.y);
-        Assert.Equal("feed", pet.curPetAIParam.curPlayBehavior.name);
+        // The pet comes to it, once done with a walk to its place at the screen that it may be on.
+        Assert.True(Home.RunUntil(() => pet.curPetAIParam.curPlayBehavior.name == "feed", 30 * 10));
         Assert.True(Home.RunUntil(() => Home.Sent(mark, "pets", "3") == sent, 30 * 30));
         // Its bites took it to empty, not below: the count sent is 0.
         Assert.Equal("0", Contests.Sent(mark, "pets", "3").Last()["num"].ToString());
