@@ -318,7 +318,7 @@ public class PetCareTests
     }
 
     // The pet, called to its place at the screen as entering a room calls it, relieves itself there
-    // and steps aside; the dropping, once the server keeps it, on the floor behind where it stood.
+    // with its back to the screen; the dropping, once the server keeps it, on the floor behind it.
     private static ShitController Dropping(NNPetAI pet)
     {
         Vector3 slot = PetAICtrl.i.GetScreenPos(PetAICtrl.i.mPetList.Count, pet.petsModIdx, PetAICtrl.i.GetSceenCenterPos());
@@ -329,6 +329,10 @@ public class PetCareTests
             Assert.True(Home.RunUntil(() => !pet.isMoving, 30 * 30));
         }
         Assert.True((pet.transform.position - slot).magnitude < 10);
+        // Turned from the screen, so that what it leaves behind it lies toward the camera, not
+        // under the pet's body in the camera's view.
+        GameRun.Frames(30);
+        pet.transform.localEulerAngles = new Vector3(0, 180, 0);
         NAIUtils.SetState(pet, "humer", "zl_ladabian");
         Assert.True(GameRun.Until(() => House.i.shitTier.childCount > 0 && House.i.shitTier.GetChild(0).GetComponent<ShitController>() != null));
         ShitController shit = House.i.shitTier.GetChild(0).GetComponent<ShitController>();
