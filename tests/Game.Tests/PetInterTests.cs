@@ -457,7 +457,8 @@ public class PetInterTests
         Assert.True(Home.RunUntil(() => (child = PetAICtrl.i.mMyPetList.Select(PetAICtrl.i.GetBind)
             .FirstOrDefault(p => p.curPetAIParam.curPlayBehavior.name == "follow")) != null, 30 * 3600));
         Assert.Same(PetAICtrl.i.GetBind(My.m_MainPetData.PetKey), NAICmdMgr.i.GetAICmd(child, "follow").tarPet);
-        Assert.True(Home.RunUntil(() => !child.isMoving && child.curPetAIParam.curPlayBehavior.name == "zl_ai", 30 * 60));
+        // (The parent may walk on meanwhile, and the baby takes it up again each second.)
+        Assert.True(Home.RunUntil(() => !child.isMoving && child.curPetAIParam.curPlayBehavior.name == "zl_ai", 30 * 300));
         House.i.EnterFloor1Lobby();
         PetsTests.GiveUp(baby);
     }
