@@ -91,7 +91,7 @@ namespace GameServer
                 Account frd = int.TryParse(part, out id) && me.friends.Contains(id) ? Get(id) : null;
                 if (frd != null && frd.lastPing != DateTime.MinValue)
                 {
-                    online[part] = frd.lastPing.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                    online[part] = Stamp(frd.lastPing);
                 }
             }
             if (online.Count > 0)

@@ -281,8 +281,7 @@ public class FamilyTests
         foreach (YxUIWrapContent list in new[] { storage.storageWrapContent, storage.carryWrapContent })
         {
             FamilyPetItem row = ShopTests.Cells<FamilyPetItem>(list).First(r => r.gameObject.activeSelf);
-            Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(row.gameObject.layer).WorldToScreenPoint(row.transform.position)));
-            Assert.Same(row.gameObject, UICamera.lastHit.collider.gameObject);
+            ShopTests.Touches(row);
         }
         storage.OnClickSave();
         Assert.Equal(LocalLang.SAVE_INFO_CONFIRM, PlayerSteps.ClickTipOK());

@@ -79,7 +79,7 @@ public class ParkTests
         Assert.True(ParkMgr.i.IsBusy(UserMgr.i.MyUserId));
         Assert.True(GameRun.Until(() => !ParkMgr.i.IsBusy(UserMgr.i.MyUserId)));
         Assert.Equal(System.Math.Min(mood + 10, pet.m_emotion.mMax), pet.m_emotion.mValue);
-        Assert.True(GameRun.Until(() => GameRun.Log.Substring(mark).Split('\n').Any(l => l.Contains("\"msg\":\"pets\"") && l.Contains("\"cmd\":\"18\"") && l.Contains("\"emotion\":" + pet.m_emotion.mValue + ","))));
+        Assert.True(GameRun.Until(() => Contests.Sent(mark, "pets", "18").Any(r => (int)r["emotion"] == pet.m_emotion.mValue)));
         Assert.Equal(orbs + 2, exp());
 
         // A firework of 1 bone is seen by the other; one of 20 is more bones than the player has

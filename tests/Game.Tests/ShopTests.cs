@@ -32,11 +32,24 @@ public class ShopTests
         }).ToArray();
     }
 
+    // Where a cell stands on the screen, as the camera of its layer shows it.
+    public static Vector3 ScreenPoint(Component cell)
+    {
+        return NGUITools.FindCameraForLayer(cell.gameObject.layer).WorldToScreenPoint(cell.transform.position);
+    }
+
+    // A finger at the cell's point touches that cell, not a row of another list over it.
+    public static void Touches(Component cell)
+    {
+        Assert.True(UICamera.Raycast(ScreenPoint(cell)));
+        Assert.Same(cell.gameObject, UICamera.lastHit.collider.gameObject);
+    }
+
     // A finger put down on the cell, moved by move over three frames and lifted, as the scene's
     // finger detectors (on fg) report it.
     public static void DragCell(GameObject fg, YxWrapItemAttr cell, Vector2 move)
     {
-        Vector3 at = NGUITools.FindCameraForLayer(cell.gameObject.layer).WorldToScreenPoint(cell.transform.position);
+        Vector3 at = ScreenPoint(cell);
         Vector2 from = new Vector2(at.x, at.y);
         fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = from });
         for (int n = 1; n <= 3; n++)

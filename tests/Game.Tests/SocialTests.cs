@@ -187,7 +187,7 @@ public class SocialTests
         mark = GameRun.Log.Length;
         Social.ToStreet();
         Assert.True(GameRun.Until(() => FrdListUI.i != null && Rows(bob).Length == 1));
-        for (int n = 0; n < 10 && !GameRun.Log.Substring(mark).Split('\n').Any(l => l.StartsWith("[HTTPClientManager.SendMsg]") && l.Contains("\"frd_list\"")); n++)
+        for (int n = 0; n < 10 && !Contests.Sent(mark, "ping_pong", "2").Any(r => r.ContainsKey("frd_list")); n++)
         {
             int answered = ShopTests.Answered("ping_pong", "2", mark);
             CallFunctions.PingPongData();

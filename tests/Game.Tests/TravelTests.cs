@@ -170,13 +170,11 @@ public class TravelTests
         // Snow Land picked by its row: its souvenirs fill the souvenir rows, two a row.
         TravelHandBookUI book = UIParent.GetUI<TravelHandBookUI>();
         TravelHandBookTypeUIWrapAttr snow = ShopTests.Cells<TravelHandBookTypeUIWrapAttr>(book.m_CountryContent).Single(r => r.gameObject.activeSelf && r.m_data.nMapId == 2);
-        Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(snow.gameObject.layer).WorldToScreenPoint(snow.transform.position)));
-        Assert.Same(snow.gameObject, UICamera.lastHit.collider.gameObject);
+        ShopTests.Touches(snow);
         snow.OnClickBtn();
         Assert.Equal(Vector3.one * 1.2f, snow.transform.localScale);
         TravelHandBookUIWrapItemAttr souvenirs = ShopTests.Cells<TravelHandBookUIWrapItemAttr>(book.m_SouvenirContent).First(r => r.gameObject.activeSelf);
-        Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(souvenirs.gameObject.layer).WorldToScreenPoint(souvenirs.transform.position)));
-        Assert.Same(souvenirs.gameObject, UICamera.lastHit.collider.gameObject);
+        ShopTests.Touches(souvenirs);
         Assert.Equal(TravelMgr.i.GetTravelHandBookItemDataLtByType(2).Count, ShopTests.Cells<TravelHandBookUIWrapItemAttr>(book.m_SouvenirContent).Where(r => r.gameObject.activeSelf).SelectMany(r => r.handBookItems).Count(s => s.gameObject.activeSelf));
         book.OnClickClose();
 
@@ -190,8 +188,7 @@ public class TravelTests
         // The medal of Green Land from its leaf and stamp, on the row that the map list binds to it.
         // The finger's touch on the row reaches it, not the countries' list above.
         TravelCombineUIWrapItemAttr medal = ShopTests.Cells<TravelCombineUIWrapItemAttr>(TravelUI.i.m_CombinesContent)[0];
-        Assert.True(UICamera.Raycast(NGUITools.FindCameraForLayer(medal.gameObject.layer).WorldToScreenPoint(medal.transform.position)));
-        Assert.Same(medal.gameObject, UICamera.lastHit.collider.gameObject);
+        ShopTests.Touches(medal);
         medal.OnClickItem();
         PlayerSteps.ClickTipOK();
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("20301076") == medals + 1));
