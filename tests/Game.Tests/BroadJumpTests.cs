@@ -1,11 +1,12 @@
 using System.Linq;
 using Com.Zalsafen.Game.Manager;
+using UnityEngine;
 using Xunit;
 
 // The broad jump (StreetMainUI's race button -> SportChooseUI's jump -> BroadJumpScene,
 // BroadJumpUI): the left and right buttons in turn give the pet its run, the jump button its
-// jump before the line; a round over the line scores nothing, a jump is scored and ranked among
-// the players' best jumps.
+// jump before the line, a swipe at the arc's top (BroadJumpFG) its double jump; a round over the
+// line scores nothing, a jump is scored and ranked among the players' best jumps.
 public class BroadJumpTests
 {
     // Runs with the buttons pressed in turn each frame until the track has moved past x, then
@@ -21,7 +22,7 @@ public class BroadJumpTests
     }
 
     [Fact]
-    public void AJumpOverTheLineScoresNothingAndAJumpBeforeItIsRanked()
+    public void AJumpOverTheLineScoresNothingAndADoubleJumpBeforeItIsRanked()
     {
         GameRun.Player();
         // A player of the test's own, whose add of a ranked jumper leaves the shared player's daily
@@ -30,7 +31,12 @@ public class BroadJumpTests
         string pwd;
         PlayerSteps.NewGuestPastTheGuide("Jumper", out name, out pwd);
         GameRun.Other fay = new GameRun.Other("Fay", 2);
-        fay.Send("minigame", "51", "\"game_id\":5,\"jump_length\":3.5");
+        // Fay's best jump is ranked fourth, after three longer ones.
+        fay.Send("minigame", "51", "\"game_id\":5,\"jump_length\":40");
+        foreach (string nick in new[] { "Gus", "Hal", "Ivy" })
+        {
+            new GameRun.Other(nick, 2).Send("minigame", "51", "\"game_id\":5,\"jump_length\":50");
+        }
         Contests.ToStreet();
         Contests.StreetButton("m_BtnRace");
         Assert.True(GameRun.Until(() => SportChooseUI.i != null && UIParent.GetUI<SportChooseUI>() != null));
@@ -54,6 +60,18 @@ public class BroadJumpTests
         ui.tipsPanel.SetActive(false);
         RunTo(ui, MiniGameMgr.i.jumpEndX + 60);
         ui.OnBtnClick(ui.btnJump);
+        // At the arc's top the flag shows, and a swipe up and to the right there (the scene's
+        // finger, off the UI) makes the double jump.
+        Assert.True(GameRun.Until(() => BroadJumpScene.i.IsCanDoubleJump));
+        Assert.True(ui.flag.activeSelf);
+        GameObject fg = BroadJumpScene.i.GetComponentsInChildren<BroadJumpFG>().Single().gameObject;
+        Vector2 at = new Vector2(400, 200);
+        Assert.False(UICamera.Raycast(at));
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
+        fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = at, Phase = FingerMotionPhase.Started });
+        fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at + new Vector2(100, 100) });
+        Assert.True(BroadJumpScene.i.HasDoubleJumped);
+        Assert.False(ui.flag.activeSelf);
         Assert.True(GameRun.Until(() => ui.tipsPanel.activeSelf));
         Assert.Equal(LocalLang.BroadJump.NOW_POINT, ui.textTopic.text);
         float length = float.Parse(ui.lblResult.text);
@@ -64,17 +82,22 @@ public class BroadJumpTests
         Assert.Equal(System.Math.Max(record, length), MiniGameMgr.i.JumpRecord, 2);
         Assert.True(GameRun.Until(() => MiniGameMgr.i.GetMyRank() > 0));
 
-        // The ranking: the players' best jumps, longest first, Fay's among them.
+        // The ranking: the players' best jumps, longest first.
         ui.OnBtnClick(ui.btnRank);
         Assert.True(GameRun.Until(() => UIParent.GetUI<BroadJumpEntryUI>() != null));
         GameRun.Frames(2);
         BroadJumpInfoData[] ranked = MiniGameMgr.i.GetAllJumpRankData().ToArray();
         Assert.Equal(ranked.Select(d => d.score).OrderByDescending(s => s), ranked.Select(d => d.score));
-        Assert.Contains(ranked, d => d.userId == fay.userId && System.Math.Abs(d.score - 3.5f) < 0.01f);
         Assert.Contains(ranked, d => d.userId == UserMgr.i.MyUserId && d.rank == MiniGameMgr.i.GetMyRank());
-        // Fay's row adds her as a friend.
-        Com.Zalsafen.Common.UI.YxUIWrapContent list = (Com.Zalsafen.Common.UI.YxUIWrapContent)typeof(BroadJumpEntryUI).GetField("wrapContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UIParent.GetUI<BroadJumpEntryUI>());
-        ShopTests.Cells<BroadJumpWrapAttr>(list).Single(r => r.gameObject.activeSelf && r.mData.userId == fay.userId).OnClickAddFrd();
+        // The list opens on ranks 1 to 3; the finger's drag on it brings Fay's row at 4, which adds
+        // her as a friend.
+        Com.Zalsafen.Common.UI.YxUIWrapContent list = ShopTests.Part<Com.Zalsafen.Common.UI.YxUIWrapContent>(UIParent.GetUI<BroadJumpEntryUI>(), "wrapContent");
+        Assert.Equal(new[] { 1, 2, 3 }, ShopTests.InView<BroadJumpWrapAttr>(list).Select(r => r.mData.rank).OrderBy(r => r));
+        ShopTests.DragCell(fg, ShopTests.Cells<BroadJumpWrapAttr>(list)[1], new Vector2(-240, 0));
+        BroadJumpWrapAttr row = ShopTests.InView<BroadJumpWrapAttr>(list).Single(r => r.mData.rank == 4);
+        Assert.Equal(fay.userId, row.mData.userId);
+        ShopTests.Touches(row);
+        row.OnClickAddFrd();
         Assert.True(GameRun.Until(() => FrdMgr.i.ContainsFrd(fay.userId)));
         UIParent.GetUI<BroadJumpEntryUI>().OnClickClose();
 
