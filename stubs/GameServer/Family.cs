@@ -348,16 +348,16 @@ namespace GameServer
                 {
                     // From the level sent, the family's or its storage's own, to the next; a level up
                     // is paid from the family's money (the family's also from its liveness), as
-                    // FamilyUpgradeItem and FamilyUpgradeStorageItem take them; the storage may not
-                    // pass the family's level.
+                    // FamilyUpgradeItem and FamilyUpgradeStorageItem take them; the storage's level asks
+                    // for the family's level of its row (family_lv).
                     if (!FamilyPower(ret, mine, me, 22))
                     {
                         return;
                     }
                     int to = (cmd == "22" ? Int(req, "level") : Int(req, "storage_level")) + 1;
                     XmlNode lv;
-                    if (to != (cmd == "22" ? mine.level : mine.storageLevel) + 1 || (cmd == "27" && to > mine.level)
-                        || !(cmd == "22" ? familyLevels : familyStorageLevels).TryGetValue(to, out lv) || mine.donateMoney < AttrInt(lv, "money") || mine.liveness < AttrInt(lv, "liveness"))
+                    if (to != (cmd == "22" ? mine.level : mine.storageLevel) + 1
+                        || !(cmd == "22" ? familyLevels : familyStorageLevels).TryGetValue(to, out lv) || AttrInt(lv, "family_lv") > mine.level || mine.donateMoney < AttrInt(lv, "money") || mine.liveness < AttrInt(lv, "liveness"))
                     {
                         Fail(ret, "106");
                         return;

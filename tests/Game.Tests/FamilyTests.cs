@@ -80,10 +80,11 @@ public class FamilyTests
     }
 
     // The player joins Ada's family, who hands it over; Ada and Ben do the day's five daily tasks,
-    // 50 liveness each, the family's 100. On the family's page the player donates 2100 paid bones
-    // (family cmd 6), which the family's level 2 (cmd 22) and its storage's (cmd 27) take 1000 each
-    // of and a new name (cmd 23) 100; the news tab's rows read each event's words. Ada and Ben
-    // leave and the player dismisses the family.
+    // 50 liveness each, the family's 100. On the family's page the player donates 3600 paid bones
+    // (family cmd 6), which the family's top level 2 (cmd 22) and its storage's levels 2 and 3
+    // (cmd 27) take 1000, 1000 and 1500 of and a new name (cmd 23) 100; at its top the family is
+    // refused another level, and the manage tabs show the levels; the news tab's rows read each
+    // event's words. Ada and Ben leave and the player dismisses the family.
     [Fact]
     public void BonesDonatedFamilyUpgradedAndRenamedAndItsNewsRead()
     {
@@ -115,7 +116,7 @@ public class FamilyTests
         }
         // Paid bones by the test's own call, the shared player's VIP kept as it was.
         int paid = acc.paid;
-        GameRun.server.data.Recharge(me, 2100);
+        GameRun.server.data.Recharge(me, 3600);
         acc.paid = paid;
         GameBridge.logicMgr.GetLogic<UserLogic>().GetUserData(new UserDto());
         Assert.True(GameRun.Until(() => UserMgr.i.MyUserData.moneyData.Bone == acc.rmbMoney));
@@ -126,13 +127,13 @@ public class FamilyTests
 
         page.OnClickBtn(page.btnDonateMoney);
         DonateMoneyUI donate = page.donateMoneyUI;
-        donate.iptDonateMoney.value = "2100";
+        donate.iptDonateMoney.value = "3600";
         donate.OnClickDonate();
-        Assert.Equal(string.Format(LocalLang.DONATE_MONEY_CONFIRM, 2100), PlayerSteps.ClickTipOK());
+        Assert.Equal(string.Format(LocalLang.DONATE_MONEY_CONFIRM, 3600), PlayerSteps.ClickTipOK());
         Assert.Equal(LocalLang.OPT_SUCCC, PlayerSteps.ClickTipOK());
-        Assert.Equal(bones - 2100, acc.rmbMoney);
+        Assert.Equal(bones - 3600, acc.rmbMoney);
         Assert.Equal(acc.rmbMoney.ToString(), donate.lbBoneNum.text);
-        Assert.True(GameRun.Until(() => page.lbDonateMoney.text == "2100"));
+        Assert.True(GameRun.Until(() => page.lbDonateMoney.text == "3600"));
         donate.OnClickClose();
 
         page.OnClickBtn(page.btnMgr);
@@ -140,9 +141,17 @@ public class FamilyTests
         upgrade.upgradeItem.OnClickBtn(upgrade.upgradeItem.btnUpgrade);
         Assert.Equal(string.Format(LocalLang.CONFIRM_UPGRADE, 1000, 100), PlayerSteps.ClickTipOK());
         Assert.Equal(LocalLang.VIP.VIP_UPD_SUCCESS, PlayerSteps.ClickTipOK());
-        upgrade.upgradeStorageItem.OnClickBtn(upgrade.upgradeStorageItem.btnUpgrade);
-        Assert.Equal(string.Format(LocalLang.CONFIRM_UPGRADE_STORAGE, 1000), PlayerSteps.ClickTipOK());
-        Assert.Equal(LocalLang.VIP.VIP_UPD_SUCCESS, PlayerSteps.ClickTipOK());
+        upgrade.upgradeItem.OnClickBtn(upgrade.upgradeItem.btnUpgrade);
+        Assert.Equal(LocalLang.IS_TOP_LEVEL, PlayerSteps.ClickTipOK());
+        foreach (int cost in new[] { 1000, 1500 })
+        {
+            upgrade.upgradeStorageItem.OnClickBtn(upgrade.upgradeStorageItem.btnUpgrade);
+            Assert.Equal(string.Format(LocalLang.CONFIRM_UPGRADE_STORAGE, cost), PlayerSteps.ClickTipOK());
+            Assert.Equal(LocalLang.VIP.VIP_UPD_SUCCESS, PlayerSteps.ClickTipOK());
+        }
+        page.mgrUI.OnClickBtn(page.mgrUI.btnMgr);
+        page.mgrUI.OnClickBtn(page.mgrUI.btnUpgrade);
+        Assert.Equal(new[] { "2", "2", "3", "4" }, new[] { upgrade.upgradeItem.lbLv.text, upgrade.upgradeItem.lbToLv.text, upgrade.upgradeStorageItem.lbLv.text, upgrade.upgradeStorageItem.lbToLv.text });
         page.mgrUI.OnClickBtn(page.mgrUI.btnMgr);
         FamilyMgrUI mgr = page.mgrUI.mgrUI;
         mgr.OnClickBtn(mgr.btnModifyFamilyName);
@@ -157,23 +166,23 @@ public class FamilyTests
         JsonObject family = ada.Send("family", "5", "\"id\":0")["family_data"].AsObject();
         Assert.Equal(Social.B64("Wolves"), family["family_name"].GetValue<string>());
         Assert.Equal(2, family["level"].GetValue<int>());
-        Assert.Equal(2, family["family_data_json"]["storage_level"].GetValue<int>());
+        Assert.Equal(3, family["family_data_json"]["storage_level"].GetValue<int>());
         Assert.Equal(0, family["donate_money"].GetValue<int>());
         Assert.True(GameRun.Until(() => page.lbDonateMoney.text == "0" && page.lbLv.text == "2"));
 
         page.OnClickBtn(page.btnDeclaration);
         page.declarationUI.OnClickBtn(page.declarationUI.btnDynamic);
         FamilyDynamicUI news = page.declarationUI.dynamicUI;
-        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 7));
+        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 8));
         GameRun.Frames(2);
         string[] rows = ShopTests.Cells<FamilyDynamicItem>(news.wrapContent).Where(r => r.gameObject.activeSelf).Select(r => r.lbContent.text).ToArray();
         string[] words =
         {
+            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_8"), nick, 3),
             string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_8"), nick, 2),
             string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_2"), nick, 2),
-            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_1"), nick, 2100),
+            nick + " donated 3600 bones to the family.",
             string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_11"), "Ada", nick),
-            string.Format(LangMgr.GetMsgContent("FAMILY_DYNAMIC_3"), "Ada", nick),
         };
         Assert.Equal(words.OrderBy(w => w), rows.OrderBy(w => w));
 
