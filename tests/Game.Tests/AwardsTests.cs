@@ -157,11 +157,11 @@ public class AwardsTests
     {
         GameRun.Player();
         VipUI vip = OpenVip();
-        Assert.Equal(2, vip.itemContent.ItemList.Count);
+        Assert.Equal(UserData.vipArr.Length, vip.itemContent.ItemList.Count);
         Assert.Equal(Privilege(vip.itemContent), ((VipUIWrapItemAttr)vip.itemContent.mChildren[0]).privilegeLabel.text);
         vip.OpenNextPrivilege();
         Assert.True(vip.normalPanel.activeSelf);
-        Assert.Equal(2, vip.itemNormalContent.ItemList.Count);
+        Assert.Equal(UserData.vipArr.Length, vip.itemNormalContent.ItemList.Count);
         Assert.Equal(Privilege(vip.itemNormalContent), ((VipNormalUIItemAttr)vip.itemNormalContent.mChildren[0]).privilegeLabel.text);
 
         // The day's energy wants a VIP card: the upgrade notice, and nothing sent.
@@ -211,6 +211,28 @@ public class AwardsTests
             PaidAndRead(0);
             Assert.True(UserMgr.i.MyUserData.IsOpenedVipPackage && UserMgr.i.MyUserData.IsGotVipEnergy);
             Assert.Null(UIParent.GetUI<VipUI>());
+        }
+        finally
+        {
+            asFound();
+        }
+    }
+
+    [Fact]
+    public void AVip3PlayerSeesTheRowOfItsLevel()
+    {
+        GameRun.Player();
+        System.Action asFound = PaidStateAsFound();
+        try
+        {
+            PaidAndRead(UserData.vipArr[2] - GameRun.server.data.AccountOf(UserMgr.i.MyUserId).paid);
+            Assert.Equal(3, UserMgr.i.MyUserData.VipLevel);
+            VipUI vip = OpenVip();
+            VipUIWrapItemAttr row = Assert.Single(ShopTests.InView<VipUIWrapItemAttr>(vip.itemContent), r => r.realIdx == 2);
+            Assert.Equal("SVIP3", row.needLvLabel.text);
+            Assert.Equal(VipMgr.i.superVipDict[3].strPrivilege, row.privilegeLabel.text);
+            vip.CloseUI();
+            GameRun.Frames(2);
         }
         finally
         {
