@@ -316,8 +316,7 @@ namespace GameServer
                     acc.bindMoney += num;
                     break;
                 default:
-                    JsonObject entry = GiveItem(acc, itemId, num);
-                    bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
+                    GiveItem(acc, itemId, num, bag);
                     break;
             }
         }
@@ -374,8 +373,7 @@ namespace GameServer
                 {
                     me.actPoint -= need;
                 }
-                JsonObject entry = GiveItem(me, itemId, Math.Max(1, AttrInt(row, "num")));
-                bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
+                GiveItem(me, itemId, Math.Max(1, AttrInt(row, "num")), bag);
                 ret["bag_data"] = bag;
             }
             ret["activity_data"] = ActivityTable(me);

@@ -141,6 +141,8 @@ namespace GameServer
                     mine.created = Now();
                     families[mine.id] = mine;
                     JoinFamily(mine, me, me, FamilyLeader);
+                    // No one lets the founder in: its join row goes.
+                    mine.dynamics.Clear();
                     ret["money_data"] = MoneyTable(me);
                     break;
                 }

@@ -213,10 +213,15 @@ namespace GameServer
 
         /// <summary>
         /// count of an item into the account's bag, on its entry of that item when the item stacks
-        /// and it has one; the entry as the client's bag reads it.
+        /// and it has one, else on a new entry, one a piece when it doesn't stack; each entry given
+        /// also into bag (bag_data) when one is passed. The (last) entry as the client's bag reads it.
         /// </summary>
-        private JsonObject GiveItem(Account acc, string itemId, int count)
+        private JsonObject GiveItem(Account acc, string itemId, int count, JsonObject bag = null)
         {
+            for (; count > 1 && !Stacks(itemId); count--)
+            {
+                GiveItem(acc, itemId, 1, bag);
+            }
             JsonObject item = Stacks(itemId) ? acc.bag.Values.FirstOrDefault(i => Str(i, "item_id") == itemId) : null;
             if (item == null)
             {
@@ -231,6 +236,10 @@ namespace GameServer
                 acc.bag[itemId + "_" + Str(item, "idx")] = item;
             }
             item["num"] = Int(item, "num") + count;
+            if (bag != null)
+            {
+                bag[itemId + "_" + Str(item, "idx")] = item.DeepClone();
+            }
             return item;
         }
     }

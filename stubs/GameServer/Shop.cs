@@ -137,8 +137,7 @@ namespace GameServer
                 case "2_13":
                 {
                     string[] prize = ItemRow(itemId).Attributes["special_attr"].Value.Split('_');
-                    JsonObject entry = GiveItem(me, prize[0], int.Parse(prize[1], CultureInfo.InvariantCulture));
-                    changed[prize[0] + "_" + Str(entry, "idx")] = entry.DeepClone();
+                    GiveItem(me, prize[0], int.Parse(prize[1], CultureInfo.InvariantCulture), changed);
                     ret["item_id"] = prize[0];
                     ret["num"] = int.Parse(prize[1], CultureInfo.InvariantCulture);
                     Activity(req, "1", me, ret);
@@ -297,26 +296,16 @@ namespace GameServer
                 add = 1;
             }
             JsonObject items = new JsonObject();
-            JsonObject item = me.bag.Values.FirstOrDefault(i => Str(i, "item_id") == itemId);
-            if (item == null)
-            {
-                item = new JsonObject();
-                item["item_id"] = itemId;
-                item["idx"] = nextIdx++;
-                item["user_id"] = me.userId.ToString(CultureInfo.InvariantCulture);
-                item["num"] = 0;
-                item["pets_id"] = 0;
-                item["bind"] = 0;
-                item["gmt_create"] = Now();
-                me.bag[itemId + "_" + Str(item, "idx")] = item;
-            }
-            item["num"] = Int(item, "num") + add * count;
+            GiveItem(me, itemId, add * count, items);
             XmlNode itemRow = ItemRow(itemId);
             if (itemRow != null && AttrInt(itemRow, "expire") > 0)
             {
-                item["expire"] = Stamp(Clock.AddDays(AttrInt(itemRow, "expire")));
+                foreach (string key in items.Select(kv => kv.Key).ToList())
+                {
+                    me.bag[key]["expire"] = Stamp(Clock.AddDays(AttrInt(itemRow, "expire")));
+                    items[key] = me.bag[key].DeepClone();
+                }
             }
-            items[itemId + "_" + Str(item, "idx")] = item.DeepClone();
             ret["bag_data"] = items;
             ret["bag_idx_data"] = BagIdxRow(itemId);
         }

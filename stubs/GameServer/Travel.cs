@@ -359,8 +359,7 @@ namespace GameServer
                 case "60b00101": acc.rmbMoney += num; break;
                 case "60c00101": acc.bindMoney += num; break;
                 default:
-                    JsonObject entry = GiveItem(acc, itemId, num);
-                    bag[itemId + "_" + Str(entry, "idx")] = entry.DeepClone();
+                    GiveItem(acc, itemId, num, bag);
                     break;
             }
             return bag;

@@ -82,8 +82,8 @@ public class FamilyTests
     // The player joins Ada's family, who hands it over; Ada and Ben do the day's five daily tasks,
     // 50 liveness each, the family's 100. On the family's page the player donates 2100 paid bones
     // (family cmd 6), which the family's level 2 (cmd 22) and its storage's (cmd 27) take 1000 each
-    // of and a new name (cmd 23) 100; the news tab's rows read each event's words. Ada and Ben
-    // leave and the player dismisses the family.
+    // of and a new name (cmd 23) 100; the news tab's rows read each event's words (none of Ada
+    // letting herself in as she founded it). Ada and Ben leave and the player dismisses the family.
     [Fact]
     public void BonesDonatedFamilyUpgradedAndRenamedAndItsNewsRead()
     {
@@ -164,7 +164,7 @@ public class FamilyTests
         page.OnClickBtn(page.btnDeclaration);
         page.declarationUI.OnClickBtn(page.declarationUI.btnDynamic);
         FamilyDynamicUI news = page.declarationUI.dynamicUI;
-        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 7));
+        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 6));
         GameRun.Frames(2);
         string[] rows = ShopTests.Cells<FamilyDynamicItem>(news.wrapContent).Where(r => r.gameObject.activeSelf).Select(r => r.lbContent.text).ToArray();
         string[] words =

@@ -255,6 +255,10 @@ public class ShopTests
         Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("40100041") >= 1));
         Assert.Equal(bones - 1, Bones);
         Assert.True(ServerNum("40100041") >= 1);
+        // Two photo albums, which don't stack: a bag cell each, two in the bag.
+        int albums = BagMgr.i.GetItemNumByItemId("41000101");
+        Buy(rows, "41000101", 2);
+        Assert.True(GameRun.Until(() => BagMgr.i.GetItemNumByItemId("41000101") == albums + 2));
 
         // One teddy bear more than the bones left (the mini games' winnings vary): refused before
         // any request.
