@@ -84,7 +84,8 @@ public class FamilyTests
     // (family cmd 6), which the family's top level 2 (cmd 22) and its storage's levels 2 and 3
     // (cmd 27) take 1000, 1000 and 1500 of and a new name (cmd 23) 100; at its top the family is
     // refused another level, and the manage tabs show the levels; the news tab's rows read each
-    // event's words. Ada and Ben leave and the player dismisses the family.
+    // event's words (none of Ada letting herself in as she founded it). Ada and Ben leave and the
+    // player dismisses the family.
     [Fact]
     public void BonesDonatedFamilyUpgradedAndRenamedAndItsNewsRead()
     {
@@ -173,7 +174,7 @@ public class FamilyTests
         page.OnClickBtn(page.btnDeclaration);
         page.declarationUI.OnClickBtn(page.declarationUI.btnDynamic);
         FamilyDynamicUI news = page.declarationUI.dynamicUI;
-        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 8));
+        Assert.True(GameRun.Until(() => news.wrapContent.ItemList != null && news.wrapContent.ItemList.Count == 7));
         GameRun.Frames(2);
         string[] rows = ShopTests.Cells<FamilyDynamicItem>(news.wrapContent).Where(r => r.gameObject.activeSelf).Select(r => r.lbContent.text).ToArray();
         string[] words =
