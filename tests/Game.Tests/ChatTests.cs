@@ -44,6 +44,14 @@ public class ChatTests
         peer.Send("chat", "{\"msg\":\"chat\",\"cmd\":\"1\",\"chat_content\":\"hi there\",\"user_id\":" + dee.userId + "}");
         Assert.True(GameRun.Until(() => chat.html.html.Contains("hi there")));
         Assert.Contains("Dee:", chat.html.html);
+        // Its bubble over Dee's pet stays the time to read it, and goes after its fade.
+        ChatContentCtrl bubble = null;
+        Assert.True(GameRun.Until(() => (bubble = Park.ins.petsTrnsfrmRoot.GetComponentInChildren<ChatContentCtrl>()) != null));
+        Assert.Equal("：hi there", bubble.chatText.text);
+        Assert.Same(Park.ins.GetUserDogAi(dee.userId.ToString()).petModeCtrl.mTfHead, bubble.goFollow.GetComponent<UIFollowTarget>().tfTarget);
+        float said = Time.time;
+        Assert.True(GameRun.Until(() => Park.ins.petsTrnsfrmRoot.GetComponentInChildren<ChatContentCtrl>() == null));
+        Assert.True(Time.time - said >= 10);
 
         int mark = GameRun.Log.Length;
         Box(chat).value = string.Empty;
