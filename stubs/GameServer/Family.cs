@@ -140,9 +140,7 @@ namespace GameServer
                     mine.leaderId = me.userId;
                     mine.created = Now();
                     families[mine.id] = mine;
-                    JoinFamily(mine, me, me, FamilyLeader);
-                    // No one lets the founder in: its join row goes.
-                    mine.dynamics.Clear();
+                    JoinFamily(mine, me, FamilyLeader);
                     ret["money_data"] = MoneyTable(me);
                     break;
                 }
@@ -341,7 +339,8 @@ namespace GameServer
                             Fail(ret, "106");
                             return;
                         }
-                        JoinFamily(mine, me, t, FamilyMember);
+                        JoinFamily(mine, t, FamilyMember);
+                        AddDynamic(mine, t, 3, FamilyMember, Nick(me), Nick(t));
                     }
                     break;
                 }
@@ -459,7 +458,7 @@ namespace GameServer
             return true;
         }
 
-        private void JoinFamily(Family f, Account by, Account a, int position)
+        private void JoinFamily(Family f, Account a, int position)
         {
             f.members.Add(a.userId);
             a.familyId = f.id;
@@ -470,7 +469,6 @@ namespace GameServer
             {
                 other.requests.RemoveAll(r => Int(r, "user_id") == a.userId);
             }
-            AddDynamic(f, a, 3, position, Nick(by), Nick(a));
         }
 
         private static void LeaveFamily(Family f, Account a)
