@@ -105,6 +105,11 @@ public class ShowTimeTests
             Contests.ToStreet();
             ShowTimeUI ui = Open();
             int bones = UserMgr.i.MyUserData.moneyData.TotalBone;
+            // The scarf alone: what earlier dress-ups left on the pet comes off first.
+            foreach (BagItem worn in BagMgr.i.GetPetCloths(GlobalParameters.CurSelectedMyPetData))
+            {
+                BagMgr.i.SwitchItem(worn, Vector3.zero);
+            }
             BagMgr.i.SwitchItem(scarf, Vector3.zero);
             GameRun.Frames(5);
             Assert.NotEmpty(PetDressMgr.i.GetPetDressInfo(ShowTimeScene.i.targetPet));
@@ -117,8 +122,15 @@ public class ShowTimeTests
             JsonObject sent = Contests.Sent(mark, "charm", "2").Single();
             int score = (int)sent["max_score"];
             Assert.Contains("10100040", sent["clothes"].ToString().Split('_'));
+            // The scarf's row (winter, hip-hop, quality 3, rarity 1): quality 3 * 5; a season
+            // that is neither theme's (Spring, Summer) and a style that neither matches nor clashes
+            // with the theme's, (5 - 0.3) * 500; rarity 1 plus the scarves held by all, 101 less
+            // that, * 50.
+            int held = BagIdxMgr.i.GetBagIdxData("10100040").allCnt;
+            Assert.Equal(15 + 2350 + (100 - held) * 50, score);
             Assert.Equal(string.Format(LocalLang.ShowTime.MLXC_TOTAL_POINT, score), ui.lblTotalPoints.text);
             JsonObject answer = Contests.Answer(mark, "charm", "2");
+            Assert.Equal(score, (int)answer["mlxc_data"]["max_score"]);
             Assert.Equal(((int)answer["user_rank"]).ToString(), ui.lblRankNew.text);
             Assert.Equal(bones - PetPrimpMgr.i.NeedBone, UserMgr.i.MyUserData.moneyData.TotalBone);
             Assert.Contains(PetPrimpMgr.i.lst.Cast<CharmWrapItemData>(), d => d.userData.userId == UserMgr.i.MyUserId && d.points == PetPrimpMgr.i.MyMaxScore);
