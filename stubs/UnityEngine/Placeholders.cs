@@ -414,8 +414,8 @@ namespace UnityEngine
             }
         }
 
-        // A value as the engine data writes it: a vector as x,y,z (a list of them split by ';'), an
-        // enum's by its name, else as read.
+        // A value as the engine data writes it: a vector as x,y,z (a list of them split by ';'), a
+        // clip region as x,y,z,w, an enum's by its name, else as read.
         private static object Value(string v, Type type)
         {
             if (type == typeof(Vector3[]))
@@ -426,10 +426,10 @@ namespace UnityEngine
             {
                 return Enum.Parse(type, v);
             }
-            if (type == typeof(Vector3))
+            if (type == typeof(Vector3) || type == typeof(Vector4))
             {
                 float[] xyz = Array.ConvertAll(v.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
-                return new Vector3(xyz[0], xyz[1], xyz[2]);
+                return type == typeof(Vector3) ? (object)new Vector3(xyz[0], xyz[1], xyz[2]) : new Vector4(xyz[0], xyz[1], xyz[2], xyz[3]);
             }
             return Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
         }

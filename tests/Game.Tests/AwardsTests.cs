@@ -219,7 +219,7 @@ public class AwardsTests
     }
 
     [Fact]
-    public void AVip3PlayerSeesTheRowOfItsLevel()
+    public void AVip3Or6PlayerSeesTheRowOfItsLevel()
     {
         GameRun.Player();
         System.Action asFound = PaidStateAsFound();
@@ -231,6 +231,21 @@ public class AwardsTests
             VipUIWrapItemAttr row = Assert.Single(ShopTests.InView<VipUIWrapItemAttr>(vip.itemContent), r => r.realIdx == 2);
             Assert.Equal("SVIP3", row.needLvLabel.text);
             Assert.Equal(VipMgr.i.superVipDict[3].strPrivilege, row.privilegeLabel.text);
+            vip.CloseUI();
+            GameRun.Frames(2);
+
+            // At VIP 6, the last row: the super list scrolls to it, and the normal list's page
+            // button reaches it.
+            PaidAndRead(UserData.vipArr[5] - GameRun.server.data.AccountOf(UserMgr.i.MyUserId).paid);
+            Assert.Equal(6, UserMgr.i.MyUserData.VipLevel);
+            vip = OpenVip();
+            Assert.Single(ShopTests.InView<VipUIWrapItemAttr>(vip.itemContent), r => r.realIdx == 5);
+            vip.OpenNextPrivilege();
+            for (int n = 0; n < UserData.vipArr.Length && !ShopTests.InView<VipNormalUIItemAttr>(vip.itemNormalContent).Any(r => r.realIdx == 5); n++)
+            {
+                vip.OnClickRightBtn();
+            }
+            Assert.Single(ShopTests.InView<VipNormalUIItemAttr>(vip.itemNormalContent), r => r.realIdx == 5);
             vip.CloseUI();
             GameRun.Frames(2);
         }
