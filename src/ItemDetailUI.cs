@@ -340,9 +340,9 @@ public class ItemDetailUI : YxBaseUI
             }
             else
             {
-                // With a normalVipOff of 0.9, a price of 55 gives 49.5, which rounds to 50
-                // (Mathf.RoundToInt rounds halves to even).
-                int curprice = Mathf.RoundToInt(itemData.price * ShopItem.normalVipOff);
+                // The off of the VIP level, as priceAfterOff charges it: at VIP 3 (0.9) a price of
+                // 55 gives 49.5, which rounds to 50 (Mathf.RoundToInt rounds halves to even).
+                int curprice = Mathf.RoundToInt(itemData.price * ShopItem.off[normaVipLevel]);
                 if (null != label_VipPrice)
                 {
                     if (itemData.currencyType == CurrencyType.Cash)

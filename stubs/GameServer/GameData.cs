@@ -91,8 +91,8 @@ namespace GameServer
         public int resUpdVer;
 
         /// <summary>
-        /// Shop prices by item id (price, currency_type) and items' buy_add_num, from the game's
-        /// own tables copied beside the build (tables/cfg_shop.xml, tables/cfg_item.xml).
+        /// Shop prices by item id (price, currency_type, vip_off) and items' buy_add_num, from the
+        /// game's own tables copied beside the build (tables/cfg_shop.xml, tables/cfg_item.xml).
         /// </summary>
         private readonly Dictionary<string, int[]> prices = new Dictionary<string, int[]>();
         private readonly Dictionary<string, int> buyAddNum = new Dictionary<string, int>();
@@ -169,7 +169,7 @@ namespace GameServer
                     {
                         continue;
                     }
-                    prices[node.Attributes["item_id"].Value] = new int[] { AttrInt(node, "price"), AttrInt(node, "currency_type") };
+                    prices[node.Attributes["item_id"].Value] = new int[] { AttrInt(node, "price"), AttrInt(node, "currency_type"), AttrInt(node, "vip_off") };
                 }
             }
             string item = Path.Combine(AppContext.BaseDirectory, "tables", "cfg_item.xml");

@@ -270,7 +270,7 @@ namespace GameServer
                 return;
             }
             // currency_type 0 is gold, 1 bones (bound bones are spent first, as the client does).
-            int cost = price[0] * count;
+            int cost = VipPrice(me, price) * count;
             if (!Spend(me, price[1], cost))
             {
                 Fail(ret, price[1] == 0 ? "2" : "3");
@@ -310,6 +310,27 @@ namespace GameServer
             ret["bag_idx_data"] = BagIdxRow(itemId);
         }
 
+        // ShopItem's off and extreamOff by VIP level, and the bones paid that make each level
+        // (UserData.vipArr).
+        private static readonly float[] VipOff = { 1, 0.95f, 0.95f, 0.9f, 0.9f, 0.9f, 0.9f };
+        private static readonly float[] ExtremeOff = { 1, 0.9f, 0.9f, 0.85f, 0.85f, 0.8f, 0.7f };
+        private static readonly int[] VipPaid = { 300, 1800, 4800, 12800, 35800, 68000 };
+
+        /// <summary>
+        /// A shop price as the buyer pays it (ShopItem.priceAfterOff): a row with vip_off 1 cut by
+        /// the off of the buyer's VIP level, or by extreamOff while its extreme card lasts, rounded
+        /// as Mathf.RoundToInt (halves to even).
+        /// </summary>
+        private static int VipPrice(Account me, int[] price)
+        {
+            int level = VipPaid.Count(b => me.paid >= b);
+            if (price[2] != 1 || level == 0)
+            {
+                return price[0];
+            }
+            return (int)Math.Round(price[0] * (me.extremeCardExpire > Clock ? ExtremeOff[level] : VipOff[level]), MidpointRounding.ToEven);
+        }
+
         /// <summary>
         /// shop cmd 4, an exchange (a shop row of type 6 sub 255): its price in bones (the bound
         /// ones first, as the client takes them) for its buy_add_num of gold, count times.
@@ -325,14 +346,15 @@ namespace GameServer
                 Fail(ret, "1");
                 return;
             }
-            if (!Spend(me, price[1], price[0] * count))
+            int cost = VipPrice(me, price) * count;
+            if (!Spend(me, price[1], cost))
             {
                 Fail(ret, price[1] == 0 ? "2" : "3");
                 return;
             }
             if (price[1] != 0)
             {
-                ActivityPoints(me, price[0] * count);
+                ActivityPoints(me, cost);
             }
             me.gameMoney += gold * count;
             ret["money_data"] = MoneyTable(me);

@@ -596,4 +596,64 @@ public class ShopTests
             PetsTests.GiveUp(pet);
         }
     }
+
+    // The sofa (vip_off 1) bought by a VIP 3 player (bones paid for by the test's own Recharge) for
+    // off[3] of its price, with the extreme card bought in VipUI for extreamOff[3], and with no VIP
+    // for its list price: the detail shows that price, and the game and the server take it alike.
+    [Fact]
+    public void AVipBuysForTheLowerPriceOfItsLevelAndCard()
+    {
+        GameRun.Player();
+        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int[] found = { me.rmbMoney, me.bindMoney, me.paid };
+        DateTime card = me.extremeCardExpire;
+        try
+        {
+            GameRun.server.data.Recharge(me.userId, UserData.vipArr[2] - me.paid);
+            Contests.Reload();
+            Assert.Equal(3, UserMgr.i.MyUserData.VipLevel);
+            BuySofaFor(72);
+            MainUI.i.OnClickVip();
+            Assert.True(GameRun.Until(() => VipUI.i != null));
+            GameRun.Frames(2);
+            VipUI.i.NormalUdp();
+            ClickTip(true);
+            PlayerSteps.ClickTipOK();
+            VipUI.i.CloseUI();
+            GameRun.Frames(2);
+            Assert.Equal(3, UserMgr.i.MyUserData.ExtremeVIP);
+            BuySofaFor(68);
+        }
+        finally
+        {
+            me.rmbMoney = found[0];
+            me.bindMoney = found[1];
+            me.paid = found[2];
+            me.extremeCardExpire = card;
+            Contests.Reload();
+        }
+        BuySofaFor(80);
+    }
+
+    // The sofa's tile clicked: the detail's price (its VIP price for a VIP, the line through the
+    // list price), OK, and the gold taken on the game and on the server.
+    private static void BuySofaFor(int price)
+    {
+        OpenShop();
+        int gold = Gold;
+        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        int held = me.gameMoney;
+        UICamera.Notify(Tile(ShopRows(), "40100040").gameObject, "OnClick", null);
+        Assert.True(GameRun.Until(() => UIParent.GetUI<ItemDetailUI>() != null));
+        GameRun.Frames(2);
+        ItemDetailUI detail = UIParent.GetUI<ItemDetailUI>();
+        bool vip = UserMgr.i.MyUserData.IsVip;
+        Assert.Equal(price.ToString(), (vip ? detail.label_VipPrice : detail.label_PrePrice).text);
+        Assert.Equal(vip, detail.spriteDiscountLine.gameObject.activeSelf);
+        detail.gameObject.SendMessage("OnClickOk");
+        Assert.True(GameRun.Until(() => me.gameMoney == held - price));
+        Assert.Equal(gold - price, Gold);
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+    }
 }
