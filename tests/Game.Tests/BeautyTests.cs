@@ -88,6 +88,23 @@ public class BeautyTests
             // Below level 15 the vote goes nowhere.
             BeautyInfoAttr info = Find(cidNo);
             Assert.Equal("Cid", info.m_lblName.text);
+            // The finger's tap on Bea's pet, beside Cid's at the centre, shows Bea's info.
+            GameObject fg = BeautyScene.i.m_BeautyFG.gameObject;
+            Camera camera = BeautyScene.i.mainCamera.GetComponent<Camera>();
+            Vector2 at = camera.WorldToScreenPoint(Slot(beaNo).GetComponents<Collider>().Single().bounds.center);
+            Assert.False(UICamera.Raycast(at));
+            fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
+            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
+            Assert.True(info.gameObject.activeSelf);
+            Assert.Equal(new object[] { beaNo, "Bea" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
+            // A drag from the screen's centre, the apply panel closed, moves along the street.
+            float x = camera.transform.position.x;
+            Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
+            fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = centre });
+            fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = centre - new Vector2(200, 0), Phase = FingerMotionPhase.Started });
+            GameRun.Frames(5);
+            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = centre - new Vector2(200, 0) });
+            Assert.True(camera.transform.position.x < x);
             int mark = GameRun.Log.Length;
             info.OnBtnClick(info.m_BtnVote);
             Assert.Equal(string.Format(LocalLang.Beauty.BEAUTY_NO_ENOUGH_VOTE_LEVEL, 15), AccountTests.ClickTipOK());
