@@ -97,14 +97,23 @@ public class BeautyTests
             fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
             Assert.True(info.gameObject.activeSelf);
             Assert.Equal(new object[] { beaNo, "Bea" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
-            // A drag from the screen's centre, the apply panel closed, moves along the street.
+            // The box tapped is where Bea's pet stands.
+            Bounds box = Slot(beaNo).GetComponent<Collider>().bounds;
+            Assert.True(Vector3.Distance(new Vector3(box.center.x, box.min.y, box.center.z), BeautyScene.i.tfBeautyPets.Find("_" + beaNo).position) < 1);
+            // A drag from the screen's centre, the apply panel closed, moves along the street, and
+            // held to the left it stops at the first platform's limit.
             float x = camera.transform.position.x;
             Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
             fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = centre });
-            fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = centre - new Vector2(200, 0), Phase = FingerMotionPhase.Started });
+            fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = new Vector2(0, centre.y), Phase = FingerMotionPhase.Started });
             GameRun.Frames(5);
-            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = centre - new Vector2(200, 0) });
             Assert.True(camera.transform.position.x < x);
+            Assert.True(GameRun.Until(() => !BeautyScene.i.m_BeautyFG.CanHeadLeft));
+            x = camera.transform.position.x;
+            GameRun.Frames(5);
+            Assert.Equal(x, camera.transform.position.x);
+            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new Vector2(0, centre.y) });
+            info = Find(cidNo);
             int mark = GameRun.Log.Length;
             info.OnBtnClick(info.m_BtnVote);
             Assert.Equal(string.Format(LocalLang.Beauty.BEAUTY_NO_ENOUGH_VOTE_LEVEL, 15), AccountTests.ClickTipOK());
