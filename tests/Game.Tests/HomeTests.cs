@@ -156,12 +156,16 @@ internal static class Home
         return hit.collider.gameObject;
     }
 
-    // A tap at the middle of the object's collider on the screen, once the finger there touches it
-    // (nothing that moves stands before it).
+    // A tap at the middle of the object's collider on the screen, or else at the middle of its top,
+    // once the finger there touches it (nothing that moves stands before it).
     public static void TapAt(GameObject on)
     {
         Vector2 at = Vector2.zero;
-        Assert.True(RunUntil(() => Under(at = OnScreen(on.GetComponent<Collider>().bounds.center)) == on, 30 * 60));
+        Assert.True(RunUntil(() =>
+        {
+            Bounds box = on.GetComponent<Collider>().bounds;
+            return Under(at = OnScreen(box.center)) == on || Under(at = OnScreen(box.center + Vector3.up * box.size.y * 0.45f)) == on;
+        }, 30 * 60));
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Position = at, Selection = on });
     }
 
