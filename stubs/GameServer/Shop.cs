@@ -314,7 +314,7 @@ namespace GameServer
         // (UserData.vipArr).
         private static readonly float[] VipOff = { 1, 0.95f, 0.95f, 0.9f, 0.9f, 0.9f, 0.9f };
         private static readonly float[] ExtremeOff = { 1, 0.9f, 0.9f, 0.85f, 0.85f, 0.8f, 0.7f };
-        private static readonly int[] VipPaid = { 300, 1800, 4800, 12800, 35800, 68000 };
+        private static readonly int[] VipPaid = { VipBones, 1800, 4800, 12800, 35800, 68000 };
 
         /// <summary>
         /// A shop price as the buyer pays it (ShopItem.priceAfterOff): a row with vip_off 1 cut by

@@ -257,7 +257,7 @@ public class AwardsTests
 
     // What the shared player paid for (its bones, VIP and card), put back on the server as the
     // test found it, as BeautyTests puts back its bones, and loaded again.
-    private static System.Action PaidStateAsFound()
+    internal static System.Action PaidStateAsFound()
     {
         GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
         int[] found = { me.rmbMoney, me.bindMoney, me.paid };
@@ -273,7 +273,7 @@ public class AwardsTests
     }
 
     // Bones paid for by the test's own call, and the player's data loaded again as at sign-in.
-    private static void PaidAndRead(int bones)
+    internal static void PaidAndRead(int bones)
     {
         GameRun.server.data.Recharge(UserMgr.i.MyUserId, bones);
         Contests.Reload();
@@ -285,7 +285,7 @@ public class AwardsTests
         return ((VipUIWrapItemData)list.ItemList[0]).item.strPrivilege;
     }
 
-    private static VipUI OpenVip()
+    internal static VipUI OpenVip()
     {
         MainUI.i.OnClickVip();
         Assert.True(GameRun.Until(() => VipUI.i != null));

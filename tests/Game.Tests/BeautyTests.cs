@@ -91,14 +91,14 @@ public class BeautyTests
             // The finger's tap on Bea's pet, beside Cid's at the centre, shows Bea's info.
             GameObject fg = BeautyScene.i.m_BeautyFG.gameObject;
             Camera camera = BeautyScene.i.mainCamera.GetComponent<Camera>();
-            Vector2 at = camera.WorldToScreenPoint(Slot(beaNo).GetComponents<Collider>().Single().bounds.center);
+            Bounds box = Slot(beaNo).GetComponents<Collider>().Single().bounds;
+            Vector2 at = camera.WorldToScreenPoint(box.center);
             Assert.False(UICamera.Raycast(at));
             fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
             fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
             Assert.True(info.gameObject.activeSelf);
             Assert.Equal(new object[] { beaNo, "Bea" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
             // The box tapped is where Bea's pet stands.
-            Bounds box = Slot(beaNo).GetComponent<Collider>().bounds;
             Assert.True(Vector3.Distance(new Vector3(box.center.x, box.min.y, box.center.z), BeautyScene.i.tfBeautyPets.Find("_" + beaNo).position) < 1);
             // A drag from the screen's centre, the apply panel closed, moves along the street, and
             // held to the left it stops at the first platform's limit.

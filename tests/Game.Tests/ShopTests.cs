@@ -604,19 +604,13 @@ public class ShopTests
     public void AVipBuysForTheLowerPriceOfItsLevelAndCard()
     {
         GameRun.Player();
-        GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-        int[] found = { me.rmbMoney, me.bindMoney, me.paid };
-        DateTime card = me.extremeCardExpire;
+        System.Action asFound = AwardsTests.PaidStateAsFound();
         try
         {
-            GameRun.server.data.Recharge(me.userId, UserData.vipArr[2] - me.paid);
-            Contests.Reload();
+            AwardsTests.PaidAndRead(UserData.vipArr[2] - GameRun.server.data.AccountOf(UserMgr.i.MyUserId).paid);
             Assert.Equal(3, UserMgr.i.MyUserData.VipLevel);
             BuySofaFor(72);
-            MainUI.i.OnClickVip();
-            Assert.True(GameRun.Until(() => VipUI.i != null));
-            GameRun.Frames(2);
-            VipUI.i.NormalUdp();
+            AwardsTests.OpenVip().NormalUdp();
             ClickTip(true);
             PlayerSteps.ClickTipOK();
             VipUI.i.CloseUI();
@@ -626,11 +620,7 @@ public class ShopTests
         }
         finally
         {
-            me.rmbMoney = found[0];
-            me.bindMoney = found[1];
-            me.paid = found[2];
-            me.extremeCardExpire = card;
-            Contests.Reload();
+            asFound();
         }
         BuySofaFor(80);
     }
