@@ -255,18 +255,19 @@ public class AwardsTests
         }
     }
 
-    // What the shared player paid for (its bones, VIP and card), put back on the server as the
-    // test found it, as BeautyTests puts back its bones, and loaded again.
+    // What the shared player paid for (its bones, VIP and card) and its gold, put back on the
+    // server as the test found it, as BeautyTests puts back its bones, and loaded again.
     internal static System.Action PaidStateAsFound()
     {
         GameServer.Account me = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
-        int[] found = { me.rmbMoney, me.bindMoney, me.paid };
+        int[] found = { me.rmbMoney, me.bindMoney, me.paid, me.gameMoney };
         System.DateTime card = me.extremeCardExpire;
         return () =>
         {
             me.rmbMoney = found[0];
             me.bindMoney = found[1];
             me.paid = found[2];
+            me.gameMoney = found[3];
             me.extremeCardExpire = card;
             Contests.Reload();
         };

@@ -600,6 +600,8 @@ public class ShopTests
     // The sofa (vip_off 1) bought by a VIP 3 player (bones paid for by the test's own Recharge) for
     // off[3] of its price, with the extreme card bought in VipUI for extreamOff[3], and with no VIP
     // for its list price: the detail shows that price, and the game and the server take it alike.
+    // The gold (the test's own call) pays the VIP 3 price and leaves 79, short of the list price
+    // but not of the card's: the detail offers the buy.
     [Fact]
     public void AVipBuysForTheLowerPriceOfItsLevelAndCard()
     {
@@ -607,6 +609,7 @@ public class ShopTests
         System.Action asFound = AwardsTests.PaidStateAsFound();
         try
         {
+            GameRun.server.data.AccountOf(UserMgr.i.MyUserId).gameMoney = 72 + 79;
             AwardsTests.PaidAndRead(UserData.vipArr[2] - GameRun.server.data.AccountOf(UserMgr.i.MyUserId).paid);
             Assert.Equal(3, UserMgr.i.MyUserData.VipLevel);
             BuySofaFor(72);
@@ -626,7 +629,7 @@ public class ShopTests
     }
 
     // The sofa's tile clicked: the detail's price (its VIP price for a VIP, the line through the
-    // list price), OK, and the gold taken on the game and on the server.
+    // list price) and buy button, OK, and the gold taken on the game and on the server.
     private static void BuySofaFor(int price)
     {
         OpenShop();
@@ -640,6 +643,7 @@ public class ShopTests
         bool vip = UserMgr.i.MyUserData.IsVip;
         Assert.Equal(price.ToString(), (vip ? detail.label_VipPrice : detail.label_PrePrice).text);
         Assert.Equal(vip, detail.spriteDiscountLine.gameObject.activeSelf);
+        Assert.Equal(LocalLang.BUY, detail.label_ConfirmBtn.text);
         detail.gameObject.SendMessage("OnClickOk");
         Assert.True(GameRun.Until(() => me.gameMoney == held - price));
         Assert.Equal(gold - price, Gold);

@@ -416,8 +416,7 @@ namespace Com.Zalsafen.Game.Manager
 
         /// <summary>
         /// Runs the same checks as BuyItem for a single unit without buying. UnKnown here means
-        /// every check passed. BoneNotBind has no branch here, and the gold branch compares against
-        /// price rather than priceAfterOff.
+        /// every check passed. BoneNotBind has no branch here.
         /// </summary>
         public BuyShopItemRetType CheckIfCanBuy(ShopItem item)
         {
@@ -454,7 +453,7 @@ namespace Com.Zalsafen.Game.Manager
             }
             else if (item.currencyType == CurrencyType.Gold)
             {
-                if (UserMgr.i.MyUserData.moneyData.Gold < item.price * inputNum)
+                if (UserMgr.i.MyUserData.moneyData.Gold < item.priceAfterOff * inputNum)
                 {
                     return BuyShopItemRetType.PoorGold;
                 }
