@@ -511,7 +511,7 @@ public class BeautyUI : YxBaseUI
 
             // The tween always starts from vFindStart, so reopening during a close jumps back to
             // the closed position first.
-            YXTweenTool.SetTweenPosition(m_gFind, fDuraFind, vFindStart, vFindEnd, null);
+            YXTweenTool.SetTweenPosition(m_gFind, fDuraFind, vFindStart, vFindEnd, OnFindTweenFinish);
         }
         else
         {
@@ -523,7 +523,7 @@ public class BeautyUI : YxBaseUI
 
                 UnityTools.SetActive(false, m_BtnRand);
 
-                YXTweenTool.SetTweenPosition(m_gFind, fDuraFind, vFindEnd, vFindStart, null);
+                YXTweenTool.SetTweenPosition(m_gFind, fDuraFind, vFindEnd, vFindStart, OnFindTweenFinish);
             }
         }
     }

@@ -257,4 +257,41 @@ public class BeautyTests
         JsonObject ret = GameRun.Send("{\"msg\":\"bty\",\"cmd\":\"1\",\"sign_id\":0,\"cookie_data\":{\"cookie_user_id\":\"" + userId + "\"}}");
         return ret["bty_data"].AsObject().Select(kv => kv.Value).Where(e => (int)e["bty_data_json"]["user_data"]["user_id"] == userId).Select(e => (int)e["sign_id"]).Single();
     }
+
+    // The find box opens on its button, its tween bringing it open with the random button shown;
+    // the random find takes the player to a contestant and closes the box.
+    [Fact]
+    public void FindBoxOpensAndTheRandomFindJumpsToAContestant()
+    {
+        GameRun.Player();
+        try
+        {
+            GameServer.GameData.SetClock(DayOfWeek.Thursday);
+            Assert.Equal("0", SignUp(new GameRun.Other("Fay", 2))["ret_val"].ToString());
+            Assert.Equal("0", SignUp(new GameRun.Other("Gus", 3))["ret_val"].ToString());
+            Enter();
+            BeautyUI ui = BeautyUI.i;
+            ui.OnBtnClick(ui.m_BtnFind);
+            Assert.Equal(UIState.Opening, ui.m_FindState);
+            Assert.True(GameRun.Until(() => ui.m_FindState == UIState.Open));
+            Assert.True(ui.m_BtnRand.activeSelf);
+
+            int mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.m_BtnRand);
+            string line = GameRun.Log.Substring(mark).Split('\n').First(l => l.StartsWith("DoRand "));
+            int no = int.Parse(line.Substring("DoRand ".Length).Trim());
+            Assert.True(GameRun.Until(() => ui.m_FindState == UIState.Close));
+            Assert.False(ui.m_BtnRand.activeSelf);
+            BeautyInfoAttr info = ui.m_gBeautyInfo.GetComponent<BeautyInfoAttr>();
+            Assert.True(info.gameObject.activeSelf);
+            Assert.Equal(no, info.GetCurrNo());
+            Assert.Equal(Slot(no).transform.position.x, BeautyScene.i.m_curAI.transform.position.x, 1);
+            Leave();
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            Contests.Home();
+        }
+    }
 }
