@@ -116,6 +116,8 @@ public class BeautyScene : MonoBehaviour
         m_curAI = go.GetComponent<NNPetAI>();
         m_curAI.SetAI("street", true);
         m_curAI.HideAllColliderCube();
+        // On entry the player stands in front of number 1, the platforms laid out around it.
+        BeautyMgr.i.BeautySetStart(BeautyMgr.START_PET_NO);
     }
 
     private GameObject GenerateMyPet(UserData ud)

@@ -61,6 +61,35 @@ public class BeautyTests
         return BeautyScene.i.beautyUnitList.SelectMany(u => u.GetComponent<NBeautyUnit>().pets).Single(p => p.m_nNo == no);
     }
 
+    // The finger's tap on the contestant's box, as BeautyFG takes it; the box tapped.
+    private static Bounds Tap(int no)
+    {
+        GameObject fg = BeautyScene.i.m_BeautyFG.gameObject;
+        Bounds box = Slot(no).GetComponents<Collider>().Single().bounds;
+        Vector2 at = BeautyScene.i.mainCamera.GetComponent<Camera>().WorldToScreenPoint(box.center);
+        Assert.InRange(at.x, 0, Screen.width);
+        Assert.False(UICamera.Raycast(at));
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
+        fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
+        return box;
+    }
+
+    // The finger down at the screen's centre, the apply panel closed, and dragged to x: the
+    // player's pet walks along the street that way until the finger is up at x.
+    private static void Drag(float x)
+    {
+        GameObject fg = BeautyScene.i.m_BeautyFG.gameObject;
+        Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
+        fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = centre });
+        fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = new Vector2(x, centre.y), Phase = FingerMotionPhase.Started });
+    }
+
+    // The finger up at x, where it was dragged.
+    private static void Lift(float x)
+    {
+        BeautyScene.i.m_BeautyFG.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new Vector2(x, Screen.height / 2) });
+    }
+
     [Fact]
     public void PetsSignUpOnThursdayAndVotesAddUp()
     {
@@ -89,30 +118,23 @@ public class BeautyTests
             BeautyInfoAttr info = Find(cidNo);
             Assert.Equal("Cid", info.m_lblName.text);
             // The finger's tap on Bea's pet, beside Cid's at the centre, shows Bea's info.
-            GameObject fg = BeautyScene.i.m_BeautyFG.gameObject;
-            Camera camera = BeautyScene.i.mainCamera.GetComponent<Camera>();
-            Bounds box = Slot(beaNo).GetComponents<Collider>().Single().bounds;
-            Vector2 at = camera.WorldToScreenPoint(box.center);
-            Assert.False(UICamera.Raycast(at));
-            fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = at });
-            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = at });
+            Bounds box = Tap(beaNo);
             Assert.True(info.gameObject.activeSelf);
             Assert.Equal(new object[] { beaNo, "Bea" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
             // The box tapped is where Bea's pet stands.
             Assert.True(Vector3.Distance(new Vector3(box.center.x, box.min.y, box.center.z), BeautyScene.i.tfBeautyPets.Find("_" + beaNo).position) < 1);
             // A drag from the screen's centre, the apply panel closed, moves along the street, and
             // held to the left it stops at the first platform's limit.
+            Camera camera = BeautyScene.i.mainCamera.GetComponent<Camera>();
             float x = camera.transform.position.x;
-            Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
-            fg.GetComponent<FingerDownDetector>().Raise(new FingerDownEvent { Position = centre });
-            fg.GetComponent<FingerMotionDetector>().Raise(new FingerMotionEvent { Position = new Vector2(0, centre.y), Phase = FingerMotionPhase.Started });
+            Drag(0);
             GameRun.Frames(5);
             Assert.True(camera.transform.position.x < x);
             Assert.True(GameRun.Until(() => !BeautyScene.i.m_BeautyFG.CanHeadLeft));
             x = camera.transform.position.x;
             GameRun.Frames(5);
             Assert.Equal(x, camera.transform.position.x);
-            fg.GetComponent<FingerUpDetector>().Raise(new FingerUpEvent { Position = new Vector2(0, centre.y) });
+            Lift(0);
             info = Find(cidNo);
             int mark = GameRun.Log.Length;
             info.OnBtnClick(info.m_BtnVote);
@@ -202,6 +224,44 @@ public class BeautyTests
             me.bindMoney = money[1];
             PlayerSteps.SetLevel(1);
             Contests.Reload();
+        }
+    }
+
+    // Seven others signed up, the player enters from the street's button with no find: the scene
+    // stands as for number 1, so a tap on 2 and on 7, on platforms of their own, shows each one's
+    // info, and a walk towards the higher numbers reaches 7.
+    [Fact]
+    public void OnEntryATapAndAWalkReachEachContestant()
+    {
+        GameRun.Player();
+        // A week ahead of the other tests' contests, so that the seven are numbers 1 to 7.
+        DateTime now = DateTime.Now;
+        GameServer.GameData.SetClock(now.Date.AddDays(((int)DayOfWeek.Thursday - (int)now.DayOfWeek + 7) % 7 + 28).AddHours(12));
+        try
+        {
+            string[] names = { "Ada", "Bo", "Cy", "Di", "Ed", "Flo", "Gil" };
+            foreach (string name in names)
+            {
+                Assert.Equal("0", SignUp(new GameRun.Other(name, 2))["ret_val"].ToString());
+            }
+            Enter();
+            BeautyInfoAttr info = BeautyUI.i.m_gBeautyInfo.GetComponent<BeautyInfoAttr>();
+            Tap(2);
+            Assert.True(info.gameObject.activeSelf);
+            Assert.Equal(new object[] { 2, "Bo" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
+            // Number 7, on the next platform, comes to the screen's centre.
+            Drag(Screen.width);
+            Assert.True(GameRun.Until(() => info.gameObject.activeSelf && info.GetCurrNo() == 7));
+            Lift(Screen.width);
+            Tap(7);
+            Assert.True(info.gameObject.activeSelf);
+            Assert.Equal(new object[] { 7, "Gil" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
+            Leave();
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            Contests.Home();
         }
     }
 
