@@ -330,6 +330,11 @@ public class BeautyTests
             Assert.Equal("0", SignUp(new GameRun.Other("Fay", 2))["ret_val"].ToString());
             Assert.Equal("0", SignUp(new GameRun.Other("Gus", 3))["ret_val"].ToString());
             Enter();
+            // A walk first, so that the player's pet stands between contestants.
+            Drag(Screen.width);
+            GameRun.Frames(7);
+            Lift(Screen.width);
+            float walked = BeautyScene.i.m_curAI.transform.position.x;
             BeautyUI ui = BeautyUI.i;
             ui.OnBtnClick(ui.m_BtnFind);
             Assert.Equal(UIState.Opening, ui.m_FindState);
@@ -346,6 +351,7 @@ public class BeautyTests
             Assert.True(info.gameObject.activeSelf);
             Assert.Equal(no, info.GetCurrNo());
             Assert.Equal(Slot(no).transform.position.x, BeautyScene.i.m_curAI.transform.position.x, 1);
+            Assert.True(Math.Abs(walked - Slot(no).transform.position.x) > 1);
             Leave();
         }
         finally
