@@ -234,7 +234,7 @@ public class BeautyTests
     public void OnEntryATapAndAWalkReachEachContestant()
     {
         GameRun.Player();
-        // A week ahead of the other tests' contests, so that the seven are numbers 1 to 7.
+        // Four weeks ahead of the other tests' contests, so that the seven are numbers 1 to 7.
         DateTime now = DateTime.Now;
         GameServer.GameData.SetClock(now.Date.AddDays(((int)DayOfWeek.Thursday - (int)now.DayOfWeek + 7) % 7 + 28).AddHours(12));
         try
