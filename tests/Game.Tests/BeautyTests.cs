@@ -235,8 +235,8 @@ public class BeautyTests
     {
         GameRun.Player();
         // Four weeks ahead of the other tests' contests, so that the seven are numbers 1 to 7.
-        DateTime now = DateTime.Now;
-        GameServer.GameData.SetClock(now.Date.AddDays(((int)DayOfWeek.Thursday - (int)now.DayOfWeek + 7) % 7 + 28).AddHours(12));
+        GameServer.GameData.SetClock(DayOfWeek.Thursday);
+        GameServer.GameData.SetClock(GameServer.GameData.Clock.AddDays(28));
         try
         {
             string[] names = { "Ada", "Bo", "Cy", "Di", "Ed", "Flo", "Gil" };
