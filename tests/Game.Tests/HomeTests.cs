@@ -156,15 +156,18 @@ internal static class Home
         return hit.collider.gameObject;
     }
 
-    // A tap at the middle of the object's collider on the screen, or else at the middle of its top,
-    // once the finger there touches it (nothing that moves stands before it).
+    // A tap at the middle of the object's collider on the screen, or else at the middle of its top, or
+    // else at the first other point of its box that the finger touches, once it touches one (nothing
+    // that moves stands before all of it; a pet asleep before the door may leave only an edge of its gift).
     public static void TapAt(GameObject on)
     {
+        float[] steps = { 0f, 0.45f, -0.45f, 0.3f, -0.3f, 0.15f, -0.15f };
         Vector2 at = Vector2.zero;
         Assert.True(RunUntil(() =>
         {
             Bounds box = on.GetComponent<Collider>().bounds;
-            return Under(at = OnScreen(box.center)) == on || Under(at = OnScreen(box.center + Vector3.up * box.size.y * 0.45f)) == on;
+            return Under(at = OnScreen(box.center)) == on || Under(at = OnScreen(box.center + Vector3.up * box.size.y * 0.45f)) == on
+                || steps.Any(u => steps.Any(v => steps.Any(w => Under(at = OnScreen(box.center + Vector3.Scale(box.size, new Vector3(u, v, w)))) == on)));
         }, 30 * 60));
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Position = at, Selection = on });
     }
