@@ -156,9 +156,9 @@ internal static class Home
         return hit.collider.gameObject;
     }
 
-    // A tap at the middle of the object's collider on the screen, or else at the middle of its top, or
-    // else at the first other point of its box that the finger touches, once it touches one (nothing
-    // that moves stands before all of it; a pet asleep before the door may leave only an edge of its gift).
+    // A tap at the first point of the object's collider, its middle first, that the finger on the
+    // screen touches, once it touches one (nothing that moves stands before all of it; a pet asleep
+    // before the door may leave only an edge of its gift).
     public static void TapAt(GameObject on)
     {
         float[] steps = { 0f, 0.45f, -0.45f, 0.3f, -0.3f, 0.15f, -0.15f };
@@ -166,8 +166,7 @@ internal static class Home
         Assert.True(RunUntil(() =>
         {
             Bounds box = on.GetComponent<Collider>().bounds;
-            return Under(at = OnScreen(box.center)) == on || Under(at = OnScreen(box.center + Vector3.up * box.size.y * 0.45f)) == on
-                || steps.Any(u => steps.Any(v => steps.Any(w => Under(at = OnScreen(box.center + Vector3.Scale(box.size, new Vector3(u, v, w)))) == on)));
+            return steps.Any(v => steps.Any(u => steps.Any(w => Under(at = OnScreen(box.center + Vector3.Scale(box.size, new Vector3(u, v, w)))) == on)));
         }, 30 * 60));
         House.i.roomFg.GetComponent<TapRecognizer>().Raise(new TapGesture { Position = at, Selection = on });
     }
