@@ -227,6 +227,14 @@ public class BeautyTests
         }
     }
 
+    // The server's clock on the next Thursday, moved the given weeks on: a contest week with no
+    // sign-up yet.
+    private static void ThursdayWeeksAhead(int weeks)
+    {
+        GameServer.GameData.SetClock(DayOfWeek.Thursday);
+        GameServer.GameData.SetClock(GameServer.GameData.Clock.AddDays(7 * weeks));
+    }
+
     // Seven others signed up, the player enters from the street's button with no find: the scene
     // stands as for number 1, so a tap on 2 and on 7, on platforms of their own, shows each one's
     // info, and a walk towards the higher numbers reaches 7.
@@ -235,8 +243,7 @@ public class BeautyTests
     {
         GameRun.Player();
         // Four weeks ahead of the other tests' contests, so that the seven are numbers 1 to 7.
-        GameServer.GameData.SetClock(DayOfWeek.Thursday);
-        GameServer.GameData.SetClock(GameServer.GameData.Clock.AddDays(28));
+        ThursdayWeeksAhead(4);
         try
         {
             string[] names = { "Ada", "Bo", "Cy", "Di", "Ed", "Flo", "Gil" };
@@ -352,6 +359,47 @@ public class BeautyTests
             Assert.Equal(no, info.GetCurrNo());
             Assert.Equal(Slot(no).transform.position.x, BeautyScene.i.m_curAI.transform.position.x, 1);
             Assert.True(Math.Abs(walked - Slot(no).transform.position.x) > 1);
+            Leave();
+        }
+        finally
+        {
+            GameServer.GameData.SetClock(null);
+            Contests.Home();
+        }
+    }
+
+    // A find for a number in a block past the last shows the tip and leaves the box open, its find
+    // button working: a find past the last then jumps to the last.
+    [Fact]
+    public void AFindFarPastTheLastLeavesTheBoxOpenForTheNextFind()
+    {
+        GameRun.Player();
+        // Five weeks ahead of the other tests' contests, so that the two are numbers 1 and 2.
+        ThursdayWeeksAhead(5);
+        try
+        {
+            Assert.Equal("0", SignUp(new GameRun.Other("Hal", 2))["ret_val"].ToString());
+            Assert.Equal("0", SignUp(new GameRun.Other("Ivy", 3))["ret_val"].ToString());
+            Enter();
+            BeautyUI ui = BeautyUI.i;
+            ui.OnBtnClick(ui.m_BtnFind);
+            Assert.True(GameRun.Until(() => ui.m_FindState == UIState.Open));
+            UIInput input = ui.m_InputFind.GetComponent<UIInput>();
+            input.value = "47";
+            int mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.m_BtnFind);
+            Assert.Equal(LocalLang.Beauty.BEAUTY_EXCEED_MAX_NO, AccountTests.ClickTipOK());
+            Assert.NotNull(Contests.Answer(mark, "bty", "1"));
+            Assert.Equal(UIState.Open, ui.m_FindState);
+
+            input.value = "12";
+            mark = GameRun.Log.Length;
+            ui.OnBtnClick(ui.m_BtnFind);
+            Assert.True(GameRun.Until(() => ui.m_FindState == UIState.Close));
+            Assert.NotNull(Contests.Answer(mark, "bty", "1"));
+            BeautyInfoAttr info = ui.m_gBeautyInfo.GetComponent<BeautyInfoAttr>();
+            Assert.Equal(new object[] { 2, "Ivy" }, new object[] { info.GetCurrNo(), info.m_lblName.text });
+            Assert.Equal(Slot(2).transform.position.x, BeautyScene.i.m_curAI.transform.position.x, 1);
             Leave();
         }
         finally
