@@ -862,7 +862,8 @@ public class BeautyUI : YxBaseUI
                     {
                         // 报名信息查询超出启承地图保存最大数量，提示“玩家没有报名”
                         TipMgr.i.Alert(LocalLang.Beauty.BEAUTY_EXCEED_MAX_NO);
-                        // The bar goes back to Open, and the miss is cleared so that the next find is judged on its own answer.
+                        // The bar goes back to Open, and the miss is cleared so that the next find
+                        // is judged on its own answer.
                         BeautyMgr.i.FindFail();
                         BeautyMgr.i.isFindFail = false;
                     }
