@@ -194,10 +194,10 @@ public class AIStateCfgMgr
 	// 单向转换 if(a->b) b->a双向转换
 	// 有的transacion只是a到b的单向，b到a没有，但是反向转换是开放的。
 	private void CheckConverseTransAction() {
-		// Assumes state ids run from 1 to mTotalStateCount. For example, if 1->2 is allowed with
+		// Checks every pair of loaded state ids. For example, if 1->2 is allowed with
 		// action 5 and 2->1 is allowed with none, then 2->1 gets 5 and is marked converse.
-		for (int i = 1; i < mTotalStateCount + 1; i++){
-			for (int j = 1; j < mTotalStateCount + 1; j++){
+		foreach (int i in mStateDict.Keys){
+			foreach (int j in mStateDict.Keys){
 				AITransData data1 = mTransTable[i][j];
 				AITransData data2 = mTransTable[j][i];
 				if (data1.mCanTrans && data1.mTransActionId == -1
