@@ -790,9 +790,14 @@ public class BagUI : YxBaseUI
 			         (item.Sub == (int)ItemFoodTypes.FoodTypeRestore ||
 			    	 item.Sub == (int)ItemFoodTypes.FoodTypeDerage))
 			{
+				if (PetAICtrl.i.CurrPetAI == null)
+				{
+					TipMgr.i.Alert(LocalLang.NO_CHOOSE_PET);
+					return;
+				}
 				if (item.Sub == (int)ItemFoodTypes.FoodTypeDerage)
 				{
-					// This reads CurrPetAI with no null check, unlike the bath branch.
+					// This reads CurrPetAI, which is checked for null above, as in the bath branch.
 					if (PetAICtrl.i.CurrPetAI.mPetData.m_Spirit == PetSpriteState.Happy)
 					{
 						TipMgr.i.ConfirmWithNoTitle(LocalLang.TIP_STATE_IS_FULL_CANT_USE_CHUNCHUN, null, null);
