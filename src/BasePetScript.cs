@@ -21,10 +21,10 @@ public class BasePetScript : MonoBehaviour
     /// </summary>
     public static int showIdx = 0;
     /// <summary>
-    /// Starts at construction time, so the first toilet roll cannot happen until more than 60
+    /// Starts in Awake, so the first toilet roll cannot happen until more than 60
     /// seconds after the pet object is created.
     /// </summary>
-    private float preChkShitTime = Time.realtimeSinceStartup;
+    private float preChkShitTime;
     /// <summary>
     /// Seconds between decay ticks in UpdateProp.
     /// </summary>
@@ -110,6 +110,7 @@ public class BasePetScript : MonoBehaviour
         GameObject footPre_3_50200003 = Resources.Load(prefabPath + "50200003") as GameObject;
 
         m_ai = GetComponent<NNPetAI>();
+        preChkShitTime = Time.realtimeSinceStartup;
     }
 
     /// <summary>
@@ -341,7 +342,7 @@ public class BasePetScript : MonoBehaviour
 
         // From the fifth touch tick on, mood is capped at the lowest other need stage and touching
         // stops with a notice.
-        if (yieldCount >= 5 && CheckEmotionState(pet) && behaviour == AttributeType.Mood)
+        if (behaviour == AttributeType.Mood && yieldCount >= 5 && CheckEmotionState(pet))
         {
             NoticeUI.INote(LocalLang.BATH.CANNOT_ADD_EMOTION);
             yield break;
