@@ -144,16 +144,16 @@ public class BeautyFG : YxBaseFG
 		
 		if( hDownTf != null )
 		{
-			// Assumes the hit object has a grandparent; only children of a "Unit" node count as
+			// Takes the hit object's grandparent, if any; only children of a "Unit" node count as
 			// contestants.
-			Transform home = hDownTf.parent.parent;
+			Transform home = hDownTf.parent != null ? hDownTf.parent.parent : null;
 			
 			// Only a press and release on the same object counts as a tap; drags that end
 			// elsewhere are ignored.
 			if (hUp == hDownTf)
 			{
 			Com.Zalsafen.Common.Tool.DebugTool.Log("tap on : " + hDownTf.name);
-				if( home.name.Contains ("Unit") )
+				if( home != null && home.name.Contains ("Unit") )
 				{
 					string petUserId = hDownTf.name;
 					Com.Zalsafen.Common.Tool.DebugTool.Log("点到房子", petUserId);
