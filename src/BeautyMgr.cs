@@ -414,7 +414,7 @@ public class BeautyMgr
 
 	/// <summary>
 	/// Returns false when the plate is already loaded. Otherwise it requests the block holding the
-	/// plate, starting at offset (plate / 20) * 20. Example: plate 45 gives offset 40.
+	/// plate, starting at offset (ceil(plate / 20) - 1) * 20. Example: plate 45 gives offset 40.
 	/// </summary>
 	public bool FindRQ(int plate)
 	{
@@ -423,7 +423,7 @@ public class BeautyMgr
 			return false;
 		}
 		this.isInFindState = true;
-		int num = plate / 20 + 1;
+		int num = Mathf.CeilToInt((float)plate / 20f);
 		int numBegin = (num - 1) * 20;
 		BeautyUI.i.SendGetMsg(numBegin);
 		return true;
@@ -565,6 +565,16 @@ public class BeautyMgr
 					hashtable6["pets_name"] = CommonUtils.Base64Encode(beautyData.m_petdata.m_NickName);
 					Hashtable hashtable7 = new Hashtable();
 					hashtable7["fbx_scale"] = beautyData.m_petdata.mFbxScaleStage;
+					Hashtable hashtable8 = new Hashtable();
+					hashtable8["base"] = beautyData.m_petdata.skinBase;
+					hashtable8["blend"] = beautyData.m_petdata.skinBlend;
+					hashtable8["alpha"] = beautyData.m_petdata.alpha;
+					hashtable8["mask"] = beautyData.m_petdata.mask;
+					hashtable8["sign"] = beautyData.m_petdata.sign;
+					hashtable8["particle"] = beautyData.m_petdata.particle;
+					hashtable8["particle_color"] = beautyData.m_petdata.particleColor;
+					hashtable8["foot_color"] = beautyData.m_petdata.footPrintColor;
+					hashtable7["skin"] = hashtable8;
 					hashtable6["pets_data_json"] = hashtable7;
 					hashtable4["pets_data"] = hashtable6;
 					hashtable3["bty_data_json"] = hashtable4;
