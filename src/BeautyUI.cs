@@ -827,8 +827,11 @@ public class BeautyUI : YxBaseUI
                 break;
             case "3": //投票响应
 
-                NoticeUI.INote(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE);
-                TaskMgr.i.UpdateTaskProgress(ETaskActionType.E_BEAUTY_VOTE_NUM, 1);
+                if (dto.IsSuccess)
+                {
+                    NoticeUI.INote(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE);
+                    TaskMgr.i.UpdateTaskProgress(ETaskActionType.E_BEAUTY_VOTE_NUM, 1);
+                }
 
                 BeautyScene.i.UpdateZone();
 
@@ -842,8 +845,8 @@ public class BeautyUI : YxBaseUI
 
                 mBeautyInfoAttr.SetShow(false);
 
-                // Coins drop only on a successful vote; the notice, task progress and zone update
-                // run for any "3" response.
+                // Coins drop only on a successful vote; the zone update runs for any "3"
+                // response.
                 if (dto.IsSuccess)
                 {
                     GameHelper.GetPropManager().CreatPickedCoin(0, 2, 4, BeautyMgr.i.GetCoinParent(),CoinSource.Beauty);

@@ -278,6 +278,8 @@ public class BeautyTests
     public void SignUpOnThursdayAndFridayOnlyAndTheContestEndsOnSundayNight()
     {
         GameRun.Player();
+        GameServer.Account me = Server.AccountOf(UserMgr.i.MyUserId);
+        int bones = me.rmbMoney;
         try
         {
             GameServer.GameData.SetClock(DayOfWeek.Friday);
@@ -292,6 +294,29 @@ public class BeautyTests
             Assert.True(Contests.Noted(LocalLang.Beauty.BEAUTY_NOT_REGISTER_TIME));
             Assert.False(BeautyUI.i.applyPanel.activeSelf);
             Assert.Empty(Contests.Sent(mark, "bty", "2"));
+            Leave();
+
+            // A vote confirmed once Sunday 22:00 has passed is refused, and no success is told.
+            GameServer.GameData.SetClock(DayOfWeek.Sunday, 21, 59);
+            Server.Recharge(UserMgr.i.MyUserId, 2);
+            PlayerSteps.SetLevel(15);
+            Contests.Reload();
+            Enter();
+            BeautyInfoAttr late = Find(BeautyNo(dot.userId));
+            late.OnBtnClick(late.m_BtnVote);
+            GameServer.GameData.SetClock(DayOfWeek.Sunday, 22, 1);
+            // The notices of earlier votes shown first, and their text wiped from the label.
+            NoticeUI notice = UIParent.GetUI<NoticeUI>();
+            Assert.True(GameRun.Until(() =>
+            {
+                notice.labText.text = "";
+                return !Contests.Noted(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE);
+            }));
+            mark = GameRun.Log.Length;
+            Assert.Equal(string.Format(LocalLang.Beauty.BEAUTY_VOTE_TIPS_2, 2), PlayerSteps.ClickTipOK());
+            Assert.True(GameRun.Until(() => Contests.Answer(mark, "bty", "3") != null));
+            GameRun.Frames(2);
+            Assert.False(Contests.Noted(LocalLang.Beauty.BEAUTY_SUCCESS_VOTE));
             Leave();
 
             GameServer.GameData.SetClock(DayOfWeek.Sunday, 22, 30);
@@ -314,6 +339,8 @@ public class BeautyTests
         finally
         {
             GameServer.GameData.SetClock(null);
+            me.rmbMoney = bones;
+            PlayerSteps.SetLevel(1);
             Contests.Home();
         }
     }
