@@ -131,7 +131,6 @@ public class BindAccountUI : YxBaseUI
 		{
 			return ;
 		}
-		bIsHaveSend = true;
 		LoginDto dto = GameTool.GetDto<LoginDto>();
 		dto.userName = inputBindAccount.value;
 		dto.pwd = inputBindPsw.value;
@@ -150,6 +149,11 @@ public class BindAccountUI : YxBaseUI
 	
 	void OnClickBindOK(object param)
 	{
+		if(bIsHaveSend)
+		{
+			return ;
+		}
+		bIsHaveSend = true;
 		LoginDto dto = param as LoginDto;
 		GetLogic<LoginLogic>().BindAccount(dto);
 	}

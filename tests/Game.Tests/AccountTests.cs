@@ -41,7 +41,8 @@ public class AccountTests
         return text;
     }
 
-    // The bind view, once open, filled with the name and password and confirmed.
+    // The bind view, once open, filled with the name and password and confirmed (its first
+    // confirmation cancelled, which leaves OK working).
     private static void Bind(string name, string pwd)
     {
         Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
@@ -51,6 +52,8 @@ public class AccountTests
         bind.inputBindPsw.value = pwd;
         bind.inputBindPswRepeat.value = pwd;
         bind.inputBindEmail.value = name + "@example.com";
+        bind.OnClickBtnBindOk();
+        ShopTests.ClickTip(false);
         bind.OnClickBtnBindOk();
         ClickTipOK();
     }
