@@ -147,7 +147,7 @@ public class Birth : YxBaseUI
         dto.uiCallback = FreshUI;
 
         // Set far from zero before the request so repeated clicks cannot start another birth while
-        // it is pending; a failure reruns init with this value.
+        // it is pending; a failure restores zero and reruns init.
         tarNai.mPetData.babyTime = 100000;
         this.GetLogic<InterLogic>().BirthBaby(dto);
     }
@@ -203,6 +203,7 @@ public class Birth : YxBaseUI
                 NoticeUI.INote(LocalLang.BIRTH_FAIL);
             }
 
+            tarNai.mPetData.babyTime = 0;
             init();
         }
         else if (dto.IsSuccess)
