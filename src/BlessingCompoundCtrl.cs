@@ -141,6 +141,7 @@ public class BlessingCompoundCtrl:YxBaseUI
 		// Only the first stack is sent to the server, so it must hold both copies by itself; two
 		// single stacks pass the panel check but stop here.
 		if (num[0].num < 2) {
+			TipMgr.i.Alert(LocalLang.DONATE.BLESSING_NOT_ENOUGH);
 			return;		
 		}
 		BagDto dto = GameTool.GetDto<BagDto> ();
