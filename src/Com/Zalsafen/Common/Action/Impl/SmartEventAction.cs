@@ -122,10 +122,11 @@ namespace Com.Zalsafen.Common.Action.Impl
                         errCode = "" + resEC;
                     }
 
-                    // Only codes "1" and "3" raise EVENT_LOGIN_FAIL. Any other code, such as "2",
-                    // leaves listeners with no login result.
+                    // Every code raises EVENT_LOGIN_FAIL; codes other than "1" and "3" take the
+                    // default path.
                     switch (errCode)
                     {
+                        default:
                         case LoginConst.RET_TYPE_NO_EXIST://不存在
                             actionMgr.client.DispatchEvent(YxEventType.SMART_EVENT, SmartEvent.EVENT_LOGIN_FAIL, errCode, dto);
                             break;
