@@ -6,7 +6,7 @@ using Com.Zalsafen.Common.Tool;
 namespace Com.Zalsafen.Common.Manager {
     /// <summary>
     /// Maps a file key to a path and lazily opens one FileOpt per key. That FileOpt stays open and
-    /// cached until Remove or LogoutGC.
+    /// cached until Close, Remove or LogoutGC.
     /// </summary>
     public class FileMgr  {
         public static int fileVer = 1;//每次静态资源更新后递增这个值，用于加载最新的文件
@@ -118,13 +118,14 @@ namespace Com.Zalsafen.Common.Manager {
         /// </summary>
         /// <param name="key">Key.</param>
         public void Close(string key){
-            // The closed FileOpt stays in fileOptDict under the key, so later calls on this key
-            // get it back rather than reopening.
+            // The closed FileOpt is dropped from fileOptDict, so later calls on this key
+            // reopen the file.
             FileOpt fo = GetFileOpt(key);
             if(fo == null){
                 return;
             }
             fo.GC();
+            fileOptDict.Remove(key);
         }
 
         private FileOpt GetFileOpt(string key){
@@ -220,9 +221,12 @@ namespace Com.Zalsafen.Common.Manager {
         /// It relies on '/' separators.
         /// </summary>
         private void CreateParentDirect(string direct){
-            string parentDirect = direct.Substring(0,direct.LastIndexOf('/'));
-            if(! Directory.Exists(parentDirect)){
-                CreateParentDirect(parentDirect);
+            int sepIndex = direct.LastIndexOf('/');
+            if(sepIndex > 0){
+                string parentDirect = direct.Substring(0,sepIndex);
+                if(! Directory.Exists(parentDirect)){
+                    CreateParentDirect(parentDirect);
+                }
             }
             Directory.CreateDirectory(direct);
         }
