@@ -67,6 +67,7 @@ namespace Com.Zalsafen.Common.Manager
                 return;
             }
             opt.GC();
+            fileOptDict.Remove(key);
 		}
 		
 		public void SetVal(string fileKey, string val){
@@ -102,7 +103,7 @@ namespace Com.Zalsafen.Common.Manager
 
         /// <summary>
         /// Returns null for keys that were never registered; an opener whose Init did not finish is
-        /// returned but not cached, so the next call tries again.
+        /// not returned and not cached, so the next call tries again.
         /// </summary>
         private SimpleFileOpt GetFileOpt(string key)
         {
@@ -118,6 +119,8 @@ namespace Com.Zalsafen.Common.Manager
               _f.Init(path);
 			 if(_f.inited){
 				 fileOptDict[key] = _f;
+			 }else{
+				 return null;
 			 }
             return _f;
         }
