@@ -39,8 +39,8 @@ namespace Com.Zalsafen.Common.Manager
         private void CreateParentDirect(string direct){
 			// Recurses up one '/' segment at a time until it reaches an existing directory; paths
 			// that use only '\' separators are not split.
-			string parent = direct.Substring(0, direct.LastIndexOf('/'));
-			if(!Directory.Exists(parent)){
+			string parent = direct.Substring(0, Mathf.Max(direct.LastIndexOf('/'), 0));
+			if(parent.Length > 0 && !Directory.Exists(parent)){
 				CreateParentDirect(parent);
 			}
 			Directory.CreateDirectory(direct);
