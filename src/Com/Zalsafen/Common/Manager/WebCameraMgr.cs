@@ -55,7 +55,10 @@ namespace Com.Zalsafen.Common.Manager
 
         public void Pause()
         {
-            webCamTexture.Pause();
+            if (webCamTexture != null)
+            {
+                webCamTexture.Pause();
+            }
 			UnityTools.yxClient.StartCoroutine(PauseApply());
         }
 		
