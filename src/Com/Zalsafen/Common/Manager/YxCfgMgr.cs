@@ -58,8 +58,12 @@ namespace Com.Zalsafen.Common.Manager
                 XmlNodeList list = XMLFactory.GetChildNodes(value);
                 foreach (XmlNode node in list)
                 {
-                    // Every child is expected to have a "val" attribute, because this read applies
+                    // A child without a "val" attribute is skipped, because this read applies
                     // to all of them before the switch.
+                    if (node.Attributes["val"] == null)
+                    {
+                        continue;
+                    }
                     string playForm = node.Attributes["val"].Value;
                     switch (node.Name)
                     {
