@@ -310,7 +310,7 @@ namespace Com.Zalsafen.Common.UI
             int itemNumLeft = itemSize;
             float nowPos = 0;
             // Blocks repeated presses until FixedUpdate finishes the animation and sets this back
-            // to true.
+            // to true, or until the end of this call when no scroll starts.
             if (bIsCanClick == false)
             {
                 return;
@@ -360,6 +360,11 @@ namespace Com.Zalsafen.Common.UI
                     mTmpPos = mPanel.clipOffset.x + itemSize * (dataList.Count - ShowNumLeft);
                     bIsNeedScroll = true;
                 }
+            }
+
+            if (!bIsNeedScroll)
+            {
+                bIsCanClick = true;
             }
         }
 
