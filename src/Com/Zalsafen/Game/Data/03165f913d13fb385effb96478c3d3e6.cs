@@ -733,8 +733,8 @@ public class ShopItem : BaseItem
             // fails.
             if (vipLevelMaxBuyCount == null || vipLevelMaxBuyCount.Count == 0) return false;
             if (!vipLevelMaxBuyCount.ContainsKey(vip)) return false;
-            // This returns true when the cap is at or below curBuyCount + buyCount.
-            return vipLevelMaxBuyCount[vip] <= this.curBuyCount + buyCount;
+            // This returns true when curBuyCount + buyCount does not exceed the cap.
+            return this.curBuyCount + buyCount <= vipLevelMaxBuyCount[vip];
         }
         else
         {
