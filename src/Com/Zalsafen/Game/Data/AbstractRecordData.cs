@@ -70,6 +70,7 @@ namespace Com.Zalsafen.Game.Data
             table["nick_name"] = CommonUtils.Base64Encode(userData.m_NickName);
             table["head_img"] = CommonUtils.URLEncode(userData.m_strHeadImg);
             table["head_img_ver"] = userData.m_nHeadImgVer;
+            table["user_gender"] = userData.m_nGender;
             return table;
         }
     }
