@@ -626,7 +626,7 @@ namespace Com.Zalsafen.Game.Logic
                 {
                     item = BagMgr.i.GetItemByItemIdIdx(dto.itemId, dto.idx);
                 }
-                if (item.sId != dto.itemId || item.idx != dto.idx)
+                if (item.sId == dto.itemId && item.idx == dto.idx)
                 {
                     itemAttr.SetData(item);
                 }
@@ -635,7 +635,7 @@ namespace Com.Zalsafen.Game.Logic
             Transform paintTrans = PaintMgr.i.GetPaintItemTransform(item);
             PaintMgr.i.SetExpire(paintTrans, item.isExpire);
             // Only a postcard that has not expired needs its display data refreshed after repair.
-            if (item != null && item.Sub == (int)PaintSubs.PostCard && !item.isExpire)
+            if (item != null && paintTrans != null && item.Sub == (int)PaintSubs.PostCard && !item.isExpire)
             {
                 PaintItemSrc paintItemSrc = paintTrans.GetComponent<PaintItemSrc>();
                 if (paintItemSrc != null)
