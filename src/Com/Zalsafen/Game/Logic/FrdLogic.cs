@@ -128,8 +128,12 @@ namespace Com.Zalsafen.Game.Logic
             {
                 userdata = StreetMgr.i.GetStreetUserData(tUserId);
             }
-            // If none of the three sources has the user, userdata is still null here and
-            // DoAddFrd(UserData) reads from it.
+            // If none of the three sources has the user, userdata is still null here and there is
+            // nothing to add.
+            if (userdata == null)
+            {
+                return;
+            }
             DoAddFrd(userdata);
             // The friend count is refreshed after the list changes, so the achievement check sees
             // the new friend.
