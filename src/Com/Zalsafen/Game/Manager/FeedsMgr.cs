@@ -216,8 +216,11 @@ namespace Com.Zalsafen.Game.Manager
 							}
 							
 							// If two entries share an id, the later one wins. An entry without an
-							// id attribute is keyed by a null Id.
-							feedDict[item.Id] = item;
+							// id attribute is skipped.
+							if (item.Id != null)
+							{
+								feedDict[item.Id] = item;
+							}
 						}
 						// Only the first matching platform node is read. Any later node for the
 						// same platform is never reached.
