@@ -111,7 +111,9 @@ namespace Com.Zalsafen.Game.Manager {
                     if (shopItem != null) {
                         item.giftIsCash = shopItem.currencyType == CurrencyType.Bone;
                         item.giftPrice = (int)shopItem.price;
-                        item.giftLvl = item.std.level;
+                        if (item.std != null) {
+                            item.giftLvl = item.std.level;
+                        }
                     }
                     giftList.Add(item);
                     // Each item is stored under two keys, "sId_0" and plain sId, so GetItem
