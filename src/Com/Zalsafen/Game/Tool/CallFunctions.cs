@@ -220,7 +220,10 @@ namespace Com.Zalsafen.Game.Tool
             downURL = CommonUtils.URLDecode(downURL);
 
             GameBridge.yxClient.DispatchToMainThread(ShowContent, dto);
-            TipMgr.i.ConfirmWithCancel(handcontent, ClickUpdateVer, downURL, ClickCancelUpdateVer, param);
+            GameBridge.yxClient.DispatchToMainThread((p) =>
+            {
+                TipMgr.i.ConfirmWithCancel(handcontent, ClickUpdateVer, downURL, ClickCancelUpdateVer, param);
+            }, dto);
 
             GameTool.Pause();
         }
