@@ -75,9 +75,12 @@ namespace Com.Zalsafen.Game.Tool{
 		public static void UploadFile(string key, string path, BaseDto dto){
 			if (isUpYun) {
 				UpYunLibrary.UpYun up = new UpYunLibrary.UpYun("BUCKET_NAME", "OPERATOR_NAME", "OPERATOR_PASSWORD");//创建up示例
-				FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);//读取文件
-				BinaryReader bin = new BinaryReader(fs);//创建byte流
-				byte[] bs = bin.ReadBytes((int)fs.Length);//把文件读取到byte流中
+				byte[] bs;
+				using (FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))//读取文件
+				using (BinaryReader bin = new BinaryReader(fs))//创建byte流
+				{
+					bs = bin.ReadBytes((int)fs.Length);//把文件读取到byte流中
+				}
 				up.setContentMD5(UpYunLibrary.UpYun.md5_file(path));//提供md5签名 选用,用于校验
 				FileDto fileDto = dto.ParseDto<FileDto>();
 				up.writeFile(fileDto.file, bs, true);//写入文件
@@ -645,9 +648,12 @@ namespace Com.Zalsafen.Game.Tool{
 				curLineLength += charWidth;
 			}
 			
+			if (curLineIndex < curMaxLineCount)
+				return p;
+			
 			// Drops the last three characters walked and appends "...". For example, if the walk
 			// stops with index 20, the first 17 characters plus "..." are returned.
-			return p.Substring(0, index - 3) + "...";
+			return p.Substring(0, Mathf.Max(0, index - 3)) + "...";
 		}
 
 		public static bool isEmpty(string type) 
@@ -833,6 +839,9 @@ namespace Com.Zalsafen.Game.Tool{
 						case PaintSubs.Floor:
                             path += "Floor/" + pngId;
 						break;
+						case PaintSubs.Fence:
+                            path += "YardFence/" + pngId;
+						break;
 						default:
 							path += pngId;
 						break;
@@ -894,8 +903,8 @@ namespace Com.Zalsafen.Game.Tool{
                         case PaintSubs.Floor:
                             path += "Floor/" + pngId;
 						break;
-                        // Fences live under "YardFence/". The pngId variant above has no fence
-                        // branch, so fences resolve to different paths there.
+                        // Fences live under "YardFence/". The pngId variant above resolves them
+                        // the same way.
                         case PaintSubs.Fence:
                             path += "YardFence/" + pngId;
                             break;
@@ -1162,7 +1171,7 @@ namespace Com.Zalsafen.Game.Tool{
 		{
 			Color[] cols = colorArr[0];
 			for(int i = 0; i < cols.Length; i++) {
-				for(int j = 0; j < colorArr.Length; j ++) {
+				for(int j = 1; j < colorArr.Length; j ++) {
 					cols[i] *= colorArr[j][i];
 				}
 			}
@@ -1197,7 +1206,10 @@ namespace Com.Zalsafen.Game.Tool{
 			
 			int count = textures.Length;
 			for(int j = 1; j < count; j++){
-				result = Combine2Textures(result, textures[j]);
+				Texture2D next = Combine2Textures(result, textures[j]);
+				if(next != result && result != textures[0])
+					UnityEngine.Object.Destroy(result);
+				result = next;
 			}
 			return result;
 		}
@@ -1224,6 +1236,8 @@ namespace Com.Zalsafen.Game.Tool{
 				}
 			}
 			bgTexture.Apply();
+			UnityEngine.Object.Destroy(temp1);
+			UnityEngine.Object.Destroy(tex2s);
 			return bgTexture;
 		}
 		
