@@ -18,9 +18,10 @@ public class DogInfoUI: MonoBehaviour
             return;
         }
 
-        // The same pet key set again skips the refresh.
+        // The same pet key set again only shows the panel again.
         if (mData != null && mData.PetKey == data.PetKey)
         {
+            FreshUI();
             return;
         }
 
