@@ -532,6 +532,10 @@ public class FamilyMgr
                 DebugTool.LogError("=====================================myMem.userId:" + myMem.userId + ", otherMem.userId:"+otherMem.userId);
                 // The local player always sorts first. Everyone else is ordered by position id,
                 // highest first.
+                if (myMem.userId == UserMgr.i.MyUserId && otherMem.userId == UserMgr.i.MyUserId)
+                {
+                    return 0;
+                }
                 if (myMem.userId == UserMgr.i.MyUserId)
                 {
                     return -1;
