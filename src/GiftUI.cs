@@ -80,6 +80,7 @@ public class GiftUI : YxBaseUI
         }
 
         tInterData = interData;
+        tUserData = null;
 
         LoadUI(giftType);
     }
@@ -162,7 +163,7 @@ public class GiftUI : YxBaseUI
         // GiftMgr supplies the items for the gift type; each becomes a GiftItem under the grid
         // that drags the shared scroll view.
         List<BagItem> bags = GiftMgr.i.GetItems(giftType);
-        DebugTool.LogError("------------------------------------------------InitItems count:" + bags.Count);
+        DebugTool.LogError("------------------------------------------------InitItems count:" + (bags != null ? bags.Count : 0));
         if (bags != null)
         {
             foreach (BagItem bagItem in bags)
