@@ -773,8 +773,9 @@ public class House : YxBaseUI
 
     private void InitAwake()
     {
-        // OnDestroy unsubscribes. EnterMyHouse calls InitAwake again on a live house, which
-        // subscribes a second time.
+        // OnDestroy unsubscribes. EnterMyHouse calls InitAwake again on a live house, so any
+        // earlier subscription is removed before subscribing.
+        GlobalParameters.ChangeLocationEvent -= CallBackChangeLocation;
         GlobalParameters.ChangeLocationEvent += CallBackChangeLocation;
 
         GameTool.SetActive(doorGift, false);
@@ -1354,6 +1355,10 @@ public class House : YxBaseUI
         ClearDataWhenChangeStairs();
         GameTool.SetActive(true, transLobby1);
         GameTool.SetActive(false,transLobby2);
+        Vector3 tmp = tfBack.localPosition;
+        tmp.y = 0;
+        tfBack.localPosition = tmp;
+        AstarPath.active.Scan();
     }
 
     /// <summary>
