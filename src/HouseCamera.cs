@@ -30,7 +30,7 @@ public class HouseCamera : BaseCam
         initX = transform.position.x;
         initY = transform.position.y;
         Init();
-        if (GameBridge.yxClient.IsEnterGame)
+        if (GameBridge.yxClient != null && GameBridge.yxClient.IsEnterGame)
         {
             SwitchMusic(Location.Lobby);
         }
