@@ -23,6 +23,9 @@ public class ImmortalObjects : MonoBehaviour
 
     private void OnDestroy()
     {
-        ins = null;
+        if (ins == this)
+        {
+            ins = null;
+        }
     }
 }
