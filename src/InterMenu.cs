@@ -364,7 +364,7 @@ public class InterMenu : YxBaseUI
                     break;
                 case (int)PregnantEnum.PREGNANCY_BOY_REQ://已经发送请求
                 case (int)PregnantEnum.PREGNANCY_GIRL_REQ://已经发送请求
-                    if ((interData.reqBabyTime - BaseData.nowServerDateTime).TotalHours > 2)
+                    if ((BaseData.nowServerDateTime - interData.reqBabyTime).TotalHours > 2)
                     {
                         InterUI.i.ShowRequstBabyUI();//进入申请怀孕页面
                     }
@@ -419,7 +419,7 @@ public class InterMenu : YxBaseUI
         dto.interData = interData;
         dto.uiCallback = FreshUI;
         // Picks one of the entry's values as the amount added to the relation.
-        int index2 = Random.Range(0, xmlData.vals.Length - 1);//获取到的值
+        int index2 = Random.Range(0, xmlData.vals.Length);//获取到的值
         dto.addVal = xmlData.vals[index2];
 
         GameBridge.logicMgr.GetLogic<InterLogic>().SendUpdInterData(dto);

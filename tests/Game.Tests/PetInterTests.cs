@@ -228,14 +228,31 @@ public class PetInterTests
     }
 
     // The baby asked for in RequestBabyUI, the player's owner first, and agreed by the other as
-    // its client sends it (InterLogic.SendAgreeBirth).
-    private static void AskBaby(GameRun.Other other, InterUI ui)
+    // its client sends it (InterLogic.SendAgreeBirth); late: first left unanswered for three hours
+    // (the server's clock moved by the test's own call), when the baby entry asks again.
+    private static void AskBaby(GameRun.Other other, InterUI ui, bool late = false)
     {
         Baby(ui);
         Assert.True(ui.requestBabyUI.gameObject.activeSelf);
         ui.requestBabyUI.OnClickSend();
         Assert.False(ui.requestBabyUI.gameObject.activeSelf);
         Assert.Equal(2, Relation(other, d => d.baby == 2 && d.reqBabyTime > System.DateTime.MinValue).baby);
+        if (late)
+        {
+            try
+            {
+                GameServer.GameData.clockOffset = System.TimeSpan.FromHours(3);
+                Relation(other);
+                Baby(ui);
+                Assert.True(ui.requestBabyUI.gameObject.activeSelf);
+                ui.requestBabyUI.OnClose();
+            }
+            finally
+            {
+                GameServer.GameData.clockOffset = System.TimeSpan.Zero;
+            }
+            Relation(other);
+        }
         Assert.Equal("0", other.Send("inter", "11", Pair(PetOf(other), My.m_nMainPetID) + ",\"baby\":2")["ret_val"].ToString());
         Relation(other, d => d.baby == 6);
     }
@@ -374,7 +391,7 @@ public class PetInterTests
         Assert.Equal(0, Home.Sent(mark, "inter", "10"));
 
         Lovers(other);
-        AskBaby(other, ui);
+        AskBaby(other, ui, true);
         Assert.Equal(1, Home.Sent(mark, "inter", "10"));
         // Agreed: the baby entry now opens the try for it.
         Baby(ui);
