@@ -40,7 +40,7 @@ public class InviteItemSrc : YxBaseUI
 
             // Only slot index 0 takes invites here; the other slots are greyed and lose their
             // collider.
-            if (data.index == 0) {
+            if (data != null && data.index == 0) {
                 this.addSprite.color = Color.white;
                 this.addSprite.GetComponent<BoxCollider>().enabled = true;
             }
@@ -167,7 +167,8 @@ public class InviteItemSrc : YxBaseUI
     void OnClickAward() {
         // A slot with no friend or no friend ID treats the tap as an invite instead of a claim.
         if (this.mData == null || this.mData.userData == null || string.IsNullOrEmpty(this.mData.userId)) {
-            UIParent.GetUI<LoginAwardsUI>().OnClickInviteFriend(this.mData.index);
+            if (this.mData != null)
+                UIParent.GetUI<LoginAwardsUI>().OnClickInviteFriend(this.mData.index);
             return;
         }
         if (this.mData.getAwardIndex < 4 && !this.IsInGetAwardState) {
@@ -219,7 +220,8 @@ public class InviteItemSrc : YxBaseUI
     /// </summary>
     public void OnClickInvite() {
         if (this.mData == null || this.mData.userData == null || string.IsNullOrEmpty(this.mData.userId)) {
-            UIParent.GetUI<LoginAwardsUI>().OnClickInviteFriend(this.mData.index);
+            if (this.mData != null)
+                UIParent.GetUI<LoginAwardsUI>().OnClickInviteFriend(this.mData.index);
         }
     }
 }
