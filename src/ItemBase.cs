@@ -75,9 +75,9 @@ public class ItemBase : ItemBaseFG
         // 2048-pixel-wide screen.
         float offsetX = RIGHT_BOTTOM_OFFSET * Screen.width / 1024f;
         float offsetY = RIGHT_BOTTOM_OFFSET * Screen.height / 768f;
-        // The y test compares against Screen.width, not Screen.height.
+        // Screen y counts up from the bottom, so the bottom-right zone is below offsetY.
         if (Input.mousePosition.x > Screen.width - offsetX &&
-            Input.mousePosition.y > Screen.width - offsetY)
+            Input.mousePosition.y < offsetY)
         {
             Destroy(gameObject);
             return true;
