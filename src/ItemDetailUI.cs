@@ -49,7 +49,7 @@ public class ItemDetailUI : YxBaseUI
     /// </summary>
     bool IsBuyPet;
     /// <summary>
-    /// Falls back to constructing the component with new when no instance has been stored; nothing
+    /// Falls back to looking up a live instance in the scene when no instance has been stored; nothing
     /// in this class assigns ins otherwise.
     /// </summary>
     static ItemDetailUI ins;
@@ -59,7 +59,7 @@ public class ItemDetailUI : YxBaseUI
         {
             if (null == ins)
             {
-                ins = new ItemDetailUI();
+                ins = FindObjectOfType<ItemDetailUI>();
             }
             return ins;
         }

@@ -158,6 +158,12 @@ namespace UnityEngine
         {
             return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            Object[] found = FindObjectsOfType(typeof(T));
+            return found.Length > 0 ? (T)found[0] : null;
+        }
     }
 
     public enum SendMessageOptions
