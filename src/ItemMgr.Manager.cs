@@ -211,6 +211,10 @@ public class ItemManager
         else
         {
             Debug.LogError("the item :" + item.key + "is aready exits! repeatedly creating !");
+            if (itemTf != null && itemTf != itemsDic[item.key])
+            {
+                GameObject.Destroy(itemTf.gameObject);
+            }
         }
     }
 
@@ -248,7 +252,7 @@ public class ItemManager
             data.flag = 1;
             data.shakeType = shakeType;
             data.eulerAngles = tf.eulerAngles;
-            shakeItemDict[tf.name] = data;
+            shakeItemDict[data.tfName] = data;
             shakeItemList.Add(data);
 
             AudioFactory.i.PlaySound("Audio/Sound/catapult", false);
