@@ -110,11 +110,11 @@ public class LoginAwardsData {
 	public int nHaveInvite {
 		get {
 			int n = 0;
-			for (int i = 0; i < invitedFriendsData.Count; i++) {
-				if (invitedFriendsData [i] == null) {
+			foreach (InviteItemData item in invitedFriendsData.Values) {
+				if (item == null) {
 					continue;
 				}
-				if (invitedFriendsData [i].userData != null) {
+				if (item.userData != null) {
 					n++;
 				}
 			}
@@ -128,9 +128,8 @@ public class LoginAwardsData {
 		}
 		foreach (Hashtable itemData in table.Values) {
 			InviteItemData item = ParseInviteItemData (itemData);			
-			// Assumes the item already has userData, but the Hashtable overload never sets it, so
-			// this reads through a null reference.
-			if (item.userData.userId != 0) {
+			// The Hashtable overload sets userId but not userData, so the string id is checked here.
+			if (!CommonUtils.IsEmpty (item.userId) && item.userId != "0") {
 				invitedFriendsData [item.index] = item;				
 			}
 		}
