@@ -218,7 +218,7 @@ public class LoginAwardsUI : YxBaseUI
 
     private void InitDailyDaysUI()
     {
-        bool[] isSigns = LoginAwardsMgr.i.data.isSignDaily;
+        bool[] isSigns = mAwardData.isSignDaily;
 
         // With no sign-in data, the day marks and the make-up cost label are both left unchanged.
         if( null == isSigns ||  0 >= isSigns.Length )
@@ -722,6 +722,8 @@ public class LoginAwardsUI : YxBaseUI
     /// </summary>
     public void OnGetChargeGiftsBack(BaseDto dto)
     {
+        if (!dto.IsSuccess)
+            return;
         List<ChargeAwardsProp>_list = LoginAwardsMgr.i.GetChargePropList();
         List<StdItem> _itemList = new List<StdItem>();
         for (int indx = 0; indx < _list.Count; indx++)
