@@ -84,10 +84,9 @@ public class LoginUI : YxBaseUI
     /// </summary>
     public float preLoginTime = -9999;
     /// <summary>
-    /// Time.realtimeSinceStartup is read while the object is created, so recovery is blocked for 30
-    /// seconds after that, not only after a click.
+    /// Starts far in the past so the first recovery request is never blocked by the 30 second cooldown.
     /// </summary>
-    private float nowClickFindTime = Time.realtimeSinceStartup;
+    private float nowClickFindTime = -9999;
     #endregion
 
     void Awake()

@@ -153,8 +153,7 @@ public class AccountTests
         SignIn(login, name, "wrong16");
         Assert.Equal(LocalLang.LOGIN_FAIL, ClickTipOK());
 
-        // Find-password knows the account (one request in 30 s: the clock moves on first).
-        EngineLoop.Step(31f);
+        // Find-password knows the account, asked at once after the screen came up.
         login.OnClickFind();
         login.inputFindAccount.value = name;
         login.inputFindPsw.value = "newpw16";
