@@ -161,8 +161,10 @@ public class MagicalMirrorUI : YxBaseUI
 
         //宠物出现在后方
         petAi = PetAICtrl.i.GetBind(GlobalParameters.CurSelectedMyPetData.PetKey);
-        // Without a bound pet for the selected key the screen closes at once, before the camera is
-        // saved or moved.
+        cameraPos = GlobalParameters.Instance.ActCamera.localPosition;
+        cameraRot = GlobalParameters.Instance.ActCamera.localEulerAngles;
+        // Without a bound pet for the selected key the screen closes at once, after the camera is
+        // saved and before it is moved.
         if (petAi == null)
         {
             CloseUI();
