@@ -120,6 +120,10 @@ public class MiniStoryUI :YxBaseUI {
         else
         {
             optLst.Clear();
+            for (int i = 0; i < options.Length; i++)
+            {
+                options[i].SetActive(false);
+            }
             int count = process.optionList.Count;
             // Option labels and objects are indexed alongside optionList, so a process with more
             // options than labelOptions or options entries throws.
