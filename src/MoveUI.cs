@@ -73,6 +73,7 @@ public class MoveUI :YxBaseUI
         // After a failed long-press move, the next click clears state without moving.
         if (!gMoveSucess)
         {
+            gMoveSucess = true;
             gReleaseFlag = false;
             curSelectDirection = MoveDirection.None;
             return;
