@@ -137,10 +137,11 @@ public class NAIActionMgr
 	private Dictionary<string, List<NAIActionParam>> mustActionList =new Dictionary<string, List<NAIActionParam>>();
 
 	/// <summary>
-	/// Shared by all pets, and cleared every time any pet starts an action, so only the latest
-	/// action's remaining animations are kept.
+	/// Remaining animations of the most recently started action; each pet keeps its own list in
+	/// todoAnimDict.
 	/// </summary>
 	public List<NAIAnimParam> todoAnimList = new List<NAIAnimParam> ();
+	private Dictionary<string, List<NAIAnimParam>> todoAnimDict = new Dictionary<string, List<NAIAnimParam>> ();
 
 	public void AddTodoAction(NNPetAI pet, NAIActionParam actionParam){
 		if(!todoActionList.ContainsKey(pet.PetKey)){
@@ -252,6 +253,10 @@ public class NAIActionMgr
 		actionParam.Start ();
 		// Builds one NAIAnimParam per animation, each with a loopTime, then plays the first and
 		// keeps the rest for EndAnimCallback.
+		if (!todoAnimDict.ContainsKey (pet.PetKey)) {
+			todoAnimDict [pet.PetKey] = new List<NAIAnimParam> ();
+		}
+		todoAnimList = todoAnimDict [pet.PetKey];
 		todoAnimList.Clear ();
 		for (int i = 0; i < actionParam.action.anims.Length; i++) {
 			NAIAnimProp anim = actionParam.action.anims [i];
@@ -305,6 +310,7 @@ public class NAIActionMgr
 		// Any item still under the take parent is released when an animation ends outside the take
 		// behaviour.
 		NNPetAI pet= param.pet;
+		List<NAIAnimParam> todoAnimList = todoAnimDict [pet.PetKey];
 		if (pet.curPetAIParam.curPlayBehavior.name != "take") {
 			if (pet.tfTakeParent.childCount>0) {
 				NAICmdTake takeCmd= (NAICmdTake)NAICmdMgr.i.GetAICmd (pet, "take");
@@ -321,6 +327,7 @@ public class NAIActionMgr
 		NAIAnimParam animParam= param.animParam;
 		actionParam.End ();
 		NAICmdBase cmd=  NAICmdMgr.i.GetAICmd (pet, actionParam.behavior.name);
+		bool actionEndSent = false;
 		// When the behaviour or action has changed since this animation started, only EndAction
 		// runs; the code below still decides on the action callback.
 		if (param.behaviorParam != pet.curPetAIParam.curPlayBehavior|| (actionParam.name != pet.curPetAIParam.curPlayAction.name)) {
@@ -343,6 +350,7 @@ public class NAIActionMgr
 					param.process = NAIProcess.ACTION_END;
 					cmd.EndAction (param);
 					param.ExecuteProcessCallBack();
+					actionEndSent = true;
 				}
 			} 
 			else {
@@ -391,7 +399,9 @@ public class NAIActionMgr
 			param.process = NAIProcess.ACTION_END;
 			param.ExecuteActionCallBack ();
 			if (param.behaviorParam.name == pet.curPetAIParam.curPlayBehavior.name) {
-				param.ExecuteProcessCallBack();
+				if (!actionEndSent) {
+					param.ExecuteProcessCallBack();
+				}
 				param.process = NAIProcess.BEHAVIOR_END;
 				param.ExecuteProcessCallBack ();
 			} 
