@@ -35,10 +35,10 @@ public class NAICmdFollowFrisbee : NAICmdBase
     public IEnumerator ResetTarget(Transform target, float fDistance = 0f)
     {
         yield return new WaitForEndOfFrame();
-        if (!isCatched)
+        if (!isCatched && target != null && target == targetTf && pet.curPetAIParam.curPlayBehavior.name == behavior)
         {
-            pet.SetTarget(pet.transform, targetTf, 10f);
-            pet.StartCoroutine(ResetTarget(targetTf, 10f));
+            pet.SetTarget(pet.transform, target, fDistance);
+            pet.StartCoroutine(ResetTarget(target, fDistance));
         }
     }
 
