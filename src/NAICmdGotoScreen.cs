@@ -50,7 +50,7 @@ public class NAICmdGotoScreen : NAICmdBase
                     pet.GotoScreen(vec, bShowPaint);
                     if (!processFlag)
                     {
-                        pet.StartCoroutine(ResetTarget(param, totalCnt2, pet.petsModIdx));
+                        pet.StartCoroutine(ResetTarget(param, totalCnt2, totalCnt));
                     }
                 }
                 else
