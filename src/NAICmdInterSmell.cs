@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class NAICmdInterSmell : NAICmdInterBase
 {
+	private Coroutine endInterCo;
+
 	public NAICmdInterSmell()
 	{
 
@@ -19,6 +21,7 @@ public class NAICmdInterSmell : NAICmdInterBase
 		switch (param.actionParam.name)
 		{
 			case "yd_run":
+				endInterCo = null;
 				float dis = this.pet.transform.localScale.x * 35 - 10;
 				Vector3 dir = this.tarPet.transform.position - this.pet.transform.position;
 				pet.SetTarget(this.pet.transform, this.pet.transform.position + dir / 2, dis);
@@ -40,9 +43,10 @@ public class NAICmdInterSmell : NAICmdInterBase
 		switch (param.actionParam.name)
 		{
 			case "hd_xiuxiu":
-				// The timer starts from LoopAction, so it starts again each time "hd_xiuxiu"
-				// loops.
-				pet.StartCoroutine(EndInter());
+				// The timer starts from LoopAction on the first "hd_xiuxiu" loop; later
+				// loops do not start it again while it runs.
+				if (endInterCo == null)
+					endInterCo = pet.StartCoroutine(EndInter());
 				break;
 		}
     }
@@ -51,6 +55,7 @@ public class NAICmdInterSmell : NAICmdInterBase
 	{
 		int randSeconds = 4;
 		yield return new WaitForSeconds(randSeconds);
+		endInterCo = null;
 		if (!GlobalParameters.IsInterMode)
 		{
 			NAIUtils.SetState(pet, "ai", "goto_screen", null, null);
