@@ -55,7 +55,10 @@ public class NAICmdOffFurn : NAICmdBase
         if (targetTf != null)
         {
             PaintItemSrc src = targetTf.GetComponent<PaintItemSrc>();
-            src.ShakeItem();
+            if (src != null)
+            {
+                src.ShakeItem();
+            }
         }
 
         Vector3 vFrom = pet.transform.localPosition;
