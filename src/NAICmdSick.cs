@@ -49,6 +49,7 @@ public class NAICmdSick : NAICmdBase
                     // choosing the same bed while this one is on its way.
                     bagItem.petsId = (int)pet.mPetData.m_PetId;
                     targetTf = source;
+                    target = bagItem;
                     // The last argument is the same distance-style value NAICmdSleep passes as 50.
                     // This command uses 30.
                     pet.SetTarget(pet.transform, targetTf, 30);
