@@ -148,8 +148,7 @@ public class NAIMgr
 
         if(startDft)
         {
-            // PlayState with a null param fails once it sets param.stateCallback.
-            NAIStateMgr.i.PlayState(pet, prop.dftState.name, null, null);
+            NAIUtils.SetState(pet, prop.dftState.name);
         }
     }
 }
