@@ -967,6 +967,7 @@ public class NNPetAI : MonoBehaviour {
         if (v.x < xx.x) {
             iAngle = 360 - iAngle;
         }
+        iAngle *= Mathf.Deg2Rad;
 
         StartCoroutine(StartRotate(tf, tar, iAngle, radius, time, callback, param));
     }
@@ -1992,7 +1993,7 @@ public class NNPetAI : MonoBehaviour {
         for (int i = 0; i < PetAICtrl.i.mPetList.Count; i++) { //查看那只pet是子代
             string currPetKey = PetAICtrl.i.mPetList[i];
             nnAI = PetAICtrl.i.GetBind(currPetKey);
-            if (nnAI.mCurAIKey == "onfurn") {
+            if (nnAI.mCurAIKey == "on_furn") {
                 continue;
             }
             int key = nnAI.mPetData.m_PetId;
@@ -2090,7 +2091,7 @@ public class NNPetAI : MonoBehaviour {
         IList<NNPetAI> sum = Park.ins.userDogsSortedList.Values;
         for (int i = 0; i < sum.Count; i++) {
             nnAI = sum[i];
-            if (nnAI.mCurAIKey == "onfurn") {
+            if (nnAI.mCurAIKey == "on_furn") {
                 continue;
             }
             int key = nnAI.mPetData.m_PetId;
@@ -2155,7 +2156,7 @@ public class NNPetAI : MonoBehaviour {
         for (int i = 0; i < PetAICtrl.i.mPetList.Count; i++) {
             string currPetKey = PetAICtrl.i.mPetList[i];
             nnAI = PetAICtrl.i.GetBind(currPetKey);
-            if (nnAI.mCurAIKey == "onfurn") {
+            if (nnAI.mCurAIKey == "on_furn") {
                 continue;
             }
 
