@@ -63,6 +63,7 @@ public class NoticeUI : YxBaseUI
     private NoticeParam curParam;
     private List<NoticeParam> noticeQue = new List<NoticeParam>();
     private bool isFinish = true;
+    private Coroutine waitCoroutine;
 
     void Awake()
     {
@@ -184,7 +185,7 @@ public class NoticeUI : YxBaseUI
             isReverse = false;
             // FOREVER notices never hide on their own; only OnClose plays them back.
             if (curParam.noticeType != NoticeType.FOREVER)
-                StartCoroutine(WaitToDisplay());
+                waitCoroutine = StartCoroutine(WaitToDisplay());
 
             AudioFactory.i.PlaySound("Audio/Sound/notice");
         }
@@ -216,6 +217,11 @@ public class NoticeUI : YxBaseUI
         // Ignore a close when the notice is already playing back.
         if (!isReverse)
         {
+            if (waitCoroutine != null)
+            {
+                StopCoroutine(waitCoroutine);
+                waitCoroutine = null;
+            }
             PlayReverse();
         }
     }
