@@ -825,6 +825,11 @@ public class PaintItemSrc : ItemBaseFG
         PlayTrapezeReset();
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     void Destroy()
     {
         if (data.sId == "42c01001" && IsUsed)
