@@ -183,13 +183,13 @@ public class PaintMgr
 			paintCollisionDict.Remove(tf.name);
 		}
 
-		// The path-grid removal uses the current target, not the transform being destroyed. Floor
-		// targets are skipped because they are never placed into the grid.
-		if (this._tarItem != null && this._tarItem.Sub != (int)PaintSubs.Floor)
+		// The path-grid removal uses the transform being destroyed. Floor items are skipped
+		// because they are never placed into the grid.
+		if (item.Sub != (int)PaintSubs.Floor)
 		{
-			if (this.tarTf != null)
+			if (tf != null)
 			{
-				AstarTool.RemoveObject(this.tarTf.gameObject);
+				AstarTool.RemoveObject(tf.gameObject);
 			}
 		}
 
@@ -1564,11 +1564,11 @@ public class PaintMgr
 	{
 		DebugTool.LogError(new object[] { "[PaintMgr.GenItemTexturesEndCall] =================================================  " , item.key});
 		bool flag = this.CreatePaintItemCallback(tf, item, focus);
-		// Floor items stay out of the path grid. When there is no current target, the item is
-		// always placed into the grid.
-		if (this._tarItem != null)
+		// Floor items stay out of the path grid. Every other loaded item is placed into the
+		// grid.
+		if (item != null)
 		{
-			if (this._tarItem.Sub != (int)PaintSubs.Floor)
+			if (item.Sub != (int)PaintSubs.Floor)
 			{
 				AstarTool.PlaceObject(tf.gameObject);
 			}
