@@ -276,6 +276,7 @@ public class Park : YxBaseUI
 		if (ins == null) return;
         ins = null;
         BagMgr.dessDelegate -= DessDelegate;
+        MenuUI.menuStateEvent -= MenuStateDelegate;
         DebugTool.LogError("--------------------------------------------------------------------------OnLeave " + StateManager.GetInstance().CurrentState);
 
 		//-----------------state 保证没有经过reveal方法的---------------
@@ -611,11 +612,11 @@ public class Park : YxBaseUI
         ChatDto chatDto = baseDto.ParseDto<ChatDto>();
         string userId = baseDto.userId.ToString();
         float[] data = chatDto.data;
+        if (ins == null) return;
         // The clip is sized for 10 seconds at the recorder's frequency, e.g. 8000 Hz gives 80000
         // samples, mono.
         int len = UIParent.GetUI<ChatUI>().recorder.Frequency * 10;
-        // The clip is built before the ins check, so when the park is gone it is made and then
-        // left unused.
+        // The clip is only built while the park exists, since ChatUI is removed when it is left.
         AudioClip clip = AudioClip.Create(string.Empty, len, 1, UIParent.GetUI<ChatUI>().recorder.Frequency, false, false);
         clip.SetData(data, 0);
 
@@ -713,6 +714,7 @@ public class Park : YxBaseUI
         DebugTool.LogError("=============================OnUseItemMsgArrive userId:" + userId + ", t_user_id:" + tUserId + ", itemid:" + itemId);
         ParkInterProp data = ParkMgr.i.GetParkInterProp(itemId);
         if (data == null) return; //currently no such prop
+        if (ins == null) return;
         DebugTool.LogError("=============================OnUseItemMsgArrive userId:" + userId + ", t_user_id:" + tUserId + ", itemid:" + itemId + ", name:" + data.name);
         // acceptMsg starts as true, so a prop someone uses on themselves, or any visibility type
         // but EV_NONE, always plays the effect.
@@ -880,8 +882,11 @@ public class Park : YxBaseUI
                     tUserTrnss.GetComponent<BasePetScript>().mPetData.boonExpire = DateTime.MinValue;
                     PetDressMgr.i.RecoverPetAllDress(tUserTrnss.gameObject);
                 }
-                //----------------------------日常任务-------------------------
-                TaskMgr.i.UpdateTaskProgress(ETaskActionType.E_PARK_PLAY_CLEAN_TO_PET, 1, true, string.Empty, false);
+                if (userId == UserMgr.i.MyUserId)
+                {
+                    //----------------------------日常任务-------------------------
+                    TaskMgr.i.UpdateTaskProgress(ETaskActionType.E_PARK_PLAY_CLEAN_TO_PET, 1, true, string.Empty, false);
+                }
             }
         }
         else if (id == 2) // 炸弹
@@ -897,8 +902,8 @@ public class Park : YxBaseUI
                     + ", isBome:" + tUserTrnss.GetComponent<BasePetScript>().mPetData.IsBomed);
                 PetDressMgr.i.HidePetAllDress(tUserTrnss.gameObject);
                 tUserTrnss.GetComponent<BasePetScript>().SetToBomed();
-                // The bomb task counts only for the player who threw it; the cleaning task above
-                // counts on every client where the target exists.
+                // The bomb task counts only for the player who threw it, like the cleaning task
+                // above counts only for the player who cleaned.
                 if (userId == UserMgr.i.MyUserId)
                 {
                     //----------------------------日常任务-------------------------
@@ -1002,6 +1007,7 @@ public class Park : YxBaseUI
         {
             return;
         }
+        if (ins == null) return;
 
         Transform userDogTrns = null;
         if (ins.userDogsDic.ContainsKey(strUID))
