@@ -61,7 +61,7 @@ public class ParkGroundSrc : ItemBaseFG
             lastTick = System.Environment.TickCount;
             ParkDto dto = new ParkDto();
             dto.userId = UserMgr.i.MyUserId;
-            dto.position = pos.x.ToString() + Com.Zalsafen.Common.Const.Constants.COMMA + pos.y.ToString() + Com.Zalsafen.Common.Const.Constants.COMMA + pos.z.ToString();
+            dto.position = pos.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + Com.Zalsafen.Common.Const.Constants.COMMA + pos.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + Com.Zalsafen.Common.Const.Constants.COMMA + pos.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
             GameBridge.logicMgr.GetLogic<ParkLogic>().Run(dto);
         }
     }
