@@ -131,6 +131,9 @@ public class ParkYouYouAi : ParkBaseAI
 
     public override void StartAI(Transform tar, SimpleCall callBack, object param)
     {
+        if (!_canUse) { return; }
+        _canUse = false;
+        stopShakeTime = System.DateTime.Now;
         this.userKey = tar.name;
         target = tar;
         NAIUtils.PlayAction(target.GetComponent<NNPetAI>(), "zl_jump");
@@ -179,7 +182,7 @@ public class ParkYouYouAi : ParkBaseAI
         if (!isShaking)
         {
             // Occupied but still: after 10 seconds without swinging the pet jumps off.
-            if (!_canUse)
+            if (!_canUse && !string.IsNullOrEmpty(this.userKey))
             {
                 //秋千10秒没人玩，跳下来
                 if ( (System.DateTime.Now.Subtract(stopShakeTime).TotalSeconds) > (10d))
