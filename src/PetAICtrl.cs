@@ -782,12 +782,12 @@ public class PetAICtrl : MonoBehaviour {
         }
         set {
             if (value == null) {
-                if (_currNPetAI != null) {
+                if (_currPetAI != null) {
                     bool isMy = false;
-                    if (_currNPetAI.mPetData != null)
-                        isMy = _currNPetAI.mPetData.userId == UserMgr.i.MyUserId;
+                    if (_currPetAI.mPetData != null)
+                        isMy = _currPetAI.mPetData.userId == UserMgr.i.MyUserId;
                     else
-                        isMy = _currNPetAI.mIsMyPet;
+                        isMy = _currPetAI.mIsMyPet;
 
                     if (isMy) {
                         MyPetAI = null;
