@@ -153,13 +153,13 @@ public class PetCareMgr
                     if (currentBathItem.num <= 0)
                     {
                         currentBathItem.num = 0;
-                        // currentBathItem is cleared before BathItemEmpty runs, so that call
-                        // always receives null.
-                        currentBathItem = null;
+                        // BathItemEmpty receives the used-up item before currentBathItem is
+                        // cleared.
                         if (BatheUI.i != null)
                         {
                             BatheUI.i.BathItemEmpty(currentBathItem);
                         }
+                        currentBathItem = null;
                     }
                 }
             }
@@ -221,8 +221,7 @@ public class PetCareMgr
             }
             else if (petDic.ContainsKey(key))
             {
-                if (!petDic[key].ContainsKey(petId))
-                    petDic[key].Add(petId, true);
+                petDic[key][petId] = true;
             }
         }
     }
