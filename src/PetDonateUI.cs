@@ -93,6 +93,7 @@ public class PetDonateUI : YxBaseUI {
 	void InitCompoundPanel(){
 		dPanel.SetActive (false);
 		panelPreCompound.SetActive (false);
+		cPanel.SetActive (true);
 		compoundCtrl.SetCompoundInfo (preComItem);
 	}
 
