@@ -662,14 +662,18 @@ public class PetDressMgr : MonoBehaviour
                 go.name = addedName;
                 go.transform.localRotation = sourceSmr[addedName].transform.localRotation;
                 // The slot entry is created by the first texture callback that arrives. Each new
-                // renderer is appended to smr and then addressed by the part's index in addedList.
+                // renderer is stored in smr at the part's index in addedList.
                 if (!petDressConfig[petName].ContainsKey(subType))
                 {
                     petDressConfig[petName].Add(subType, new ModelItem());
                 }
                 //smr
                 SkinnedMeshRenderer newSmr = go.AddComponent<SkinnedMeshRenderer>();
-                petDressConfig[petName][subType].smr.Add(newSmr);
+                while (petDressConfig[petName][subType].smr.Count <= i)
+                {
+                    petDressConfig[petName][subType].smr.Add(null);
+                }
+                petDressConfig[petName][subType].smr[i] = newSmr;
                 petDressConfig[petName][subType].smr[i].sharedMesh = smr.sharedMesh;
                 petDressConfig[petName][subType].smr[i].bones = hip.ToArray();
                 petDressConfig[petName][subType].smr[i].quality = SkinQuality.Bone4;
