@@ -135,7 +135,7 @@ public class PetEffectMgr : MonoBehaviour {
 										string[] s1 = strs1[i].Split('_');
 										for(int j=0;j<3;j++)
                                         {
-											float pos = float.Parse(s1[j]);
+											float pos = float.Parse(s1[j], System.Globalization.CultureInfo.InvariantCulture);
 											if (j == 0)
 												vpos.x = pos;
 											if (j == 1)
