@@ -25,8 +25,8 @@ public class PetPartData
     {
         get
         {
-            // True when m_fur is None.
-            return m_fur == PetModelType.None;
+            // True when m_fur is not None.
+            return m_fur != PetModelType.None;
         }
     }
 
