@@ -709,17 +709,25 @@ public class PetPrimpMgr
             {
                 // The old row is removed before inserting, so lastRank - 1 still indexes the list
                 // as it was before this update.
-                if (lastRank - 1 >= 0 && lastRank - 1 < lst.Count)
+                bool wasListed = lastRank - 1 >= 0 && lastRank - 1 < lst.Count;
+                if (wasListed)
                     lst.RemoveAt(lastRank - 1);
 
                 lst.Insert(myNewRank - 1, wrapItemData);
 
-                // The rows after the inserted one are renumbered by one, to keep id equal to
-                // position plus one.
-                for (int i = myNewRank; i < lst.Count; i++)
+                // The rows between the old and new positions are renumbered by one, to keep id
+                // equal to position plus one.
+                int shiftEnd = wasListed ? Math.Min(lastRank, lst.Count) : lst.Count;
+                for (int i = myNewRank; i < shiftEnd; i++)
                 {
                     CharmWrapItemData tempItemData = (CharmWrapItemData)lst[i];
                     tempItemData.id++;
+                    lst[i] = tempItemData;
+                }
+                for (int i = lastRank - 1; wasListed && i < myNewRank - 1; i++)
+                {
+                    CharmWrapItemData tempItemData = (CharmWrapItemData)lst[i];
+                    tempItemData.id--;
                     lst[i] = tempItemData;
                 }
             }
@@ -1053,7 +1061,7 @@ public class PetSkin : MonoBehaviour
             skin = STD_SKINS[petType];
         }
 
-        string str = "{[PetSkinMgr.InitSkin] skin : {0}  petType : {1}}";
+        string str = "{{[PetSkinMgr.InitSkin] skin : {0}  petType : {1}}}";
         DebugTool.Log(string.Format(str, skin, petType));
         Hashtable skinTable = JSONObject.Parse(skin).RecdData;
 
