@@ -1058,7 +1058,7 @@ public class PetSkin : MonoBehaviour
         
         if (string.IsNullOrEmpty(skin))
         {
-            skin = STD_SKINS[petType];
+            skin = GetStdSkin(petType);
         }
 
         string str = "{{[PetSkinMgr.InitSkin] skin : {0}  petType : {1}}}";

@@ -70,13 +70,13 @@ public class PetSkinMgr
         petType = type;
         if (string.IsNullOrEmpty(skin))
         {
-            // Unlike GetStdSkin, this indexes the table directly, so an empty skin with a type
-            // outside 0..8 throws instead of falling back.
-            skin = STD_SKINS[petType];
+            // This goes through GetStdSkin, so an empty skin with a type past the table
+            // falls back to type 1.
+            skin = GetStdSkin(petType);
         }
-        // The outer braces are literal text inside a format string, so string.Format throws on
-        // this pattern as written.
-        string logInfo = "{[PetSkinMgr.InitSkin] skin : {0}  petType : {1}}";
+        // The outer braces are literal text inside a format string, so they are doubled
+        // to escape them.
+        string logInfo = "{{[PetSkinMgr.InitSkin] skin : {0}  petType : {1}}}";
         logInfo = string.Format(logInfo, skin, petType);
         Com.Zalsafen.Common.Tool.DebugTool.Log(new object[]
         {
