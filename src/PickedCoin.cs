@@ -245,6 +245,10 @@ public class PickedCoin : ItemBase
                 rigidbody.useGravity = false;
                 rigidbody.isKinematic = true;
                 bIsInTravel = false;
+                targetPos = new Vector3( -480, 750, -100 );
+                targetPos = targetPos / (Constants.screenHeight / 768f);
+                targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
+                speed = targetPos - transform.position;
                 isMove = true; // 金币重力停止后开始飞
             }
         }
