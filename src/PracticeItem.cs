@@ -18,6 +18,10 @@ public class PracticeItem : YxBaseUI {
     /// Shared by all items, so only one recording plays at a time across the whole list.
     /// </summary>
     public static bool isPlaying = false;
+    /// <summary>
+    /// True while this item's own playback coroutine holds the shared flag and the closed audio.
+    /// </summary>
+    bool playingHere = false;
     public UISprite sprIcon;
     public UILabel labName;
     public UILabel soundPercent;
@@ -206,6 +210,7 @@ public class PracticeItem : YxBaseUI {
     IEnumerator ClickRecord(string filePath)
     {
         isPlaying = true;
+        playingHere = true;
         // Game audio is closed before the native recording plays and restored afterwards. The
         // fixed 0.5 s and 3 s waits set the timing, not the actual length of the clip.
         Global.i.CloseAudio();
@@ -215,7 +220,18 @@ public class PracticeItem : YxBaseUI {
         PrisaLin.CallNativeJSON("readRecord", nativeDto);
         yield return new WaitForSeconds(3f);
         Global.i.InitAudioFactory();
+        playingHere = false;
         isPlaying = false;
+    }
+
+    void OnDisable()
+    {
+        if (playingHere)
+        {
+            playingHere = false;
+            Global.i.InitAudioFactory();
+            isPlaying = false;
+        }
     }
 
     void CallBackEraser(object param)
