@@ -395,11 +395,11 @@ public class PropManager : MonoBehaviour
     public void CreatPickedCare(int num, Transform fromTf)
     {
         Debug.Log("CreatCare");
-        // The pool is only checked for being above zero once. After that all num hearts are
-        // spawned and the pool is decremented num times, so it can go below zero. Both task
-        // counters also get num added, not the count the pool actually covered.
+        // num is capped at what the pool holds, so the pool never goes below zero. Both task
+        // counters get the count the pool actually covered.
         if (UserMgr.i.MyUserData.UserCarePool > 0)
         {
+            num = Mathf.Min(num, UserMgr.i.MyUserData.UserCarePool);
             for (int i = 0; i < num; i++)
 			{
                 UserMgr.i.MyUserData.UserCarePool--;
