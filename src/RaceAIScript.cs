@@ -234,7 +234,7 @@ public class RaceAIScript : MonoBehaviour
                  
             if (logic.GetCurrentRaceType() != RaceType.BETRACE)
             {
-                UnityEngine.Random.Range(logic.GetAIStartMinTime(), logic.GetAIStartMaxTime());
+                delay = UnityEngine.Random.Range(logic.GetAIStartMinTime(), logic.GetAIStartMaxTime());
             }
             else
             {
