@@ -91,6 +91,10 @@ public class RaceAccelerator : RaceBaseItem
     /// </summary>
     void OnTriggerExit(Collider other)
     {
+        if (other.CompareTag("shit"))
+        {
+            return;
+        }
         GameObject go = null;
         CharacterController cr = other.gameObject.GetComponent<CharacterController>();
         if (cr == null)
