@@ -101,7 +101,8 @@ public class RaceFrdRankWrapItem : YxWrapItemAttr
         {
             // The default head shows until the download finishes; a failed download keeps it.
             GameTool.InitDefaultUserHeadImg(item.userData, this.texUserHead);
-            GameTool.GetHeadImg(item.userData, new DownLoadCallBack(GetHeadCallback), null);
+            RaceWrapItemData reqItem = item;
+            GameTool.GetHeadImg(item.userData, new DownLoadCallBack(d => { if (object.ReferenceEquals(item, reqItem)) GetHeadCallback(d); }), null);
         }
     }
 
