@@ -131,7 +131,7 @@ public class PickedCare :ItemBase
         {
             // Moves by a fixed fraction of the start offset each frame, so every flight takes
             // about the same time whatever its distance.
-            transform.Translate( transform.TransformDirection( speed * Time.deltaTime * 3 ) );
+            transform.Translate( speed * Time.deltaTime * 3, Space.World );
 
             // The reward is credited only on arrival within 25 units, just before the object is
             // destroyed.

@@ -258,7 +258,7 @@ public class PickedCoin : ItemBase
     {
         if ( isMove )
         {
-            transform.Translate( transform.TransformDirection( speed * Time.deltaTime * 3 ) );
+            transform.Translate( speed * Time.deltaTime * 3, Space.World );
 
             if ( Vector3.Distance( targetPos, transform.position ) <= 25 )
             {

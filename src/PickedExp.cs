@@ -194,7 +194,7 @@ public class PickedExp : ItemBase
 
         if ( isMove )
         {
-            transform.Translate( transform.TransformDirection( speed * Time.deltaTime * 3 ) );
+            transform.Translate( speed * Time.deltaTime * 3, Space.World );
             if ( Vector3.Distance( targetPos, transform.position ) <= 25 )
             {
                 Transform anchor = UIParent.GetUI<MainUI>().objUserUI.transform.FindChild( "UserAncher" );

@@ -104,7 +104,7 @@ public class PickedItem : ItemBase {
 
 	void Update () {
 		if(isMove == true) {
-			this.transform.Translate(this.transform.TransformDirection(speed * Time.deltaTime * 3));
+			this.transform.Translate(speed * Time.deltaTime * 3, Space.World);
 			// Arrival uses a 25-unit radius because each frame moves three times the original
 			// offset scaled by frame time, so an exact hit on the target would be overshot.
 			if(Vector3.Distance(targetPos, this.transform.position) <= 25) {

@@ -32,7 +32,7 @@ public class RaceEnergy : RaceBaseItem
                 this.hasGetSpeed = true;
                 GetSpeed();
             }
-            this.transform.Translate(this.transform.TransformDirection(speed * Time.deltaTime * 3));
+            this.transform.Translate(speed * Time.deltaTime * 3, Space.World);
             if (Vector3.Distance(targetPos ,this.transform.position) <= 18f)
             {
                 isMove = false;

@@ -62,7 +62,7 @@ public class RaceMoney : RaceBaseItem
                 hasGetSpeed = true;
             }
 
-            transform.Translate(transform.TransformDirection(speed * Time.deltaTime * 3.0f));
+            transform.Translate(speed * Time.deltaTime * 3.0f, Space.World);
             // Within 12 units of the corner the reward is granted and the coin destroyed, so
             // AddAward runs once per coin.
             if (Vector3.Distance(targetPos, transform.position) <= 12.0f)

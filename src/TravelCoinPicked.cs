@@ -35,7 +35,7 @@ public class TravelCoinPicked : MonoBehaviour
 	void Update () {
         if (isMove)
         {
-            this.transform.Translate(transform.TransformDirection(speed * Time.deltaTime * 1f));
+            this.transform.Translate(speed * Time.deltaTime * 1f, Space.World);
 
             // A 50-unit arrival radius keeps a fast frame from stepping past the target and moving
             // on forever.

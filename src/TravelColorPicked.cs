@@ -32,7 +32,7 @@ public class TravelColorPicked : MonoBehaviour {
         // isMove is never set in this class, so this movement runs only if something else enables
         // it.
         if(isMove) {
-            this.transform.Translate(transform.TransformDirection(speed * Time.deltaTime * 0.8f));
+            this.transform.Translate(speed * Time.deltaTime * 0.8f, Space.World);
 
             this.transform.localScale -= Vector3.one * Time.deltaTime;
 

@@ -77,7 +77,7 @@ public class TravelPickedSouvenir : MonoBehaviour
         if (isMove)
         {
             // speed is the whole offset, so the move takes about one second.
-            transform.Translate(transform.TransformDirection(speed * Time.deltaTime * 1));
+            transform.Translate(speed * Time.deltaTime * 1, Space.World);
 
             Vector3 scale = transform.localScale;
             // Shrinks by 1 per second, clamped to 0..1.
