@@ -550,6 +550,7 @@ public class RaceUI : YxBaseUI
             {
                 racersPanel.SetActive(false);
                 CurrentBetNum = 0;
+                choosedTrackIdx = 0;
                 SetBetAmountLabel();
                 betPanel.SetActive(false);
 

@@ -215,6 +215,15 @@ public class RaceTests
             // A bet of 10 gold on the first of three racers: won at first place, lost at any other.
             ui.OnBtnClick(ui.opt4);
             Assert.Equal(3, ui.racers.Count(r => r.mUserData != null));
+            // A racer picked, the panel closed and the bet opened again: the bet waits for a new pick.
+            ui.ChoosePlayer(ui.racers[1].gameObject);
+            ui.OnBtnClick(ui.btnRacersClose);
+            ui.OnBtnClick(ui.opt4);
+            ui.OnBtnBet(ui.btnAdd2);
+            ui.OnBtnBet(ui.btnBetOK);
+            Assert.Equal(LocalLang.RACE.RACE_TIPS_5, AccountTests.ClickTipOK());
+            ui.OnBtnClick(ui.btnRacersClose);
+            ui.OnBtnClick(ui.opt4);
             ui.ChoosePlayer(ui.racers[0].gameObject);
             ui.OnBtnBet(ui.btnAdd2);
             Assert.Equal(new[] { "0", "0", "0", "1", "0" }, ui.betAmount.Select(l => l.text));
