@@ -24,13 +24,14 @@ public class RollDiceNum : MonoBehaviour {
 		if (bIsInRollState && !animation.isPlaying)
 		{
 			bIsInRollState = false;
-			if (null != playAnimCallFunc)
-			{
-				playAnimCallFunc(m_nSide);
-				m_nSide = 0;
-			}
-
+			CallFunc _callFunc = playAnimCallFunc;
+			int _nSide = m_nSide;
 			playAnimCallFunc = null;
+			if (null != _callFunc)
+			{
+				m_nSide = 0;
+				_callFunc(_nSide);
+			}
 		}
 	}
 	
