@@ -149,6 +149,7 @@ public class SettingUI : YxBaseUI
     {
         yield return new WaitForSeconds(1);
         CloseUI();
+        LoadUI.isSwitchAccount = true;
         LoadMgr.i.ClearAccount();
         Global.i.GC();
     }
