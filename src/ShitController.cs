@@ -43,8 +43,8 @@ public class ShitController : ItemBase
         bFalling = true;
 
         transform.localEulerAngles = Vector3.zero;
-        // Released over the menu UI: the dropping is removed from the visited home and destroyed.
-        if (UICamera.Raycast(Input.mousePosition) && UICamera.lastHit.transform == UIParent.GetUI<MenuUI>().transform)
+        // Released over the menu's main button: the dropping is removed from the visited home and destroyed.
+        if (UICamera.Raycast(Input.mousePosition) && UICamera.lastHit.transform == UIParent.GetUI<MenuUI>().mainBtnTf)
         {
             ShitMgr.i.RemoveShit(UserMgr.i.curVisitUserId, shitData.shitId);
             CallGC();
