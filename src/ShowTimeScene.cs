@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Com.Zalsafen.Common;
 using Com.Zalsafen.Common.Const;
 using Com.Zalsafen.Game.Tool;
@@ -465,12 +466,12 @@ public class ShowTimeScene : YxBaseUI
         Debug.LogError("GetComment score : " + score);
         // Cuts the score to one decimal through its string form, so 3.97 becomes 3.9. This lets
         // the bands use gaps such as 3.9 to 4 without missing values.
-        string ss = score.ToString();
+        string ss = score.ToString(CultureInfo.InvariantCulture);
         if (ss.Contains(".")) {
             int nIndex = ss.IndexOf(".");
             ss = ss.Substring(0, nIndex + 2);
         }
-        score = float.Parse(ss);
+        score = float.Parse(ss, CultureInfo.InvariantCulture);
 
 
         if (type == 0)
