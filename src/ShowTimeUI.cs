@@ -330,7 +330,7 @@ public class ShowTimeUI : YxBaseUI
 	void StartGetScore(object param)
 	{
 		// Bound and unbound bones are pooled; with 30 + 20 and NeedBone 60 the request is refused.
-		if (UserMgr.i.MyUserData.moneyData.BindBone + UserMgr.i.MyUserData.moneyData.Bone < PetPrimpMgr.i.NeedBone)
+		if (!UserMgr.i.MyUserData.IsHaveFreeMLXC && UserMgr.i.MyUserData.moneyData.BindBone + UserMgr.i.MyUserData.moneyData.Bone < PetPrimpMgr.i.NeedBone)
 		{
 			TipMgr.i.Alert(LocalLang.ShowTime.MLXC_NEED_BONE);
 			return;
