@@ -117,6 +117,8 @@ public class ThinkUI : YxBaseUI
 
         UIFollowTarget.AddToPetHead(petAI, goFollow, 120f, 150f);
        
+        sprAnim.SetActive(false);
+
         switch(type)
         {
             case ThinkType.Food:
@@ -127,8 +129,8 @@ public class ThinkUI : YxBaseUI
 
             case ThinkType.Perplex:
 
-                // Perplex shows an animation instead of a sprite. Nothing here turns the animation
-                // off again if a later type reuses this bubble.
+                // Perplex shows an animation instead of a sprite. The animation is switched off
+                // above before each type is applied.
                 sprThink.spriteName = string.Empty;
 
                 sprAnim.SetActive(true);
