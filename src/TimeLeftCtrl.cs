@@ -19,6 +19,7 @@ public class TimeLeftCtrl : MonoBehaviour {
     private int mHours;
     private int mMinutes;
     private int mSeconds;
+    private bool mFinishAdded;
 
     void Awake() {
         GameTool.SetTextMeshFont( timeText );
@@ -32,6 +33,7 @@ public class TimeLeftCtrl : MonoBehaviour {
 
     private void SetTime( DateTime end ) {
         mEndTime = end;
+        mFinishAdded = false;
         if ( mTimer == null ) {
             mTimer = new UnityTimer( 1f );
             mTimer.Elapsed += OnTimeElapsed;
@@ -82,9 +84,10 @@ public class TimeLeftCtrl : MonoBehaviour {
             this.timeText.text = mMinutes + ":" + mSeconds;
         }
 
-        // This fires on every tick once the time reaches zero, so AddFindFinishTf can be called
-        // more than once.
-        if ( mMinutes <= 0 && mSeconds <= 0 && mHours <= 0 ) {
+        // This fires once when the time reaches zero, so AddFindFinishTf is called a single time
+        // for each end time that is set.
+        if ( !mFinishAdded && mMinutes <= 0 && mSeconds <= 0 && mHours <= 0 ) {
+            mFinishAdded = true;
             OnTweenAlphaFinish();
             GameHelper.GetPaintMgr().AddFindFinishTf( mTarTf, mItem );
         }
