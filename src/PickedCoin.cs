@@ -210,7 +210,7 @@ public class PickedCoin : ItemBase
             // While travelling, the target is a fixed 768-based screen point, scaled to the screen
             // and converted through the travel map's UI camera.
             targetPos = new Vector3( -480, 750, -100 );
-            targetPos = targetPos / (Constants.screenHeight / 768f);
+            targetPos = targetPos * (Constants.screenHeight / 768f);
             targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
             speed = targetPos - transform.position;
         }
@@ -246,7 +246,7 @@ public class PickedCoin : ItemBase
                 rigidbody.isKinematic = true;
                 bIsInTravel = false;
                 targetPos = new Vector3( -480, 750, -100 );
-                targetPos = targetPos / (Constants.screenHeight / 768f);
+                targetPos = targetPos * (Constants.screenHeight / 768f);
                 targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
                 speed = targetPos - transform.position;
                 isMove = true; // 金币重力停止后开始飞

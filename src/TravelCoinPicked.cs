@@ -21,7 +21,7 @@ public class TravelCoinPicked : MonoBehaviour
         isMove = true;
 
         // Resolution adaption
-        targetPos = targetPos / (Constants.screenHeight / 768f);
+        targetPos = targetPos * (Constants.screenHeight / 768f);
         targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint(targetPos);
 
         // Not normalised, so the item covers the whole gap in about one second whatever the

@@ -29,9 +29,9 @@ public class TravelPickedSouvenir : MonoBehaviour
     {
         Vector3 petTransLocalPosition = TravelMapScene.i.petTrans.localPosition;
         
-        // Scales the target for a 768-high reference screen, e.g. 1536 high halves the z of -100
-        // to -50.
-        targetPos = targetPos/(Constants.screenHeight/768f);
+        // Scales the target for a 768-high reference screen, e.g. 1536 high doubles the z of -100
+        // to -200.
+        targetPos = targetPos*(Constants.screenHeight/768f);
 
         targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint(targetPos);
 
