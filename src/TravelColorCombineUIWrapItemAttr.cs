@@ -22,6 +22,7 @@ public class TravelColorCombineUIWrapItemAttr : YxWrapItemAttr {
 
     private bool bIsCanCombine = false;
     private bool bIsGot = false;
+    private bool bIsWaitCombine = false;
     private TravelCombineItemData m_Data;
 
     Dictionary<int, UISprite> colorTransDict = new Dictionary<int, UISprite>();
@@ -36,6 +37,11 @@ public class TravelColorCombineUIWrapItemAttr : YxWrapItemAttr {
         base.SetData(data, realIdx, nIndex);
         if (data is TravelCombineItemData )
         {
+            if (m_Data != data)
+            {
+                bIsGot = false;
+                bIsWaitCombine = false;
+            }
             m_Data = data as TravelCombineItemData;
         }
 
@@ -64,6 +70,7 @@ public class TravelColorCombineUIWrapItemAttr : YxWrapItemAttr {
 
     private void CombineCallBack(BaseDto dto)
     {
+        bIsWaitCombine = false;
         if (null == m_Data || null == dto) return;
         // A failed reply leaves bIsGot false, so the item can be combined again.
         if (dto.IsFail) return;
@@ -120,10 +127,10 @@ public class TravelColorCombineUIWrapItemAttr : YxWrapItemAttr {
             }
         }
 
-        if (CanBeCombine)
+        if (CanBeCombine && !bIsWaitCombine)
         {
-            // Each call while ready starts another delayed send, because bIsGot is set only when
-            // the reply arrives.
+            // Only one delayed send runs until the reply arrives, because bIsGot is set only then.
+            bIsWaitCombine = true;
             StartCoroutine(WaitForCombineMsg());
         }
     }
@@ -142,6 +149,8 @@ public class TravelColorCombineUIWrapItemAttr : YxWrapItemAttr {
     void InitUI()
     {
         if (null == m_Data) return;
+
+        colorTransDict.Clear();
 
         // Sprite slots past the number of parts are hidden; parts past the number of slots are
         // never shown.
