@@ -80,6 +80,7 @@ public class TravelCountryUIWrapItemAttr : YxWrapItemAttr
             m_objOpenSoon.SetActive(false);
 
             bIsOpen = true;
+            bIsLock = false;
         }
 
         // Lock state only matters when the country has an unlock type above zero and is open;
