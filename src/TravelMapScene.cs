@@ -988,8 +988,8 @@ public class TravelMapScene : MonoBehaviour
             m_nMoveStep = 0;
             NAIUtils.PlayAnim(m_currentPetAi, "zl_idle", 1, null, null, true);
             vNextPosNormal = Vector3.zero;
-            // Index 0 means no space was dequeued this walk, so the current index is kept.
-            if (nNextPointIndex > 0)
+            // The current index follows the last space dequeued, including the start space at 0.
+            if (nNextPointIndex >= 0)
             {
                 TravelMgr.i.m_nCurrentSpaceIdx = nNextPointIndex;
             }
@@ -1301,9 +1301,10 @@ public class TravelMapScene : MonoBehaviour
 
         string itemId = dto.GetRecd<string>("item_id");
 
-        // Indices at or past the end position have no icon entry. Returning here avoids the direct
-        // dictionary lookups below, which would throw for a missing key.
-        if (checkIndex >= m_data.nEndPosIndex)
+        // Indices at or past the end position, or whose icon was already removed, have no icon
+        // entry. Returning here avoids the direct dictionary lookups below, which would throw for a
+        // missing key.
+        if (checkIndex >= m_data.nEndPosIndex || !m_goodsItemTtDict.ContainsKey(checkIndex))
         {
             return;
         }
