@@ -254,6 +254,8 @@ public class TravelUI : YxBaseUI
 		
 		if (dto.IsFail)
 		{
+			TravelMgr.i.m_nCurrentMapId = 0;
+			TravelWaitUI.CloseUI();
 			return;
 		}
 		
