@@ -245,6 +245,10 @@ public class UIParent : MonoBehaviour
 		else
 		{
 			_instance.uiRecordDic[uiKey].SetActive(true);
+			if (closeCall != null)
+			{
+				_instance.uiCloseCallDic[typeof(T)] = new CloseCallNode(closeCall, closeParam);
+			}
 			// For a cached UI the open callback runs right away; a fresh load defers it until the
 			// UI has started.
 			if (openCall != null)
@@ -370,6 +374,10 @@ public class UIParent : MonoBehaviour
 		uiObj.transform.localScale = Vector3.one;
 		uiObj.transform.localPosition = Vector3.zero;
 		uiObj.name = name;
+		if (modifyLayer)
+		{
+			NGUITools.SetLayer(uiObj, _instance.uiLayerDic[layer]);
+		}
 
         SetUIAnchorCamera(_instance.uiCameraDic[layer], uiObj.transform);
 		// The record key is the loaded name, which callers pass as the type name.
@@ -497,7 +505,7 @@ public class UIParent : MonoBehaviour
 		}
 		// Collects the UIs before removing any, so removals during the loop do not disturb the
 		// array.
-		YxBaseUI[] uis = _instance.uiCameraDic[layer].gameObject.GetComponentsInChildren<YxBaseUI>();
+		YxBaseUI[] uis = _instance.uiCameraDic[layer].gameObject.GetComponentsInChildren<YxBaseUI>(true);
 		for (int i = 0; i < uis.Length; i++)
 		{
 			YxBaseUI item = uis[i];
