@@ -788,7 +788,7 @@ public class UserData : BaseData
             {
                 return travelExp - Constants.LVL_TRAVEL_EXP_ARR[count - 1];
             }
-            return travelExp - Constants.LVL_TRAVEL_EXP_ARR[m_nLv - 1];
+            return travelExp - Constants.LVL_TRAVEL_EXP_ARR[TravelLv - 1];
         }
     }
 
