@@ -123,10 +123,13 @@ public class UserUI : YxBaseUI {
 
 
     /// <summary>
-    /// The name does not match Unity's OnDestroy, so the engine does not call this by itself.
-    /// ExpChanged is never removed here.
+    /// Called from OnDestroy when Unity destroys the object.
     /// </summary>
+    void OnDestroy() {
+        OnDestroyed();
+    }
     void OnDestroyed() {
+        UserData.ExpChanged -= OnUserExpChanged;
         MoneyData.BindBoneChanged -= OnUserBindBoneChanged;
         MoneyData.BoneChanged -= OnUserBoneChanged;
         MoneyData.GoldChanged -= OnUserGoldChanged;
@@ -266,7 +269,7 @@ public class UserUI : YxBaseUI {
         if (userLevel == null) {
             return;
         }
-        userLevel.text = Com.Zalsafen.Common.Tool.CommonUtils.BuildString("LV", UserMgr.i.MyUserData.m_nLv);
+        userLevel.text = Com.Zalsafen.Common.Tool.CommonUtils.BuildString("LV", val);
         OnUserExpChanged(true);
     }
     void OnUserCareChanged(int val) {
