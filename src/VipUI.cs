@@ -858,6 +858,7 @@ public class VipUI : YxBaseUI {
 	public void CloseOpenPkgUI() {
 		openPackage.gameObject.SetActive(false);
 		notice_CloseBtn.gameObject.SetActive(false);
+		notice_OkBtn.gameObject.SetActive(false);
 		notice_UpdBtn.gameObject.SetActive(false);
 		noticeBgPanel.gameObject.SetActive(false);
 	}
