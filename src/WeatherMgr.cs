@@ -273,9 +273,9 @@ public class WeatherMgr
             return;
         }
         DebugTool.LogError(new object[] {"=================================================== geoLat:" + geoLat + ", geoLng:" + geoLng});
-        // Coordinates are joined as "lat,lng" using the default double formatting, and the whole
+        // Coordinates are joined as "lat,lng" using invariant-culture double formatting, and the whole
         // query is URL-escaped as UTF-8 on the next line.
-        string location = "SELECT * FROM geo.placefinder WHERE text=\"" + geoLat + "," + geoLng + "\" AND gflags = \"R\"";
+        string location = "SELECT * FROM geo.placefinder WHERE text=\"" + geoLat.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + geoLng.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\" AND gflags = \"R\"";
         string yql = "?q=" + WWW.EscapeURL(location, Encoding.UTF8) + "&format=json&diagnostics=false";
         // The weather service's host is the settings' http server.
         string url = Com.Zalsafen.Common.Manager.YxCfgMgr.i.yxCfgData.httpServer + "v1/public/yql" + yql;
