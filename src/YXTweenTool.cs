@@ -199,9 +199,13 @@ public static class YXTweenTool
         scale.from = vFrom;
         scale.to = vTo;
         scale.style = UITweener.Style.Once;
-        scale.SetOnFinished(call);
-        // Begin restarts the tween on obj from factor 0 with the values set above.
+        AnimationCurve curve = scale.animationCurve;
+        // Begin restarts the tween on obj from factor 0; it resets the curve, delay and finished
+        // delegates, so those are applied again after it.
         UITweener.Begin<TweenScale>(obj, fDuration);
+        scale.animationCurve = curve;
+        scale.delay = fDelay;
+        scale.SetOnFinished(call);
         return scale;
     }
 
