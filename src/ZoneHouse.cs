@@ -84,7 +84,7 @@ public class ZoneHouse : YxBaseUI {
 			    if(CommonUtils.IsEmpty(itemId))
 			    {
 			    	StdItem itemInfo =	ItemMgr.i.GetStdItem(zoneItem.mData.m_userdata.houseItemId);
-					itemId = itemInfo.dftStreetWindownId;
+					if(itemInfo != null) itemId = itemInfo.dftStreetWindownId;
 			    }
 			    
 				// The true argument selects the day texture; the night branch passes false.
@@ -94,7 +94,7 @@ public class ZoneHouse : YxBaseUI {
 			    if(CommonUtils.IsEmpty(itemId))
 			    {
 			    	StdItem itemInfo =	ItemMgr.i.GetStdItem(zoneItem.mData.m_userdata.houseItemId);
-					itemId = itemInfo.dftStreetDoorId;
+					if(itemInfo != null) itemId = itemInfo.dftStreetDoorId;
 			    }
 			    
 			    GameTool.GetTextureByItemId(itemId, true, LoadTextureCallback, tfDoor);
@@ -137,7 +137,7 @@ public class ZoneHouse : YxBaseUI {
 			    if(CommonUtils.IsEmpty(itemId))
 			    {
 			    	StdItem itemInfo =	ItemMgr.i.GetStdItem(zoneItem.mData.m_userdata.houseItemId);
-					itemId = itemInfo.dftStreetWindownId;
+					if(itemInfo != null) itemId = itemInfo.dftStreetWindownId;
 			    }
 			    
 				GameTool.GetTextureByItemId(itemId, false, LoadTextureCallback, tfWindow);
@@ -146,7 +146,7 @@ public class ZoneHouse : YxBaseUI {
 			    if(CommonUtils.IsEmpty(itemId))
 			    {
 			    	StdItem itemInfo =	ItemMgr.i.GetStdItem(zoneItem.mData.m_userdata.houseItemId);
-					itemId = itemInfo.dftStreetDoorId;
+					if(itemInfo != null) itemId = itemInfo.dftStreetDoorId;
 			    }
 			    
 			    GameTool.GetTextureByItemId(itemId, false, LoadTextureCallback, tfDoor);
