@@ -63,6 +63,7 @@ public class ZoneItem : MonoBehaviour
     public void SetZoneInfo(int nPlate, bool move)
     {
         m_nPlate = nPlate;
+        m_nLoadSeq++;
         if (tfWenhao != null)
         {
             GameObject.Destroy(tfWenhao.gameObject);
@@ -156,7 +157,7 @@ public class ZoneItem : MonoBehaviour
             // decorations.
             if (zoneHouse == null)
             {
-                UnityTools.GetRes<GameObject>(houseItemId.GetFbxPathByItemId(), LoadResCallback, new object[] { houseItemId, false }, true);
+                UnityTools.GetRes<GameObject>(houseItemId.GetFbxPathByItemId(), LoadResCallback, new object[] { houseItemId, false, m_nLoadSeq }, true);
             }
             else if (zoneHouse.transform.name != houseItemId)
             {
@@ -206,7 +207,7 @@ public class ZoneItem : MonoBehaviour
         }
         zoneHouse.ChkDay();
         // Sets the postcode text again because a newly loaded model starts without it.
-        zoneHouse.m_txtPostCode.text = m_nPlate.ToString();
+        zoneHouse.m_txtPostCode.text = m_nPlate < 10000 ? string.Empty : m_nPlate.ToString();
     }
 
     /// <summary>
@@ -214,11 +215,11 @@ public class ZoneItem : MonoBehaviour
     /// </summary>
     public void ResetHouse(string houseId, bool place = false)
     {
-        UnityTools.GetRes<GameObject>(houseId.GetFbxPathByItemId(), LoadResCallback, new object[] { houseId, place }, true);
+        m_nLoadSeq++;
+        UnityTools.GetRes<GameObject>(houseId.GetFbxPathByItemId(), LoadResCallback, new object[] { houseId, place, m_nLoadSeq }, true);
     }
     /// <summary>
-    /// If several loads finish out of order, the last one to arrive is kept and may not match the
-    /// newest plate.
+    /// If several loads finish out of order, only the one from the newest request is kept.
     /// </summary>
     private void LoadResCallback(DownLoadData data)
     {
@@ -227,6 +228,11 @@ public class ZoneItem : MonoBehaviour
         if (source == null)
         {
             DebugTool.LogError("[ZoneItem.LoadResCallback] game object is null.");
+            return;
+        }
+        if ((int)((object[])data.param)[2] != m_nLoadSeq)
+        {
+            GameTool.Destroy(source);
             return;
         }
         if (zoneHouse != null)
@@ -252,4 +258,5 @@ public class ZoneItem : MonoBehaviour
 
     private ZoneHouse _zoneHouse;
     public ZoneHouse zoneHouse { get { return _zoneHouse; } }
+    private int m_nLoadSeq = 0;
 }
