@@ -116,6 +116,8 @@ public class TradeUI : YxBaseUI
     public YxUIWrapContent myPetsWrapContent;
 
     TradeData mSoldItem;
+    TradeData mPendingSoldItem;
+    bool mPendingItemDeleted;
     int mFeeIdx;
     TradeLogic tradeLogic;
 
@@ -1035,6 +1037,7 @@ public class TradeUI : YxBaseUI
         TradeDto dto = GameTool.GetDto<TradeDto>();
         dto.timeLimit = tradeData.timeLimit;
         dto.id = tradeData.id;
+        mPendingSoldItem = tradeData;
         // The item or pet is removed locally before the server answers. A withdraw later restores
         // it from the "5" reply.
         if(tradeData.item != null && tradeData.petData == null)//需要售卖的物品为道具时
@@ -1042,6 +1045,7 @@ public class TradeUI : YxBaseUI
             dto.tradeType = 1;
             dto.itemId = tradeData.item.sId;
             dto.itemIdx = tradeData.item.idx.ToString();
+            mPendingItemDeleted = !(tradeData.item.IsAdditive && tradeData.item.num > 1);
             // For a stackable item, only one unit is taken off the stack. Otherwise the whole bag
             // entry is deleted.
             if (tradeData.item.IsAdditive && tradeData.item.num > 1)
@@ -1131,6 +1135,27 @@ public class TradeUI : YxBaseUI
         tradeLogic.SendGetMyDataMsg(dto);
     }
 
+    private void RestorePendingSoldItem()
+    {
+        TradeData data = mPendingSoldItem;
+        mPendingSoldItem = null;
+        if (data == null)
+            return;
+        if (data.item != null && data.petData == null)
+        {
+            if (mPendingItemDeleted)
+                BagMgr.i.AddItem(data.item);
+            else
+                data.item.num++;
+        }
+        else if (data.item == null && data.petData != null)
+        {
+            UserMgr.i.MyUserData.AddPetData(data.petData);
+            PetDataMgr.i.AddPetData(data.petData);
+            PetAICtrl.i.GenPetAtMySittingRoom(data.petData);
+        }
+    }
+
     public void TradeUICallBack(BaseDto dto)
     { 
         TradeDto tradeDto = dto.ParseDto<TradeDto>();
@@ -1152,6 +1177,10 @@ public class TradeUI : YxBaseUI
                         OnTab(tabPets, false);
                     }
                     SendGetNewDataMsg(type);
+                }
+                else
+                {
+                    RestorePendingSoldItem();
                 }
                 break;
             case "1":

@@ -89,6 +89,12 @@ public class TradeTests
         GameServer.GameData.SetClock(new System.DateTime(System.DateTime.Now.Year - 1, 12, 31, 12, 0, 0));
         try
         {
+            // A price of 0, which the server refuses: the cookie stays in the bag.
+            from = PickCookie(trade, "0");
+            trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
+            Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "3", from) == 1));
+            GameRun.Frames(2);
+            Assert.Equal(cookies + 1, BagMgr.i.GetItemNumByItemId("20301001"));
             from = PickCookie(trade, "7");
             trade.OnAddPanelBtnClick(trade.btnConfirmAddItem);
             Assert.True(GameRun.Until(() => ShopTests.Answered("trade", "1", from) == 1));
