@@ -1128,7 +1128,7 @@ public class House : YxBaseUI
     {
         // This assumes a child named after the id exists. FindChild returns null for an unknown
         // id, and the gameObject access then throws.
-        GameObject shit = (GameObject)(shitTier.FindChild(shitId.ToString())).gameObject;
+        GameObject shit = shitTier.FindChild(shitId.ToString()).gameObject;
         Destroy(shit);
     }
 

@@ -151,7 +151,7 @@ public class LoadUI : YxBaseUI
         }
         LoadProgress paps = (LoadProgress)(int)paup[0];
         DebugTool.LogError("=====================================================进度ui刷新进度 progress : " + paps);
-        switch ((LoadProgress)paps)
+        switch (paps)
         {
             case LoadProgress.HAND_SHAKE:
                 loadStep++;

@@ -115,7 +115,7 @@ public class NAICmdMgr
             cmdTypeDict[behavior] = cmdType;
         }
         
-        string objName = ((UnityEngine.Object)pet).name;
+        string objName = pet.name;
         if(!cmdDict.ContainsKey(objName))
         {
             cmdDict[objName] = new Dictionary<string, NAICmdBase>();

@@ -44,7 +44,7 @@ public class NAICmdOnBed : NAICmdBase
 
         // Requires a MeshCollider on the target; stops half the bed's depth plus 20 in front of it
         // along its forward.
-        Vector3 toPos = targetTf.position + targetTf.forward * (((MeshCollider)targetTf.GetComponent<MeshCollider>()).bounds.size.z / 2 + 20);
+        Vector3 toPos = targetTf.position + targetTf.forward * (targetTf.GetComponent<MeshCollider>().bounds.size.z / 2 + 20);
         pet.SetTarget(toPos);
         // Passes target, not the BagItem handed in, to CallFun_OnPaint, which reads it as a
         // BagItem.

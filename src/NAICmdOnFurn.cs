@@ -48,7 +48,7 @@ public class NAICmdOnFurn : NAICmdBase
 
         // Requires a BoxCollider on the target. The stop point is the item's full depth plus 20 in
         // front of it along its forward.
-        Bounds oBounds =  ((BoxCollider)targetTf.GetComponent<BoxCollider>()).bounds;
+        Bounds oBounds =  targetTf.GetComponent<BoxCollider>().bounds;
         Vector3 oBoundsSize = oBounds.size;
         toPos = pos + tmpForward * (oBoundsSize.z + 20);
 

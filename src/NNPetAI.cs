@@ -2619,7 +2619,7 @@ public class NNPetAI : MonoBehaviour {
         if (itemTf == null) {
             return;
         }
-        Vector3 targetV = itemTf.position + itemTf.forward * (((BoxCollider) itemTf.GetComponent<BoxCollider>()).bounds.size.z + 50);
+        Vector3 targetV = itemTf.position + itemTf.forward * (itemTf.GetComponent<BoxCollider>().bounds.size.z + 50);
         SetTarget(targetV);
 
         NAICmdBase cmdBase = NAICmdMgr.i.GetAICmd(this, "on_furn");

@@ -91,7 +91,7 @@ public class PetDressMgr : MonoBehaviour
         DebugTool.Log("[PetDressMgr.InitSourceSmr] start .");
         asset = (GameObject)obj;
         //主模型下的材质文件
-        foreach (SkinnedMeshRenderer smr in asset.GetComponentsInChildren<SkinnedMeshRenderer>(true) as SkinnedMeshRenderer[])
+        foreach (SkinnedMeshRenderer smr in asset.GetComponentsInChildren<SkinnedMeshRenderer>(true))
         {
             // Renderers are keyed by GameObject name. If two share a name, the first one found is
             // kept and the rest are ignored.

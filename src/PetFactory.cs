@@ -67,7 +67,7 @@ public class PetFactory
             string skinPath = GameTool.GetTexturePathByItemId(skin);
             texDogBody = UnityTools.GetResources<Texture2D>(skinPath, true);
             if (texDogBody != null)
-                mat[0].SetTexture("_MainTex", texDogBody as Texture);
+                mat[0].SetTexture("_MainTex", texDogBody);
         }
 
         // 皮肤渐变 material
@@ -79,7 +79,7 @@ public class PetFactory
         {
             string skinBlendPath = GameTool.GetTexturePathByItemId(skinBlend);
             texDogBodyBlend = UnityTools.GetResources<Texture2D>(skinBlendPath, true);
-            mat[0].SetTexture("_BlendTex", texDogBodyBlend as Texture);
+            mat[0].SetTexture("_BlendTex", texDogBodyBlend);
             int alpha = npAI.mPetData.alpha;
             // alpha is a 0..100 percentage mapped to 0..1; e.g. alpha 40 gives 0.4.
             mat[0].SetFloat("_BlendPercent", alpha / 100f);
@@ -103,7 +103,7 @@ public class PetFactory
             {
                 Texture2D[] tu = tempList.ToArray();
                 texMask = GameTool.CombineTexture(tu);
-                mat[0].SetTexture("_MaskTex", texMask as Texture);
+                mat[0].SetTexture("_MaskTex", texMask);
             }
         }
 
@@ -126,7 +126,7 @@ public class PetFactory
             {
                 Texture2D[] tu = tempList.ToArray();
                 texSign = GameTool.CombineTexture(tu);
-                mat[0].SetTexture("_SignTex", texSign as Texture);
+                mat[0].SetTexture("_SignTex", texSign);
             }
         }
 

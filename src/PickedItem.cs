@@ -42,7 +42,7 @@ public class PickedItem : ItemBase {
 					Vector3 ppp = this.transform.position;
 					ppp.y = 0f;
 					this.transform.position = ppp;
-					(GetComponent<BoxCollider>() as BoxCollider).isTrigger = true;
+					GetComponent<BoxCollider>().isTrigger = true;
 				}
 			}
 		}
@@ -84,7 +84,7 @@ public class PickedItem : ItemBase {
 		isMove = true;
 		this.rigidbody.useGravity = false;
 		this.rigidbody.isKinematic = true;
-		(GetComponent<BoxCollider>() as BoxCollider).enabled = false;
+		GetComponent<BoxCollider>().enabled = false;
 		
 		Vector3 vp = GlobalParameters.Instance.ActCamera.GetComponent<Camera>().WorldToScreenPoint(this.transform.position);
         // The screen point keeps the item's current depth, so the world target lies in the same

@@ -568,11 +568,10 @@ public class RoomPetEventHandler : PetEventHandler
 		{
 			// Enables the point cloud recogniser on the room foreground so a head drag can be read
 			// as a drawn shape.
-			PointCloudRegognizer pcr = (
-				(Component)House.i.roomFg.transform).GetComponent<PointCloudRegognizer>();
+			PointCloudRegognizer pcr = House.i.roomFg.transform.GetComponent<PointCloudRegognizer>();
 			if (pcr != null)
 			{
-				((Behaviour)pcr).enabled = isStartFromHead;
+				pcr.enabled = isStartFromHead;
 			}
 		}
 
@@ -848,8 +847,8 @@ public class RoomPetEventHandler : PetEventHandler
 	public void UpdatePosition(NNPetAI pet, DragGesture gesture)
 	{
 		// Projects the pet into screen space only to get its depth for the finger point.
-		Vector3 pos = GlobalParameters.Instance.ActCamera.GetComponent<Camera>().WorldToScreenPoint(((Component)pet).transform.localPosition);
-		Vector3 pos2 = new Vector3(((Gesture)gesture).Position.x, ((Gesture)gesture).Position.y, pos.z);
+		Vector3 pos = GlobalParameters.Instance.ActCamera.GetComponent<Camera>().WorldToScreenPoint(pet.transform.localPosition);
+		Vector3 pos2 = new Vector3(gesture.Position.x, gesture.Position.y, pos.z);
 		Vector3 localPos = GlobalParameters.Instance.ActCamera.GetComponent<Camera>().ScreenToWorldPoint(pos2);
 		
 		localPos.y = GlobalParameters.CurFloorPositionY;
@@ -888,7 +887,7 @@ public class RoomPetEventHandler : PetEventHandler
 		}
 		
 		// Moves 20% of the way each call, so the pet trails the finger smoothly.
-		localPos = Vector3.Lerp(((Component)pet).transform.localPosition, localPos, 0.2f);
-		((Component)pet).transform.localPosition = localPos;
+		localPos = Vector3.Lerp(pet.transform.localPosition, localPos, 0.2f);
+		pet.transform.localPosition = localPos;
 	}
 }

@@ -7,7 +7,7 @@ public class StreetPetEventHandler : PetEventHandler
 	/// </summary>
 	public override void OnFingerDown (NNPetAI ai, PetLocEnum loc)
 	{
-		StreetPet pet = ((Component)ai.transform).GetComponent<StreetPet>();
+		StreetPet pet = ai.transform.GetComponent<StreetPet>();
 		pet.OnClickPet();
 	}
 }

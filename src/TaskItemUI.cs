@@ -42,7 +42,7 @@ public class TaskItemUI : YxBaseUI
     {
         UIParent.AddUIToLayer<TaskItemUI>(UILayerDef.MiddleLayer);
 
-        mData = (data as TaskUIItemWrapData);
+        mData = data;
     }
 
     void Awake()

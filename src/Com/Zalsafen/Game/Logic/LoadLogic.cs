@@ -241,7 +241,7 @@ namespace Com.Zalsafen.Game.Logic
             dto.netResponseCallback = LoginSuccess;
             dto.userName = userName;
             dto.pwd = pwd;
-            LoginLogic logic = logicMgr.GetLogic<LoginLogic>() as LoginLogic;
+            LoginLogic logic = logicMgr.GetLogic<LoginLogic>();
             logic.Login(dto);
         }
 
@@ -274,7 +274,7 @@ namespace Com.Zalsafen.Game.Logic
             DebugTool.Log("[LoadService.GetUserData]");
             UserDto dto = GameTool.GetDto<UserDto>();
             dto.uiCallback = callback;
-            UserLogic logic = logicMgr.GetLogic<UserLogic>() as UserLogic;
+            UserLogic logic = logicMgr.GetLogic<UserLogic>();
             // The device location goes along with the user data request.
             dto.latitude = Global.i.locationInfo.latitude;
             dto.longitude = Global.i.locationInfo.longitude;
@@ -291,7 +291,7 @@ namespace Com.Zalsafen.Game.Logic
             dto.uiCallback = callback;
             dto.userId = UserMgr.i.MyUserId;
             dto.uiCallbackParam = new object[] { LoadProgress.LOAD_ACHIEVE };
-            AchievementLogic logic = logicMgr.GetLogic<AchievementLogic>() as AchievementLogic;
+            AchievementLogic logic = logicMgr.GetLogic<AchievementLogic>();
             logic.GetAchieveData(dto); 
         }
 
@@ -305,7 +305,7 @@ namespace Com.Zalsafen.Game.Logic
             dto.uiCallback = callback;
             dto.uiCallbackParam = new object[] { LoadProgress.LOAD_BAG };
             dto.tUserId = UserMgr.i.strMyUserId;
-            BagLogic logic = logicMgr.GetLogic<BagLogic>() as BagLogic;
+            BagLogic logic = logicMgr.GetLogic<BagLogic>();
             logic.GetUserBagData(dto);
         }
 

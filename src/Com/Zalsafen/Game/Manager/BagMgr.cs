@@ -700,17 +700,17 @@ namespace Com.Zalsafen.Game.Manager
                     items.Add(item);
                     // A piece already worn by another pet cannot be moved. A piece worn by the
                     // selected pet is toggled through the dress handler.
-                    if (((BagItem)item).IsUsed)
+                    if (item.IsUsed)
                     {
-                        if (((BagItem)item).petsId != GlobalParameters.CurSelectedMyPetData.m_PetId)
+                        if (item.petsId != GlobalParameters.CurSelectedMyPetData.m_PetId)
                         {
                             NoticeUI.INote(LocalLang.DRESS_IS_USING);
-                            Debug.LogError("item.petsId : " + ((BagItem)item).petsId);
+                            Debug.LogError("item.petsId : " + item.petsId);
                             Debug.LogError("m_PetId : " + GlobalParameters.CurSelectedMyPetData.m_PetId);
                             return false;
                         }
                         
-                        NNPetAI  bind = PetAICtrl.i.GetBind(((BagItem)item).uId + "_" + ((BagItem)item).petsId);
+                        NNPetAI  bind = PetAICtrl.i.GetBind(item.uId + "_" + item.petsId);
                         if (bind != null)
                         {
                             GameObject thisPet = bind.gameObject;
