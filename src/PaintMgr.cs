@@ -823,54 +823,54 @@ public class PaintMgr
 		}
 		// The parent is set first, so every local position below is relative to paintTier.
 		tf.transform.parent = House.i.paintTier;
-		GameObject gameObject = null;
-		GameObject gameObject2 = null;
-		Vector3 zero = new Vector3(0f, GlobalParameters.CurPaintPositionY, 0f);
-		Vector3 zero2 = Vector3.zero;
+		GameObject newBathDoor = null;
+		GameObject newBedDoor = null;
+		Vector3 localPos = new Vector3(0f, GlobalParameters.CurPaintPositionY, 0f);
+		Vector3 localAngles = Vector3.zero;
 		PaintSubs paintSubs = (PaintSubs)item.std.Sub;
 		switch (paintSubs)
 		{
 			case PaintSubs.LobbyDoor:
 				if (GlobalParameters.CurLocation == Location.Lobby2)
 				{
-					Transform transform = House.i.lobby2Door;
-					if (transform != null)
+					Transform oldLobby2Door = House.i.lobby2Door;
+					if (oldLobby2Door != null)
 					{
-						transform.gameObject.SetActive(false);
+						oldLobby2Door.gameObject.SetActive(false);
 					}
 					// Lobby doors always sit at the fixed spot (250, CurPaintPositionY, -315). The
 					// rotation and position stored on the item are not used for them.
-					zero = new Vector3(250f, GlobalParameters.CurPaintPositionY, -315f);
-					zero2 = new Vector3(0f, 0f, 0f);
-					Transform transform2 = tf.FindChild("doorA");
-					Transform transform3 = tf.FindChild("doorB");
+					localPos = new Vector3(250f, GlobalParameters.CurPaintPositionY, -315f);
+					localAngles = new Vector3(0f, 0f, 0f);
+					Transform lobby2DoorA = tf.FindChild("doorA");
+					Transform lobby2DoorB = tf.FindChild("doorB");
 					LayerTool.SetTag(tf, "wall");
-					transform2.gameObject.AddComponent<BoxCollider>();
+					lobby2DoorA.gameObject.AddComponent<BoxCollider>();
 					GameTool.SetActive(false, new Transform[1]
 					{
-						transform2
+						lobby2DoorA
 					});
-					transform3.gameObject.AddComponent<BoxCollider>();
-					tf.localPosition = zero;
-					tf.localEulerAngles = zero2;
+					lobby2DoorB.gameObject.AddComponent<BoxCollider>();
+					tf.localPosition = localPos;
+					tf.localEulerAngles = localAngles;
 					tf.localScale = Vector3.one;
 					House.i.newLobby2Door = tf;
 				}
 				else
 				{
-					Transform transform4 = House.i.lobbyDoor;
-					if (transform4 != null)
+					Transform oldLobbyDoor = House.i.lobbyDoor;
+					if (oldLobbyDoor != null)
 					{
-						transform4.gameObject.SetActive(false);
+						oldLobbyDoor.gameObject.SetActive(false);
 					}
-					zero = new Vector3(250f, GlobalParameters.CurPaintPositionY, -315f);
-					zero2 = new Vector3(0f, 0f, 0f);
-					Transform transform5 = transform4.FindChild("doorA");
-					Transform transform6 = tf.FindChild("doorA");
+					localPos = new Vector3(250f, GlobalParameters.CurPaintPositionY, -315f);
+					localAngles = new Vector3(0f, 0f, 0f);
+					Transform oldDoorA = oldLobbyDoor.FindChild("doorA");
+					Transform newDoorA = tf.FindChild("doorA");
 					LayerTool.SetTag(tf, "wall");
-					transform6.gameObject.AddComponent<BoxCollider>();
-					tf.localPosition = zero;
-					tf.localEulerAngles = zero2;
+					newDoorA.gameObject.AddComponent<BoxCollider>();
+					tf.localPosition = localPos;
+					tf.localEulerAngles = localAngles;
 					tf.localScale = Vector3.one;
 					House.i.newLobbyDoor = tf;
 					Transform bathDoor = House.i.BathDoor;
@@ -878,59 +878,59 @@ public class PaintMgr
 					{
 						bathDoor.gameObject.SetActive(false);
 					}
-					zero = new Vector3(0f, 0f, 0f);
-					zero2 = new Vector3(0f, 0f, 0f);
+					localPos = new Vector3(0f, 0f, 0f);
+					localAngles = new Vector3(0f, 0f, 0f);
 					// A lobby door also drives the bath and bed doors. The new model is cloned
 					// under each old door's parent, and the old doors are hidden.
-					gameObject = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject);
-					LayerTool.SetTag(gameObject.transform, "wall");
-					gameObject.transform.parent = bathDoor.parent;
-					Transform transform7 = gameObject.transform.FindChild("doorA");
-					transform7.gameObject.AddComponent<BoxCollider>();
-					transform7.gameObject.AddComponent<BathRoomDoorSrc>();
-					gameObject.transform.localPosition = zero;
-					gameObject.transform.localEulerAngles = zero2;
-					gameObject.transform.localScale = Vector3.one;
-					House.i.newBathDoor = gameObject.transform;
+					newBathDoor = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject);
+					LayerTool.SetTag(newBathDoor.transform, "wall");
+					newBathDoor.transform.parent = bathDoor.parent;
+					Transform bathDoorA = newBathDoor.transform.FindChild("doorA");
+					bathDoorA.gameObject.AddComponent<BoxCollider>();
+					bathDoorA.gameObject.AddComponent<BathRoomDoorSrc>();
+					newBathDoor.transform.localPosition = localPos;
+					newBathDoor.transform.localEulerAngles = localAngles;
+					newBathDoor.transform.localScale = Vector3.one;
+					House.i.newBathDoor = newBathDoor.transform;
 					Transform bedDoor = House.i.BedDoor;
 					if (bedDoor != null)
 					{
 						bedDoor.gameObject.SetActive(false);
 					}
-					zero = new Vector3(0f, 0f, 0f);
-					zero2 = new Vector3(0f, 0f, 0f);
-					gameObject2 = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject);
-					LayerTool.SetTag(gameObject2.transform, "wall");
-					gameObject2.transform.parent = bedDoor.parent;
-					Transform transform8 = gameObject2.transform.FindChild("doorA");
-					transform8.gameObject.AddComponent<BoxCollider>();
-					transform8.gameObject.AddComponent<BedRoomDoorSrc>();
-					gameObject2.transform.localPosition = zero;
-					gameObject2.transform.localEulerAngles = zero2;
-					gameObject2.transform.localScale = Vector3.one;
-					House.i.newBedDoor = gameObject2.transform;
-					TweenRotation tweenRotation = transform8.gameObject.GetComponent<TweenRotation>();
+					localPos = new Vector3(0f, 0f, 0f);
+					localAngles = new Vector3(0f, 0f, 0f);
+					newBedDoor = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject);
+					LayerTool.SetTag(newBedDoor.transform, "wall");
+					newBedDoor.transform.parent = bedDoor.parent;
+					Transform bedDoorA = newBedDoor.transform.FindChild("doorA");
+					bedDoorA.gameObject.AddComponent<BoxCollider>();
+					bedDoorA.gameObject.AddComponent<BedRoomDoorSrc>();
+					newBedDoor.transform.localPosition = localPos;
+					newBedDoor.transform.localEulerAngles = localAngles;
+					newBedDoor.transform.localScale = Vector3.one;
+					House.i.newBedDoor = newBedDoor.transform;
+					TweenRotation tweenRotation = bedDoorA.gameObject.GetComponent<TweenRotation>();
 					if (null == tweenRotation)
 					{
-						tweenRotation = transform8.gameObject.AddComponent<TweenRotation>();
+						tweenRotation = bedDoorA.gameObject.AddComponent<TweenRotation>();
 					}
 					// The gift object on the old lobby door is copied onto the new door's doorA
 					// and wired to the door script added there.
-					GameObject gameObject3 = transform5.FindChild("Gift").gameObject;
-					GameObject gameObject4 = null;
-					if (null != gameObject3)
+					GameObject oldGift = oldDoorA.FindChild("Gift").gameObject;
+					GameObject newGift = null;
+					if (null != oldGift)
 					{
-						gameObject4 = (UnityEngine.Object.Instantiate(gameObject3) as GameObject);
+						newGift = (UnityEngine.Object.Instantiate(oldGift) as GameObject);
 					}
-					gameObject4.transform.parent = transform6;
-					YardDoorSrc yardDoorSrc = transform6.gameObject.AddComponent<YardDoorSrc>();
-					if (null != gameObject4)
+					newGift.transform.parent = newDoorA;
+					YardDoorSrc yardDoorSrc = newDoorA.gameObject.AddComponent<YardDoorSrc>();
+					if (null != newGift)
 					{
-						gameObject4.transform.localPosition = gameObject3.transform.localPosition;
-						gameObject4.transform.localEulerAngles = gameObject3.transform.localEulerAngles;
-						gameObject4.transform.localScale = gameObject3.transform.localScale;
-						House.i.doorGift = gameObject4;
-						gameObject4.GetComponent<DoorGift>().doorSrc = yardDoorSrc;
+						newGift.transform.localPosition = oldGift.transform.localPosition;
+						newGift.transform.localEulerAngles = oldGift.transform.localEulerAngles;
+						newGift.transform.localScale = oldGift.transform.localScale;
+						House.i.doorGift = newGift;
+						newGift.GetComponent<DoorGift>().doorSrc = yardDoorSrc;
 					}
 					// Door paper is re-parented onto the new doors so it follows them.
 					this.SetDoorPaper(House.i.newLobbyDoor, House.i.newBathDoor, House.i.newBedDoor);
@@ -954,34 +954,34 @@ public class PaintMgr
 				// used if it is active, otherwise the replacement door.
 				currentBathDoorPaper = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject).transform;
 				currentBedDoorPaper = (UnityEngine.Object.Instantiate(tf.gameObject) as GameObject).transform;
-				Transform tf2 = null;
-				Transform tf3 = null;
-				Transform tf4 = null;
+				Transform lobbyDoorTf = null;
+				Transform bedDoorTf = null;
+				Transform bathDoorTf = null;
 				if (House.i.lobbyDoor != null && House.i.lobbyDoor.gameObject.activeInHierarchy)
 				{
-					tf2 = House.i.lobbyDoor;
+					lobbyDoorTf = House.i.lobbyDoor;
 				}
 				else if (House.i.newLobbyDoor != null && House.i.newLobbyDoor.gameObject.activeInHierarchy)
 				{
-					tf2 = House.i.newLobbyDoor;
+					lobbyDoorTf = House.i.newLobbyDoor;
 				}
 				if (House.i.BathDoor != null && House.i.BathDoor.gameObject.activeInHierarchy)
 				{
-					tf4 = House.i.BathDoor;
+					bathDoorTf = House.i.BathDoor;
 				}
 				else if (House.i.newBathDoor != null && House.i.newBathDoor.gameObject.activeInHierarchy)
 				{
-					tf4 = House.i.newBathDoor;
+					bathDoorTf = House.i.newBathDoor;
 				}
 				if (House.i.BedDoor != null && House.i.BedDoor.gameObject.activeInHierarchy)
 				{
-					tf3 = House.i.BedDoor;
+					bedDoorTf = House.i.BedDoor;
 				}
 				else if (House.i.newBedDoor != null && House.i.newBedDoor.gameObject.activeInHierarchy)
 				{
-					tf3 = House.i.newBedDoor;
+					bedDoorTf = House.i.newBedDoor;
 				}
-				this.SetDoorPaper(tf2, tf4, tf3);
+				this.SetDoorPaper(lobbyDoorTf, bathDoorTf, bedDoorTf);
 				break;
 			default:
 				switch (paintSubs)
@@ -1017,18 +1017,18 @@ public class PaintMgr
 			}
 			if (paintSubs == PaintSubs.LobbyDoor)
 			{
-				if (null != gameObject && null != gameObject2)
+				if (null != newBathDoor && null != newBedDoor)
 				{
-					if (!this.paintItemNormalMat.ContainsKey(gameObject.transform))
+					if (!this.paintItemNormalMat.ContainsKey(newBathDoor.transform))
 					{
-						this.paintItemNormalMat[gameObject.transform] = new Dictionary<Transform, Material[]>();
+						this.paintItemNormalMat[newBathDoor.transform] = new Dictionary<Transform, Material[]>();
 					}
-					if (!this.paintItemNormalMat.ContainsKey(gameObject2.transform))
+					if (!this.paintItemNormalMat.ContainsKey(newBedDoor.transform))
 					{
-						this.paintItemNormalMat[gameObject2.transform] = new Dictionary<Transform, Material[]>();
+						this.paintItemNormalMat[newBedDoor.transform] = new Dictionary<Transform, Material[]>();
 					}
-					this.paintItemNormalMat[gameObject.transform][gameObject.transform] = gameObject.transform.FindChild("doorA").gameObject.renderer.materials;
-					this.paintItemNormalMat[gameObject2.transform][gameObject2.transform] = gameObject2.transform.FindChild("doorA").gameObject.renderer.materials;
+					this.paintItemNormalMat[newBathDoor.transform][newBathDoor.transform] = newBathDoor.transform.FindChild("doorA").gameObject.renderer.materials;
+					this.paintItemNormalMat[newBedDoor.transform][newBedDoor.transform] = newBedDoor.transform.FindChild("doorA").gameObject.renderer.materials;
 				}
 				this.paintItemNormalMat[tf][tf] = tf.FindChild("doorA").gameObject.renderer.materials;
 				for (int i = 0; i < tf.childCount; i++)
@@ -1078,31 +1078,31 @@ public class PaintMgr
 		// so they draw above the floor surface. Depth is -1000 in the yard and -50 indoors.
 		if (!item.IsMutexPaintItem && !item.IsHousePaintItem && item.Sub != (int)PaintSubs.RoomFrame && item.Sub != (int)PaintSubs.PhotoAlbum)
 		{
-			zero = GameUtils.GetWorldPosNearScreenCenter();
+			localPos = GameUtils.GetWorldPosNearScreenCenter();
 			if (item.Sub == (int)PaintSubs.IceFlower || item.Sub == (int)PaintSubs.Floor || item.Sub == (int)PaintSubs.Ceiling)
 			{
-				zero.y = GlobalParameters.CurPaintPositionY + 0.5f;
+				localPos.y = GlobalParameters.CurPaintPositionY + 0.5f;
 			}
 			else
 			{
-				zero.y = GlobalParameters.CurPaintPositionY;
+				localPos.y = GlobalParameters.CurPaintPositionY;
 			}
-			zero.z = (GlobalParameters.CurLocation == Location.Yard ? -1000 : -50);
+			localPos.z = (GlobalParameters.CurLocation == Location.Yard ? -1000 : -50);
 		}
 		else if (item.Sub == (int)PaintSubs.RoomFrame || item.Sub == (int)PaintSubs.PhotoAlbum)
 		{
 			if (House.i.IsInRoom)
 			{
-				zero = GameUtils.GetWorldPosNearScreenCenter();
+				localPos = GameUtils.GetWorldPosNearScreenCenter();
 				// Frames and albums go on the wall at the vertical midpoint of the lobby wall
 				// edges (z and w), 3 units in front of the wall. Their collider depth is forced to
 				// 10.
-				zero.y = (House.i.Wall1LobbyEdges.z + House.i.Wall1LobbyEdges.w) / 2f;
+				localPos.y = (House.i.Wall1LobbyEdges.z + House.i.Wall1LobbyEdges.w) / 2f;
 				if (House.i.IsSecondFloor)
 				{
-					zero.y = (House.i.Wall2LobbyEdges.z + House.i.Wall2LobbyEdges.w) / 2f;
+					localPos.y = (House.i.Wall2LobbyEdges.z + House.i.Wall2LobbyEdges.w) / 2f;
 				}
-				zero.z = House.i.wallWorldPosZ + 3f;
+				localPos.z = House.i.wallWorldPosZ + 3f;
 				Vector3 size = tf.GetComponent<BoxCollider>().size;
 				tf.GetComponent<BoxCollider>().size = new Vector3(size.x, size.y, 10f);
 			}
@@ -1110,10 +1110,10 @@ public class PaintMgr
 		// Doors keep the positions set in the switch above.
 		if (paintSubs != PaintSubs.LobbyDoor && paintSubs != PaintSubs.Door)
 		{
-			tf.localPosition = zero;
-			item.paintItemLocalPosition = zero;
-			tf.localEulerAngles = zero2;
-			item.paintItemLocalEulerAngles = zero2;
+			tf.localPosition = localPos;
+			item.paintItemLocalPosition = localPos;
+			tf.localEulerAngles = localAngles;
+			item.paintItemLocalEulerAngles = localAngles;
 		}
 		if (!item.IsMutexPaintItem)
 		{
@@ -1129,18 +1129,18 @@ public class PaintMgr
 		}
 		if (paintSubs == PaintSubs.LobbyDoor)
 		{
-			if (null != gameObject && null != gameObject2)
+			if (null != newBathDoor && null != newBedDoor)
 			{
-				if (!this.paintItemNormalMat.ContainsKey(gameObject.transform))
+				if (!this.paintItemNormalMat.ContainsKey(newBathDoor.transform))
 				{
-					this.paintItemNormalMat[gameObject.transform] = new Dictionary<Transform, Material[]>();
+					this.paintItemNormalMat[newBathDoor.transform] = new Dictionary<Transform, Material[]>();
 				}
-				if (!this.paintItemNormalMat.ContainsKey(gameObject2.transform))
+				if (!this.paintItemNormalMat.ContainsKey(newBedDoor.transform))
 				{
-					this.paintItemNormalMat[gameObject2.transform] = new Dictionary<Transform, Material[]>();
+					this.paintItemNormalMat[newBedDoor.transform] = new Dictionary<Transform, Material[]>();
 				}
-				this.paintItemNormalMat[gameObject.transform][gameObject.transform] = gameObject.transform.FindChild("doorA").gameObject.renderer.materials;
-				this.paintItemNormalMat[gameObject2.transform][gameObject2.transform] = gameObject2.transform.FindChild("doorA").gameObject.renderer.materials;
+				this.paintItemNormalMat[newBathDoor.transform][newBathDoor.transform] = newBathDoor.transform.FindChild("doorA").gameObject.renderer.materials;
+				this.paintItemNormalMat[newBedDoor.transform][newBedDoor.transform] = newBedDoor.transform.FindChild("doorA").gameObject.renderer.materials;
 			}
 			this.paintItemNormalMat[tf][tf] = tf.FindChild("doorA").gameObject.renderer.materials;
 			for (int k = 0; k < tf.childCount; k++)
