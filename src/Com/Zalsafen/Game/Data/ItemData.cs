@@ -297,26 +297,26 @@ public int num
     {
         get
         {
-            bool _1 = this.Type == 4;
+            bool isPaint = this.Type == 4;
             // These Sub values are single-slot decorations, where only one can occupy a spot. Per
             // the summary, their decoration mode must be the floor or tabletop type.
-            bool _2 = this.Sub == 13 || this.Sub == 36 || this.Sub == 7 || this.Sub == 9 || this.Sub == 10 || this.Sub == 8
+            bool isMutexSub = this.Sub == 13 || this.Sub == 36 || this.Sub == 7 || this.Sub == 9 || this.Sub == 10 || this.Sub == 8
             || this.Sub == 34 || this.Sub == 35 || this.Sub == 33 || this.Sub == 32 || this.Sub == 45 || this.Sub == 46 || this.Sub == 47
             || this.Sub == 21 || this.Sub == 22 || this.Sub == 24 || this.Sub == 25 || this.Sub == 26 || this.Sub == 23
             || this.Sub == 37 // 过道摆放装饰
             || this.Sub == 38 //楼梯背景装饰
             ;
-            return _1 && _2;
+            return isPaint && isMutexSub;
         }
     }
     public bool IsHousePaintItem
     {
         get
         {
-            bool _1 = this.Type == 4;
+            bool isPaint = this.Type == 4;
             // House items overlap with the mutex set on 21-26, 37 and 38. Sub 39 is house-only.
-            bool _2 = this.Sub == 21 || this.Sub == 22 || this.Sub == 23 || this.Sub == 24 || this.Sub == 25 || this.Sub == 26 || this.Sub == 37 || this.Sub == 38 || this.Sub == 39;
-            return _1 && _2;
+            bool isHouseSub = this.Sub == 21 || this.Sub == 22 || this.Sub == 23 || this.Sub == 24 || this.Sub == 25 || this.Sub == 26 || this.Sub == 37 || this.Sub == 38 || this.Sub == 39;
+            return isPaint && isHouseSub;
         }
     }
 
