@@ -41,7 +41,8 @@ public class AccountTests
         return text;
     }
 
-    // The bind view, once open, filled with the name and password and confirmed.
+    // The bind view, once open, filled with the name and password and confirmed (its first
+    // confirmation cancelled, which leaves OK working).
     private static void Bind(string name, string pwd)
     {
         Assert.True(GameRun.Until(() => UIParent.GetUI<BindAccountUI>() != null));
@@ -51,6 +52,8 @@ public class AccountTests
         bind.inputBindPsw.value = pwd;
         bind.inputBindPswRepeat.value = pwd;
         bind.inputBindEmail.value = name + "@example.com";
+        bind.OnClickBtnBindOk();
+        ShopTests.ClickTip(false);
         bind.OnClickBtnBindOk();
         ClickTipOK();
     }
@@ -150,8 +153,7 @@ public class AccountTests
         SignIn(login, name, "wrong16");
         Assert.Equal(LocalLang.LOGIN_FAIL, ClickTipOK());
 
-        // Find-password knows the account (one request in 30 s: the clock moves on first).
-        EngineLoop.Step(31f);
+        // Find-password knows the account, asked at once after the screen came up.
         login.OnClickFind();
         login.inputFindAccount.value = name;
         login.inputFindPsw.value = "newpw16";
