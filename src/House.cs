@@ -1456,14 +1456,10 @@ public class House : YxBaseUI
         roomCamera.localEulerAngles = lobbyCamRot;
         roomCamera.gameObject.SetActive(true);
         
-        // On the way down from floor 2 only pathfinding is rescanned, so floor 1 furniture already
-        // placed is kept. On a first entry, lobby and yard furniture are placed and the yard
-        // ignores location limits.
-        if (b)
-        {
-            AstarPath.active.Scan();
-        }
-        else
+        // On the way down from floor 2 ChangeStair2To1 has rescanned pathfinding, so floor 1
+        // furniture already placed is kept. On a first entry, lobby and yard furniture are placed
+        // and the yard ignores location limits.
+        if (!b)
         {
             PlacePaintItemToSpace(GlobalParameters.CurLocation, false);
             PlacePaintItemToSpace(global::Location.Yard, true);
