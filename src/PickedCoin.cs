@@ -207,12 +207,7 @@ public class PickedCoin : ItemBase
         // 旅行运动轨迹
         if ( GlobalParameters.CurLocation == Location.Travel )
         {
-            // While travelling, the target is a fixed 768-based screen point, scaled to the screen
-            // and converted through the travel map's UI camera.
-            targetPos = new Vector3( -480, 750, -100 );
-            targetPos = targetPos * (Constants.screenHeight / 768f);
-            targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
-            speed = targetPos - transform.position;
+            AimAtTravelTarget();
         }
 
         // The sound depends on the coin value; other values play no sound.
@@ -245,13 +240,22 @@ public class PickedCoin : ItemBase
                 rigidbody.useGravity = false;
                 rigidbody.isKinematic = true;
                 bIsInTravel = false;
-                targetPos = new Vector3( -480, 750, -100 );
-                targetPos = targetPos * (Constants.screenHeight / 768f);
-                targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
-                speed = targetPos - transform.position;
+                AimAtTravelTarget();
                 isMove = true; // 金币重力停止后开始飞
             }
         }
+    }
+
+    /// <summary>
+    /// While travelling, the target is a fixed 768-based screen point, scaled to the screen and
+    /// converted through the travel map's UI camera.
+    /// </summary>
+    void AimAtTravelTarget()
+    {
+        targetPos = new Vector3( -480, 750, -100 );
+        targetPos = targetPos * (Constants.screenHeight / 768f);
+        targetPos = TravelMapScene.i.uiCam.camera.ScreenToWorldPoint( targetPos );
+        speed = targetPos - transform.position;
     }
 
     void Update()
