@@ -134,12 +134,10 @@ namespace Com.Zalsafen.Game.Manager
 				return;
 			}
 			Hashtable tmpHash = CommonUtils.GetVal<Hashtable> (table, "task_data_json");
-			// In this path the list is refreshed before the record is parsed, which is the
-			// opposite order to ParseData.
-			GameBridge.logicMgr.GetLogic<TaskLogic> ().FreshTaskList ();
 			if (null != tmpHash) {
 				ParseDataToRecord (tmpHash);
 			}
+			GameBridge.logicMgr.GetLogic<TaskLogic> ().FreshTaskList ();
 		}
 
 		public void ParseData (TaskDto taskDto)
