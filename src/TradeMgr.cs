@@ -646,9 +646,10 @@ public class TradeMgr
                         float expireDay = (float)(data.item.expireDay - BaseData.nowServerDateTime).TotalDays;
                         expireDay = Mathf.Max(0, expireDay);
                         // Fraction of item lifetime left, never negative. Example: 3 days left on
-                        // a 10-day item gives 0.3. std is null for an unknown item id, which makes
-                        // this line throw.
-                        data.item.per = expireDay / data.item.std.expire;
+                        // a 10-day item gives 0.3. std is null for an id that the item table lacks,
+                        // which the new and the past listings then skip.
+                        if (data.item.std != null)
+                            data.item.per = expireDay / data.item.std.expire;
 
                         if (data.type == 0)
                             data.type = 1;
