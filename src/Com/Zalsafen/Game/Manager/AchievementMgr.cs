@@ -560,9 +560,8 @@ namespace Com.Zalsafen.Game.Manager
                     }
                     else
                     {
-                        // Indexing achievementIdItemDict throws when a recorded id is missing from
-                        // the XML table.
-                        if (record.dataDict[nId].nProgress >= achievementIdItemDict[nId].nTargetNum)
+                        // A recorded id that the XML table lacks is not complete.
+                        if (achievementIdItemDict.ContainsKey(nId) && record.dataDict[nId].nProgress >= achievementIdItemDict[nId].nTargetNum)
                         {
                             return true;
                         }
@@ -583,7 +582,7 @@ namespace Com.Zalsafen.Game.Manager
                     }
                     else
                     {
-                        if (record.othersDataDict[nId].nProgress >= achievementIdItemDict[nId].nTargetNum)
+                        if (achievementIdItemDict.ContainsKey(nId) && record.othersDataDict[nId].nProgress >= achievementIdItemDict[nId].nTargetNum)
                         {
                             return true;
                         }
