@@ -165,7 +165,7 @@ public class BindAccountUI : YxBaseUI
 		{
 			LoginDto loginDto= dto as LoginDto;
 			UnityTools.SetPlayerPrefsStr("prefsRememberAccount", loginDto.userName);
-			UnityTools.SetPlayerPrefsStr("prefsRememberPWD", loginDto.pwd);
+			UnityTools.SetPlayerPrefsStr("prefsRememberPWD", System.Convert.ToBase64String(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(loginDto.pwd))));
             LoadMgr.i.SaveAccount(loginDto.userName, loginDto.pwd);
 			NoticeUI.INote(LocalLang.BIND_SUC);
 			if (null != MainUI.i)

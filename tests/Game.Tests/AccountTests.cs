@@ -148,6 +148,8 @@ public class AccountTests
         string name;
         string pwd;
         bool guest = BindIfGuest(out name, out pwd);
+        // The preferences keep no plain password; the account file holds the one signed in with.
+        Assert.NotEqual(pwd, PlayerPrefs.GetString("prefsRememberPWD"));
         LoginUI login = SwitchAccount();
 
         SignIn(login, name, "wrong16");
