@@ -169,11 +169,7 @@ namespace Com.Zalsafen.Game.Const
         public const int DAILY_POWER_YES = 1;
         //魔灵闯劫是否领取标识
         public const string VIP_DAILY_MLXC = "vip_daily_mlxc";
-        /// <summary>
-        /// Holds the same string as VIP_DAILY_MLXC, so both names read and write one table entry
-        /// and cannot be told apart.
-        /// </summary>
-        public const string VIP_DAILY_YGDF = "vip_daily_mlxc";
+        public const string VIP_DAILY_YGDF = "vip_daily_ygdf";
         //元气值
         public const string POWER = "power";
         /// <summary>

@@ -369,7 +369,7 @@ namespace Com.Zalsafen.Game.Manager
                 UserData.nDaiySignDays = CommonUtils.GetVal<int>(json, "daily_sign_all_times");
                 UserData.strChargeAwardsGotId = CommonUtils.GetVal<string>(json, "first_charge_pack_ids");
                 UserData.vipDailyMLXC = CommonUtils.GetVal<int>(json, "vip_daily_mlxc");
-                UserData.vipDailyYGDF= CommonUtils.GetVal<int>(json, "vip_daily_mlxc");
+                UserData.vipDailyYGDF= CommonUtils.GetVal<int>(json, "vip_daily_ygdf");
                 UserData.nIsOpenedVipPackage = CommonUtils.GetVal<int>(json, "vip_daily_package");
                 UserData.nIsGotVipEnergy = CommonUtils.GetVal<int>(json, "daily_power");
                 UserData.changeName = CommonUtils.GetVal<int>(json, "nick_name_chged");
