@@ -385,9 +385,6 @@ namespace Com.Zalsafen.Common.Manager
                     item.param = param;
                     item.callback = DownDynamicCallback;
                     UnityTools.GetWWW(item);
-                    // Incremented when the request is issued, and again in DownDynamicCallback on
-                    // success, so one file can count twice toward the total.
-                    downDaynamicCnt++;
                 }
 
             }
