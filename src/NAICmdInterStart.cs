@@ -29,10 +29,12 @@ public class NAICmdInterStart : NAICmdInterBase
 				// along the x axis.
 				if (this.pet == PetAICtrl.i.MyPetAI)
 				{
+					pet.SetTarget(upPos);
 					pet.DoMove(PetMoveType.Run, pet.CallOnStopAtIA, upViewAngles);
 				}
 				else
 				{
+					pet.SetTarget(downPos);
 					pet.DoMove(PetMoveType.Run, pet.CallOnStopAtIA, downViewAngles);
 				}
 

@@ -321,6 +321,9 @@ public class PetInterTests
         ui = Visit(other);
         ui.ClickInteraction();
         Assert.True(GameRun.Until(() => PetAICtrl.i.MyPetAI.mReachIAPos && PetAICtrl.i.OtherPetAI.mReachIAPos));
+        // They meet at the screen's centre, the player's pet 80 to its right, the other's 80 to its left.
+        Vector3 centre = PetAICtrl.i.GetSceenCenterPos(), mine = PetAICtrl.i.MyPetAI.transform.localPosition, its = PetAICtrl.i.OtherPetAI.transform.localPosition;
+        Assert.Equal(new[] { centre.x + 80, centre.z, centre.x - 80, centre.z }.Select(Mathf.Round), new[] { mine.x, mine.z, its.x, its.z }.Select(Mathf.Round));
         // A sniff, then standing up: the value crosses into the friends' band, which the game sends.
         Play(ui, 0, 1);
         Play(ui, 0, 2);
