@@ -370,8 +370,8 @@ public class NNPetAI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Looks up the face's layer the same way as ChangeFace and clears whatever is on that layer,
-    /// returning early when the layer already holds this very anim.
+    /// Looks up the face's layer the same way as ChangeFace and clears that layer, returning early
+    /// when the layer does not hold this very anim, so another face there stays.
     /// </summary>
     public void RemoveFace(string face) {
         if (CommonUtils.IsEmpty(face)) {
@@ -386,7 +386,7 @@ public class NNPetAI : MonoBehaviour {
             layer = (int) prop.layer;
 
             faceAnim = prop.anim;
-            if (nowFace.ContainsKey(layer) && faceAnim == nowFace[layer]) {
+            if (!nowFace.ContainsKey(layer) || faceAnim != nowFace[layer]) {
                 return;
             }
         }

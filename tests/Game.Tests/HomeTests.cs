@@ -263,6 +263,21 @@ public class HomeTests
         Assert.Equal("ai", pet.curPetAIParam.curPlayState.name);
     }
 
+    // The pet's face follows its mood: a happy pet shows the happy face, which goes once the mood
+    // falls to normal.
+    [Fact]
+    public void HappyFaceGoesWhenTheMoodFalls()
+    {
+        Home.AtHome();
+        NNPetAI pet = Home.Pet;
+        Home.Care("emotion", pet.mPetData.m_emotion.mMax);
+        Assert.True(Home.RunUntil(() => pet.lastFaceAnim == "f_happy", 30 * 200));
+        Assert.True(pet.animation["f_happy"].enabled);
+        Home.Care("emotion", pet.mPetData.m_emotion.mMax / 2);
+        Assert.True(Home.RunUntil(() => pet.lastFaceAnim == string.Empty, 30 * 200));
+        Assert.False(pet.animation["f_happy"].enabled);
+    }
+
     // The doors from the lobby, swiped as the room hands a drag to the door's part: the bedroom's
     // opens into the bedroom and back, where the pet comes again to stand on the floor; the
     // bathroom's only says that it is not open.
