@@ -237,15 +237,13 @@ using Com.Zalsafen.Game.Tool;
 				return (int)AffectionLevel.Invalid;
 			}
 			
-			// The last three conditions repeat the 40% test, so Dear and ChiefInWife are never
-			// returned. Anything at 40% or above is Marry.
 			if (mValue < mMax * PERCENT20) {
 				return (int)AffectionLevel.Friendship;
 			} else if (mValue < mMax * PERCENT40) {
 				return (int)AffectionLevel.Love;
-			} else if (mValue < mMax * PERCENT40) {
+			} else if (mValue < mMax * PERCENT60) {
 				return (int)AffectionLevel.Dear;
-			} else if (mValue < mMax * PERCENT40) {
+			} else if (mValue < mMax * PERCENT80) {
 				return (int)AffectionLevel.ChiefInWife;
 			} else {
 				return (int)AffectionLevel.Marry;

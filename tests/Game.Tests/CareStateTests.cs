@@ -48,6 +48,22 @@ public class CareStateTests
     }
 
     [Fact]
+    public void AffectionHasABandForEachFifthOfTheMaximum()
+    {
+        AffectionState affection = new AffectionState();
+        affection.mMax = 100;
+
+        affection.mValue = 39;
+        Assert.Equal((int)AffectionLevel.Love, affection.GetStage());
+        affection.mValue = 50;
+        Assert.Equal((int)AffectionLevel.Dear, affection.GetStage());
+        affection.mValue = 70;
+        Assert.Equal((int)AffectionLevel.ChiefInWife, affection.GetStage());
+        affection.mValue = 90;
+        Assert.Equal((int)AffectionLevel.Marry, affection.GetStage());
+    }
+
+    [Fact]
     public void NoMaximumOrNegativeValueIsInvalid()
     {
         CleanState clean = new CleanState();
