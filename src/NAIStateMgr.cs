@@ -169,11 +169,17 @@ public class NAIStateMgr
     }
 
     /// <summary>
-    /// param must not be null, and a null behaviorParam falls back to the first behavior of the
-    /// state.
+    /// A null param is made here for the pet, and a null behaviorParam falls back to the first
+    /// behavior of the state.
     /// </summary>
     public void PlayState(NNPetAI pet, NAIStateParam stateParam, NAIBehaviorParam behaviorParam, NAICallbackDelegate call = null, NAICallbackDelegateParam param = null)
     {
+        if (param == null)
+        {
+            param = new NAICallbackDelegateParam();
+            param.pet = pet;
+        }
+
         pet.curPetAIParam.prePlayState = pet.curPetAIParam.curPlayState;
         pet.curPetAIParam.curPlayState = stateParam;
         // The state callback is stored on the shared param; behavior playback later stores its own
