@@ -241,10 +241,16 @@ public partial class NAIBehaviorMgr
 
     /// <summary>
     /// Clears both action queues and rebuilds them for this behavior, then starts its command and
-    /// plays the queue. param must not be null because its fields are set without a check.
+    /// plays the queue. A null param is made here for the pet.
     /// </summary>
     public void PlayBehaviorNow(NNPetAI pet, NAIBehaviorParam behaviorParam, NAICallbackDelegate call = null, NAICallbackDelegateParam param = null)
     {
+        if (param == null)
+        {
+            param = new NAICallbackDelegateParam();
+            param.pet = pet;
+        }
+
         // Anything still held under tfTakeParent is released unless the new current behavior is
         // "take", so a carried item is not kept across behaviors.
         if (pet.curPetAIParam.curPlayBehavior.name != "take" && pet.tfTakeParent.childCount > 0)
