@@ -283,7 +283,7 @@ public class ShopTests
     public void BagListsUsesAFoodAndSellsAnItem()
     {
         GameRun.Player();
-        BuyGoods("20400040", 2, "20200040", 1, "20301001", 1);
+        BuyGoods("20400040", 1, "20200040", 1, "20301001", 1, "20400040", 1);
         BagUI bag = OpenBag();
         BagItemAttr[] cells = Cells<BagItemAttr>(bag.wrapContent);
         BagUI.FreshBagUI();
@@ -292,6 +292,8 @@ public class ShopTests
         Assert.Equal(held + "/15", bag.bagCapacity.text);
         BagItemAttr meal = cells.First(c => c.mData != null && c.mData.sId == "20400040");
         int meals = meal.mData.num;
+        // The meal bought again is the same entry, by its key too.
+        Assert.Same(meal.mData, BagMgr.i.GetItemByKey(meal.mData.key));
 
         // A meal is used outside training: one fewer, in the bag and on the server.
         int from = GameRun.Log.Length;

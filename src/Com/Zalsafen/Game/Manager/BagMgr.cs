@@ -1326,7 +1326,7 @@ namespace Com.Zalsafen.Game.Manager
                 }
 
                 // 物品添加到 keyDict
-                myItemKeyDict[item.key] = item;
+                myItemKeyDict[item.key] = item_from_pool.Key ? myItemPool[item_from_pool.Value] : item;
 
                 ////////////// 多背包分类增加
                 for (int i = 0; i < item.std.bagTypeSub.Count; i++)
