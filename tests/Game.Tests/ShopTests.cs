@@ -495,6 +495,32 @@ public class ShopTests
         GameRun.Frames(2);
     }
 
+    // A full food bag takes no good that it does not hold, whatever unbound goods are in it: the
+    // shop refuses it before any request (a player of its own, its bag filled with other foods).
+    [Fact]
+    public void FullBagRefusesAGoodThatItDoesNotHold()
+    {
+        GameRun.Player();
+        string name;
+        string pwd;
+        PlayerSteps.NewGuestPastTheGuide("Hoarder", out name, out pwd);
+        string[] foods = { "20301001", "20400040", "20200040", "61100040", "20100101", "20100102", "20200101", "20200102", "20400101", "21400101", "21500101", "21500102", "22400001", "20d00001", "62200001", "62200002" };
+        System.Collections.Generic.List<string> left = foods.Where(id => BagMgr.i.GetDataByItemId(id) == null).ToList();
+        while (BagMgr.i.GetItemsByBagTypeSub(UserMgr.i.strMyUserId, 0, 0).Count < BagMgr.i.GetBagGrid(0, 0))
+        {
+            PlayerSteps.Buy(left[0]);
+            left.RemoveAt(0);
+        }
+        OpenShop();
+        int from = GameRun.Log.Length;
+        Buy(ShopRows(), left[0], 1);
+        Assert.Equal(LocalLang.BAG_NO_MORE_SPACE, PlayerSteps.ClickTipOK());
+        Assert.Equal(0, Home.Sent(from, "shop", "2"));
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
+        PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
     // The gold as the server holds it, changed by the test's own call and read again as the game
     // loads its home.
     public static void GoldSetTo(int gold)

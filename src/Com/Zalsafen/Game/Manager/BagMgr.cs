@@ -631,7 +631,7 @@ namespace Com.Zalsafen.Game.Manager
                     for (int j = 0; j < items.Count; j++)
                     {
                         BagItem bag = items[j];
-                        if (bag.isBind == false)
+                        if (bag.isBind == false && bag.sId == itemId)
                         {
                             // 非绑定物品
                             releasedItem = true;
