@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Com.Zalsafen.Common.JSON;
+using Com.Zalsafen.Common.Tool;
 using Com.Zalsafen.Common.UI;
 using Com.Zalsafen.Game.Logic;
 using Com.Zalsafen.Game.Manager;
@@ -519,6 +520,33 @@ public class ShopTests
         ShopUI.i.OnClickClose();
         GameRun.Frames(2);
         PlayerSteps.BackToTheSharedPlayer(name, pwd);
+    }
+
+    // The goods read again after the logout's GC, as the next sign-in reads them: a good whose item
+    // has no shop tab (the first row, put on sale) is passed over, the rest listed, each hot one once.
+    [Fact]
+    public void GoodsReadAgainAreEachListedOnce()
+    {
+        GameRun.Player();
+        string cfg = UnityTools.GetResources<string>("xml/cfg_shop", true);
+        int hot = ShopMgr.i.GetHotItemList(0).Count;
+        try
+        {
+            ShopMgr.i.GC();
+            ShopMgr.i.xml = cfg.Replace("item_id=\"60e00101\" price=\"30\" currency_type=\"1\" sale=\"0\"", "item_id=\"60e00101\" price=\"30\" currency_type=\"1\" sale=\"1\"");
+            Assert.NotNull(ShopMgr.i.GetShopList(2, 1));
+        }
+        finally
+        {
+            ShopMgr.i.GC();
+            ShopMgr.i.xml = cfg;
+        }
+        OpenShop();
+        ShopUI.SelectType(0);
+        ShopUI.SelectSub(0);
+        Assert.Equal(hot, Part<YxUIWrapContent>(ShopUI.i, "itemWrap").ItemList.Sum(r => ((ShopUIItemWrapData)r).mShopItems.Count));
+        ShopUI.i.OnClickClose();
+        GameRun.Frames(2);
     }
 
     // The gold as the server holds it, changed by the test's own call and read again as the game

@@ -129,15 +129,12 @@ namespace Com.Zalsafen.Game.Manager
             ShopUI.OpenUI(0, type, sub);
         }
 
-        /// <summary>
-        /// shopHotSaleDict is not cleared here, so another xml load after this adds duplicate hot
-        /// entries.
-        /// </summary>
         public void GC()
         {
             shopDict.Clear();
             shopTypeSubDict.Clear();
             shopSaleTypeDict.Clear();
+            shopHotSaleDict.Clear();
             saledOutItemNumDict.Clear();
         }
 
@@ -293,7 +290,7 @@ namespace Com.Zalsafen.Game.Manager
                     // StdItem, so GetData can still find it.
                     shopDict[shopItem.sId] = shopItem;
                     if (!shopItem.isSale) { continue; }
-                    if (shopItem.std == null) { continue; }
+                    if (shopItem.std == null || shopItem.std.shopTypeSub == null) { continue; }
                     // A cash item is listed only when the current platform appears in the
                     // StdItem's underscore-separated emboitement list.
                     if (shopItem.currencyType == CurrencyType.Cash)
@@ -322,8 +319,6 @@ namespace Com.Zalsafen.Game.Manager
                         }
                         shopTypeSubDict[shopItem.std.shopTypeSub.type][shopItem.std.shopTypeSub.sub].Add(shopItem);
                     }
-                    // From here on std.shopTypeSub is used without the null check above, so an
-                    // item on sale must have a shopTypeSub.
                     if (!shopSaleTypeDict.ContainsKey(shopItem.saleType))
                     {
                         shopSaleTypeDict[shopItem.saleType] = new Dictionary<int, List<ShopItem>>();
