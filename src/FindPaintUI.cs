@@ -71,9 +71,6 @@ public class FindAttr : YxBaseUI {
                 LocalLang.OKBTN, ShopMgr.i.OpenShopPower,null,TipLevel.TIP);
             return;
         }
-        // One power point is spent before the gold and expiry checks, so it is still used up when
-        // either of those checks stops the search.
-        UserMgr.i.MyUserData.Power+=-1;
         //银币检测
         if ( UserMgr.i.MyUserData.moneyData.Gold < mData.cost ) {
             TipMgr.i.Alert( LocalLang.POOR_GOLD );
@@ -86,6 +83,7 @@ public class FindAttr : YxBaseUI {
             return;
         }
 
+        UserMgr.i.MyUserData.Power+=-1;
         GameBridge.logicMgr.GetLogic<BagLogic>().ReqFindPaintItem( mItem, mData.level );
         // Blocks more requests from this entry until SetData runs again.
         bIsClicked = true;

@@ -8,7 +8,8 @@ using Xunit;
 
 // Painting the house from the menu's furniture bag: a sofa is placed, moved into place and committed
 // in PaintUI, and closing the bag saves it (bag cmd 6), which the server keeps with its place; a
-// yard gnome is refused in the lobby; a photo album keeps the photo put in it.
+// yard gnome is refused in the lobby; a photo album keeps the photo put in it; a paint's find
+// that the gold does not cover takes no power.
 public class PaintTests
 {
     [Fact]
@@ -97,6 +98,32 @@ public class PaintTests
         Assert.Equal(System.IO.Path.GetFileName(photo), view.mTexture.mainTexture.name);
         view.OnClickClose();
         GameRun.Frames(2);
+    }
+
+    // A find that the gold does not cover (the test's own call leaves it short) is refused before
+    // any request, and takes no power.
+    [Fact]
+    public void FindShortOfGoldTakesNoPower()
+    {
+        Home.AtHome();
+        BagItem paint = BagMgr.i.GetDataByItemId("40300170") ?? Home.Buy("40300170");
+        int gold = ShopTests.Gold;
+        ShopTests.GoldSetTo(paint.std.paintFindLevel[0].cost - 1);
+        int power = UserMgr.i.MyUserData.Power;
+        Assert.True(power >= 1);
+        FindCoinCtrl coin = new GameObject("find_coin").AddComponent<FindCoinCtrl>();
+        coin.SetData(paint.key);
+        coin.CallOnTap();
+        Assert.True(GameRun.Until(() => UIParent.GetUI<FindPaintUI>() != null));
+        FindPaintUI ui = UIParent.GetUI<FindPaintUI>();
+        int mark = GameRun.Log.Length;
+        ShopTests.Part<UIGrid>(ui, "attrGrid").transform.GetChild(0).GetComponent<FindAttr>().OnClick();
+        Assert.Equal(LocalLang.POOR_GOLD, PlayerSteps.ClickTipOK());
+        Assert.Equal(power, UserMgr.i.MyUserData.Power);
+        Assert.Equal(0, Home.Sent(mark, "bag", "7"));
+        ui.OnClickClose();
+        Object.Destroy(coin.gameObject);
+        ShopTests.GoldSetTo(gold);
     }
 
     private static JsonNode ServerItem(string key)
