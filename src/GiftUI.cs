@@ -322,17 +322,6 @@ public class GiftUI : YxBaseUI
             GiftLogic logic = GetLogic<GiftLogic>();
             logic.SendGift(dto);
         }
-
-        // The money is taken off locally right after the request is sent, without waiting for the
-        // reply. FreshUI reloads the labels only on success.
-        if (selBagItem.giftIsCash)
-        {
-            GameTool.SubMyBone(selBagItem.giftPrice);
-        }
-        else
-        {
-            UserMgr.i.MyUserData.moneyData.Gold -= selBagItem.giftPrice;
-        }
     }
     public void FreshUI(BaseDto dto)
     {
@@ -340,6 +329,15 @@ public class GiftUI : YxBaseUI
         if (dto.IsSuccess)
         {
             NoticeUI.INote(LocalLang.SEND_SUCCESS);
+            // The price is taken off once the reply tells that the gift went.
+            if (selBagItem.giftIsCash)
+            {
+                GameTool.SubMyBone(selBagItem.giftPrice);
+            }
+            else
+            {
+                UserMgr.i.MyUserData.moneyData.Gold -= selBagItem.giftPrice;
+            }
             FreshMoney();
         }
     }

@@ -47,6 +47,16 @@ public class GiftTests
         ShopTests.ClickTip(true);
         Assert.True(GameRun.Until(() => ShopTests.Answered("gift", "2", from) == 1));
         Assert.Equal(gold - 20, ShopTests.Gold);
+        // Another, which the server refuses (its gold taken away by the test's own call): the gold
+        // shown stays.
+        GameServer.Account acc = GameRun.server.data.AccountOf(UserMgr.i.MyUserId);
+        Home.Grant(true, -acc.gameMoney);
+        GiftUI.i.OnSend();
+        ShopTests.ClickTip(true);
+        Assert.True(GameRun.Until(() => ShopTests.Answered("gift", "2", from) == 2));
+        GameRun.Frames(2);
+        Assert.Equal(gold - 20, ShopTests.Gold);
+        Home.Grant(true, gold - 20);
         GiftUI.i.OnClose();
         GameRun.Frames(2);
 
